@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FENLAREXOrbIconPair : MonoBehaviour
+{
+    public Image icon;
+    public Text label;
+    public bool checkEnoughOrbs;
+
+    private OrbCollection orbCost;
+    private Color originalColor;
+
+    void Awake()
+    {
+        originalColor = label.color;
+    }
+
+    /// <summary>
+    /// Shows "x{quantity}" with the orb sprite. With checkEnoughOrbs set, the label is red when
+    /// unaffordable; otherwise it gets the colour captured in Awake.
+    /// </summary>
+    public void Set(OrbCollection _orb)
+    {
+        orbCost = _orb;
+        label.text = string.Format("x{0}", orbCost.quantity);
+        icon.sprite = OrbManager.Instance.GetSprite(orbCost.orbColor, orbCost.orbSize);
+        if (checkEnoughOrbs)
+        {
+            bool hasEnough = OrbManager.Instance.HasEnoughOrbs(orbCost);
+            if (!hasEnough)
+                label.color = Color.red;
+            else
+                label.color = originalColor;
+        }
+
+        gameObject.SetActive(true);
+    }
+
+    public void Set(OrbManager.OrbColor _color, OrbManager.OrbSize _size, int _quantity)
+    {
+        Set(new OrbCollection(_color, _size, _quantity));
+    }
+}

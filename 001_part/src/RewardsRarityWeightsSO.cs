@@ -1,0 +1,35 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Tuple of used indexes in random reward resolver per applied rarity. 
+/// This is done in order to avoid running into a same unique reward twice when rolling for multiple rewards.
+/// </summary>
+[CreateAssetMenu(menuName = "Reborn/Rewards/New rarities weights", fileName = "RarityUsedKeys")]
+public class RewardsRarityWeightsSO : ScriptableObject
+{
+	[Serializable]
+	public class RarityAndKeys
+	{
+		public Rarity rarity;
+		public float[] usedKeys;
+	}
+
+	public RarityAndKeys[] rarityAndKeys;
+
+	/// <summary>
+	/// Returns the first entry with the matching rarity, or null when none matches.
+	/// </summary>
+	public RarityAndKeys GetRarityAndKeys(Rarity _rarity)
+	{
+		foreach (RarityAndKeys rk in this.rarityAndKeys)
+		{
+			if (rk.rarity == _rarity)
+			{
+				return rk;
+			}
+		}
+
+		return null;
+	}
+}

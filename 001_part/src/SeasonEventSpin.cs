@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members; the type itself identifies this building.
+/// </summary>
+public class SeasonEventSpin : Building
+{
+    //Just a wrapper like SculptorStatue...
+    //so that the merchant's open button opens
+    //the season event interface.
+
+}
