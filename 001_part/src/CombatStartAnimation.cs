@@ -107,7 +107,7 @@ public class CombatStartAnimation : MonoBehaviour
 			})
 			.OnComplete(delegate
 			{
-				SoundManager.Instance.Play2DSound(swordSound, SoundManager.SoundMangerAudiomixers.Sfx);
+				SoundManager.Instance.Play2DSound(swordSound, SoundManager.SoundMangerAudiomixers.SFX);
 			});
 		Tween t8 = DOTween.ToAlpha(() => leftSword.color, delegate(Color x)
 		{
@@ -125,7 +125,7 @@ public class CombatStartAnimation : MonoBehaviour
 			})
 			.OnComplete(delegate
 			{
-				SoundManager.Instance.Play2DSound(battleStart, SoundManager.SoundMangerAudiomixers.Sfx);
+				SoundManager.Instance.Play2DSound(battleStart, SoundManager.SoundMangerAudiomixers.SFX);
 			});
 		Tween t10 = DOTween.ToAlpha(() => ribbon.color, delegate(Color x)
 		{

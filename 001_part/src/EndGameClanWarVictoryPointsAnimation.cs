@@ -126,7 +126,7 @@ public class EndGameClanWarVictoryPointsAnimation : EndGameWindowAnimationForMat
 			.SetDelay(delay)
 			.OnComplete(delegate
 			{
-				SoundManager.Instance.Play2DSound(appearSound, SoundManager.SoundMangerAudiomixers.Sfx);
+				SoundManager.Instance.Play2DSound(appearSound, SoundManager.SoundMangerAudiomixers.SFX);
 				ParticleSystemManager.Instance.Emit(appearParticles.gameObject, _iconImage.transform.position, true);
 			});
 		Tween t3 = DOTween.ToAlpha(() => _scoreLabel.color, delegate(Color x)

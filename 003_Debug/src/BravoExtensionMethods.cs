@@ -160,7 +160,7 @@ public static class BravoExtensionMethods
     }
 
     /*Move To Layer Method*/
-    public static void MoveToLayer(Transform root, int layer)
+    public static void MoveToLayer(this Transform root, int layer)
     {
         // Includes the root itself and inactive children.
         foreach (Transform child in root.GetComponentsInChildren<Transform>(true))

@@ -57,7 +57,13 @@ public class SoundManager : MonoBehaviour
         JINGLE,
         UI,
         MUSIC,
-        CONSTRUCTION
+        CONSTRUCTION,
+        SFX,
+        InGameSFX,
+        UI_GENERAL,
+        FOREGROUND,
+        BACKGROUND,
+        Management
     }
 
     /// <summary>

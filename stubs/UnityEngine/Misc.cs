@@ -1,0 +1,155 @@
+// Stand-in for Unity's rendering, particle and physics components: plain state, nothing is drawn or simulated.
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// A material. Only its colour is kept.
+    /// </summary>
+    public class Material : Object
+    {
+        public Color color { get; set; } = Color.white;
+
+        /// <summary>
+        /// Stand-in only: a blank white material (Unity needs a shader here).
+        /// </summary>
+        public Material()
+        {
+        }
+
+        /// <summary>
+        /// A copy of the source's name and colour.
+        /// </summary>
+        public Material(Material _source)
+        {
+            name = _source.name;
+            color = _source.color;
+        }
+    }
+
+    /// <summary>
+    /// A mesh: vertices and vertex colours. Like Unity, the getters hand out copies of the arrays.
+    /// </summary>
+    public class Mesh : Object
+    {
+        private Vector3[] meshVertices = new Vector3[0];
+        private Color[] meshColors = new Color[0];
+
+        public Vector3[] vertices
+        {
+            get { return (Vector3[])meshVertices.Clone(); }
+            set { meshVertices = value == null ? new Vector3[0] : (Vector3[])value.Clone(); }
+        }
+
+        public Color[] colors
+        {
+            get { return (Color[])meshColors.Clone(); }
+            set { meshColors = value == null ? new Color[0] : (Color[])value.Clone(); }
+        }
+    }
+
+    /// <summary>
+    /// Holds a mesh. Reading mesh gives this filter its own copy of the shared mesh, as in Unity.
+    /// </summary>
+    public class MeshFilter : Component
+    {
+        private Mesh shared;
+        private bool instanced;
+
+        public Mesh sharedMesh
+        {
+            get { return shared; }
+            set
+            {
+                shared = value;
+                instanced = false;
+            }
+        }
+
+        public Mesh mesh
+        {
+            get
+            {
+                if (!instanced && shared != null)
+                {
+                    Mesh copy = new Mesh();
+                    copy.name = shared.name + " Instance";
+                    copy.vertices = shared.vertices;
+                    copy.colors = shared.colors;
+                    shared = copy;
+                    instanced = true;
+                }
+                return shared;
+            }
+            set
+            {
+                shared = value;
+                instanced = true;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Base of the renderers. material and sharedMaterial are the same object here (no instancing).
+    /// </summary>
+    public class Renderer : Component
+    {
+        private Material[] rendererMaterials = new Material[0];
+
+        public bool enabled { get; set; } = true;
+        public bool receiveShadows { get; set; } = true;
+
+        public Material sharedMaterial
+        {
+            get { return rendererMaterials.Length > 0 ? rendererMaterials[0] : null; }
+            set { rendererMaterials = new Material[] { value }; }
+        }
+
+        public Material material
+        {
+            get { return sharedMaterial; }
+            set { sharedMaterial = value; }
+        }
+
+        public Material[] materials
+        {
+            get { return (Material[])rendererMaterials.Clone(); }
+            set { rendererMaterials = value == null ? new Material[0] : (Material[])value.Clone(); }
+        }
+    }
+
+    /// <summary>
+    /// Shows a sprite, tinted by color.
+    /// </summary>
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+    }
+
+    /// <summary>
+    /// A particle effect. Play and Stop switch isPlaying; no particles exist.
+    /// </summary>
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+
+        public void Play()
+        {
+            isPlaying = true;
+        }
+
+        public void Stop()
+        {
+            isPlaying = false;
+        }
+    }
+
+    /// <summary>
+    /// A physics body. It holds its values; nothing is simulated.
+    /// </summary>
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity { get; set; }
+        public bool isKinematic { get; set; }
+    }
+}

@@ -1,0 +1,81 @@
+using UnityEngine;
+using UnityEngine.Audio;
+using Xunit;
+
+/// <summary>
+/// U1: sound effects, music, stopping, volumes kept in PlayerPrefs, and the pool's upkeep.
+/// </summary>
+public class SoundTests : GameTest
+{
+    private static AudioClip Clip(string _name)
+    {
+        AudioClip clip = new AudioClip(_name, 1f);
+        return clip;
+    }
+
+    [Fact]
+    public void PlaysEffectsOnTheirMixerGroupAndStopsThem()
+    {
+        SoundManager manager = Scene.CreateSoundManager();
+        Engine.Frame(0.1f);
+        AudioClip click = Clip("Click");
+
+        AudioSource ui = SoundManager.Instance.Play2DSound(click, SoundManager.SoundMangerAudiomixers.UI_GENERAL);
+        AudioSource world = SoundManager.Instance.Play3DSound(Clip("Hammer"), new Vector3(1, 2, 3));
+
+        Assert.True(ui.isPlaying);
+        Assert.Equal("UI_GENERAL", ui.outputAudioMixerGroup.name);
+        Assert.Equal(0f, ui.spatialBlend);
+        Assert.Equal(1f, world.spatialBlend);
+        Assert.Equal(new Vector3(1, 2, 3), world.transform.position);
+
+        manager.Stop(click, null);
+        Assert.False(ui.isPlaying);
+        Assert.True(world.isPlaying);
+    }
+
+    [Fact]
+    public void MusicSwitchesOnlyOnAnotherClip()
+    {
+        Scene.CreateSoundManager();
+        AudioSource music = SoundManager.Instance.PlayMusic(Clip("City"));
+        Assert.True(music.loop);
+        Assert.Equal("MUSIC", music.outputAudioMixerGroup.name);
+
+        Assert.Same(music, SoundManager.Instance.PlayMusic(Clip("Arena")));
+        Assert.Equal("Arena", music.clip.name);
+    }
+
+    [Fact]
+    public void VolumesAreSavedAndRestoredAtTheNextStart()
+    {
+        SoundManager manager = Scene.CreateSoundManager();
+        manager.SetMusicVolume(0.5f);
+        manager.SetFXVolume(1f);
+        float db;
+        manager.masterAudioMixer.GetFloat("MusicVolume", out db);
+        Assert.InRange(db, -24.2f, -24.0f);
+
+        Engine.Reset();
+        Application.persistentDataPath = SaveDir;
+        SoundManager restarted = Scene.CreateSoundManager();
+        Assert.Equal(0.5f, restarted.GetMusicVolume());
+        restarted.masterAudioMixer.GetFloat("FXVolume", out db);
+        Assert.Equal(0f, db);
+    }
+
+    [Fact]
+    public void DestroyedPooledSourceIsRenewed()
+    {
+        SoundManager manager = Scene.CreateSoundManager();
+        AudioSource played = manager.Play2DSound(Clip("Click"));
+        string name = played.name;
+        int before = manager.GetComponentsInChildren<AudioNotifyOnDestroy>(true).Length;
+
+        Object.DestroyImmediate(played.gameObject);
+
+        AudioNotifyOnDestroy[] after = manager.GetComponentsInChildren<AudioNotifyOnDestroy>(true);
+        Assert.Equal(before, after.Length);
+        Assert.Equal(name, after[after.Length - 1].name);
+    }
+}
