@@ -90,14 +90,14 @@ namespace UnityEngine
         /// <summary>
         /// Activates or deactivates the object; Awake/OnEnable or OnDisable run on what this changes.
         /// </summary>
-        public void SetActive(bool _value)
+        public void SetActive(bool value)
         {
-            if (m_destroyed || m_activeSelf == _value)
+            if (m_destroyed || m_activeSelf == value)
             {
                 return;
             }
             bool before = activeInHierarchy;
-            m_activeSelf = _value;
+            m_activeSelf = value;
             bool after = activeInHierarchy;
             if (!before && after)
             {

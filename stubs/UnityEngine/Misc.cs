@@ -34,6 +34,10 @@ namespace UnityEngine
         private Vector3[] meshVertices = new Vector3[0];
         private Color[] meshColors = new Color[0];
 
+        /// <summary>The filter whose own copy this is (set by MeshFilter.mesh), so a copy of
+        /// that filter makes its own copy again.</summary>
+        internal MeshFilter instanceOwner;
+
         public Vector3[] vertices
         {
             get { return (Vector3[])meshVertices.Clone(); }
@@ -53,37 +57,35 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         private Mesh shared;
-        private bool instanced;
 
         public Mesh sharedMesh
         {
             get { return shared; }
-            set
-            {
-                shared = value;
-                instanced = false;
-            }
+            set { shared = value; }
         }
 
         public Mesh mesh
         {
             get
             {
-                if (!instanced && shared != null)
+                if (shared != null && !ReferenceEquals(shared.instanceOwner, this))
                 {
                     Mesh copy = new Mesh();
                     copy.name = shared.name + " Instance";
                     copy.vertices = shared.vertices;
                     copy.colors = shared.colors;
+                    copy.instanceOwner = this;
                     shared = copy;
-                    instanced = true;
                 }
                 return shared;
             }
             set
             {
                 shared = value;
-                instanced = true;
+                if (value != null)
+                {
+                    value.instanceOwner = this;
+                }
             }
         }
     }
