@@ -2,10 +2,11 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
+using Reborn.TaskManaging;
 
 /// <summary>
-/// Prints what the screen shows: the time, the sounds that played since the last screen, and the
-/// active UI with its texts.
+/// Prints what the screen shows: the time, the sounds that played since the last screen, the
+/// active UI with its texts, and the city: its buildings, resources, orbs and running tasks.
 /// </summary>
 public class ScreenPrinter
 {
@@ -36,6 +37,45 @@ public class ScreenPrinter
         foreach (Canvas canvas in Object.FindObjectsOfType<Canvas>())
         {
             PrintUI(canvas.transform, 0);
+        }
+        PrintCity();
+    }
+
+    /// <summary>
+    /// The city's buildings (tap them by the name in brackets) with their levels, the resources
+    /// (stored/capacity), the orbs, and the running tasks with the time left.
+    /// </summary>
+    private void PrintCity()
+    {
+        if (CityManager.Instance == null)
+        {
+            return;
+        }
+        output.WriteLine("City of " + GameFSM.userSaveGame.user.Username + ":");
+        foreach (AbstractEntity entity in CityManager.Instance.entities)
+        {
+            Building building = entity as Building;
+            if (building != null)
+            {
+                output.WriteLine("  [" + building.name + "] " + RebornLocalization.Get(building.nameKey) + ", level " + building.GetLevel());
+            }
+        }
+        List<string> resources = new List<string>();
+        foreach (FENLAREXResourcesCollection resource in GameFSM.gameData.resources)
+        {
+            int capacity = FENLAREXResourcesManager.Instance.GetCapacity(resource.type);
+            resources.Add(resource.type + " " + resource.quantity + (capacity < int.MaxValue ? "/" + capacity : string.Empty));
+        }
+        output.WriteLine("Resources: " + string.Join(", ", resources));
+        List<string> orbs = new List<string>();
+        foreach (OrbCollection orb in GameFSM.gameData.orbs)
+        {
+            orbs.Add(OrbManager.GetKey(orb.orbColor, orb.orbSize) + " " + orb.quantity);
+        }
+        output.WriteLine("Orbs: " + string.Join(", ", orbs));
+        foreach (Task<TaskTypes> task in GameFSM.gameData.tasks)
+        {
+            output.WriteLine("Task: " + task.type + " " + task.GetTarget().name + ", " + Task<TaskTypes>.GetFormatedDate(task.GetRemainingSeconds()) + " left" + (task.status == Status.PAUSED ? " (paused)" : string.Empty));
         }
     }
 

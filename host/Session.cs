@@ -85,6 +85,8 @@ public class Session
                 Engine.Advance(seconds, FrameStep);
                 break;
             case "quit":
+                // Unity would tell the game it quits; the game keeps its save.
+                SaveGameManager.Instance.SaveGame();
                 Quit = true;
                 return;
             case "help":

@@ -12,10 +12,7 @@ public class CaptureTests : GameTest
     private static void AssertPng(string _path)
     {
         byte[] head = new byte[8];
-        using (FileStream file = File.OpenRead(_path))
-        {
-            file.Read(head, 0, 8);
-        }
+        System.Array.Copy(File.ReadAllBytes(_path), head, 8);
         Assert.Equal(PngSignature, head);
     }
 

@@ -6,6 +6,7 @@ using Reborn;
 /// <summary>
 /// Each building has a list of BonusData
 /// </summary>
+[Serializable]
 public class BonusData
 {
     #region PUBLIC_VARIABLES

@@ -169,20 +169,20 @@ public class ProductionBuilding : Building
 	{
 		int resources = GetStoredResources();
 
-		int resourcesNonAdded = FENLAREXResourcesManager.Instance.TryAdd(resource, resources, transform, true);
+		int resourcesNonAdded = resources - FENLAREXResourcesManager.Instance.TryAdd(resource, resources, transform, true);
 
-		if (resourcesNonAdded > 0)
+		if (resourcesNonAdded < resources)
 		{
 			int resourcesAdded = resources - resourcesNonAdded;
 
 			// EVENT TRACKING COLLECT RESOURCES
-			EventTracker.Instance.AddResource(resource, resources, EventTracker.ResourcesEventsTypes.City, _context);
+			EventTracker.Instance.AddResource(resource, resourcesAdded, EventTracker.ResourcesEventsTypes.City, _context);
 
 			// Recalculate normalized progress
 			float normalizedSetOnProgress = 0.0f;
-			if (resourcesAdded > 0.0f)
+			if (resourcesNonAdded > 0.0f)
 			{
-				normalizedSetOnProgress = resourcesAdded / (float)GetCapacity();
+				normalizedSetOnProgress = resourcesNonAdded / (float)GetCapacity();
 			}
 
 			// Cancel
@@ -241,8 +241,9 @@ public class ProductionBuilding : Building
 		{
 			return 0;
 		}
-        
-        int total = Mathf.RoundToInt( productionLevels[_level].maxCapacity + productionLevels[_level].maxCapacity);
+        float bonus = 0.0f;
+        GetBonus(BonusTypes.PRODUCTION, true, true, out bonus);
+        int total = Mathf.RoundToInt( productionLevels[_level].maxCapacity + productionLevels[_level].maxCapacity * bonus);
         
 		return total;
 	}

@@ -444,9 +444,8 @@ public class Campaign
 
         int daysUntilEndingReset = 0;
 
-        // Days until the next end weekday, in the range 1..7. Today itself counts as 7, so the end
-        // is always strictly in a later day. Example: now Friday (4) and end Monday (0) gives 0 +
-        // 7 - 4 = 3.
+        // Days until the next end weekday, in the range 0..7. Today counts as 0 before the end hour
+        // and 7 after it. Example: now Friday (4) and end Monday (0) gives 0 + 7 - 4 = 3.
         if (nowDayIndex < endDayIndex)
         {
             daysUntilEndingReset = endDayIndex - nowDayIndex;
@@ -457,7 +456,7 @@ public class Campaign
         }
         else
         {
-            daysUntilEndingReset = 7;
+            daysUntilEndingReset = utcNow.TimeOfDay < endHour ? 0 : 7;
         }
 
         // The end day is counted from the campaign's start date when it has not started, from its

@@ -61,7 +61,8 @@ namespace UnityEngine
 
     /// <summary>
     /// Load looks first at the assets registered with Register, then at the files under every folder named "Resources"
-    /// below the program's folder (a file loads as a TextAsset). Sprites, textures and audio clips that are not found
+    /// below the program's folder (a file loads as a TextAsset, or as a ScriptableObject of the asked type filled from
+    /// its JSON, as JsonUtility.FromJsonOverwrite does). Sprites, textures and audio clips that are not found
     /// come back as blank placeholders named after the path, since art is not shipped.
     /// </summary>
     public static class Resources
@@ -127,6 +128,20 @@ namespace UnityEngine
                 }
             }
             string file;
+            if (typeof(ScriptableObject).IsAssignableFrom(_systemTypeInstance) && FileIndex().TryGetValue(key, out file))
+            {
+                string assetKey = key + "|" + _systemTypeInstance.FullName;
+                Object cachedAsset;
+                if (s_loaded.TryGetValue(assetKey, out cachedAsset) && cachedAsset)
+                {
+                    return cachedAsset;
+                }
+                ScriptableObject asset = ScriptableObject.CreateInstance(_systemTypeInstance);
+                JsonUtility.FromJsonOverwrite(File.ReadAllText(file), asset);
+                asset.name = Path.GetFileNameWithoutExtension(file);
+                s_loaded[assetKey] = asset;
+                return asset;
+            }
             if (_systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) && FileIndex().TryGetValue(key, out file))
             {
                 Object cached;

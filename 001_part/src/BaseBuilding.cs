@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the city's buildings.
+/// </summary>
+public class BaseBuilding : AbstractEntity
+{
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// What an active booster raises.
+/// </summary>
+public enum BoosterType
+{
+    HEALING,
+    XP
+}

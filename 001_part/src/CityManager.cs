@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Reborn.TaskManaging;
+
+/// <summary>
+/// The city: its buildings (entities), built from the saved BuildingData or, for a new city, from
+/// the starting layout. Building prefabs load from Resources "Buildings/&lt;prefab name&gt;".
+/// </summary>
+public class CityManager : MonoBehaviour
+{
+    private static readonly string BUILDINGS_PATH = "Buildings/";
+
+    public static CityManager Instance;
+
+    public GridManager GridManager = new GridManager();
+
+    /// <summary>
+    /// The buildings the player can construct.
+    /// </summary>
+    public Building[] buildingPrefabs;
+
+    /// <summary>
+    /// What a new city starts with, already built.
+    /// </summary>
+    public SpecialsBuildingToBuildAutomactlyAtTheBeginning[] specialsBuildings;
+
+    /// <summary>
+    /// What the city stores without warehouses.
+    /// </summary>
+    public FENLAREXResourcesCollection[] baseCapacity;
+
+    public List<AbstractEntity> entities = new List<AbstractEntity>();
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    /// <summary>
+    /// Builds the saved city, or the starting layout at level 1 for a new one.
+    /// </summary>
+    public void LoadCity()
+    {
+        if (GameFSM.gameData.buildings.Count == 0)
+        {
+            foreach (SpecialsBuildingToBuildAutomactlyAtTheBeginning special in specialsBuildings)
+            {
+                GameFSM.gameData.buildings.Add(new BuildingData(special.positioToBuild.position, 1, special.building.name));
+            }
+        }
+        foreach (BuildingData data in GameFSM.gameData.buildings)
+        {
+            CreateBuilding(Resources.Load<Building>(BUILDINGS_PATH + data.prefabName), data);
+        }
+        Save();
+    }
+
+    /// <summary>
+    /// Adds a building of that prefab; with no data it is a temporary one the player still places.
+    /// Its object is named by its id: the prefab name, or "name#n" for the n-th copy.
+    /// </summary>
+    private Building CreateBuilding(Building _prefab, BuildingData _data)
+    {
+        Building building = Instantiate(_prefab, _data != null ? _data.position : Vector3.zero, Quaternion.identity);
+        building.name = _data != null && !string.IsNullOrEmpty(_data.id) ? _data.id : GetNewId(_prefab.name);
+        building.BuildingData = _data;
+        entities.Add(building);
+        building.gameObject.SetActive(true);
+        return building;
+    }
+
+    private string GetNewId(string _prefabName)
+    {
+        string id = _prefabName;
+        for (int i = 2; GetEntity(id) != null; i++)
+        {
+            id = _prefabName + "#" + i;
+        }
+        return id;
+    }
+
+    public AbstractEntity GetEntity(string _id)
+    {
+        return entities.Find(e => e.GetId() == _id);
+    }
+
+    public List<BaseBuilding> GetEntitiesOfType<T>() where T : BaseBuilding
+    {
+        List<BaseBuilding> result = new List<BaseBuilding>();
+        foreach (AbstractEntity entity in entities)
+        {
+            if (entity is T)
+            {
+                result.Add((BaseBuilding)entity);
+            }
+        }
+        return result;
+    }
+
+    public Building FindBuilding(UniqueBuildingTypes _type)
+    {
+        foreach (BaseBuilding building in GetEntitiesOfType<Building>())
+        {
+            if (((Building)building).uniqueType == _type)
+            {
+                return (Building)building;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// How many placed buildings of that prefab the city holds.
+    /// </summary>
+    public int GetCountBuildingInCity(Building _building)
+    {
+        int count = 0;
+        foreach (BaseBuilding entity in GetEntitiesOfType<Building>())
+        {
+            Building building = (Building)entity;
+            if (building.IsPlaced() && building.GetOriginalPrefabName() == _building.GetOriginalPrefabName())
+            {
+                count++;
+            }
+        }
+        return count;
+    }
+
+    /// <summary>
+    /// Puts a new building of that prefab in the city for the player to place.
+    /// </summary>
+    public void PlaceTempBuilding(Building _building)
+    {
+        CreateBuilding(_building, null);
+    }
+
+    /// <summary>
+    /// Pays the upgrade costs and answers true, or answers false when any is short. The int is the
+    /// hard coins paid, none here.
+    /// </summary>
+    public void TryToUpgradeBuilding(Building _building, FENLAREXResourcesCollection[] _costs, List<Task<TaskTypes>> _tasks, Action<bool, int> _callback)
+    {
+        ResourcesCollection<ResourceTypes>[] diff = FENLAREXResourcesManager.Instance.GetResourcesDiff(_costs);
+        for (int i = 0; i < diff.Length; i++)
+        {
+            if (!ResourcesCollection<ResourceTypes>.AllPositives(diff[i]))
+            {
+                _callback(false, 0);
+                return;
+            }
+        }
+        FENLAREXResourcesManager.Instance.TrySubstract(_costs, _building.transform);
+        EventTracker.Instance.RemoveResources(_costs, EventTracker.ResourcesEventsTypes.Build, _building.GetOriginalPrefabName());
+        _callback(true, 0);
+    }
+
+    public void DeleteBuilding(Building _building)
+    {
+        entities.Remove(_building);
+        GameFSM.gameData.buildings.Remove(_building.BuildingData);
+        Destroy(_building.gameObject);
+    }
+
+    public Building[] GetAvailableBuildings(BuildingCategories _category)
+    {
+        return Array.FindAll(buildingPrefabs, b => b.category == _category);
+    }
+
+    /// <summary>
+    /// The buildings of which that headquarters level allows more than the level below.
+    /// </summary>
+    public List<Building> GetUnlockedBuildings(int _hqLevel)
+    {
+        return new List<Building>(Array.FindAll(buildingPrefabs, b => b.buildTaskProperty.GetMaxAllowed(_hqLevel) > b.buildTaskProperty.GetMaxAllowed(_hqLevel - 1)));
+    }
+
+    public static int GetCityBaseCapacity(ResourceTypes _type)
+    {
+        foreach (FENLAREXResourcesCollection capacity in Instance.baseCapacity)
+        {
+            if (capacity.type == _type)
+            {
+                return capacity.quantity;
+            }
+        }
+        return 0;
+    }
+
+    public static int GetHqLevel()
+    {
+        Building headquarters = Instance.FindBuilding(UniqueBuildingTypes.HEADQUARTERS);
+        return headquarters != null ? headquarters.GetLevel() : 0;
+    }
+
+    public int GetMaxHqLevel()
+    {
+        return Array.Find(buildingPrefabs, b => b.uniqueType == UniqueBuildingTypes.HEADQUARTERS).buildTaskProperty.levels.Length;
+    }
+
+    /// <summary>
+    /// Writes the placed buildings into the game data and saves the game.
+    /// </summary>
+    public void Save()
+    {
+        GameFSM.gameData.buildings.Clear();
+        foreach (BaseBuilding entity in GetEntitiesOfType<Building>())
+        {
+            Building building = (Building)entity;
+            if (building.IsPlaced())
+            {
+                building.BuildingData.id = building.name;
+                building.BuildingData.position = building.transform.position;
+                GameFSM.gameData.buildings.Add(building.BuildingData);
+            }
+        }
+        SaveGameManager.Instance.SaveGame();
+    }
+}

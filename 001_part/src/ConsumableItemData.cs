@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// The saved data of a consumable.
+/// </summary>
+[Serializable]
+public class ConsumableItemData : GenericItemData
+{
+}

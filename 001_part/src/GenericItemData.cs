@@ -1,0 +1,14 @@
+using System;
+
+/// <summary>
+/// The saved data of an item the user owns.
+/// </summary>
+[Serializable]
+public class GenericItemData
+{
+    public string id;
+    /// <summary>
+    /// Resources path of the item's definition prefab.
+    /// </summary>
+    public string objPath;
+}

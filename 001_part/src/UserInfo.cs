@@ -1,0 +1,10 @@
+using System;
+
+/// <summary>
+/// Who the user is.
+/// </summary>
+[Serializable]
+public class UserInfo
+{
+    public string Username;
+}

@@ -1,0 +1,200 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// T1: holding a tooltip button opens its panel beside it with the texts filled in, and releasing
+/// closes it; then the panels whose rules differ.
+/// </summary>
+public class TooltipTests : GameTest
+{
+    private static GameObject UI(string _name, Transform _parent)
+    {
+        GameObject go = new GameObject(_name);
+        go.SetActive(false);
+        go.AddComponent<RectTransform>();
+        go.transform.SetParent(_parent, false);
+        return go;
+    }
+
+    private static Text Label(string _name, Transform _parent)
+    {
+        GameObject go = UI(_name, _parent);
+        go.SetActive(true);
+        return go.AddComponent<Text>();
+    }
+
+    /// <summary>
+    /// A description panel and its button, built as a window's prefab holds them.
+    /// </summary>
+    private static T DescriptionPanel<T>(GameObject _canvas) where T : GeneralDescriptionTooltip
+    {
+        GameObject go = UI("DescriptionTooltip", _canvas.transform);
+        T panel = go.AddComponent<T>();
+        panel.resouerceTitle = Label("Title", go.transform);
+        panel.descriptionLabel = Label("Description", go.transform);
+        go.SetActive(true);
+        return panel;
+    }
+
+    private static T Button<T>(string _name, GameObject _canvas, Tooltip _panel) where T : FENLAREXTooltipButton
+    {
+        GameObject go = UI(_name, _canvas.transform);
+        go.AddComponent<RebornButton>();
+        T button = go.AddComponent<T>();
+        button.tooltip = _panel;
+        go.SetActive(true);
+        return button;
+    }
+
+    private static GameObject Canvas()
+    {
+        Scene.CreateSoundManager();
+        GameObject canvas = new GameObject("Canvas");
+        canvas.AddComponent<Canvas>();
+        return canvas;
+    }
+
+    [Fact]
+    public void HoldingShowsThePanelAboveTheButtonAndReleasingHidesIt()
+    {
+        GameObject canvas = Canvas();
+        GeneralDescriptionTooltip panel = DescriptionPanel<GeneralDescriptionTooltip>(canvas);
+        GeneralTitleAndDescriptionTooltipButton button = Button<GeneralTitleAndDescriptionTooltipButton>("Info", canvas, panel);
+        button.titleKey = "_LEVEL";
+        button.descriptionKey = "";
+        button.transform.position = new Vector3(500f, 400f, 0f);
+        Assert.False(panel.gameObject.activeSelf);
+
+        // A tap shorter than the delay never opens the panel.
+        EventSystem.Press(button.gameObject);
+        Engine.Frame(0.1f);
+        EventSystem.Release(button.gameObject);
+        Engine.Advance(0.5f);
+        Assert.False(panel.gameObject.activeSelf);
+
+        EventSystem.Press(button.gameObject);
+        Engine.Advance(0.5f);
+        Assert.True(panel.gameObject.activeSelf);
+        Assert.Equal("Level", panel.resouerceTitle.text);
+        Assert.False(panel.descriptionLabel.gameObject.activeSelf);
+        Assert.Equal(new Vector3(500f, 500f, 0f), panel.transform.position);
+        Assert.Equal(Vector3.one, panel.transform.localScale);
+
+        EventSystem.Release(button.gameObject);
+        Assert.False(panel.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ItemPanelShowsItsBonusAndClosesTheOpenPanelWithItsShrink()
+    {
+        GameObject canvas = Canvas();
+        GeneralDescriptionTooltip description = DescriptionPanel<GeneralDescriptionTooltip>(canvas);
+        GeneralTitleAndDescriptionTooltipButton info = Button<GeneralTitleAndDescriptionTooltipButton>("Info", canvas, description);
+        GameObject go = UI("ItemTooltip", canvas.transform);
+        ItemTooltip item = go.AddComponent<ItemTooltip>();
+        item.bonusLbl = Label("Bonus", go.transform);
+        item.keySpecial = "_RARITY";
+        go.SetActive(true);
+        ItemTooltipButton slot = Button<ItemTooltipButton>("Slot", canvas, item);
+        slot.toolTipPosition = ToolTipManager.TOOLTIP_POSITION.BOTTOM;
+
+        description.Show((RectTransform)info.transform, Vector2.zero, ToolTipManager.TOOLTIP_POSITION.TOP, null);
+        EventSystem.Press(slot.gameObject);
+        Engine.Advance(0.2f);
+        Assert.Equal("Rarity", item.bonusLbl.text);
+        // The panel below the button keeps the bottom margin above the screen's edge.
+        Assert.Equal(Tooltip.BottomhMargin + 50f, item.transform.position.y);
+        Assert.True(description.gameObject.activeSelf);
+        Engine.Advance(0.2f);
+        Assert.False(description.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TicketPanelNamesTheTicketInItsDescription()
+    {
+        GameObject canvas = Canvas();
+        GameObject go = UI("TicketTooltip", canvas.transform);
+        MultiplayerTicketTooltip panel = go.AddComponent<MultiplayerTicketTooltip>();
+        panel.resouerceTitle = Label("Title", go.transform);
+        panel.descriptionLabel = Label("Description", go.transform);
+        go.SetActive(true);
+        SpecialResourceTooltipButton button = Button<SpecialResourceTooltipButton>("Ticket", canvas, panel);
+        button.resourceType = ResourceTypes.TOKEN_MULTIPLAYER_GOLD;
+        button.descriptionKey = "MULTIPLAYER_TICKET_DESC";
+
+        EventSystem.Press(button.gameObject);
+        Engine.Advance(0.5f);
+        Assert.Equal("Gold ticket", panel.resouerceTitle.text);
+        Assert.Equal("Spend a Gold ticket to enter a multiplayer event.", panel.descriptionLabel.text);
+    }
+
+    [Fact]
+    public void SpecialResourcePanelTakesTheIconColour()
+    {
+        GameObject canvas = Canvas();
+        GameObject managerGo = new GameObject("ResourcesManager");
+        managerGo.SetActive(false);
+        FENLAREXResourcesManager manager = managerGo.AddComponent<FENLAREXResourcesManager>();
+        manager.resourcesDefinition = ScriptableObject.CreateInstance<ResourcesDefinition>();
+        FENLAREXResourcesIcons icon = new FENLAREXResourcesIcons();
+        icon.type = ResourceTypes.TOKEN_CHALLENGE_GOLD;
+        icon.color = Color.yellow;
+        manager.resourcesDefinition.icons = new FENLAREXResourcesIcons[] { icon };
+        managerGo.SetActive(true);
+        GameObject go = UI("SpecialTooltip", canvas.transform);
+        SpecialResouerceTooltip panel = go.AddComponent<SpecialResouerceTooltip>();
+        panel.resouerceTitle = Label("Title", go.transform);
+        panel.descriptionLabel = Label("Description", go.transform);
+        go.SetActive(true);
+        SpecialResourceTooltipButton button = Button<SpecialResourceTooltipButton>("Token", canvas, panel);
+        button.resourceType = ResourceTypes.TOKEN_CHALLENGE_GOLD;
+        button.descriptionKey = "CHALLENGE_TOKEN_DESC";
+
+        EventSystem.Press(button.gameObject);
+        Engine.Advance(0.5f);
+        Assert.Equal("Gold challenge token", panel.resouerceTitle.text);
+        Assert.Equal(Color.yellow, panel.resouerceTitle.color);
+        Assert.Equal("Won in challenges.", panel.descriptionLabel.text);
+    }
+
+    [Fact]
+    public void SkillPanelShowsTheLevelsValueAndThePassiveTag()
+    {
+        GameObject canvas = Canvas();
+        GameObject go = UI("SkillTooltip", canvas.transform);
+        SkillTooltip panel = go.AddComponent<SkillTooltip>();
+        panel.title = Label("Title", go.transform);
+        panel.descr = Label("Description", go.transform);
+        go.SetActive(true);
+        PassiveSkillSO skill = ScriptableObject.CreateInstance<PassiveSkillSO>();
+        skill.nameKey = "SKILL_IRON_SKIN";
+        skill.descriptionKey = "SKILL_IRON_SKIN_DESC";
+        skill.valuesPerLevel = new float[] { 5f, 8f };
+        SkillTooltipButton button = Button<SkillTooltipButton>("Skill", canvas, panel);
+        button.Initialize(skill, 1);
+
+        EventSystem.Press(button.gameObject);
+        Engine.Advance(0.5f);
+        Assert.Equal("Iron skin", panel.title.text);
+        Assert.Equal("Takes 8% less damagePassive skill", panel.descr.text);
+    }
+
+    [Fact]
+    public void SubscriptionPanelClosesAtOnceOnAMousePress()
+    {
+        GameObject canvas = Canvas();
+        SuscriptionDescriptionTooltip panel = DescriptionPanel<SuscriptionDescriptionTooltip>(canvas);
+        GeneralTitleAndDescriptionTooltipButton button = Button<GeneralTitleAndDescriptionTooltipButton>("Vip", canvas, panel);
+        button.descriptionKey = "_NEW";
+
+        EventSystem.Press(button.gameObject);
+        Engine.Advance(0.5f);
+        Assert.Equal("New", panel.descriptionLabel.text);
+
+        Input.PressMouseButton(0);
+        Engine.Frame(0.1f);
+        Assert.False(panel.gameObject.activeSelf);
+    }
+}
