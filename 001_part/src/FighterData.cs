@@ -610,7 +610,7 @@ public class FighterData
     {
         // Training only decays while there is training left and a deadline is set.
         // DateTime.MinValue means no deadline.
-        return training > 0&& GetTrainingLostDate() != DateTime.MinValue;
+        return training > 0&& trainingLostDate != DateTime.MinValue;
     }
 
     public void SetTrainingLostDate(DateTime _newDate)
