@@ -21,7 +21,7 @@ public class ScreenPrinter
 
     private void OnSoundPlayed(AudioSource _source)
     {
-        string clip = _source.clip != null ? _source.clip.name : "(no clip)";
+        string clip = _source.lastPlayedClip != null ? _source.lastPlayedClip.name : "(no clip)";
         string group = _source.outputAudioMixerGroup != null ? _source.outputAudioMixerGroup.name : "-";
         sounds.Add(clip + " [" + group + "]");
     }
@@ -73,6 +73,15 @@ public class ScreenPrinter
             orbs.Add(OrbManager.GetKey(orb.orbColor, orb.orbSize) + " " + orb.quantity);
         }
         output.WriteLine("Orbs: " + string.Join(", ", orbs));
+        List<string> campaigns = new List<string>();
+        foreach (CampaignData campaign in GameFSM.gameData.campaigns)
+        {
+            if (campaign.IsActive)
+            {
+                campaigns.Add(campaign.CampaignName + " [" + campaign.GroupName + "]");
+            }
+        }
+        output.WriteLine("Campaigns: " + (campaigns.Count > 0 ? string.Join(", ", campaigns) : "none"));
         foreach (Task<TaskTypes> task in GameFSM.gameData.tasks)
         {
             output.WriteLine("Task: " + task.type + " " + task.GetTarget().name + ", " + Task<TaskTypes>.GetFormatedDate(task.GetRemainingSeconds()) + " left" + (task.status == Status.PAUSED ? " (paused)" : string.Empty));

@@ -93,4 +93,20 @@ public class CampaignTests : GameTest
         Assert.InRange(drawn[0], 160, 240);
         Assert.Equal(0, drawn[1]);
     }
+
+    [Fact]
+    public void TheCityStartShowsTheRunningCampaignsAndTheNextStartKeepsTheirGroups()
+    {
+        System.IO.StringWriter first = new System.IO.StringWriter();
+        StartSession(first);
+        Assert.Contains("Arena herald [Herald ", first.ToString());
+        GameFSM.gameData.campaigns.Find(d => d.CampaignId == "arena-herald").m_groupName = "held";
+        SaveGameManager.Instance.SaveGame();
+
+        Engine.Reset();
+        System.IO.StringWriter second = new System.IO.StringWriter();
+        StartSession(second);
+
+        Assert.Contains("Arena herald [held]", second.ToString());
+    }
 }

@@ -27,6 +27,11 @@ public class GameData
     /// </summary>
     public List<BuildingData> buildings = new List<BuildingData>();
 
+    /// <summary>
+    /// The user's live-ops campaign records, kept by CampaignManager.
+    /// </summary>
+    public List<CampaignData> campaigns = new List<CampaignData>();
+
     public Inventory<EquipableItemData> armory = new Inventory<EquipableItemData>();
     public Inventory<ConsumableItemData> inventoryConsumable = new Inventory<ConsumableItemData>();
 

@@ -34,10 +34,12 @@ public class GameFSM : MonoBehaviour
     }
 
     /// <summary>
-    /// The city scene has loaded: its buildings are placed and its listeners told.
+    /// The city scene has loaded: the running campaigns are assigned, the buildings are placed and
+    /// its listeners told.
     /// </summary>
     void Start()
     {
+        CampaignManager.RefreshCampaigns(TimeManager.Instance.GetServerTime(), gameData.campaigns);
         CityManager.Instance.LoadCity();
         if (SceneInitialized != null)
         {
