@@ -22,6 +22,10 @@ public static class Program
         {
             session.Run(line);
         }
+        if (!session.Quit)
+        {
+            session.End();
+        }
         return 0;
     }
 }

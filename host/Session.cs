@@ -37,6 +37,15 @@ public class Session
     }
 
     /// <summary>
+    /// The application quits, as Unity tells the game: it keeps its save.
+    /// </summary>
+    public void End()
+    {
+        Quit = true;
+        Engine.Quit();
+    }
+
+    /// <summary>
     /// Runs one command and prints the screen. Commands: tap NAME, key KEYCODE, back, wait
     /// SECONDS, quit, help.
     /// </summary>
@@ -85,9 +94,7 @@ public class Session
                 Engine.Advance(seconds, FrameStep);
                 break;
             case "quit":
-                // Unity would tell the game it quits; the game keeps its save.
-                SaveGameManager.Instance.SaveGame();
-                Quit = true;
+                End();
                 return;
             case "help":
                 output.WriteLine("Commands: tap NAME | key KEYCODE (Escape, Alpha1, Alpha2, ...) | back | wait SECONDS | quit");

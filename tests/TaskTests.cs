@@ -95,4 +95,20 @@ public class TaskTests : GameTest
         Assert.Contains("[Headquarters] Headquarters, level 2", output.ToString());
         Assert.Empty(GameFSM.gameData.tasks);
     }
+
+    [Fact]
+    public void GameTimeWaitedBeforeARestartIsNotLost()
+    {
+        Session session = StartSession(new StringWriter());
+        Building headquarters = (Building)CityManager.Instance.GetEntity("Headquarters");
+        headquarters.UpgradeBuilding(1, false);
+        session.Run("wait 20");
+        double remaining = TaskManager<TaskTypes>.Instance.GetActiveTasks(headquarters)[0].GetRemainingSeconds();
+        session.Run("quit");
+
+        StartSession(new StringWriter());
+        headquarters = (Building)CityManager.Instance.GetEntity("Headquarters");
+
+        Assert.InRange(TaskManager<TaskTypes>.Instance.GetActiveTasks(headquarters)[0].GetRemainingSeconds(), remaining - 1, remaining);
+    }
 }

@@ -23,6 +23,11 @@ public class SaveGameManager : MonoBehaviour
         LoadGame();
     }
 
+    void OnApplicationQuit()
+    {
+        SaveGame();
+    }
+
     public void SaveGame()
     {
         File.WriteAllText(GetPath(USER_FILE), JsonUtility.ToJson(GameFSM.userSaveGame));

@@ -104,6 +104,23 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// The application quits: OnApplicationQuit runs on every live behaviour, then every object is destroyed as
+        /// by Reset.
+        /// </summary>
+        public static void Quit()
+        {
+            MonoBehaviour[] behaviours = s_behaviours.ToArray();
+            for (int i = 0; i < behaviours.Length; i++)
+            {
+                if (!behaviours[i].m_destroyed)
+                {
+                    Messages.Send(behaviours[i], "OnApplicationQuit");
+                }
+            }
+            Reset();
+        }
+
+        /// <summary>
         /// For tests: destroys every live object at once (OnDisable/OnDestroy run) and clears coroutines, invokes, time,
         /// input, registered resources and the PlayerPrefs held in memory (the file stays). The paths set on
         /// Application and Debug.Quiet are kept.
