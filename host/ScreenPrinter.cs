@@ -57,8 +57,14 @@ public class ScreenPrinter
             Building building = entity as Building;
             if (building != null)
             {
-                output.WriteLine("  [" + building.name + "] " + RebornLocalization.Get(building.nameKey) + ", level " + building.GetLevel());
+                ProductionBuilding production = building as ProductionBuilding;
+                string stored = production != null ? ", stores " + production.GetStoredResources() + " " + production.resource : string.Empty;
+                output.WriteLine("  [" + building.name + "] " + RebornLocalization.Get(building.nameKey) + ", level " + building.GetLevel() + stored);
             }
+        }
+        foreach (CityFighter fighter in CityManager.Instance.fighterEntities)
+        {
+            output.WriteLine("  Gladiator " + fighter.name + ": level " + fighter.GetLevel(true) + ", rank " + fighter.GetRank(true) + ", health " + Mathf.FloorToInt(fighter.GetHealthProgress() * 100f) + "%, training " + fighter.Data.training + ", power " + fighter.Data.power + ", " + (fighter.IsIdle() ? "idle" : fighter.GetCurrentAction().ToString()));
         }
         List<string> resources = new List<string>();
         foreach (FENLAREXResourcesCollection resource in GameFSM.gameData.resources)

@@ -4,8 +4,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The city: it starts for a new user and loads back from the save, buildings upgrade through
-/// UPGRADE tasks, and capacities and item slots follow the levels.
+/// The city: it starts for a new user and loads back from the save, mines produce and are
+/// collected within the capacity, buildings upgrade through UPGRADE tasks, capacities and item
+/// slots follow the levels, and statues are built, give their bonus and are claimed back.
 /// </summary>
 public class CityTests : GameTest
 {
@@ -37,33 +38,55 @@ public class CityTests : GameTest
         Restart(output);
         Assert.Contains("GOLD 321/650", output.ToString());
         Assert.Contains("Task: UPGRADE Headquarters", output.ToString());
-        Assert.Equal(5, CityManager.Instance.entities.Count);
+        Assert.Equal(7, CityManager.Instance.entities.Count);
     }
 
     [Fact]
-    public void UpgradeIsPaidRunsAsATaskAndRaisesTheLevel()
+    public void MineProducesStaysFullAcrossARestartAndATapCollectsWhatFits()
     {
         StringWriter output = new StringWriter();
         Session session = StartSession(output);
-        Building headquarters = Find("Headquarters");
+        session.Run("wait 101");
+        session.Run("quit");
+        session = Restart(output = new StringWriter());
+        session.Run("wait 1");
+        Assert.Contains("[GoldMine] Gold mine, level 1, stores 100 GOLD", output.ToString());
+
+        session.Run("tap GoldMine");
+        Assert.Contains("GOLD 600/650", output.ToString());
+        session.Run("wait 101");
+        session.Run("tap GoldMine");
+        Assert.Contains("GOLD 650/650", output.ToString());
+        Assert.Equal(50, ((ProductionBuilding)Find("GoldMine")).GetStoredResources());
+    }
+
+    [Fact]
+    public void UpgradeIsPaidStopsProductionAndRaisesTheLevel()
+    {
+        StringWriter output = new StringWriter();
+        Session session = StartSession(output);
+        ProductionBuilding mine = (ProductionBuilding)Find("GoldMine");
+        session.Run("wait 10");
         bool paid = false;
 
-        CityManager.Instance.TryToUpgradeBuilding(headquarters, headquarters.GetLevelCosts(1), null, (p, hard) => paid = p);
+        CityManager.Instance.TryToUpgradeBuilding(mine, mine.GetLevelCosts(1), null, (p, hard) => paid = p);
         Assert.True(paid);
-        headquarters.UpgradeBuilding(headquarters.GetLevel(), false);
-        Assert.Equal(200, FENLAREXResourcesManager.Instance.GetResource(ResourceTypes.GOLD));
-        Assert.True(headquarters.IsUpgradeActive());
+        mine.UpgradeBuilding(mine.GetLevel(), false);
+        Assert.Equal(300, FENLAREXResourcesManager.Instance.GetResource(ResourceTypes.GOLD));
+        Assert.Equal(0, mine.GetStoredResources());
+        Assert.False(TaskManager<TaskTypes>.Instance.HasTaskType(mine, TaskTypes.PRODUCTION));
 
-        // Short of gold: nothing is taken.
-        CityManager.Instance.TryToUpgradeBuilding(headquarters, headquarters.GetLevelCosts(2), null, (p, hard) => paid = p);
+        // Short of gold and wood: nothing is taken.
+        CityManager.Instance.TryToUpgradeBuilding(mine, mine.GetLevelCosts(2), null, (p, hard) => paid = p);
         Assert.False(paid);
-        Assert.Equal(200, FENLAREXResourcesManager.Instance.GetResource(ResourceTypes.GOLD));
+        Assert.Equal(300, FENLAREXResourcesManager.Instance.GetResource(ResourceTypes.GOLD));
 
-        session.Run("wait 29");
-        Assert.Equal(1, headquarters.GetLevel());
+        session.Run("wait 19");
+        Assert.Equal(1, mine.GetLevel());
         session.Run("wait 2");
-        Assert.Contains("[Headquarters] Headquarters, level 2", output.ToString());
-        Assert.False(headquarters.IsUpgradeActive());
+        Assert.Contains("[GoldMine] Gold mine, level 2", output.ToString());
+        session.Run("wait 10");
+        Assert.InRange(mine.GetStoredResources(), 19, 21);
 
         // Finished at once with hard coins.
         Building warehouse = Find("Warehouse");
@@ -91,5 +114,34 @@ public class CityTests : GameTest
         Restart(output).Run("wait 1");
         Assert.Equal(14, GameFSM.gameData.armory.standardInventory.Count);
         Assert.Equal(8, GameFSM.gameData.inventoryConsumable.standardInventory.Count);
+    }
+
+    [Fact]
+    public void StatueCostsAnOrbRaisesTheNearbyMineAndIsClaimedBack()
+    {
+        StringWriter output = new StringWriter();
+        Session session = StartSession(output);
+        session.Run("wait 1");
+        ProductionBuilding mine = (ProductionBuilding)Find("GoldMine");
+        SculptorStatue prefab = ((Sculptor)Find("Sculptor")).GetStatue(OrbManager.OrbColor.RED, OrbManager.OrbSize.SMALL);
+        CityManager.Instance.PlaceTempBuilding(prefab);
+        SculptorStatue statue = (SculptorStatue)Find("RedSmallStatue");
+        statue.transform.position = new Vector3(6f, 0f, 4f);
+        GameFSM.gameData.AddSculptorStatueBonus(new BonusData(statue.GetId(), statue.bonusType, 3), statue.bonusIsGlobal);
+
+        statue.UpgradeBuilding();
+        Assert.Equal(0, OrbManager.Instance.GetOrbs(OrbManager.OrbColor.RED, OrbManager.OrbSize.SMALL));
+        Assert.True(statue.IsUpgradeActive());
+        session.Run("wait 11");
+        Assert.Equal(1, statue.GetLevel());
+        Assert.Equal(4500, mine.GetProductionRatioInHours());
+
+        statue.ClaimStatue();
+        session.Run("wait 1");
+        Assert.Equal(3600, mine.GetProductionRatioInHours());
+        Assert.Null(CityManager.Instance.GetEntity("RedSmallStatue"));
+        Restart(output);
+        Assert.Equal(1, OrbManager.Instance.GetOrbs(OrbManager.OrbColor.RED, OrbManager.OrbSize.MEDIUM));
+        Assert.Null(CityManager.Instance.GetEntity("RedSmallStatue"));
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Reborn.TaskManaging;
 
 /// <summary>
@@ -9,7 +10,7 @@ using Reborn.TaskManaging;
 /// the task completes. Statue bonuses registered on it change what GetBonus reports. The model of
 /// the current level is a child of meshTransform.
 /// </summary>
-public class Building : BaseBuilding
+public class Building : BaseBuilding, IPointerClickHandler
 {
     /// <summary>
     /// The look of one level.
@@ -50,6 +51,7 @@ public class Building : BaseBuilding
     /// </summary>
     public BuildingData BuildingData { get; set; }
 
+    private BonusData.Group bonuses = new BonusData.Group();
     private GameObject model;
     private GameObject scaffolds;
 
@@ -130,11 +132,13 @@ public class Building : BaseBuilding
     }
 
     /// <summary>
-    /// Seconds to go from _level to the next one.
+    /// Seconds to go from _level to the next one, shortened by the BUILD_TIME bonus.
     /// </summary>
     public float GetTimeCostInSeconds(int _level)
     {
-        return buildTaskProperty.levels[_level].timeInSeconds;
+        float factor;
+        GetBonus(BonusTypes.BUILD_TIME, true, false, out factor);
+        return buildTaskProperty.levels[_level].timeInSeconds * factor;
     }
 
     /// <summary>
@@ -188,6 +192,7 @@ public class Building : BaseBuilding
             scaffolds = null;
         }
         InstantiateModel(GetLevel());
+        CityManager.Instance.RefreshStatues();
         CityManager.Instance.Save();
     }
 
@@ -276,9 +281,59 @@ public class Building : BaseBuilding
     }
 
     /// <summary>
+    /// Adds the statue's bonus to this building. True only when it was not registered yet.
+    /// </summary>
+    public virtual bool RegisterBonus(SculptorStatue _statue)
+    {
+        BonusData bonus = _statue.GetStatueBonusData();
+        return bonus != null && bonuses.RegisterBonus(bonus);
+    }
+
+    public virtual void ClearBonus(SculptorStatue _statue)
+    {
+        bonuses.RemoveBonus(_statue.GetStatueBonusData());
+    }
+
+    /// <summary>
     /// Recomputes the running tasks after a bonus change; the buildings that run tasks override it.
     /// </summary>
     public virtual void RefreshActions()
     {
+    }
+
+    /// <summary>
+    /// Whether a bonus of that type applies, and its value: the sum of the registered statues'
+    /// values, plus the global ones with _withGlobal. An additive bonus is that sum (0.2 for +20 %);
+    /// the others are a factor (0.2 gives 0.8, e.g. of a time). With no bonus the value is 0 or 1.
+    /// </summary>
+    public bool GetBonus(BonusTypes _type, bool _withGlobal, bool _additive, out float _value)
+    {
+        float total = 0f;
+        List<string> statueIds = bonuses.GetBuildingsIds(_type);
+        if (statueIds != null)
+        {
+            foreach (string id in statueIds)
+            {
+                BonusData bonus = GameFSM.gameData.GetStatueBonusData(id);
+                if (bonus != null)
+                {
+                    total += bonus.cachedValue;
+                }
+            }
+        }
+        if (_withGlobal)
+        {
+            total += GameFSM.gameData.GetGlobalAccumulatedBonus(_type, true, this);
+        }
+        _value = _additive ? total : 1f - total;
+        return total != 0f;
+    }
+
+    /// <summary>
+    /// A tap on the building goes to the city.
+    /// </summary>
+    public void OnPointerClick(PointerEventData _eventData)
+    {
+        CityManager.Instance.OnBuildingTapped(this);
     }
 }

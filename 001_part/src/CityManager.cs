@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using UnityEngine;
 using Reborn.TaskManaging;
 
@@ -10,6 +11,7 @@ using Reborn.TaskManaging;
 public class CityManager : MonoBehaviour
 {
     private static readonly string BUILDINGS_PATH = "Buildings/";
+    private static readonly string NEW_USER_FIGHTERS_PATH = "Fighters/NewUserFighters";
 
     public static CityManager Instance;
 
@@ -31,6 +33,16 @@ public class CityManager : MonoBehaviour
     public FENLAREXResourcesCollection[] baseCapacity;
 
     public List<AbstractEntity> entities = new List<AbstractEntity>();
+    /// <summary>
+    /// The user's gladiators.
+    /// </summary>
+    public List<CityFighter> fighterEntities = new List<CityFighter>();
+    /// <summary>
+    /// Gladiator models shown in the city (the training buildings count theirs).
+    /// </summary>
+    public int gladiatorsAlive;
+
+    public event Action<FighterData> OnGladiatorSold;
 
     void Awake()
     {
@@ -38,7 +50,8 @@ public class CityManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Builds the saved city, or the starting layout at level 1 for a new one.
+    /// Builds the saved city and gladiators, or the starting layout at level 1 and the first
+    /// gladiators for a new user.
     /// </summary>
     public void LoadCity()
     {
@@ -49,10 +62,19 @@ public class CityManager : MonoBehaviour
                 GameFSM.gameData.buildings.Add(new BuildingData(special.positioToBuild.position, 1, special.building.name));
             }
         }
+        if (string.IsNullOrEmpty(GameFSM.gameData.fighters))
+        {
+            GameFSM.gameData.fighters = Resources.Load<TextAsset>(NEW_USER_FIGHTERS_PATH).text;
+        }
+        foreach (FighterData data in JsonConvert.DeserializeObject<List<FighterData>>(GameFSM.gameData.fighters))
+        {
+            CreateFighter(data);
+        }
         foreach (BuildingData data in GameFSM.gameData.buildings)
         {
             CreateBuilding(Resources.Load<Building>(BUILDINGS_PATH + data.prefabName), data);
         }
+        RefreshStatues();
         Save();
     }
 
@@ -70,6 +92,25 @@ public class CityManager : MonoBehaviour
         return building;
     }
 
+    /// <summary>
+    /// Adds a gladiator: its model, named after it, with its stats worked out.
+    /// </summary>
+    private void CreateFighter(FighterData _data)
+    {
+        CityFighter fighter = Instantiate(Resources.Load<CityFighter>(_data.visualPrefab));
+        fighter.name = _data.name;
+        fighter.Initialize(_data);
+        fighter.GetComponent<FighterCityController>().Initialize();
+        fighter.RefreshStats();
+        fighterEntities.Add(fighter);
+        fighter.gameObject.SetActive(true);
+    }
+
+    public List<CityFighter> GetAllFighters()
+    {
+        return fighterEntities;
+    }
+
     private string GetNewId(string _prefabName)
     {
         string id = _prefabName;
@@ -80,9 +121,13 @@ public class CityManager : MonoBehaviour
         return id;
     }
 
+    /// <summary>
+    /// The building or gladiator with that id, or null.
+    /// </summary>
     public AbstractEntity GetEntity(string _id)
     {
-        return entities.Find(e => e.GetId() == _id);
+        AbstractEntity entity = entities.Find(e => e.GetId() == _id);
+        return entity != null ? entity : fighterEntities.Find(f => f.GetId() == _id);
     }
 
     public List<BaseBuilding> GetEntitiesOfType<T>() where T : BaseBuilding
@@ -187,6 +232,23 @@ public class CityManager : MonoBehaviour
         return 0;
     }
 
+    /// <summary>
+    /// What the city's production buildings of that resource make in an hour.
+    /// </summary>
+    public static int GetCityBaseProduction(ResourceTypes _type)
+    {
+        int total = 0;
+        foreach (BaseBuilding building in Instance.GetEntitiesOfType<ProductionBuilding>())
+        {
+            ProductionBuilding production = (ProductionBuilding)building;
+            if (production.resource == _type)
+            {
+                total += production.GetProductionRatioInHours();
+            }
+        }
+        return total;
+    }
+
     public static int GetHqLevel()
     {
         Building headquarters = Instance.FindBuilding(UniqueBuildingTypes.HEADQUARTERS);
@@ -199,10 +261,40 @@ public class CityManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Writes the placed buildings into the game data and saves the game.
+    /// The statues work out again which buildings their bonus reaches.
+    /// </summary>
+    public void RefreshStatues()
+    {
+        foreach (BaseBuilding statue in GetEntitiesOfType<SculptorStatue>())
+        {
+            ((SculptorStatue)statue).RefreshBonus();
+        }
+    }
+
+    /// <summary>
+    /// A tap on a production building collects what it stores.
+    /// </summary>
+    public void OnBuildingTapped(Building _building)
+    {
+        ProductionBuilding production = _building as ProductionBuilding;
+        if (production != null)
+        {
+            production.CollectResources("City");
+            Save();
+        }
+    }
+
+    void OnApplicationQuit()
+    {
+        Save();
+    }
+
+    /// <summary>
+    /// Writes the placed buildings and the gladiators into the game data and saves the game.
     /// </summary>
     public void Save()
     {
+        GameFSM.gameData.fighters = JsonConvert.SerializeObject(fighterEntities.ConvertAll(f => f.Data));
         GameFSM.gameData.buildings.Clear();
         foreach (BaseBuilding entity in GetEntitiesOfType<Building>())
         {

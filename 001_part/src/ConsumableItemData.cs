@@ -6,4 +6,7 @@ using System;
 [Serializable]
 public class ConsumableItemData : GenericItemData
 {
+    public ConsumableItemData(string _objPath) : base(_objPath)
+    {
+    }
 }

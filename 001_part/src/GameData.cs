@@ -35,6 +35,28 @@ public class GameData
     public Inventory<EquipableItemData> armory = new Inventory<EquipableItemData>();
     public Inventory<ConsumableItemData> inventoryConsumable = new Inventory<ConsumableItemData>();
 
+    /// <summary>
+    /// The gladiators as a JSON array of FighterData in its own (Newtonsoft) form, which keeps the
+    /// dictionaries and dates JsonUtility skips. CityManager writes it; empty for a new user.
+    /// </summary>
+    public string fighters;
+
+    /// <summary>
+    /// The bonus of every statue in the city; its buildingId is the statue's id.
+    /// </summary>
+    public List<BonusData> statueBonuses = new List<BonusData>();
+
+    /// <summary>
+    /// Ids of the statues whose bonus reaches the whole city.
+    /// </summary>
+    public List<string> globalStatueIds = new List<string>();
+
+    /// <summary>
+    /// Bonuses that come from the player's status (a VIP subscription), not from statues.
+    /// </summary>
+    [NonSerialized]
+    public List<GeneralBonusData> generalBonuses = new List<GeneralBonusData>();
+
     public void AddArmorySlots(int _count)
     {
         armory.AddSlots(_count);
@@ -43,5 +65,88 @@ public class GameData
     public void AddConsumableSlots(int _count)
     {
         inventoryConsumable.AddSlots(_count);
+    }
+
+    /// <summary>
+    /// That status bonus of that type, or null when the player has none.
+    /// </summary>
+    public GeneralBonusData GetGeneralBonus(GeneralBonusReason _reason, BonusTypes _type)
+    {
+        return generalBonuses.Find(b => b.bonusReason == _reason && b.bonusType == _type);
+    }
+
+    public void RemoveConsumableItem(ConsumableItemData _item)
+    {
+        inventoryConsumable.RemoveItem(_item);
+    }
+
+    /// <summary>
+    /// A gladiator was renamed: the save keeps the new name.
+    /// </summary>
+    public void SetFightersName()
+    {
+        CityManager.Instance.Save();
+    }
+
+    /// <summary>
+    /// Each stat's global bonus as a fraction of it (0.1 is +10 %): the global FIGHTER_STATS
+    /// statues raise every stat.
+    /// </summary>
+    public Dictionary<StatType, float> GetGlobalAccumulatedStatsBonus(FighterStats _stats)
+    {
+        Dictionary<StatType, float> bonus = new Dictionary<StatType, float>();
+        foreach (FighterStats.StatEntry entry in _stats.stats)
+        {
+            bonus[entry.statType] = GetGlobalAccumulatedBonus(BonusTypes.FIGHTER_STATS, true, null);
+        }
+        return bonus;
+    }
+
+    /// <summary>
+    /// Keeps the bonus of a statue being built; a global one reaches every building.
+    /// </summary>
+    public void AddSculptorStatueBonus(BonusData _bonus, bool _global)
+    {
+        statueBonuses.Add(_bonus);
+        if (_global)
+        {
+            globalStatueIds.Add(_bonus.buildingId);
+        }
+    }
+
+    /// <summary>
+    /// The bonus of that statue, or null when it has none.
+    /// </summary>
+    public BonusData GetStatueBonusData(string _statueId)
+    {
+        return statueBonuses.Find(b => b.buildingId == _statueId);
+    }
+
+    public void RemoveSculptorStatueBonus(BonusData _bonus)
+    {
+        statueBonuses.RemoveAll(b => b.bonusId == _bonus.bonusId);
+    }
+
+    public void RemoveGlobalStatueBonus(BonusData _bonus)
+    {
+        globalStatueIds.Remove(_bonus.buildingId);
+    }
+
+    /// <summary>
+    /// The summed value of the global statue bonuses of that type: as an increment when _additive
+    /// (0.15 for +15 %), else as a factor (0.85). They reach every building alike.
+    /// </summary>
+    public float GetGlobalAccumulatedBonus(BonusTypes _type, bool _additive, Building _building)
+    {
+        float total = 0f;
+        foreach (string id in globalStatueIds)
+        {
+            BonusData bonus = GetStatueBonusData(id);
+            if (bonus != null && bonus.bonusType == _type)
+            {
+                total += bonus.cachedValue;
+            }
+        }
+        return _additive ? total : 1f - total;
     }
 }

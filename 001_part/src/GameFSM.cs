@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Reborn;
 
 /// <summary>
 /// The game's flow: it holds the user's save and data, and starts the city scene.
@@ -28,9 +29,51 @@ public class GameFSM : MonoBehaviour
     /// </summary>
     public bool isSpectator;
 
+    /// <summary>
+    /// True while the game's bootstrap runs; gladiators lose no training meanwhile.
+    /// </summary>
+    public bool InitBoostrapRunning;
+
+    /// <summary>
+    /// Which scene the game is in: the city, the world map or a combat.
+    /// </summary>
+    public FSM fsm = new FSM();
+    public FSM.FSMState cityState = new FSM.FSMState("City");
+    public FSM.FSMState mapState = new FSM.FSMState("Map");
+    public FSM.FSMState combatState = new FSM.FSMState("Combat");
+
     void Awake()
     {
         Instance = this;
+    }
+
+    /// <summary>
+    /// No tutorial runs in this build of the city.
+    /// </summary>
+    public bool IsTutorialActive()
+    {
+        return false;
+    }
+
+    /// <summary>
+    /// Scene changes are immediate here, so no transition is ever running.
+    /// </summary>
+    public bool IsTransitionAcitve()
+    {
+        return false;
+    }
+
+    /// <summary>
+    /// Back to the city of _user (the player's own when null), the one scene this build loads;
+    /// _onLoaded runs once it is there.
+    /// </summary>
+    public void GoToCityScene(UserInfo _user, Action _onLoaded)
+    {
+        fsm.ChangeState(cityState);
+        if (_onLoaded != null)
+        {
+            _onLoaded();
+        }
     }
 
     /// <summary>
@@ -39,6 +82,7 @@ public class GameFSM : MonoBehaviour
     /// </summary>
     void Start()
     {
+        fsm.ChangeState(cityState);
         CampaignManager.RefreshCampaigns(TimeManager.Instance.GetServerTime(), gameData.campaigns);
         CityManager.Instance.LoadCity();
         if (SceneInitialized != null)

@@ -11,4 +11,13 @@ public class GenericItemData
     /// Resources path of the item's definition prefab.
     /// </summary>
     public string objPath;
+
+    /// <summary>
+    /// A new item of that definition, with a new id.
+    /// </summary>
+    public GenericItemData(string _objPath)
+    {
+        id = Guid.NewGuid().ToString();
+        objPath = _objPath;
+    }
 }

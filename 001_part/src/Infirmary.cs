@@ -66,7 +66,7 @@ public class Infirmary : ActionBuilding
 			actionError.errorMsg = RebornLocalization.Get("_UPGRADE_INFIRMARY_TO_HEAL_MORE_GLADIATORS");
 		}
 
-		if (_showErrors)
+		if (_showErrors && !actionError.canDoAction)
 		{
 			ErrorMessageManager.Instance.ShowError(actionError.errorMsg, true);
 		}
@@ -153,7 +153,8 @@ public class Infirmary : ActionBuilding
                     false,
                     this);
 
-        _taskBar.GetComponent<FENLAREXProgressBar>().InitBar(this, task);
+        if (_taskBar != null)
+            _taskBar.GetComponent<FENLAREXProgressBar>().InitBar(this, task);
 
         // EVENT DDNA HEAL GLADIATOR
         EventTracker.Instance.GladiatorActionDDNA(_gladiator.Data, "gladiatorHeal", EventTracker.ProcessStatus.START, _time, this, _hardCoins, null, new FENLAREXResourcesCollection[] { new FENLAREXResourcesCollection(ResourceTypes.GOLD, _cost.quantity) });

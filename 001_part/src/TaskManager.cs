@@ -20,6 +20,12 @@ public class TaskManager<T> : MonoBehaviour
     /// </summary>
     public event Action<Task<T>> OnManualTask;
 
+    /// <summary>
+    /// Types whose tasks are not completed when their time is up: they wait at full progress (a
+    /// full production building) until cancelled, and the save keeps them.
+    /// </summary>
+    public List<T> keptWhenDone = new List<T>();
+
     private List<Task<T>> Tasks
     {
         get { return GameFSM.gameData.tasks as List<Task<T>>; }
@@ -35,7 +41,7 @@ public class TaskManager<T> : MonoBehaviour
         Task<T>[] tasks = Tasks.ToArray();
         for (int i = 0; i < tasks.Length; i++)
         {
-            if (tasks[i].status == Status.PROGRESS && tasks[i].GetRemainingSeconds() <= 0.0)
+            if (tasks[i].status == Status.PROGRESS && tasks[i].GetRemainingSeconds() <= 0.0 && !keptWhenDone.Contains(tasks[i].type))
             {
                 tasks[i].ChangeStatus(Status.COMPLETED, true);
             }

@@ -297,7 +297,7 @@ public class TrainingBuilding : ActionBuilding
             res.errorMsg = RebornLocalization.Get(res.errorKey, RebornLocalization.Get(nameKey));
         }
 
-        if (_showErrors)
+        if (_showErrors && !res.canDoAction)
         {
             ErrorMessageManager.Instance.ShowError(res.errorMsg);
         }
@@ -418,10 +418,9 @@ public class TrainingBuilding : ActionBuilding
     {
         trainingTaskProperty = this.taskProperty as TrainingTaskProperty;
 
-        FENLAREXResourcesManager.Instance.TrySubstract(_cost, transform);
-
         if(GetActiveActionsInThisBuilding(TaskTypes.TRAINING) < GetMaxGladiatorsHealing())
         {
+            FENLAREXResourcesManager.Instance.TrySubstract(_cost, transform);
             currentGladiator = _gladiator;
 
             bool isLevelingUp = _context == "PROMOTE_WINDOW" && (_gladiator.Data.CanLevelUp() || _gladiator.Data.CanPromote());

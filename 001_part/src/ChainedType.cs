@@ -1,0 +1,10 @@
+/// <summary>
+/// The kind of a chained match.
+/// </summary>
+public enum ChainedType
+{
+    HORDE,
+    SURVIVAL,
+    CHAINED,
+    SEASON
+}
