@@ -31,6 +31,7 @@ public static class Gladiators
         fighters.expModule = experience;
         fighters.expModuleOld = experience;
         _managers.AddComponent<BoosterManager>();
+        _managers.AddComponent<QualitySettingsConfigurator>();
     }
 
     /// <summary>

@@ -12,7 +12,7 @@ public class LocalizationTests : GameTest
         Assert.True(RebornLocalization.Load("English"));
 
         Assert.Equal("Level", RebornLocalization.Get("_LEVEL"));
-        Assert.Equal("Upgrade to level 3", RebornLocalization.Get("UPGRADE_BUILDING_TO_LEVEL", "3"));
+        Assert.Equal("Upgrade Armory to level 3", RebornLocalization.Get("UPGRADE_BUILDING_TO_LEVEL", "Armory", "3"));
         Assert.Equal("NO_SUCH_KEY", RebornLocalization.Get("NO_SUCH_KEY"));
     }
 

@@ -12,6 +12,7 @@ public class CityManager : MonoBehaviour
 {
     private static readonly string BUILDINGS_PATH = "Buildings/";
     private static readonly string NEW_USER_FIGHTERS_PATH = "Fighters/NewUserFighters";
+    private static readonly string FIGHTERS_TO_HIRE_PATH = "Fighters/FightersToHire";
 
     public static CityManager Instance;
 
@@ -37,6 +38,10 @@ public class CityManager : MonoBehaviour
     /// The user's gladiators.
     /// </summary>
     public List<CityFighter> fighterEntities = new List<CityFighter>();
+    /// <summary>
+    /// The gladiators the residence offers for hire.
+    /// </summary>
+    public List<CityFighter> fightersToHire = new List<CityFighter>();
     /// <summary>
     /// Gladiator models shown in the city (the training buildings count theirs).
     /// </summary>
@@ -68,7 +73,11 @@ public class CityManager : MonoBehaviour
         }
         foreach (FighterData data in JsonConvert.DeserializeObject<List<FighterData>>(GameFSM.gameData.fighters))
         {
-            CreateFighter(data);
+            fighterEntities.Add(CreateFighter(data));
+        }
+        foreach (FighterData data in JsonConvert.DeserializeObject<List<FighterData>>(Resources.Load<TextAsset>(FIGHTERS_TO_HIRE_PATH).text))
+        {
+            fightersToHire.Add(CreateFighter(data));
         }
         foreach (BuildingData data in GameFSM.gameData.buildings)
         {
@@ -93,22 +102,35 @@ public class CityManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds a gladiator: its model, named after it, with its stats worked out.
+    /// A gladiator's model, named after it, with its stats worked out.
     /// </summary>
-    private void CreateFighter(FighterData _data)
+    private CityFighter CreateFighter(FighterData _data)
     {
         CityFighter fighter = Instantiate(Resources.Load<CityFighter>(_data.visualPrefab));
         fighter.name = _data.name;
         fighter.Initialize(_data);
         fighter.GetComponent<FighterCityController>().Initialize();
         fighter.RefreshStats();
-        fighterEntities.Add(fighter);
         fighter.gameObject.SetActive(true);
+        return fighter;
     }
 
     public List<CityFighter> GetAllFighters()
     {
         return fighterEntities;
+    }
+
+    /// <summary>
+    /// Empty when the residence has room for one more gladiator, else the localized reason.
+    /// </summary>
+    public string CanHireFighter()
+    {
+        GladiatorResidence residence = (GladiatorResidence)FindBuilding(UniqueBuildingTypes.GLADIATOR_RESIDENCE);
+        if (residence == null || fighterEntities.Count >= residence.GetMaxGladiatorsAllowed())
+        {
+            return RebornLocalization.Get("UPGRADE_RESIDENCE_TO_HIRE_MORE_GLADIATORS");
+        }
+        return string.Empty;
     }
 
     private string GetNewId(string _prefabName)

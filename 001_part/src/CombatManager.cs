@@ -19,9 +19,16 @@ public class CombatManager : MonoBehaviour
     public static event Action<CombatManager> OnCombatStarted;
 
     public GameObject CombatCamera;
-    public NewCombatHud hud;
+    /// <summary>
+    /// The HUD is made anew for each match, as the combat scene is loaded anew.
+    /// </summary>
+    public NewCombatHud hudPrefab;
     public ARFsm arCombat;
     public EndGameWindow endGameWindow;
+    /// <summary>
+    /// The city's UI, hidden while a match is played.
+    /// </summary>
+    public GameObject cityUi;
     public CombatFighter fighterPrefab;
     public Transform playerSide;
     public Transform enemySide;
@@ -39,6 +46,7 @@ public class CombatManager : MonoBehaviour
     /// </summary>
     public MatchSnapshot MatchSnapshot { get; private set; }
 
+    private NewCombatHud hud;
     private MultiplayerEvent baseMatch;
     private MatchResult result;
     private readonly List<CombatFighter> playerFighters = new List<CombatFighter>();
@@ -52,9 +60,10 @@ public class CombatManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts a match of the city's gladiators that have health left. _baseMatch is the event the
-    /// match is played for, or null. In AR the player first places the arena and starts the fight
-    /// from the AR screen; otherwise the intro plays at once.
+    /// Starts a match of the city's idle gladiators that have health left (the ones healing or
+    /// training stay in their building). _baseMatch is the event the match is played for, or null.
+    /// In AR the player first places the arena and starts the fight from the AR screen; otherwise
+    /// the intro plays at once.
     /// </summary>
     public void StartMatch(MatchMode _mode, MultiplayerEvent _baseMatch, bool _inAr)
     {
@@ -72,7 +81,7 @@ public class CombatManager : MonoBehaviour
         MatchSnapshot.playerInfo.name = user.Username;
         foreach (CityFighter fighter in CityManager.Instance.GetAllFighters())
         {
-            if (!fighter.Data.IsDead())
+            if (fighter.IsIdle() && !fighter.Data.IsDead())
             {
                 MatchSnapshot.playerInfo.fighters.Add(fighter.Data.CreateCopy());
             }
@@ -83,6 +92,8 @@ public class CombatManager : MonoBehaviour
         Spawn(MatchSnapshot.enemyInfo, enemySide, enemyFighters);
 
         Fsm.ChangeState(introState);
+        cityUi.SetActive(false);
+        hud = Instantiate(hudPrefab);
         hud.gameObject.SetActive(true);
         if (_inAr)
         {
@@ -290,7 +301,8 @@ public class CombatManager : MonoBehaviour
         }
         playerFighters.Clear();
         enemyFighters.Clear();
-        hud.gameObject.SetActive(false);
+        Destroy(hud.gameObject);
+        cityUi.SetActive(true);
         if (arCombat.gameObject.activeSelf)
         {
             arCombat.Exit();

@@ -1,8 +1,20 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>
-/// A touch area that the player drags on, e.g. to turn a model shown in a window.
+/// An area the player drags (a preview picture); it tells whether a drag is going on.
 /// </summary>
-public class DragButton : MonoBehaviour
+public class DragButton : MonoBehaviour, IBeginDragHandler, IEndDragHandler
 {
+    public bool IsDragging { get; private set; }
+
+    public void OnBeginDrag(PointerEventData _eventData)
+    {
+        IsDragging = true;
+    }
+
+    public void OnEndDrag(PointerEventData _eventData)
+    {
+        IsDragging = false;
+    }
 }

@@ -5,7 +5,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The end of a match: victory or defeat, then each of the player's fighters' results side by
-/// side, then the reveal of the match's event type. Skip shows the end of it all at once; continue leaves the match.
+/// side, then the reveal of the match's event type. Skip shows the end of it all at once; continue
+/// leaves the match.
 /// </summary>
 public class EndGameWindow : FENLAREXWindow
 {

@@ -94,6 +94,15 @@ public class EventTracker : MonoBehaviour
         Send("BuildingActionDDNA", _building.id, _action, _status, _time, _hardCoins, Describe(_costs));
     }
 
+    /// <summary>
+    /// A gladiator's heal, training or level-up at a building, opened or started. The two objects
+    /// are extra details no caller fills.
+    /// </summary>
+    public void GladiatorActionDDNA(FighterData _fighter, string _action, ProcessStatus _status, float _time, Building _building, int _hardCoins, object _detail, FENLAREXResourcesCollection[] _costs, object _extra = null)
+    {
+        Send("GladiatorActionDDNA", _fighter.id, _action, _status, _time, _building.name, _hardCoins, Describe(_costs));
+    }
+
     private static string Describe(FENLAREXResourcesCollection[] _costs)
     {
         string text = string.Empty;

@@ -15,7 +15,7 @@ public class FENLAREXBuyHardButton : MonoBehaviour
     public RebornButton buyHardButton;
     public Text priceText;
     public float secondsPerHardCoin = 60f;
-    public int resourcesPerHardCoin = 10;
+    public int resourcesPerHardCoin = 50;
 
     /// <summary>
     /// The price shown; 0 when there is nothing to pay.

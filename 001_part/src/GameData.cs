@@ -7,6 +7,8 @@ using System.Collections.Generic;
 [Serializable]
 public class GameData
 {
+    private const int MAX_RECOVER_ITEMS = 12;
+
     /// <summary>
     /// Resource amounts, kept by FENLAREXResourcesManager.
     /// </summary>
@@ -57,14 +59,94 @@ public class GameData
     [NonSerialized]
     public List<GeneralBonusData> generalBonuses = new List<GeneralBonusData>();
 
+    /// <summary>
+    /// Items kept over the capacity take the new slots.
+    /// </summary>
     public void AddArmorySlots(int _count)
     {
         armory.AddSlots(_count);
+        foreach (EquipableItemData item in armory.GetAllOverflowItems())
+        {
+            armory.RemoveItem(item);
+            armory.AddItem(item);
+        }
     }
 
     public void AddConsumableSlots(int _count)
     {
         inventoryConsumable.AddSlots(_count);
+        foreach (ConsumableItemData item in inventoryConsumable.GetAllOverflowItems())
+        {
+            inventoryConsumable.RemoveItem(item);
+            inventoryConsumable.AddItem(item);
+        }
+    }
+
+    /// <summary>
+    /// Puts an item the user got in the armory (over the capacity when it is full) as one not seen
+    /// yet; _save saves the game at once.
+    /// </summary>
+    public void AddArmoryItem(EquipableItemData _item, SlotType _slotType, bool _save)
+    {
+        armory.AddItem(_item, _slotType);
+        FENLAREXEquipableItemManager.volatileItems.Add(_item);
+        if (_save)
+        {
+            SaveGameManager.Instance.SaveGame();
+        }
+    }
+
+    /// <summary>
+    /// Sells the item: it leaves the armory and waits among the last 12 sold to be bought back.
+    /// </summary>
+    public void RemoveArmoryItem(string _id)
+    {
+        EquipableItemData item = armory.FindItem(_id);
+        armory.RemoveItem(item);
+        if (armory.recoverItems.Count == MAX_RECOVER_ITEMS)
+        {
+            armory.recoverItems.RemoveAt(0);
+        }
+        armory.recoverItems.Add(item);
+    }
+
+    /// <summary>
+    /// Buys back a sold item; an id that was not sold does nothing.
+    /// </summary>
+    public void RecoverArmoryItem(string _id)
+    {
+        EquipableItemData item = armory.recoverItems.Find(i => i.id == _id);
+        if (item != null)
+        {
+            armory.recoverItems.Remove(item);
+            armory.AddItem(item);
+        }
+    }
+
+    /// <summary>
+    /// Sold items can only be bought back until the armory closes.
+    /// </summary>
+    public void ClearArmoryRecoverItems()
+    {
+        armory.recoverItems.Clear();
+    }
+
+    /// <summary>
+    /// Puts a consumable the user got in the storehouse (over the capacity when it is full);
+    /// _save saves the game at once.
+    /// </summary>
+    public void AddConsumableItem(ConsumableItemData _item, bool _save)
+    {
+        inventoryConsumable.AddItem(_item, SlotType.Generic);
+        if (_save)
+        {
+            SaveGameManager.Instance.SaveGame();
+        }
+    }
+
+    public void ClearConsumableRecoverItems()
+    {
+        inventoryConsumable.recoverItems.Clear();
     }
 
     /// <summary>

@@ -36,7 +36,7 @@ public class GladiatorShopWindows : FENLAREXWindow
             RebornButton packButton = Instantiate(packTemplate);
             packButton.transform.SetParent(packTemplate.transform.parent, false);
             packButton.name = pack.productId;
-            packButton.GetComponentInChildren<Text>().text = RebornLocalization.Get("HARD_COINS_PACK", pack.hardCoins.ToString(), pack.price);
+            packButton.GetComponentInChildren<Text>(true).text = RebornLocalization.Get("HARD_COINS_PACK", pack.hardCoins.ToString(), pack.price);
             HardCoinsPack bought = pack;
             packButton.OnClickEvent += (_source) => Buy(bought);
         }
@@ -44,7 +44,7 @@ public class GladiatorShopWindows : FENLAREXWindow
     }
 
     /// <summary>
-    /// _context says where the player came from, and _hardCoins whether for lack of hard coins;
+    /// _context says where the player came from and _hardCoins whether hard coins were asked for;
     /// both go to the analytics.
     /// </summary>
     public void Open(string _context, bool _hardCoins)

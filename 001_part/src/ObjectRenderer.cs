@@ -64,6 +64,16 @@ public class ObjectRenderer : MonoBehaviour
         return renderTexture;
     }
 
+    /// <summary>
+    /// Renders _instance with the camera a little in front of it at _fov. The set-up name and the
+    /// two light levels choose the framing and lights of the game's preview scenes; this stage has
+    /// one framing and no lights.
+    /// </summary>
+    public Texture OpenInstantiated(GameObject _instance, string _config, int _width, int _height, float _keyLight, float _fillLight, float _fov)
+    {
+        return OpenInstantiated(_instance, new Vector3(0f, 0f, -3f), Vector3.zero, _width, _height, _fov, 0.3f, 1000f, Vector3.zero);
+    }
+
     public void ToggleToneMapoping(bool _toggle)
     {
         ToneMapping = _toggle;
