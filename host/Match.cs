@@ -36,7 +36,7 @@ public static class Match
         combat.enemySide.localPosition = new Vector3(2f, 0f, 0f);
         combat.fighterPrefab = CreateFighterPrefab();
         combat.hudPrefab = CreateHud();
-        combat.arCombat = CreateArCombat();
+        combat.arCombatPrefab = CreateArCombat();
         combat.endGameWindow = CreateEndGameWindow();
         combat.cityUi = menu;
 
@@ -109,7 +109,8 @@ public static class Match
     }
 
     /// <summary>
-    /// The AR combat scene: its state machine, touch controller and operations, with its UI.
+    /// "Match/ArCombat": the AR combat scene's state machine, touch controller and operations, with
+    /// its UI.
     /// </summary>
     private static ARFsm CreateArCombat()
     {
@@ -129,7 +130,7 @@ public static class Match
         ui.arPositionTutorialParent = Label("PositionTutorial", canvas, "Point at the floor").gameObject;
         ui.arScaleTutorialParent = Label("ScaleTutorial", canvas, "Pinch to scale the arena").gameObject;
         fsm.arUi = ui;
-        canvas.SetActive(true);
+        Resources.Register("Match/ArCombat", go);
         return fsm;
     }
 

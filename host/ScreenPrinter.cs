@@ -131,6 +131,11 @@ public class ScreenPrinter
         {
             return "[" + _go.name + "]";
         }
+        Image image = _go.GetComponent<Image>();
+        if (image != null && image.sprite != null && !string.IsNullOrEmpty(image.sprite.name))
+        {
+            return "(icon " + image.sprite.name + ")";
+        }
         return null;
     }
 }

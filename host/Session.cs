@@ -46,8 +46,8 @@ public class Session
     }
 
     /// <summary>
-    /// Runs one command and prints the screen. Commands: tap NAME, key KEYCODE, back, wait
-    /// SECONDS, quit, help.
+    /// Runs one command and prints the screen. Commands: tap NAME, hold NAME, release NAME, key
+    /// KEYCODE, back, wait SECONDS, quit, help. The game quitting (Application.Quit) ends it.
     /// </summary>
     public void Run(string _line)
     {
@@ -69,6 +69,24 @@ public class Session
                     return;
                 }
                 Engine.Frame(FrameStep);
+                break;
+            case "hold":
+            case "release":
+                GameObject pressed = Scene.FindOnScreen(arg);
+                bool hold = parts[0].ToLowerInvariant() == "hold";
+                if (pressed == null || !(hold ? EventSystem.Press(pressed) : EventSystem.Release(pressed)))
+                {
+                    output.WriteLine("Nothing to " + parts[0].ToLowerInvariant() + " named '" + arg + "'.");
+                    return;
+                }
+                if (hold)
+                {
+                    Engine.Advance(0.3f, FrameStep);
+                }
+                else
+                {
+                    Engine.Frame(FrameStep);
+                }
                 break;
             case "key":
                 KeyCode key;
@@ -97,12 +115,16 @@ public class Session
                 End();
                 return;
             case "help":
-                output.WriteLine("Commands: tap NAME | key KEYCODE (Escape, Alpha1, Alpha2, ...) | back | wait SECONDS | quit");
+                output.WriteLine("Commands: tap NAME | hold NAME | release NAME | key KEYCODE (Escape, Alpha1, Alpha2, ...) | back | wait SECONDS | quit");
                 return;
             default:
                 output.WriteLine("Unknown command '" + parts[0] + "'. Type help.");
                 return;
         }
         printer.Print(Scene);
+        if (Application.quitRequested)
+        {
+            End();
+        }
     }
 }

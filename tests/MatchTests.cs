@@ -55,6 +55,9 @@ public class MatchTests : GameTest
         Assert.Equal(206, Gladiator("Marcus").totalExperience);
         Assert.Equal(0.42f, Gladiator("Marcus").normalizedHealth, 2);
         Assert.Contains("[FightButton]", Run("tap ContinueButton"));
+        // The end screen's animations stopped when it closed: the next one keeps its skip button.
+        Run("tap FightButton", "wait 2.3", "tap SurrenderButton");
+        Assert.Contains("[SkipButton]", Run("wait 3"));
     }
 
     [Fact]
@@ -83,9 +86,11 @@ public class MatchTests : GameTest
         Assert.Contains("\"+" + (Gladiator("Marcus").totalExperience - xp) + "\"", screen);
         Assert.Contains("\"" + Mathf.Round((Gladiator("Marcus").normalizedHealth - health) * 100) + "%\"", screen);
 
-        // One round won, then a surrender: the surrendered match is lost, with no XP for it.
+        // One round won, then a surrender with the back key: the surrendered match is lost, with no
+        // XP for it. During the intro the back key does nothing.
         xp = Gladiator("Marcus").totalExperience;
-        screen = Run("tap ContinueButton", "tap RoundsFightButton", "wait 4.5", "tap SurrenderButton", "tap SkipButton");
+        Assert.DoesNotContain("\"Defeat\"", Run("tap ContinueButton", "tap RoundsFightButton", "back"));
+        screen = Run("wait 4.5", "back", "tap SkipButton");
         Assert.Contains("\"Defeat\"", screen);
         Assert.True(Gladiator("Marcus").totalExperience > xp);
     }
@@ -124,6 +129,8 @@ public class MatchTests : GameTest
         Assert.Contains("\"Surrender\"", screen);
         Assert.DoesNotContain("[RecordButton]", screen);
         Assert.Contains("\"Defeat\"", Run("tap ArBackButton"));
+        // The next AR match starts from a new AR screen.
+        Assert.Contains("\"Back\"", Run("tap ContinueButton", "tap ArFightButton"));
     }
 
     [Fact]

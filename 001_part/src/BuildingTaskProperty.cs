@@ -48,12 +48,18 @@ public class BuildingTaskProperty : FENLAREXTaskProperty
     }
 
     /// <summary>
-    /// Whether the building can go from _level to the next one. The top level cannot, and a
-    /// building other than the headquarters cannot rise above the headquarters' level.
+    /// Whether the building can go from _level to the next one. The top level cannot, a building
+    /// being upgraded cannot start another, and a building other than the headquarters cannot rise
+    /// above the headquarters' level.
     /// </summary>
     public virtual bool CanCreateTask(Building _building, int _level, out string _error)
     {
         _error = string.Empty;
+        if (_building.IsUpgradeActive())
+        {
+            _error = RebornLocalization.Get("BUILDING_UPGRADING");
+            return false;
+        }
         if (_level >= levels.Length)
         {
             _error = RebornLocalization.Get("BUILDING_MAX_LEVEL");

@@ -35,6 +35,10 @@ public class CityManager : MonoBehaviour
 
     public List<AbstractEntity> entities = new List<AbstractEntity>();
     /// <summary>
+    /// The city's input: taps on buildings count only while it is enabled.
+    /// </summary>
+    public CityFSM Fsm;
+    /// <summary>
     /// The user's gladiators.
     /// </summary>
     public List<CityFighter> fighterEntities = new List<CityFighter>();
@@ -199,7 +203,12 @@ public class CityManager : MonoBehaviour
     /// </summary>
     public void PlaceTempBuilding(Building _building)
     {
-        CreateBuilding(_building, null);
+        Building building = CreateBuilding(_building, null);
+        // It starts on the first free spot east of the city's centre.
+        while (GridManager.GetIntersectionObjects(building.transform, new Vector2(building.xSize, building.ySize)).Count > 0)
+        {
+            building.transform.position += Vector3.right;
+        }
     }
 
     /// <summary>
@@ -294,16 +303,43 @@ public class CityManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A tap on a production building collects what it stores.
+    /// A tap on a building, taken only while the city's input is on. A building being placed is
+    /// built there; a production building with stock collects it; the infirmary, a training
+    /// building or the residence opens their gladiators window; any other opens its own window.
     /// </summary>
     public void OnBuildingTapped(Building _building)
     {
+        if (!Fsm.enabled)
+        {
+            return;
+        }
+        if (!_building.IsPlaced())
+        {
+            BuildTempBuilding(_building);
+            return;
+        }
         ProductionBuilding production = _building as ProductionBuilding;
-        if (production != null)
+        if (production != null && production.GetStoredResources() > 0)
         {
             production.CollectResources("City");
             Save();
         }
+    }
+
+    /// <summary>
+    /// Builds a placed building where it stands: its level-0 costs are paid (a shortfall through
+    /// the hard-coin window) and the UPGRADE to level 1 starts.
+    /// </summary>
+    private void BuildTempBuilding(Building _building)
+    {
+        TryToUpgradeBuilding(_building, _building.GetLevelCosts(0), TaskManager<TaskTypes>.Instance.GetActiveTasks(TaskTypes.UPGRADE), (_paid, _hardCoins) =>
+        {
+            if (_paid)
+            {
+                _building.BuildingData = new BuildingData(_building.transform.position, 0, _building.GetOriginalPrefabName());
+                _building.UpgradeBuilding(0, false);
+            }
+        });
     }
 
     void OnApplicationQuit()

@@ -20,10 +20,11 @@ public class CombatManager : MonoBehaviour
 
     public GameObject CombatCamera;
     /// <summary>
-    /// The HUD is made anew for each match, as the combat scene is loaded anew.
+    /// The HUD and the AR combat scene are made anew for each match, as the combat scene is loaded
+    /// anew.
     /// </summary>
     public NewCombatHud hudPrefab;
-    public ARFsm arCombat;
+    public ARFsm arCombatPrefab;
     public EndGameWindow endGameWindow;
     /// <summary>
     /// The city's UI, hidden while a match is played.
@@ -47,6 +48,7 @@ public class CombatManager : MonoBehaviour
     public MatchSnapshot MatchSnapshot { get; private set; }
 
     private NewCombatHud hud;
+    private ARFsm arCombat;
     private MultiplayerEvent baseMatch;
     private MatchResult result;
     private readonly List<CombatFighter> playerFighters = new List<CombatFighter>();
@@ -91,12 +93,14 @@ public class CombatManager : MonoBehaviour
         Spawn(MatchSnapshot.playerInfo, playerSide, playerFighters);
         Spawn(MatchSnapshot.enemyInfo, enemySide, enemyFighters);
 
+        GameFSM.Instance.fsm.ChangeState(GameFSM.Instance.combatState);
         Fsm.ChangeState(introState);
         cityUi.SetActive(false);
         hud = Instantiate(hudPrefab);
         hud.gameObject.SetActive(true);
         if (_inAr)
         {
+            arCombat = Instantiate(arCombatPrefab);
             arCombat.gameObject.SetActive(true);
         }
         else
@@ -291,6 +295,7 @@ public class CombatManager : MonoBehaviour
         }
         MatchSnapshot = null;
         Fsm.ChangeState(null);
+        GameFSM.Instance.GoToCityScene(null, null);
         foreach (CombatFighter fighter in playerFighters)
         {
             Destroy(fighter.gameObject);
@@ -303,9 +308,14 @@ public class CombatManager : MonoBehaviour
         enemyFighters.Clear();
         Destroy(hud.gameObject);
         cityUi.SetActive(true);
-        if (arCombat.gameObject.activeSelf)
+        if (arCombat != null)
         {
-            arCombat.Exit();
+            if (arCombat.gameObject.activeSelf)
+            {
+                arCombat.Exit();
+            }
+            Destroy(arCombat.gameObject);
+            arCombat = null;
         }
         if (endGameWindow.IsOpened)
         {

@@ -71,6 +71,15 @@ public class EndGameWindow : FENLAREXWindow
         sequence.OnComplete(() => skipButton.gameObject.SetActive(false));
     }
 
+    /// <summary>
+    /// What is still animating stops with the window.
+    /// </summary>
+    public override void Close(bool _withAnimation = true)
+    {
+        sequence.Kill();
+        base.Close(_withAnimation);
+    }
+
     private void SkipButton_OnClickEvent(GameObject _source)
     {
         Skipped = true;

@@ -104,7 +104,7 @@ public class FENLAREXBuyHardWindow : FENLAREXWindow
     /// <summary>
     /// A finished task listed in activeTasks changes what is needed, so the window is rebuilt.
     /// skipCallingCallback keeps this internal Close from reporting a cancel, and Open clears it
-    /// again.
+    /// again. The needed resources are taken before Close empties them.
     /// </summary>
     private void HandleOnTaskComplete(Task<TaskTypes> _task)
     {
@@ -112,9 +112,10 @@ public class FENLAREXBuyHardWindow : FENLAREXWindow
         {
             if (this.activeTasks.Contains(_task))
             {
+                ResourcesCollection<ResourceTypes>[] needed = this.neededResources.ToArray();
                 this.skipCallingCallback = true;
                 this.Close(false);
-                this.Open(this.messageKey, this.buyCallback, this.activeTasks, this.neededResources.ToArray());
+                this.Open(this.messageKey, this.buyCallback, this.activeTasks, needed);
             }
         }
     }

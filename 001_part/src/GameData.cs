@@ -7,6 +7,11 @@ using System.Collections.Generic;
 [Serializable]
 public class GameData
 {
+    /// <summary>
+    /// The VIP subscription started (true) or is off (false).
+    /// </summary>
+    public static event Action<bool> OnVIPSuscriptionChange;
+
     private const int MAX_RECOVER_ITEMS = 12;
 
     /// <summary>
@@ -62,6 +67,17 @@ public class GameData
     /// <summary>
     /// Items kept over the capacity take the new slots.
     /// </summary>
+    /// <summary>
+    /// The store's answer on the VIP subscription, told to the listeners.
+    /// </summary>
+    public static void SetVIPSuscription(bool _active)
+    {
+        if (OnVIPSuscriptionChange != null)
+        {
+            OnVIPSuscriptionChange(_active);
+        }
+    }
+
     public void AddArmorySlots(int _count)
     {
         armory.AddSlots(_count);

@@ -7,6 +7,8 @@ using Reborn;
 /// </summary>
 public class GameFSM : MonoBehaviour
 {
+    private static readonly string VIP_PRODUCT_ID = "vip_subscription";
+
     public static GameFSM Instance;
 
     /// <summary>
@@ -77,17 +79,38 @@ public class GameFSM : MonoBehaviour
     }
 
     /// <summary>
-    /// The city scene has loaded: the running campaigns are assigned, the buildings are placed and
-    /// its listeners told.
+    /// The city scene has loaded: the running campaigns are assigned, the buildings are placed, the
+    /// store tells whether the user is VIP, the camera takes over (after the intro fly-through on
+    /// the first start) and the listeners are told.
     /// </summary>
     void Start()
     {
         fsm.ChangeState(cityState);
         CampaignManager.RefreshCampaigns(TimeManager.Instance.GetServerTime(), gameData.campaigns);
+        bool firstStart = gameData.buildings.Count == 0;
         CityManager.Instance.LoadCity();
+        GameData.SetVIPSuscription(AppStore.IsSubscribed(VIP_PRODUCT_ID));
+        CameraBehaviour.Instance.Initialize(Vector3.zero);
+        if (firstStart)
+        {
+            PlayIntro();
+        }
         if (SceneInitialized != null)
         {
             SceneInitialized(userSaveGame.GetUserInfo());
+        }
+    }
+
+    /// <summary>
+    /// The fly-through over the new city, with the resource bar hidden until it ends.
+    /// </summary>
+    private void PlayIntro()
+    {
+        CityIntro intro = FindObjectOfType<CityIntro>();
+        if (intro != null)
+        {
+            CityHud.Instance.DisableResourcesHud();
+            intro.Initialize(CityHud.Instance.ActivateResourcesHud);
         }
     }
 }

@@ -28,9 +28,14 @@ public class NewCombatHud : MonoBehaviour
         speedToggle.ToggleOff();
     }
 
+    /// <summary>
+    /// Surrender can be tapped only while the fight runs; the back key taps it too.
+    /// </summary>
     void Update()
     {
-        surrenderButton.gameObject.SetActive(CombatManager.Instance.Fsm.GetCurrentState() == CombatManager.Instance.combatState);
+        bool fighting = CombatManager.Instance.Fsm.GetCurrentState() == CombatManager.Instance.combatState;
+        surrenderButton.gameObject.SetActive(fighting);
+        surrenderButton.interactable = fighting;
     }
 
     /// <summary>

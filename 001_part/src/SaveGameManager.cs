@@ -4,12 +4,23 @@ using UnityEngine;
 /// <summary>
 /// Saves and loads the user's game as JSON files under Application.persistentDataPath: the user,
 /// and the game data with the city's buildings, resources, orbs and tasks. A user with no save
-/// starts with the starting resources and orbs; the city then builds its starting layout.
+/// starts with the starting resources, orbs and items; the city then builds its starting layout.
 /// </summary>
 public class SaveGameManager : MonoBehaviour
 {
     private static readonly string USER_FILE = "user.json";
     private static readonly string GAME_DATA_FILE = "gamedata.json";
+    private static readonly string NEW_USER_ITEMS_PATH = "Items/NewUserItems";
+
+    /// <summary>
+    /// The items a new user starts with, by the Resources paths of their definitions.
+    /// </summary>
+    [System.Serializable]
+    private class NewUserItems
+    {
+        public string[] armory;
+        public string[] consumables;
+    }
 
     public static SaveGameManager Instance;
 
@@ -52,6 +63,15 @@ public class SaveGameManager : MonoBehaviour
         foreach (OrbCollection orbs in startingOrbs)
         {
             GameFSM.gameData.orbs.Add(new OrbCollection(orbs.orbColor, orbs.orbSize, orbs.quantity));
+        }
+        NewUserItems items = JsonUtility.FromJson<NewUserItems>(Resources.Load<TextAsset>(NEW_USER_ITEMS_PATH).text);
+        foreach (string path in items.armory)
+        {
+            GameFSM.gameData.AddArmoryItem(new EquipableItemData(path), SlotType.Generic, false);
+        }
+        foreach (string path in items.consumables)
+        {
+            GameFSM.gameData.AddConsumableItem(new ConsumableItemData(path), false);
         }
     }
 
