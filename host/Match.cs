@@ -42,6 +42,16 @@ public static class Match
 
         FENLAREXRankingWindow ranking = CreateRankingWindow(windows);
         MultiplayerEventsWindow events = CreateEventsWindow(windows);
+        CityHud cityHud = Object.FindObjectOfType<CityHud>();
+        GameObject clan = UI("ClanWindow", windows);
+        cityHud.clanWindow = clan.AddComponent<ClanWindow>();
+        cityHud.clanWindow.closeButton = Button("ClanCloseButton", clan);
+        cityHud.clanWindow.clanNameLabel = Label("ClanName", clan, "");
+        GameObject war = UI("ClanWarInfoWindow", windows);
+        cityHud.clanWarInfoWindow = war.AddComponent<ClanWarInfoWindow>();
+        cityHud.clanWarInfoWindow.closeButton = Button("ClanWarInfoCloseButton", war);
+        cityHud.clanWarInfoWindow.standingLabel = Label("ClanWarStanding", war, "");
+        ARFsm arPhoto = CreateArPhoto();
         managers.SetActive(true);
 
         ButtonAction("FightButton", menu, () => CombatManager.Instance.StartMatch(MatchMode.DEFAULT, null, false));
@@ -50,6 +60,7 @@ public static class Match
         ButtonAction("ClanWarFightButton", menu, ClanWarsManager.Instance.StartWarMatch);
         ButtonAction("EventsButton", menu, events.Open);
         ButtonAction("RankingButton", menu, ranking.Open);
+        ButtonAction("ArPhotoButton", menu, () => arPhoto.gameObject.SetActive(true));
         menu.SetActive(true);
         windows.SetActive(true);
     }
@@ -134,6 +145,42 @@ public static class Match
         return fsm;
     }
 
+    /// <summary>
+    /// The AR photo scene: a gladiator model that strikes the poses of Resources/Match/ARPhoto,
+    /// with its UI.
+    /// </summary>
+    private static ARFsm CreateArPhoto()
+    {
+        GameObject go = new GameObject("ArPhoto");
+        go.SetActive(false);
+        ARFsm fsm = go.AddComponent<ARFsm>();
+        fsm.arController = go.AddComponent<ARController>();
+        ARFighterCustomSceneOperations operations = go.AddComponent<ARFighterCustomSceneOperations>();
+        JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("Match/ARPhoto").text, operations);
+        GameObject model = new GameObject("PhotoGladiator");
+        model.transform.SetParent(go.transform, false);
+        operations.fighterAnimator = model.AddComponent<Animator>();
+        fsm.customSceneOperations = operations;
+
+        GameObject canvas = UI("ArPhotoUi", go);
+        canvas.AddComponent<Canvas>();
+        FighterArUi ui = canvas.AddComponent<FighterArUi>();
+        ui.arFsm = fsm;
+        ui.backButton = Button("PhotoBackButton", canvas);
+        ui.captureButton = Button("CaptureButton", canvas);
+        ui.poses = UI("Poses", canvas);
+        ui.prevoiusPose = Button("PreviousPoseButton", ui.poses);
+        ui.poseIndexText = Label("PoseIndex", ui.poses, "");
+        ui.totalPoses = Label("PoseTotal", ui.poses, "");
+        ui.nextPose = Button("NextPoseButton", ui.poses);
+        ui.tutorial = UI("PhotoTutorial", canvas);
+        ui.tutorialFirstStep = Label("PhotoTutorialScale", ui.tutorial, "Pinch to scale").gameObject;
+        ui.tutorialSecondStep = Label("PhotoTutorialRotate", ui.tutorial, "Twist to turn").gameObject;
+        ui.tutorialThirdStep = Label("PhotoTutorialMove", ui.tutorial, "Drag to move").gameObject;
+        fsm.arUi = ui;
+        return fsm;
+    }
+
     private static EndGameWindow CreateEndGameWindow()
     {
         GameObject canvas = Canvas("EndGameCanvas");
@@ -144,6 +191,8 @@ public static class Match
         EndGameWindow window = go.AddComponent<EndGameWindow>();
         window.titleLabel = Label("EndGameTitle", go, "");
         window.fighterInfoTemplate = CreateFighterInfo(UI("FighterResults", go));
+        window.roundsScroll = UI("RoundsList", go).AddComponent<EndGameRoundsResultsScroll>();
+        window.roundsScroll.fighterInfoTemplate = CreateRoundRow(window.roundsScroll.gameObject);
 
         EndGameScoredEventsAnimation scored = UI("ScoredEventReveal", go).AddComponent<EndGameScoredEventsAnimation>();
         scored.matchType = "ScoredEvent";
@@ -219,6 +268,22 @@ public static class Match
         return info;
     }
 
+    /// <summary>
+    /// One fighter's row in the rounds list.
+    /// </summary>
+    private static EndGameFighterInfoForRounds CreateRoundRow(GameObject _parent)
+    {
+        GameObject go = UI("RoundRow", _parent);
+        go.AddComponent<CanvasGroup>();
+        EndGameFighterInfoForRounds row = go.AddComponent<EndGameFighterInfoForRounds>();
+        row.fighterName = Label("RoundRowName", go, "");
+        row.xpLabel = Label("RoundRowXp", go, "");
+        row.healthLabel = Label("RoundRowHealth", go, "");
+        row.thumbnailRawImage = UI("RoundRowPortrait", go).AddComponent<RawImage>();
+        row.negativeColor = Color.red;
+        return row;
+    }
+
     private static FENLAREXRankingWindow CreateRankingWindow(GameObject _canvas)
     {
         GameObject go = UI("RankingWindow", _canvas);
@@ -227,6 +292,14 @@ public static class Match
         window.closeButton = Button("RankingCloseButton", go);
         window.rowTemplate = Button("RankingRowTemplate", go);
         Label("RankingRowText", window.rowTemplate.gameObject, "");
+        GameObject options = UI("PlayerOptions", go);
+        options.SetActive(false);
+        options.tag = "TooltipMenu";
+        window.playerOptions = options.AddComponent<PlayerOptionsTooltip>();
+        window.playerOptions.mainWindow = window;
+        window.playerOptions.offset = 1f;
+        window.playerOptions.visitCity = Button("VisitCityButton", options);
+        window.playerOptions.viewClan = Button("ViewClanButton", options);
         return window;
     }
 
@@ -237,6 +310,9 @@ public static class Match
         window.closeButton = Button("EventsCloseButton", go);
         window.infoLabel = Label("EventInfo", go, "");
         window.scoredEventCard = CreateEventCard<MultiplayerEventInfo>("ScoredEvent", go);
+        window.clanWarCard = CreateEventCard<MultiplayerEventClanWarInfo>("ClanWar", go);
+        window.clanWarCard.goToClanWarSceneButton = Button("ClanWarGoToButton", window.clanWarCard.gameObject);
+        window.clanWarCard.goToClanWarsButtonText = Label("ClanWarGoToText", window.clanWarCard.goToClanWarSceneButton.gameObject, "");
         return window;
     }
 

@@ -1,5 +1,6 @@
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -85,6 +86,10 @@ public class MatchTests : GameTest
         Assert.Contains("\"Victory\"", screen);
         Assert.Contains("\"+" + (Gladiator("Marcus").totalExperience - xp) + "\"", screen);
         Assert.Contains("\"" + Mathf.Round((Gladiator("Marcus").normalizedHealth - health) * 100) + "%\"", screen);
+        // The rounds list has a row for each gladiator, with the same sums.
+        EndGameFighterInfoForRounds[] rows = Object.FindObjectsOfType<EndGameFighterInfoForRounds>();
+        Assert.Equal(2, rows.Length);
+        Assert.Equal("+" + (Gladiator("Marcus").totalExperience - xp), rows[0].xpLabel.text);
 
         // One round won, then a surrender with the back key: the surrendered match is lost, with no
         // XP for it. During the intro the back key does nothing.
@@ -131,6 +136,44 @@ public class MatchTests : GameTest
         Assert.Contains("\"Defeat\"", Run("tap ArBackButton"));
         // The next AR match starts from a new AR screen.
         Assert.Contains("\"Back\"", Run("tap ContinueButton", "tap ArFightButton"));
+    }
+
+    [Fact]
+    public void ArPhotoBrowsesPosesAndSharesAPicture()
+    {
+        Assert.DoesNotContain("[CaptureButton]", Run("tap ArPhotoButton"));
+        Assert.Contains("[CaptureButton]", Run("wait 1"));
+        Text index = GameObject.Find("PoseIndex").GetComponent<Text>();
+        Assert.Equal("1", index.text);
+        Assert.Equal("4", GameObject.Find("PoseTotal").GetComponent<Text>().text);
+        // The poses wrap both ways.
+        Run("tap PreviousPoseButton");
+        Assert.Equal("4", index.text);
+        Run("tap NextPoseButton");
+        Assert.Equal("1", index.text);
+
+        Run("tap CaptureButton");
+        Assert.True(File.Exists(Path.Combine(SaveDir, "ARPhoto.png")));
+        Assert.False(Object.FindObjectOfType<ARController>().touchEnabled);
+        Assert.Contains("[FightButton]", Run("tap PhotoBackButton"));
+    }
+
+    [Fact]
+    public void RankingRowLetsThePlayerVisitThatCityAndTheClanWarCardFollowsTheWar()
+    {
+        Run("tap RankingButton");
+        Assert.Contains("[VisitCityButton]", Run("tap RankingRow1"));
+        Assert.Contains("\"Visiting Batiatus's city\"", Run("tap VisitCityButton"));
+        Assert.True(GameFSM.Instance.isSpectator);
+        Run("tap ReturnHomeButton");
+        Assert.False(GameFSM.Instance.isSpectator);
+
+        Assert.Contains("\"View war map\"", Run("tap EventsButton"));
+        Resources.Register("Server/ClanWar", new TextAsset("{ \"state\": 0 }"));
+        string screen = Run("wait 30");
+        Assert.Contains("\"Clan wars\"", screen);
+        Assert.Null(GameObject.Find("ClanWarTimeLeft"));
+        Assert.Contains("\"No clan war is running\"", Run("tap ClanWarGoToButton"));
     }
 
     [Fact]

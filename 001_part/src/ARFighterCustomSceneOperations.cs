@@ -11,6 +11,14 @@ public class ARFighterCustomSceneOperations : ARCustomSceneOperations
 
     public Animator fighterAnimator;
 
+    /// <summary>
+    /// Once the gladiator stands on the surface the poses can be browsed.
+    /// </summary>
+    public override void SceneRunning()
+    {
+        (ArFsm.arUi as FighterArUi).TutorialEnd();
+    }
+
     public void SetPose(int _index)
     {
         fighterAnimator.SetTrigger(posesNames[_index]);

@@ -30,6 +30,8 @@ public class CityHud : MonoBehaviour
     public FENLAREXStorehouseWindow storehouseWindow;
     public FENLAREXItemWindow itemWindow;
     public FighterWindow FighterWindow;
+    public ClanWindow clanWindow;
+    public ClanWarInfoWindow clanWarInfoWindow;
 
     void Awake()
     {

@@ -79,7 +79,7 @@ public class CombatManager : MonoBehaviour
         }
         UserInfo user = GameFSM.userSaveGame.GetUserInfo();
         MatchSnapshot.playerInfo = new MatchPlayerInfo();
-        MatchSnapshot.playerInfo.id = user.Username;
+        MatchSnapshot.playerInfo.id = user.GetUserId();
         MatchSnapshot.playerInfo.name = user.Username;
         foreach (CityFighter fighter in CityManager.Instance.GetAllFighters())
         {

@@ -5,8 +5,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The end of a match: victory or defeat, then each of the player's fighters' results side by
-/// side, then the reveal of the match's event type. Skip shows the end of it all at once; continue
-/// leaves the match.
+/// side, then the rounds list when there were several rounds, then the reveal of the match's event
+/// type. Skip shows the end of it all at once; continue leaves the match.
 /// </summary>
 public class EndGameWindow : FENLAREXWindow
 {
@@ -17,6 +17,7 @@ public class EndGameWindow : FENLAREXWindow
 
     public Text titleLabel;
     public EndGameFighterInfo fighterInfoTemplate;
+    public EndGameRoundsResultsScroll roundsScroll;
     public EndGameWindowAnimationForMatchType[] matchTypeAnimations;
     public RebornButton skipButton;
     public RebornButton continueButton;
@@ -41,6 +42,7 @@ public class EndGameWindow : FENLAREXWindow
             Destroy(info.gameObject);
         }
         fighterInfos.Clear();
+        roundsScroll.gameObject.SetActive(false);
 
         Sequence fighters = DOTween.Sequence();
         fighterInfoTemplate.gameObject.SetActive(true);
@@ -55,6 +57,10 @@ public class EndGameWindow : FENLAREXWindow
 
         sequence = DOTween.Sequence();
         sequence.Append(fighters);
+        if (_result.roundResults.Count > 1)
+        {
+            sequence.Append(roundsScroll.GetRoundFightersSequence(_result));
+        }
         foreach (EndGameWindowAnimationForMatchType animation in matchTypeAnimations)
         {
             animation.gameObject.SetActive(false);

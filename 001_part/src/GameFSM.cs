@@ -113,4 +113,22 @@ public class GameFSM : MonoBehaviour
             intro.Initialize(CityHud.Instance.ActivateResourcesHud);
         }
     }
+
+    private float skipInitializationUntil;
+
+    /// <summary>
+    /// The clan wars scene (the war map) is not rebuilt: its attack starts a war match at once.
+    /// </summary>
+    public void GoToClanWarsScene()
+    {
+        ClanWarsManager.Instance.StartWarMatch();
+    }
+
+    /// <summary>
+    /// The next return from the background within _seconds does not restart the game.
+    /// </summary>
+    public void SkipInitializationWhenReturningFromBackground(int _seconds)
+    {
+        skipInitializationUntil = Time.realtimeSinceStartup + _seconds;
+    }
 }

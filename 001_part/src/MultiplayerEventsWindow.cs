@@ -4,11 +4,12 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The events that the server runs, one card each: the scored event, whose match the player can
-/// enter. A card's info shows the event's description.
+/// enter, and the clan war. A card's info shows the event's description.
 /// </summary>
 public class MultiplayerEventsWindow : FENLAREXWindow
 {
     public MultiplayerEventInfo scoredEventCard;
+    public MultiplayerEventClanWarInfo clanWarCard;
     public Text infoLabel;
 
     public override void Open()
@@ -17,6 +18,7 @@ public class MultiplayerEventsWindow : FENLAREXWindow
         infoLabel.text = string.Empty;
         DateTime now = TimeManager.Instance.GetServerTime();
         scoredEventCard.Initialize(JsonUtility.FromJson<ScoredEvent>(GameServer.Request("ScoredEvent")), now, ShowInfo, EnterCombat, null);
+        clanWarCard.Initialize(JsonUtility.FromJson<ClanWarMultiplayerEvent>(GameServer.Request("ClanWarEvent")), now, ShowInfo, EnterCombat, null);
     }
 
     private void ShowInfo(MultiplayerEvent _event)
