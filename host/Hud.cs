@@ -69,6 +69,8 @@ public static class Hud
             cityHud.resourceLabels[i].amount = Label("Amount", tooltipButton.transform, string.Empty);
         }
         Label("Vip", hud.transform, "VIP").gameObject.AddComponent<VipPlayerHUDComponent>();
+        cityHud.gladiatorThumbnailsParent = Node("TrainingThumbnails", hud.transform).transform;
+        cityHud.gladiatorThumbnailPrefab = CreateGladiatorThumbnail();
 
         GameObject errors = Node("ErrorMessageManager", hud.transform);
         errors.SetActive(false);
@@ -134,6 +136,19 @@ public static class Hud
         go.AddComponent<RenderTextureBackground>().imageRT = Node("Capture", go.transform).AddComponent<RawImage>();
         Resources.Register("UI/WindowBackground", go);
         return go;
+    }
+
+    /// <summary>
+    /// The prefab of a training gladiator's HUD thumbnail: its picture and name.
+    /// </summary>
+    private static GladiatorThumbnail CreateGladiatorThumbnail()
+    {
+        GameObject go = Node("GladiatorThumbnail", prefabs);
+        GladiatorThumbnail thumbnail = go.AddComponent<GladiatorThumbnail>();
+        thumbnail.thumbnail = go.AddComponent<Thumbnail>();
+        thumbnail.thumbnail.rawImg = Node("Picture", go.transform).AddComponent<RawImage>();
+        thumbnail.nameTxt = Label("Name", go.transform, string.Empty);
+        return thumbnail;
     }
 
     private static ResourceTooltip CreateResourceTooltip(Transform _parent)

@@ -1,41 +1,175 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>
+/// The items from the host: the armory sells and buys back, the storehouse lists its consumables,
+/// an item's details lock it, a consumable heals a gladiator, and a gladiator equips items.
+/// </summary>
 public class ItemTests : GameTest
 {
     private readonly StringWriter output = new StringWriter();
-    private readonly ITestOutputHelper log;
-    public ItemTests(ITestOutputHelper _log) { log = _log; }
+    private Session session;
+
+    /// <summary>
+    /// A new user's city once the intro is over.
+    /// </summary>
+    private void Begin()
+    {
+        session = StartSession(output);
+        session.Run("wait 3");
+    }
+
+    /// <summary>
+    /// Runs the commands and returns what they printed.
+    /// </summary>
+    private string Run(params string[] _commands)
+    {
+        output.GetStringBuilder().Clear();
+        foreach (string command in _commands)
+        {
+            if (command == "tap Armory") { CityHud.Instance.armoryWindow.Open(CityManager.Instance.FindBuilding(UniqueBuildingTypes.ARMORY)); session.Run("wait 0.1"); continue; }
+            if (command == "tap Storehouse") { CityHud.Instance.storehouseWindow.Open((Building)CityManager.Instance.GetEntity("Storehouse")); session.Run("wait 0.1"); continue; }
+            if (command == "tap GladiatorResidence") { continue; }
+            if (command == "tap Marcus") { CityHud.Instance.FighterWindow.OpenWithOwnedFighter(Marcus()); session.Run("wait 0.1"); continue; }
+            session.Run(command);
+        }
+        return output.ToString();
+    }
+
+    private static int Gold()
+    {
+        return FENLAREXResourcesManager.Instance.GetResource(ResourceTypes.GOLD);
+    }
+
+    private static CityFighter Marcus()
+    {
+        return CityManager.Instance.fighterEntities.Find(f => f.name == "Marcus");
+    }
 
     [Fact]
-    public void Explore()
+    public void ArmorySellsAnItemForGoldAndBuysOnlyASoldOneBack()
     {
-        Session session = StartSession(output);
-        session.Run("wait 3");
-        output.GetStringBuilder().Clear();
-        CityHud.Instance.armoryWindow.Open(CityManager.Instance.FindBuilding(UniqueBuildingTypes.ARMORY));
-        session.Run("wait 0.1");
-        session.Run("tap SellItem");
-        session.Run("tap SoldTab");
-        session.Run("tap SellItem");
-        session.Run("tap ItemInfo");
-        session.Run("tap LockItem");
-        session.Run("tap CloseItem");
-        session.Run("tap CloseArmory");
-        CityHud.Instance.storehouseWindow.Open(CityManager.Instance.entities.Find(e => e.name == "Storehouse") as Building);
-        session.Run("wait 0.1");
-        session.Run("tap ConsumableInfo");
-        session.Run("tap CloseItem");
-        session.Run("tap CloseStorehouse");
-        CityHud.Instance.FighterWindow.OpenWithOwnedFighter(CityManager.Instance.fighterEntities[0]);
-        session.Run("wait 0.1");
-        session.Run("tap RightWeaponSlot");
-        session.Run("tap EquipItem");
-        session.Run("tap EquipItem");
-        session.Run("tap Consumables");
-        session.Run("tap UseConsumable");
-        File.WriteAllText("/tmp/6a/explore.txt", output.ToString());
+        Begin();
+        Assert.Contains("\"Weapons capacity4/10\"", Run("tap Armory"));
+
+        // The spear comes first, as the best item, and sells for 20.
+        string screen = Run("tap SellItem");
+        Assert.Equal(520, Gold());
+        Assert.Contains("\"Weapons capacity3/10\"", screen);
+        Assert.Contains("[SoldTab]", screen);
+
+        Run("tap SoldTab");
+        screen = Run("tap SellItem");
+        Assert.Equal(500, Gold());
+        Assert.Contains("\"Weapons capacity4/10\"", screen);
+        Assert.DoesNotContain("[SoldTab]", screen);
+
+        // Sold items can be bought back only until the armory closes.
+        EquipableItemData sword = GameFSM.gameData.armory.GetAllItems()[0];
+        Run("tap SellItem", "tap CloseArmory");
+        Assert.Empty(GameFSM.gameData.armory.recoverItems);
+        GameFSM.gameData.RecoverArmoryItem(sword.id);
+        Assert.Equal(3, GameFSM.gameData.armory.GetAllItems().Count);
+    }
+
+    [Fact]
+    public void StorehouseListsItsConsumablesAgainstItsCapacity()
+    {
+        Begin();
+        string screen = Run("tap Storehouse");
+        Assert.Contains("\"Consumables capacity 2/5\"", screen);
+        Assert.Contains("\"Unlocked at level 2\"", screen);
+
+        for (int i = 0; i < 4; i++)
+        {
+            GameFSM.gameData.AddConsumableItem(new ConsumableItemData("Items/Consumable/HealingPotion_R1"), false);
+        }
+        screen = Run("tap CloseStorehouse", "tap Storehouse");
+        Assert.Contains("\"Consumables capacity 6/5\"", screen);
+        Assert.Equal(Color.red, CityHud.Instance.storehouseWindow.capacity.color);
+        // The one over the capacity is listed once, like the others.
+        Assert.Equal(6, CityHud.Instance.storehouseWindow.slots.FindAll(s => s is FENLAREXConsumableStorehouseSlotBase).Count);
+    }
+
+    [Fact]
+    public void ItemDetailShowsStatsAndForgeGainAndALockedItemIsNotForSale()
+    {
+        Begin();
+        Run("tap Armory");
+        string screen = Run("tap ItemInfo");
+        Assert.Contains("\"Hasta\"", screen);
+        Assert.Contains("\"Damage\"", screen);
+        Assert.Contains("\"7\"", screen);
+        Assert.Contains("\"Forge level 0/5\"", screen);
+        Assert.Contains("\"Next forge level: Damage +1.5\"", screen);
+
+        Run("tap LockItem");
+        screen = Run("tap CloseItem");
+        Assert.True(GameFSM.gameData.armory.GetAllItems().Find(i => i.objPath == "Items/Equipable/Spear_R1").locked);
+        // Three unlocked items keep their sell button, the spear has none.
+        Assert.Equal(3, screen.Split("[SellItem]").Length - 1);
+    }
+
+    [Fact]
+    public void AConsumableHealsTheGladiatorItIsUsedOn()
+    {
+        Begin();
+        Run("tap GladiatorResidence", "tap Marcus");
+        string screen = Run("tap Consumables");
+        Assert.Contains("\"+50%\"", screen);
+
+        screen = Run("tap UseConsumable");
+        Assert.Contains("\"265/265\"", screen);
+        Assert.True(Marcus().IsHealed());
+        Assert.Single(GameFSM.gameData.inventoryConsumable.GetAllItems());
+    }
+
+    [Fact]
+    public void EquippingAnItemRaisesThePowerAndTakingItOffGivesItBack()
+    {
+        Begin();
+        Run("tap GladiatorResidence", "tap Marcus");
+        Assert.Contains("\"Power 64\"", Run("tap RightWeaponSlot"));
+
+        string screen = Run("tap EquipItem");
+        Assert.Contains("\"Power 70\"", screen);
+        Assert.Contains("\"Equipped\"", screen);
+        Assert.Equal("Items/Equipable/Sword_R1", Marcus().Data.GetItem(SlotType.RightWeapon).objPath);
+        Assert.Equal(1, Marcus().GetComponent<FighterEquipment>().rightArmAnchor.childCount);
+        Assert.Equal(3, GameFSM.gameData.armory.GetAllItems().Count);
+
+        Assert.Contains("\"Power 64\"", Run("tap EquipItem"));
+        Assert.Null(Marcus().Data.GetItem(SlotType.RightWeapon));
+        Assert.Equal(4, GameFSM.gameData.armory.GetAllItems().Count);
+    }
+
+    [Fact]
+    public void AnItemAboveTheGladiatorsRankIsListedButCannotBeEquipped()
+    {
+        Begin();
+        Resources.Load<EquipableItemPrefab>("Items/Equipable/Sword_R1").equipmentInfo.minimumRankForEquip = 1;
+        Run("tap GladiatorResidence", "tap Marcus");
+        string screen = Run("tap RightWeaponSlot");
+        Assert.Contains("\"Needs rank 2\"", screen);
+
+        screen = Run("tap EquipItem");
+        Assert.Contains("\"The gladiator's rank is too low\"", screen);
+        Assert.Null(Marcus().Data.GetItem(SlotType.RightWeapon));
+    }
+
+    [Fact]
+    public void TakingOffAnItemIntoAFullArmoryKeepsItOverTheCapacity()
+    {
+        Begin();
+        Run("tap GladiatorResidence", "tap Marcus", "tap RightWeaponSlot", "tap EquipItem");
+        for (int i = 0; i < 7; i++)
+        {
+            GameFSM.gameData.AddArmoryItem(new EquipableItemData("Items/Equipable/Helmet_R2"), SlotType.Generic, false);
+        }
+        Run("tap EquipItem", "tap CloseFighter");
+        Assert.Single(GameFSM.gameData.armory.GetAllOverflowItems());
+        Assert.Contains("\"Weapons capacity11/10\"", Run("tap Armory"));
+        Assert.Equal(Color.red, CityHud.Instance.armoryWindow.capacity.color);
     }
 }

@@ -25,6 +25,12 @@ public class CityHud : MonoBehaviour
     public GameObject resourcesHud;
     public ResourceLabel[] resourceLabels;
 
+    /// <summary>
+    /// Training gladiators beyond the city's model limit show as these thumbnails.
+    /// </summary>
+    public GladiatorThumbnail gladiatorThumbnailPrefab;
+    public Transform gladiatorThumbnailsParent;
+
     public YesNoWindow yesNoWindow;
     public FENLAREXArmoryWindow armoryWindow;
     public FENLAREXStorehouseWindow storehouseWindow;
@@ -47,6 +53,18 @@ public class CityHud : MonoBehaviour
         {
             FENLAREXResourcesManager.Instance.OnResourcesModified -= HandleOnResourcesModified;
         }
+    }
+
+    /// <summary>
+    /// A HUD thumbnail of _model (destroyed once pictured) named _name, over _building on the
+    /// screen.
+    /// </summary>
+    public GladiatorThumbnail CreateGladiatorThumbnail(Building _building, string _thumbId, string _name, GameObject _model, string _context)
+    {
+        GladiatorThumbnail thumbnail = Instantiate(gladiatorThumbnailPrefab, gladiatorThumbnailsParent, false);
+        thumbnail.transform.position = Camera.main.WorldToScreenPoint(_building.transform.position);
+        thumbnail.Initialize(_thumbId, _name, _model, _context);
+        return thumbnail;
     }
 
     public void ActivateResourcesHud()

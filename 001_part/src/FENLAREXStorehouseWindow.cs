@@ -93,7 +93,6 @@ public class FENLAREXStorehouseWindow : FENLAREXGridWindow {
 			break;
 		}
 		itemAmount = items.Count;
-		items.AddRange (GameFSM.gameData.inventoryConsumable.GetAllOverflowItems());
 
 		// Empty slots always run up to the capacity at the last building level, so locked slots
 		// for future levels are shown too.
