@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The gladiators' part of the scene: the fighter manager with its tables, the gladiator model
-/// prefab and the item definition prefabs it equips.
+/// prefab and the item definition prefabs it equips, the infirmary and training ground, and the
+/// windows of the infirmary, the training ground and the residence.
 /// </summary>
 public static class Gladiators
 {
@@ -32,6 +34,35 @@ public static class Gladiators
         fighters.expModuleOld = experience;
         _managers.AddComponent<BoosterManager>();
         _managers.AddComponent<QualitySettingsConfigurator>();
+    }
+
+    /// <summary>
+    /// The infirmary prefab, with its heal table and heal effect.
+    /// </summary>
+    public static Infirmary CreateInfirmaryPrefab()
+    {
+        Infirmary infirmary = Scene.CreateBuildingPrefab<Infirmary, BuildingTaskProperty>("Infirmary");
+        infirmary.taskProperty = Scene.LoadAsset<HealingTaskProperty>("TaskProperties/Healing");
+        infirmary.healParticles = new GameObject("HealParticles").AddComponent<ParticleSystem>();
+        infirmary.healParticles.transform.SetParent(infirmary.transform, false);
+        return infirmary;
+    }
+
+    /// <summary>
+    /// The spear training ground prefab, with its training and level-up tables, the anchor where
+    /// the training gladiator stands and its hit sound and effect.
+    /// </summary>
+    public static TrainingBuilding CreateTrainingPrefab()
+    {
+        TrainingBuilding training = Scene.CreateBuildingPrefab<TrainingBuilding, BuildingTaskProperty>("SpearTraining");
+        training.taskProperty = Scene.LoadAsset<TrainingTaskProperty>("TaskProperties/Training");
+        training.trainingLevelUpTaskProperty = Scene.LoadAsset<TrainingLevelUpTraskProperty>("TaskProperties/LevelUp");
+        training.fighterAnchor = new GameObject("FighterAnchor").transform;
+        training.fighterAnchor.SetParent(training.transform, false);
+        training.particlesAnchor = training.fighterAnchor;
+        training.hitParticles = new GameObject("HitParticles");
+        training.hitAudioClip = new AudioClip[] { new AudioClip("DummyHit", 0.5f) };
+        return training;
     }
 
     /// <summary>
@@ -70,5 +101,225 @@ public static class Gladiators
             JsonUtility.FromJsonOverwrite(json, json.Contains("\"boosterType\"") ? go.AddComponent<ConsumableBoosterPrefab>() : go.AddComponent<ConsumableItemPrefab>());
             Resources.Register(path, go);
         }
+    }
+
+    /// <summary>
+    /// The infirmary, training and residence windows, on a canvas of their own; CityHud opens
+    /// them when their building is tapped. Rows are named "Heal NAME", "Train NAME" and NAME.
+    /// </summary>
+    public static void CreateWindows()
+    {
+        GameObject canvas = new GameObject("Gladiators");
+        canvas.AddComponent<Canvas>();
+        FENLAREXEmptySlot emptyRow = Child(null, "Empty").AddComponent<FENLAREXEmptySlot>();
+        emptyRow.lockImg = Add<Image>(emptyRow.gameObject, "Lock");
+        emptyRow.unlockAtLvlTxt = Add<Text>(emptyRow.gameObject, "Text");
+        Resources.Register("UI/EmptyGladiatorSlot", emptyRow.gameObject);
+
+        FENLAREXInfirmaryWindow infirmary = Window<FENLAREXInfirmaryWindow>(canvas, "InfirmaryWindow", emptyRow);
+        infirmary.capacityText = Add<Text>(infirmary.gameObject, "Capacity");
+        GameObject heal = Child(infirmary.gameObject, "HealRow");
+        infirmary.defaultInfo = Row<FENLAREXGladiatorInfirmaryInfo>(heal);
+        infirmary.defaultInfo.btnInfo = Add<RebornButton>(heal, "Info");
+        infirmary.defaultInfo.needHealingGrp = Child(heal, "NeedHealing");
+        infirmary.defaultInfo.lifePercentTxt = Add<Text>(infirmary.defaultInfo.needHealingGrp, "Life");
+        infirmary.defaultInfo.lifeBar = Add<Slider>(infirmary.defaultInfo.needHealingGrp, "LifeBar");
+        infirmary.defaultInfo.timeAndMoneyBackground = Add<Image>(infirmary.defaultInfo.needHealingGrp, "Cost");
+        infirmary.defaultInfo.goldToHealTxt = Add<Text>(Child(infirmary.defaultInfo.timeAndMoneyBackground.gameObject, "GoldGroup"), "Gold");
+        infirmary.defaultInfo.GoldImg = Add<Image>(infirmary.defaultInfo.goldToHealTxt.transform.parent.gameObject, "GoldIcon").gameObject;
+        infirmary.defaultInfo.timeToHealTxt = Add<Text>(Child(infirmary.defaultInfo.timeAndMoneyBackground.gameObject, "TimeGroup"), "Time");
+        infirmary.defaultInfo.clockImg = Add<Image>(infirmary.defaultInfo.timeToHealTxt.transform.parent.gameObject, "Clock").gameObject;
+        infirmary.defaultInfo.actionButton = Add<RebornButton>(infirmary.defaultInfo.needHealingGrp, "Heal");
+        infirmary.defaultInfo.healingGrp = Child(heal, "Healing");
+        infirmary.defaultInfo.healingBar = ProgressBar(infirmary.defaultInfo.healingGrp, "HealingBar");
+        infirmary.defaultInfo.hardButton = FinishNow(infirmary.defaultInfo.healingGrp);
+        heal.SetActive(false);
+
+        FENLAREXTrainingWindow training = Window<FENLAREXTrainingWindow>(canvas, "TrainingWindow", emptyRow);
+        training.classImg = Add<Image>(training.gameObject, "Class");
+        GameObject train = Child(training.gameObject, "TrainRow");
+        FENLAREXGladiatorTrainingInfo row = training.defaultInfo = Row<FENLAREXGladiatorTrainingInfo>(train);
+        row.powerGrp = Child(train, "Power");
+        row.power = Add<Text>(row.powerGrp, "Value");
+        row.extraPower = Add<Text>(row.powerGrp, "Extra");
+        row.canTrainGrp = Child(train, "CanTrain");
+        row.TrainingProgress = Add<TrainingProgressSlider>(row.canTrainGrp, "Trained");
+        row.TrainingProgress.slider = row.TrainingProgress.gameObject.AddComponent<Slider>();
+        row.timeAndMoneyBackground = Add<Image>(row.canTrainGrp, "Cost");
+        row.goldToTrainTxt = Add<Text>(Child(row.timeAndMoneyBackground.gameObject, "GoldGroup"), "Gold");
+        row.timeToTrainTxt = Add<Text>(Child(row.timeAndMoneyBackground.gameObject, "TimeGroup"), "Time");
+        row.clock = Add<Image>(row.timeToTrainTxt.transform.parent.gameObject, "Clock");
+        row.maxTrained = Add<Text>(row.timeAndMoneyBackground.gameObject, "MaxTrained");
+        row.maxTrained.text = RebornLocalization.Get("GLADIATOR_MAX_TRAINED");
+        row.levelUp = Add<Text>(row.canTrainGrp, "LevelUp");
+        row.actionButton = Add<RebornButton>(row.canTrainGrp, "Train");
+        row.trainingGrp = Child(train, "Training");
+        row.TrainingBar = ProgressBar(row.trainingGrp, "TrainingBar");
+        row.hardButton = FinishNow(row.trainingGrp);
+        train.SetActive(false);
+
+        FENLAREXUserFightersWindow residence = Window<FENLAREXUserFightersWindow>(canvas, "ResidenceWindow", emptyRow);
+        GameObject fighter = Child(residence.gameObject, "FighterRow");
+        AvailableGladiatorInfo info = residence.defaultInfo = fighter.AddComponent<AvailableGladiatorInfo>();
+        info.btn = fighter.AddComponent<RebornButton>();
+        info.availableGrp = Child(fighter, "Available");
+        info.gladiatorNameTxt = Add<Text>(info.availableGrp, "Name");
+        info.rankLvlTxt = Add<Text>(info.availableGrp, "Level");
+        info.powerTxt = Add<Text>(info.availableGrp, "Power");
+        info.gladiatorClassImg = Add<Image>(info.availableGrp, "Class");
+        info.gladiatorThumb = Thumbnail(info.availableGrp);
+        info.gladiatorThumb.gameObject.AddComponent<ScrollAutoHideElement>().element = info.gladiatorThumb;
+        info.healthSlider = Add<Slider>(info.availableGrp, "Health");
+        info.expSlider = Add<Slider>(info.availableGrp, "Experience");
+        info.levelUpBadge = LevelUpBadge(info.availableGrp);
+        info.weaponBadge = Add<BetterWeaponAvailableBadge>(info.availableGrp, "BetterWeapon");
+        info.statusGrp = Child(info.availableGrp, "Status");
+        info.statusTxt = Add<Text>(info.statusGrp, "Text");
+        info.statusImg = Add<Image>(info.statusGrp, "Icon");
+        info.emptySlot = Object.Instantiate(emptyRow, fighter.transform);
+        fighter.SetActive(false);
+        FighterHireInfo hireCard = HireCard(Child(residence.gameObject, "Hire"));
+        residence.OnInitialize += delegate { ShowFightersToHire(hireCard); };
+
+        CityHud.Instance.infirmaryWindow = infirmary;
+        CityHud.Instance.trainingWindow = training;
+        CityHud.Instance.userFightersWindow = residence;
+        infirmary.gameObject.SetActive(true);
+        training.gameObject.SetActive(true);
+        residence.gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// The card of a gladiator for hire: class, rarity stars, name, power, rank and price.
+    /// </summary>
+    private static FighterHireInfo HireCard(GameObject _panel)
+    {
+        GameObject go = Child(_panel, "HireCard");
+        FighterHireInfo card = go.AddComponent<FighterHireInfo>();
+        card.btn = go.AddComponent<RebornButton>();
+        card.classImg = Add<Image>(go, "Class");
+        card.rarityImgs = new Image[5];
+        for (int i = 0; i < card.rarityImgs.Length; i++)
+        {
+            card.rarityImgs[i] = Add<Image>(go, "Star " + (i + 1));
+        }
+        card.nameTxt = Add<Text>(go, "Name");
+        card.rankTxt = Add<Text>(go, "Rank");
+        card.powerTxt = Add<Text>(go, "Power");
+        card.priceTxt = Add<Text>(go, "Price");
+        card.resourceImg = Add<Image>(go, "Resource");
+        card.thumbnail = Thumbnail(go);
+        card.infoBtn = Add<RebornButton>(go, "Info");
+        card.imagesToDisable = new Image[] { card.classImg, card.resourceImg };
+        card.disabledMaterial = new Material();
+        go.SetActive(false);
+        return card;
+    }
+
+    /// <summary>
+    /// Fills the residence's hire panel with a card for each gladiator on hire, in place of the
+    /// last ones.
+    /// </summary>
+    private static void ShowFightersToHire(FighterHireInfo _template)
+    {
+        Transform panel = _template.transform.parent;
+        for (int i = panel.childCount - 1; i >= 0; i--)
+        {
+            FighterHireInfo card = panel.GetChild(i).GetComponent<FighterHireInfo>();
+            if (card != _template)
+            {
+                card.Close();
+                Object.Destroy(card.gameObject);
+            }
+        }
+        GladiatorResidence residence = (GladiatorResidence)CityManager.Instance.FindBuilding(UniqueBuildingTypes.GLADIATOR_RESIDENCE);
+        foreach (CityFighter fighter in CityManager.Instance.fightersToHire)
+        {
+            FighterHireInfo card = Object.Instantiate(_template, panel);
+            card.name = "Hire " + fighter.Data.name;
+            card.gameObject.SetActive(true);
+            card.Initialize(residence, fighter);
+        }
+    }
+
+    /// <summary>
+    /// A window, inactive until its Awake, with its close button and the rows' empty slot.
+    /// </summary>
+    private static T Window<T>(GameObject _canvas, string _name, FENLAREXEmptySlot _emptyRow) where T : FENLAREXGladiatorsActionWindow
+    {
+        GameObject go = Child(_canvas, _name);
+        go.SetActive(false);
+        T window = go.AddComponent<T>();
+        window.closeButton = Add<RebornButton>(go, "Close");
+        window.emptyInfo = _emptyRow;
+        window.minSlots = 3;
+        return window;
+    }
+
+    /// <summary>
+    /// The parts every gladiator action row has: name, level, picture, level-up badge, action
+    /// button's reason text.
+    /// </summary>
+    private static T Row<T>(GameObject _row) where T : FENLAREXGladiatorActionInfo
+    {
+        T row = _row.AddComponent<T>();
+        row.bgImg = _row.AddComponent<Image>();
+        row.nameTxt = Add<Text>(_row, "Name");
+        row.levelTxt = Add<Text>(_row, "Level");
+        row.iconGladiator = Thumbnail(_row);
+        row.infoImage = Add<Image>(_row, "InfoIcon");
+        row.levelUpBadge = LevelUpBadge(_row);
+        row.disabledTxt = Add<Text>(_row, "Disabled");
+        row.imagesToDisable = new Image[] { row.bgImg, row.infoImage };
+        return row;
+    }
+
+    private static Thumbnail Thumbnail(GameObject _parent)
+    {
+        Thumbnail thumbnail = Add<Thumbnail>(_parent, "Picture");
+        thumbnail.gameObject.AddComponent<RectTransform>();
+        thumbnail.rawImg = thumbnail.gameObject.AddComponent<RawImage>();
+        return thumbnail;
+    }
+
+    private static GameObject LevelUpBadge(GameObject _parent)
+    {
+        Text badge = Add<Text>(_parent, "LevelUpBadge");
+        badge.text = RebornLocalization.Get("_LEVEL_UP");
+        return badge.gameObject;
+    }
+
+    private static Slider ProgressBar(GameObject _parent, string _name)
+    {
+        Slider bar = Add<Slider>(_parent, _name);
+        bar.gameObject.AddComponent<FENLAREXProgressBar>();
+        return bar;
+    }
+
+    /// <summary>
+    /// The finish-now button, priced in hard coins.
+    /// </summary>
+    private static FENLAREXBuyHardButton FinishNow(GameObject _parent)
+    {
+        RebornButton button = Add<RebornButton>(_parent, "FinishNow");
+        FENLAREXBuyHardButton hard = button.gameObject.AddComponent<FENLAREXBuyHardButton>();
+        hard.buyHardButton = button;
+        hard.priceText = Add<Text>(button.gameObject, "Price");
+        return hard;
+    }
+
+    private static T Add<T>(GameObject _parent, string _name) where T : Component
+    {
+        return Child(_parent, _name).AddComponent<T>();
+    }
+
+    private static GameObject Child(GameObject _parent, string _name)
+    {
+        GameObject go = new GameObject(_name);
+        if (_parent != null)
+        {
+            go.transform.SetParent(_parent.transform, false);
+        }
+        return go;
     }
 }

@@ -20,6 +20,7 @@ public static class Hud
         public Vector3[] points;
     }
 
+    private static readonly string[] TAB_KEYS = { "TAB_RESOURCES", "TAB_GLADIATORS", "TAB_DECORATION" };
     private static readonly ResourceTypes[] BAR_RESOURCES = { ResourceTypes.GOLD, ResourceTypes.WOOD, ResourceTypes.HARD_COIN };
 
     /// <summary>
@@ -54,7 +55,6 @@ public static class Hud
         hud.AddComponent<Canvas>().worldCamera = hudCamera;
         CityHud cityHud = hud.AddComponent<CityHud>();
         cityHud.hudCamera = hudCamera;
-        cityHud.bonusTextColor = Color.green;
         hud.AddComponent<AndroidBackKey>();
 
         cityHud.resourcesHud = Node("Resources", hud.transform);
@@ -71,15 +71,49 @@ public static class Hud
         Label("Vip", hud.transform, "VIP").gameObject.AddComponent<VipPlayerHUDComponent>();
         cityHud.gladiatorThumbnailsParent = Node("TrainingThumbnails", hud.transform).transform;
         cityHud.gladiatorThumbnailPrefab = CreateGladiatorThumbnail();
+        cityHud.buildButton = Button("Build", hud.transform, RebornLocalization.Get("_BUILD"));
+        CreateBadges(hud);
 
         GameObject errors = Node("ErrorMessageManager", hud.transform);
         errors.SetActive(false);
         errors.AddComponent<ErrorMessageManager>().errorText = Label("ErrorText", hud.transform, string.Empty);
         errors.SetActive(true);
 
+        PropertyTooltip propertyTooltip = CreatePropertyTooltip(hud.transform);
+        cityHud.buildingsWindow = CreateBuildingsWindow(hud.transform);
+        cityHud.buildingSelectedWindow = CreateBuildingWindow<FENLAREXBuildingSelectedWindow>("BuildingWindow", hud.transform, propertyTooltip);
+        cityHud.buildingSelectedWindow.gameObject.SetActive(true);
+        cityHud.headquarterSelectedWindow = CreateHeadquartersWindow(hud.transform, propertyTooltip);
+        cityHud.statueSelectedWindow = CreateStatueWindow(hud.transform, propertyTooltip);
+        CreateBuyHardWindow(hud.transform);
+        CreateBuySellWindow(hud.transform);
         CreateShopWindow(hud.transform);
         cityHud.yesNoWindow = CreateYesNoWindow(hud.transform);
         hud.SetActive(true);
+    }
+
+    /// <summary>
+    /// The badge buttons, hidden while their count is 0, and the notifications that count them.
+    /// </summary>
+    private static void CreateBadges(GameObject _hud)
+    {
+        FENLAREXCityNotifications notifications = _hud.AddComponent<FENLAREXCityNotifications>();
+        notifications.armory = Badge("ArmoryBadge", _hud.transform);
+        notifications.weapon = Badge("WeaponBadge", _hud.transform);
+        notifications.infirmary = Badge("InfirmaryBadge", _hud.transform);
+        notifications.level = Badge("LevelBadge", _hud.transform);
+        notifications.pendingRewards = Badge("RewardsBadge", _hud.transform);
+        notifications.pendingGiftRewards = Badge("GiftsBadge", _hud.transform);
+    }
+
+    private static NotificationButton Badge(string _name, Transform _parent)
+    {
+        RebornButton button = Button(_name, _parent, null);
+        NotificationButton badge = button.gameObject.AddComponent<NotificationButton>();
+        badge.button = button;
+        badge.badge = Node("Badge", button.transform);
+        badge.badgeTxt = Label("Count", badge.badge.transform, string.Empty);
+        return badge;
     }
 
     /// <summary>
@@ -166,6 +200,201 @@ public static class Hud
         panel.maxCapacityDetailTxt = Label("CapacityDetail", go.transform, string.Empty);
         go.SetActive(true);
         return panel;
+    }
+
+    private static PropertyTooltip CreatePropertyTooltip(Transform _parent)
+    {
+        GameObject go = Node("PropertyTooltip", _parent);
+        go.SetActive(false);
+        PropertyTooltip panel = go.AddComponent<PropertyTooltip>();
+        panel.infoDesc = Label("Description", go.transform, string.Empty);
+        go.SetActive(true);
+        return panel;
+    }
+
+    /// <summary>
+    /// The construction catalogue: a tab for each building category and a card for each building.
+    /// </summary>
+    private static FENLAREXBuildingsWindow CreateBuildingsWindow(Transform _parent)
+    {
+        FENLAREXBuildingsWindow window = Window<FENLAREXBuildingsWindow>("BuildingsWindow", _parent);
+        Label("Title", window.transform, RebornLocalization.Get("BUILDINGS_TITLE"));
+        window.colorForSelectedButtons = Color.yellow;
+        window.buttons = new RebornButton[TAB_KEYS.Length];
+        window.tabsCategories = new FENLAREXBuildingsWindow.BuildInfo[TAB_KEYS.Length];
+        FENLAREXConstructionInfo card = CreateConstructionCard();
+        for (int i = 0; i < TAB_KEYS.Length; i++)
+        {
+            window.buttons[i] = Button("Tab" + i, window.transform, RebornLocalization.Get(TAB_KEYS[i]));
+            window.tabsCategories[i] = new FENLAREXBuildingsWindow.BuildInfo();
+            window.tabsCategories[i].predeterminateBuild = card;
+            window.tabsCategories[i].buildCategory = (BuildingCategories)i;
+        }
+        window.bonusText = Label("Bonus", window.transform, string.Empty);
+        window.gridTransform = Node("Grid", window.transform).transform;
+        window.gameObject.SetActive(true);
+        return window;
+    }
+
+    /// <summary>
+    /// The catalogue's card prefab. The building's name is the build button's label, so the card
+    /// is tapped by that name.
+    /// </summary>
+    private static FENLAREXConstructionInfo CreateConstructionCard()
+    {
+        GameObject go = Node("ConstructionInfo", prefabs);
+        go.SetActive(false);
+        FENLAREXConstructionInfo card = go.AddComponent<FENLAREXConstructionInfo>();
+        card.background = Node("CardBackground", go.transform).AddComponent<Image>();
+        card.iconBuild = Node("Icon", go.transform).AddComponent<Image>();
+        card.tooltip = go.AddComponent<BuildingTooltipButton>();
+        card.buildButton = Button("BuildButton", go.transform, null);
+        card.buildName = Label("Name", card.buildButton.transform, string.Empty);
+        card.enable = Node("Buildable", go.transform);
+        card.clock = Node("Clock", card.enable.transform).AddComponent<Image>();
+        card.infoTime = Label("Time", card.enable.transform, string.Empty);
+        card.gold = CostPair(ResourceTypes.GOLD, card.enable.transform);
+        card.wood = CostPair(ResourceTypes.WOOD, card.enable.transform);
+        card.stone = CostPair(ResourceTypes.STONE, card.enable.transform);
+        card.iron = CostPair(ResourceTypes.IRON, card.enable.transform);
+        card.disable = Node("Locked", go.transform);
+        card.labelHqRequired = Label("HqRequired", card.disable.transform, string.Empty);
+        card.infoHowManyHave = Label("Count", go.transform, string.Empty);
+        card.keyOF = "_OF";
+        card.keyMaxReached = "_MAX_REACHED";
+        card.keyHqRequired = "_HQ_REQUIRED";
+        go.SetActive(true);
+        return card;
+    }
+
+    private static FENLAREXResourceIconPair CostPair(ResourceTypes _type, Transform _parent)
+    {
+        FENLAREXResourceIconPair pair = IconPair(_type.ToString(), _parent);
+        pair.noMoneyColor = Color.red;
+        return pair;
+    }
+
+    private static FENLAREXResourceIconPair IconPair(string _name, Transform _parent)
+    {
+        GameObject go = Node(_name, _parent);
+        FENLAREXResourceIconPair pair = go.AddComponent<FENLAREXResourceIconPair>();
+        pair.iconSprite = Node("Icon", go.transform).AddComponent<Image>();
+        pair.quantityLabel = Label("Quantity", go.transform, string.Empty);
+        return pair;
+    }
+
+    /// <summary>
+    /// A building's window, still inactive: its preview, title, a stat row template with its
+    /// tooltip button, the error line, and the anchors of the upgrade and finish-now buttons.
+    /// </summary>
+    private static T CreateBuildingWindow<T>(string _name, Transform _parent, PropertyTooltip _tooltip) where T : FENLAREXBuildingSelectedWindow
+    {
+        T window = Window<T>(_name, _parent);
+        window.title = Label("Title", window.transform, string.Empty);
+        window.buildingImg = Node("Preview", window.transform).AddComponent<RawImage>();
+        ((RectTransform)window.buildingImg.transform).sizeDelta = new Vector2(256f, 256f);
+        window.tooltip = window.gameObject.AddComponent<BuildingTooltipButton>();
+        Transform rows = Node("Rows", window.transform).transform;
+        GameObject row = Node("Row", rows);
+        window.referenceSlate = row.AddComponent<BuildingPropertyRow>();
+        window.referenceSlate.icon = Node("Icon", row.transform).AddComponent<Image>();
+        window.referenceSlate.hammerImg = Node("Hammer", row.transform).AddComponent<Image>();
+        window.referenceSlate.message = Label("Label", row.transform, string.Empty);
+        window.referenceSlate.value = Label("Value", row.transform, string.Empty);
+        window.referenceSlate.nextValue = Label("Next", row.transform, string.Empty);
+        window.referenceSlate.bonus = Label("Bonus", row.transform, string.Empty);
+        window.referenceSlate.barCurrent = Node("LevelBar", row.transform).AddComponent<Slider>();
+        window.referenceSlate.barNext = Node("NextLevelBar", row.transform).AddComponent<Slider>();
+        TooltipButton<FENLAREXTooltipButton>("PropertyInfo", row.transform, _tooltip);
+        window.errorGrp = Node("ErrorGroup", window.transform);
+        window.canUpgradeError = Label("Error", window.errorGrp.transform, string.Empty);
+        window.multiResourceButtonAnchor = Node("UpgradeAnchor", window.transform).transform;
+        window.hardButtonAnchor = Node("FinishNowAnchor", window.transform).transform;
+        window.multiResourcesButtonPrefab = CreateUpgradeButton();
+        window.hardButtonPrefab = CreateHardButton("HardButton", prefabs);
+        return window;
+    }
+
+    private static FENLAREXHeadquarterSelectedWindow CreateHeadquartersWindow(Transform _parent, PropertyTooltip _tooltip)
+    {
+        FENLAREXHeadquarterSelectedWindow window = CreateBuildingWindow<FENLAREXHeadquarterSelectedWindow>("HeadquartersWindow", _parent, _tooltip);
+        window.unlockGrp = Node("Unlocks", window.transform);
+        Label("UnlocksTitle", window.unlockGrp.transform, RebornLocalization.Get("HQ_UNLOCKS"));
+        window.scrollFitter = window.unlockGrp.AddComponent<ScrollFitter>();
+        window.scrollFitter.content = (RectTransform)Node("UnlockList", window.unlockGrp.transform).transform;
+        GameObject unlock = Node("Unlock", window.scrollFitter.content);
+        unlock.AddComponent<BuildingTooltipButton>();
+        window.defaultUnlockBuilding = unlock.AddComponent<FENLAREXUnlockHqBuilding>();
+        window.defaultUnlockBuilding.icon = Node("Icon", unlock.transform).AddComponent<Image>();
+        window.defaultUnlockBuilding.infoLabel = Label("Count", unlock.transform, string.Empty);
+        window.gameObject.SetActive(true);
+        return window;
+    }
+
+    private static FENLAREXSculptorStatueSelectedWindow CreateStatueWindow(Transform _parent, PropertyTooltip _tooltip)
+    {
+        FENLAREXSculptorStatueSelectedWindow window = CreateBuildingWindow<FENLAREXSculptorStatueSelectedWindow>("StatueWindow", _parent, _tooltip);
+        window.description = Label("Description", window.transform, string.Empty);
+        window.bonus = Label("StatueBonus", window.transform, string.Empty);
+        window.specialPropertyIcon = Node("SpecialProperty", window.transform).AddComponent<Image>();
+        window.specialProperty = Label("Name", window.specialPropertyIcon.transform, string.Empty);
+        window.compatibleBuildingsParent = Node("Compatible", window.transform);
+        window.compatibleBuildingNameTemplate = Label("Building", window.compatibleBuildingsParent.transform, string.Empty);
+        window.gameObject.SetActive(true);
+        return window;
+    }
+
+    /// <summary>
+    /// The upgrade button prefab: "UpgradeButton" with its label, time and one line per cost.
+    /// </summary>
+    private static FENLAREXMultiResourceButton CreateUpgradeButton()
+    {
+        GameObject go = Node("MultiResourceButton", prefabs);
+        go.SetActive(false);
+        FENLAREXMultiResourceButton button = go.AddComponent<FENLAREXMultiResourceButton>();
+        button.button = Button("UpgradeButton", go.transform, null);
+        button.label = Label("Label", button.button.transform, string.Empty);
+        button.timeText = Label("Time", go.transform, string.Empty);
+        button.costTemplate = Label("Cost", go.transform, string.Empty);
+        go.SetActive(true);
+        return button;
+    }
+
+    /// <summary>
+    /// A hard-coin button: "BuyHardButton" with the price in hard coins.
+    /// </summary>
+    private static FENLAREXBuyHardButton CreateHardButton(string _name, Transform _parent)
+    {
+        GameObject go = Node(_name, _parent);
+        go.SetActive(false);
+        FENLAREXBuyHardButton button = go.AddComponent<FENLAREXBuyHardButton>();
+        button.buyHardButton = Button("BuyHardButton", go.transform, RebornLocalization.Get("_FINISH_NOW"));
+        button.priceText = Label("HardCoins", go.transform, string.Empty);
+        go.SetActive(true);
+        return button;
+    }
+
+    private static void CreateBuyHardWindow(Transform _parent)
+    {
+        FENLAREXBuyHardWindow window = Window<FENLAREXBuyHardWindow>("BuyHardWindow", _parent);
+        window.messageTxt = Label("Message", window.transform, string.Empty);
+        window.referenceIconQuantityPair = IconPair("Missing", Node("MissingList", window.transform).transform);
+        window.hardButton = CreateHardButton("HardButton", window.transform);
+        window.gameObject.SetActive(true);
+    }
+
+    private static void CreateBuySellWindow(Transform _parent)
+    {
+        FENLAREXBuySellWindow window = Window<FENLAREXBuySellWindow>("BuySellWindow", _parent);
+        window.title = Label("Title", window.transform, string.Empty);
+        window.message = Label("Message", window.transform, string.Empty);
+        GameObject go = Node("ResourceButton", window.transform);
+        FENLAREXSingleResourceButton button = go.AddComponent<FENLAREXSingleResourceButton>();
+        button.button = Button("BuySellButton", go.transform, null);
+        button.label = Label("Label", button.button.transform, string.Empty);
+        button.costText = Label("Cost", go.transform, string.Empty);
+        window.resourcesButton = button;
+        window.gameObject.SetActive(true);
     }
 
     /// <summary>

@@ -38,7 +38,7 @@ public class CityTests : GameTest
         Restart(output);
         Assert.Contains("GOLD 321/650", output.ToString());
         Assert.Contains("Task: UPGRADE Headquarters", output.ToString());
-        Assert.Equal(7, CityManager.Instance.entities.Count);
+        Assert.Equal(9, CityManager.Instance.entities.Count);
     }
 
     [Fact]
@@ -76,8 +76,9 @@ public class CityTests : GameTest
         Assert.Equal(0, mine.GetStoredResources());
         Assert.False(TaskManager<TaskTypes>.Instance.HasTaskType(mine, TaskTypes.PRODUCTION));
 
-        // Short of gold and wood: nothing is taken.
+        // Short of gold and wood: the hard-coin offer is turned down and nothing is taken.
         CityManager.Instance.TryToUpgradeBuilding(mine, mine.GetLevelCosts(2), null, (p, hard) => paid = p);
+        FENLAREXBuyHardWindow.Instance.Close();
         Assert.False(paid);
         Assert.Equal(300, FENLAREXResourcesManager.Instance.GetResource(ResourceTypes.GOLD));
 

@@ -63,9 +63,132 @@ public class HudTests : GameTest
     }
 
     [Fact]
+    public void ABuildingUpgradesFromItsWindowWithResourcesOrAtOnceWithHardCoins()
+    {
+        Begin();
+        string screen = Run("tap Headquarters");
+        Assert.Contains("\"UPGRADE HEADQUARTERS TO LEVEL 2\"", screen);
+        Assert.Contains("\"Gold 300\"", screen);
+        Assert.Contains("\"Experience\"", screen);
+
+        Run("tap UpgradeButton");
+        Assert.Equal(200, Resource(ResourceTypes.GOLD));
+        Assert.Null(FENLAREXWindow.GetCurrentOpenedWindow());
+        Assert.Contains("[Headquarters] Headquarters, level 2", Run("wait 31"));
+
+        screen = Run("tap Warehouse");
+        Assert.Contains("\"Storage capacity\"", screen);
+        Assert.Contains("\"+500\"", screen);
+        Run("tap BuyHardButton");
+        Assert.Equal(2, Find("Warehouse").GetLevel());
+        Assert.Equal(15, Resource(ResourceTypes.HARD_COIN));
+        Assert.Equal(200, Resource(ResourceTypes.GOLD));
+    }
+
+    [Fact]
+    public void ABuildingFromTheCatalogueIsPlacedAndBuilt()
+    {
+        Begin();
+        Run("tap Headquarters", "tap BuyHardButton");
+        string screen = Run("tap Build");
+        Assert.Contains("\"Gold mine\"", screen);
+        Assert.Contains("\"1 of 3\"", screen);
+
+        Run("tap Gold mine");
+        Building mine = Find("GoldMine#2");
+        Assert.False(mine.IsPlaced());
+        Assert.Null(FENLAREXWindow.GetCurrentOpenedWindow());
+
+        Run("tap GoldMine#2");
+        Assert.Equal(450, Resource(ResourceTypes.GOLD));
+        Assert.Contains("[GoldMine#2] Gold mine, level 1", Run("wait 11"));
+        Assert.Contains("GoldMine#2", GameFSM.gameData.buildings.ConvertAll(b => b.id));
+    }
+
+    [Fact]
+    public void MissingResourcesAreBoughtWithHardCoinsAndTheUpgradeGoesOn()
+    {
+        Begin();
+        GameFSM.gameData.resources[0].quantity = 250;
+        Run("tap Headquarters");
+        string screen = Run("tap UpgradeButton");
+        Assert.Contains("Buy what is missing", screen);
+        Assert.Contains("\"50\"", screen);
+
+        Run("tap BuyHardButton");
+        Assert.Equal(0, Resource(ResourceTypes.GOLD));
+        Assert.Equal(19, Resource(ResourceTypes.HARD_COIN));
+        Assert.True(Find("Headquarters").IsUpgradeActive());
+        Assert.Null(FENLAREXWindow.GetCurrentOpenedWindow());
+    }
+
+    [Fact]
+    public void WithoutEnoughHardCoinsTheShopOpensAndItsPurchaseIsUnpaid()
+    {
+        Begin();
+        GameFSM.gameData.resources[2].quantity = 0;
+        Run("tap Headquarters");
+        string screen = Run("tap BuyHardButton");
+        Assert.Contains("\"100 hard coins for 0.99 EUR\"", screen);
+        Assert.Equal(1, Find("Headquarters").GetLevel());
+
+        screen = Run("tap hardcoins_100");
+        Assert.Contains("\"The purchase was not completed\"", screen);
+        Assert.Equal(0, Resource(ResourceTypes.HARD_COIN));
+        Run("tap ShopCloseButton");
+        Assert.NotNull(FENLAREXWindow.GetCurrentOpenedWindow());
+    }
+
+    [Fact]
+    public void ABuyIsConfirmedAndPaidThroughTheBuySellWindow()
+    {
+        Begin();
+        List<bool> answers = new List<bool>();
+        FENLAREXBuySellWindow.Instance.Open("Market", "A cart of wood", "Test", new FENLAREXResourcesCollection(ResourceTypes.GOLD, 100), (_bought, _hardCoins) => answers.Add(_bought), true);
+        Assert.Contains("\"Gold 100\"", Run("wait 0.1"));
+
+        Run("tap BuySellButton");
+        Assert.Equal(new List<bool> { true }, answers);
+        Assert.Equal(400, Resource(ResourceTypes.GOLD));
+        Assert.Null(FENLAREXWindow.GetCurrentOpenedWindow());
+    }
+
+    [Fact]
+    public void TheStatueWindowShowsItsBonusAndTheBuildingsItReaches()
+    {
+        Begin();
+        SculptorStatue prefab = ((Sculptor)Find("Sculptor")).GetStatue(OrbManager.OrbColor.RED, OrbManager.OrbSize.SMALL);
+        CityManager.Instance.PlaceTempBuilding(prefab);
+        SculptorStatue statue = (SculptorStatue)Find("RedSmallStatue");
+        GameFSM.gameData.AddSculptorStatueBonus(new BonusData(statue.GetId(), statue.bonusType, 3), statue.bonusIsGlobal);
+        statue.UpgradeBuilding();
+        Run("wait 11");
+
+        string screen = Run("tap RedSmallStatue");
+        Assert.Contains("Raises the production of the mines around it.", screen);
+        Assert.Contains("\"+25% bonus\"", screen);
+        Assert.Contains("\"- Gold mine\"", screen);
+    }
+
+    [Fact]
+    public void ABadgeCountsTheWoundedGladiatorsAndOpensTheInfirmary()
+    {
+        Begin();
+        string screen = Run("wait 0.1");
+        Assert.Contains("[InfirmaryBadge]", screen);
+        Assert.DoesNotContain("[ArmoryBadge]", screen);
+
+        Run("tap InfirmaryBadge");
+        Assert.Same(CityHud.Instance.infirmaryWindow, FENLAREXWindow.GetCurrentOpenedWindow());
+    }
+
+    [Fact]
     public void TheBackKeyClosesTheTopWindowThenAsksBeforeQuitting()
     {
         Begin();
+        Run("tap Headquarters", "back");
+        Assert.Null(FENLAREXWindow.GetCurrentOpenedWindow());
+
         string screen = Run("back");
         Assert.Contains("\"Do you want to leave the game?\"", screen);
         Run("tap NoButton");
@@ -78,6 +201,10 @@ public class HudTests : GameTest
     public void HoldingAStatRowOrAResourceShowsItsTooltip()
     {
         Begin();
+        Run("tap Warehouse");
+        Assert.Contains("\"How much of the resource can be stored.\"", Run("hold PropertyInfo"));
+        Assert.DoesNotContain("How much of the resource", Run("release PropertyInfo", "tap CloseButton"));
+
         string screen = Run("hold GOLD");
         Assert.Contains("\"Base capacity: / 150\"", screen);
         Assert.Contains("\"Per hour: / 3600\"", screen);

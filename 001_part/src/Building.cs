@@ -31,6 +31,8 @@ public class Building : BaseBuilding, IPointerClickHandler
     }
 
     private static readonly string ICONS_PATH = "Buildings Icons/";
+    private static readonly string CITY_LEVEL_UP_REWARDS_PATH = "City/CityLevelUpRewards";
+    private static readonly string CITY_LEVEL_UP_MESSAGE_KEY = "CITY_LEVEL_UP_GIFT";
 
     public BuildingTaskProperty buildTaskProperty;
     public string nameKey;
@@ -193,6 +195,17 @@ public class Building : BaseBuilding, IPointerClickHandler
         }
         InstantiateModel(GetLevel());
         CityManager.Instance.RefreshStatues();
+        if (uniqueType == UniqueBuildingTypes.HEADQUARTERS)
+        {
+            // The city levels up with its headquarters: that level's rewards wait as a gift.
+            CityLevelUpRewardsSO.Level rewards = Resources.Load<CityLevelUpRewardsSO>(CITY_LEVEL_UP_REWARDS_PATH).levels[GetLevel() - 1];
+            RewardsRegistry gift = new RewardsRegistry();
+            gift.isAGift = true;
+            gift.msg = CITY_LEVEL_UP_MESSAGE_KEY;
+            gift.RegisterFixedRewardsHelper(rewards.fixedRewards.array);
+            gift.RegisterRandomRewardsHelper(rewards.randomRewards.array, rewards.lootMetaLevel);
+            gift.StoreInPendingRewards();
+        }
         CityManager.Instance.Save();
     }
 

@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The city's HUD: the resource bar with the player's amounts, and the windows that the city and
-/// the HUD open.
+/// The city's HUD: the resource bar with the player's amounts, the construction button, and the
+/// windows that the city and the HUD open.
 /// </summary>
 public class CityHud : MonoBehaviour
 {
@@ -31,11 +31,26 @@ public class CityHud : MonoBehaviour
     public GladiatorThumbnail gladiatorThumbnailPrefab;
     public Transform gladiatorThumbnailsParent;
 
+    public RebornButton buildButton;
+
     public YesNoWindow yesNoWindow;
+    public FENLAREXBuildingsWindow buildingsWindow;
+    public FENLAREXBuildingSelectedWindow buildingSelectedWindow;
+    public FENLAREXHeadquarterSelectedWindow headquarterSelectedWindow;
+    public FENLAREXSculptorStatueSelectedWindow statueSelectedWindow;
+    /// <summary>
+    /// Show a chest just bought, a pending reward and a gift.
+    /// </summary>
+    public RewardsWindow merchantRewardsWindow;
+    public RewardsWindow pendingRewardsWindow;
+    public RewardsWindow giftRewardsWindow;
     public FENLAREXArmoryWindow armoryWindow;
     public FENLAREXStorehouseWindow storehouseWindow;
     public FENLAREXItemWindow itemWindow;
     public FighterWindow FighterWindow;
+    public FENLAREXInfirmaryWindow infirmaryWindow;
+    public FENLAREXTrainingWindow trainingWindow;
+    public FENLAREXUserFightersWindow userFightersWindow;
     public ClanWindow clanWindow;
     public ClanWarInfoWindow clanWarInfoWindow;
 
@@ -44,6 +59,7 @@ public class CityHud : MonoBehaviour
         Instance = this;
         GameFSM.SceneInitialized += HandleOnSceneInitialized;
         FENLAREXResourcesManager.Instance.OnResourcesModified += HandleOnResourcesModified;
+        buildButton.OnClickEvent += OpenBuildingsWindow;
     }
 
     void OnDestroy()
@@ -67,14 +83,61 @@ public class CityHud : MonoBehaviour
         return thumbnail;
     }
 
+    /// <summary>
+    /// The promotion: the gladiator levels up, or is promoted, at that training building.
+    /// </summary>
+    public void OpenPromoteFighter(CityFighter _fighter, bool _fromNotification, TrainingBuilding _building, string _fromWhere)
+    {
+        _building.DoAction(_fighter, "PROMOTE_WINDOW");
+    }
+
     public void ActivateResourcesHud()
     {
         resourcesHud.SetActive(true);
     }
 
+    public void OpenMerchantsRewardsWindow(RewardsRegistry _reward, string _chestModelPath)
+    {
+        merchantRewardsWindow.Open(_reward, _chestModelPath);
+    }
+
+    public void OpenPendingRewardsWindow(RewardsRegistry _reward)
+    {
+        pendingRewardsWindow.Open(_reward, _reward.chestPath);
+    }
+
+    public void OpenPendingGiftsRewardsWindow(RewardsRegistry _reward)
+    {
+        giftRewardsWindow.Open(_reward, _reward.chestPath);
+    }
+
     public void DisableResourcesHud()
     {
         resourcesHud.SetActive(false);
+    }
+
+    /// <summary>
+    /// The window of a tapped building: the statue's, the headquarters' or the common one.
+    /// </summary>
+    public void OpenBuildingWindow(Building _building)
+    {
+        if (_building is SculptorStatue)
+        {
+            statueSelectedWindow.Open(_building);
+        }
+        else if (_building.uniqueType == UniqueBuildingTypes.HEADQUARTERS)
+        {
+            headquarterSelectedWindow.Open(_building);
+        }
+        else
+        {
+            buildingSelectedWindow.Open(_building);
+        }
+    }
+
+    private void OpenBuildingsWindow(GameObject _source)
+    {
+        buildingsWindow.Open();
     }
 
     private void HandleOnSceneInitialized(UserInfo _user)

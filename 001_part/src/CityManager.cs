@@ -212,8 +212,9 @@ public class CityManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Pays the upgrade costs and answers true, or answers false when any is short. The int is the
-    /// hard coins paid, none here.
+    /// Pays the upgrade costs and answers true. When any is short, the hard-coin window offers the
+    /// shortfall: bought, the costs are paid and the answer is true with the hard coins spent;
+    /// turned down, nothing is taken and the answer is false.
     /// </summary>
     public void TryToUpgradeBuilding(Building _building, FENLAREXResourcesCollection[] _costs, List<Task<TaskTypes>> _tasks, Action<bool, int> _callback)
     {
@@ -222,13 +223,26 @@ public class CityManager : MonoBehaviour
         {
             if (!ResourcesCollection<ResourceTypes>.AllPositives(diff[i]))
             {
-                _callback(false, 0);
+                // The shortfall is offered for hard coins; once bought, the costs are paid.
+                FENLAREXBuyHardWindow.Instance.Open("BUY_RESOURCES_MESSAGE_BUILDING", (_paid) =>
+                {
+                    if (_paid)
+                    {
+                        PayUpgrade(_building, _costs);
+                    }
+                    _callback(_paid, _paid ? FENLAREXBuyHardWindow.Instance.hardButton.TotalHardCost : 0);
+                }, _tasks, diff);
                 return;
             }
         }
+        PayUpgrade(_building, _costs);
+        _callback(true, 0);
+    }
+
+    private void PayUpgrade(Building _building, FENLAREXResourcesCollection[] _costs)
+    {
         FENLAREXResourcesManager.Instance.TrySubstract(_costs, _building.transform);
         EventTracker.Instance.RemoveResources(_costs, EventTracker.ResourcesEventsTypes.Build, _building.GetOriginalPrefabName());
-        _callback(true, 0);
     }
 
     public void DeleteBuilding(Building _building)
@@ -323,6 +337,22 @@ public class CityManager : MonoBehaviour
         {
             production.CollectResources("City");
             Save();
+        }
+        else if (_building is Infirmary)
+        {
+            CityHud.Instance.infirmaryWindow.Open(_building, null, "City");
+        }
+        else if (_building is TrainingBuilding)
+        {
+            CityHud.Instance.trainingWindow.Open(_building, null, "City");
+        }
+        else if (_building is GladiatorResidence)
+        {
+            CityHud.Instance.userFightersWindow.Open(_building, null, "City");
+        }
+        else
+        {
+            CityHud.Instance.OpenBuildingWindow(_building);
         }
     }
 

@@ -71,6 +71,14 @@ public class EventTracker : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A reward of resources or orbs was granted; _context says where it came from.
+    /// </summary>
+    public void RegisterResourceFromReward(RewardCollection _reward, string _context)
+    {
+        Send("ResourceFromReward", _reward.rewardType.name, _reward.quantity, _context);
+    }
+
     public void AddOrbs(OrbCollection _orbs, ResourcesEventsTypes _eventType, string _context)
     {
         Send("AddOrbs", OrbManager.GetKey(_orbs.orbColor, _orbs.orbSize), _orbs.quantity, _eventType, _context);

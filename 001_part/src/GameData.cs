@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 
 /// <summary>
 /// The user's game state that the managers keep and the save holds.
@@ -13,6 +14,11 @@ public class GameData
     public static event Action<bool> OnVIPSuscriptionChange;
 
     private const int MAX_RECOVER_ITEMS = 12;
+    /// <summary>
+    /// What a reserved slot holds while rewards are checked.
+    /// </summary>
+    private static readonly EquipableItemData RESERVED_ARMORY_SLOT = new EquipableItemData(null);
+    private static readonly ConsumableItemData RESERVED_CONSUMABLE_SLOT = new ConsumableItemData(null);
 
     /// <summary>
     /// Resource amounts, kept by FENLAREXResourcesManager.
@@ -63,6 +69,44 @@ public class GameData
     /// </summary>
     [NonSerialized]
     public List<GeneralBonusData> generalBonuses = new List<GeneralBonusData>();
+
+    /// <summary>
+    /// Rewards waiting to be claimed, oldest first, and apart those that are gifts: each a
+    /// RewardsRegistry.SaveableRegistry in Newtonsoft JSON, which keeps its Type keys.
+    /// </summary>
+    public List<string> pendingRewards = new List<string>();
+    public List<string> pendingRewardsFromGifts = new List<string>();
+
+    /// <summary>
+    /// A pending reward was stored (false) or claimed (true).
+    /// </summary>
+    public event Action<bool> OnPendingRewardsModified;
+
+    /// <summary>
+    /// The special offer on show (an index of ShopOffersManager.offers, -1 before the first),
+    /// whether it was bought, and when it ends (server time, in ticks).
+    /// </summary>
+    public int actualOffer = -1;
+    public bool actualOfferDisabled;
+    public long offerExpireTicks;
+
+    public DateTime offerExpireDate
+    {
+        get { return new DateTime(offerExpireTicks, DateTimeKind.Utc); }
+    }
+
+    /// <summary>
+    /// The merchant chests bought, with the server time of each.
+    /// </summary>
+    public List<OpenChest> openChests = new List<OpenChest>();
+
+    [Serializable]
+    public class OpenChest
+    {
+        public string chestNameKey;
+        public long date;
+    }
+
 
     /// <summary>
     /// Items kept over the capacity take the new slots.
@@ -246,5 +290,141 @@ public class GameData
             }
         }
         return _additive ? total : 1f - total;
+    }
+
+    /// <summary>
+    /// Keeps a reward to be claimed later (among the gifts when it is one).
+    /// </summary>
+    public void StorePendingReward(RewardsRegistry _reward)
+    {
+        (_reward.isAGift ? pendingRewardsFromGifts : pendingRewards).Add(JsonConvert.SerializeObject(new RewardsRegistry.SaveableRegistry(_reward)));
+        if (OnPendingRewardsModified != null) OnPendingRewardsModified(false);
+    }
+
+    /// <summary>
+    /// The oldest pending reward (or gift), or null when there is none.
+    /// </summary>
+    public RewardsRegistry GetFirstPendingReward(bool _fromGifts)
+    {
+        List<string> rewards = _fromGifts ? pendingRewardsFromGifts : pendingRewards;
+        return rewards.Count > 0 ? JsonConvert.DeserializeObject<RewardsRegistry.SaveableRegistry>(rewards[0]).LoadRegistry() : null;
+    }
+
+    /// <summary>
+    /// The pending reward with that registry's id was claimed.
+    /// </summary>
+    public void RemovePendingReward(RewardsRegistry _reward)
+    {
+        Predicate<string> sameId = (_saved) => JsonConvert.DeserializeObject<RewardsRegistry.SaveableRegistry>(_saved).id == _reward.Id;
+        pendingRewards.RemoveAll(sameId);
+        pendingRewardsFromGifts.RemoveAll(sameId);
+        if (OnPendingRewardsModified != null) OnPendingRewardsModified(true);
+    }
+
+    /// <summary>
+    /// Once the offer on show has ended, shows the next one from _now for its duration.
+    /// </summary>
+    public void CheckOffers(DateTime _now)
+    {
+        if (_now < offerExpireDate)
+        {
+            return;
+        }
+        ShopOffer[] offers = ShopOffersManager.Instance.offers;
+        actualOffer = (actualOffer + 1) % offers.Length;
+        actualOfferDisabled = false;
+        offerExpireTicks = _now.AddHours(offers[actualOffer].durationHours).Ticks;
+    }
+
+    /// <summary>
+    /// An offer is on show, not bought and not ended.
+    /// </summary>
+    public bool OfferAvailable()
+    {
+        return actualOffer >= 0 && !actualOfferDisabled && TimeManager.Instance.GetServerTime() < offerExpireDate;
+    }
+
+    public ShopOffer GetActualOffer()
+    {
+        return ShopOffersManager.Instance.offers[actualOffer];
+    }
+
+    /// <summary>
+    /// The offer on show was bought: none shows until it would have ended.
+    /// </summary>
+    public void DisableActualOffer()
+    {
+        actualOfferDisabled = true;
+    }
+
+    public void AddOpenChest(string _chestNameKey, DateTime _date)
+    {
+        OpenChest chest = new OpenChest();
+        chest.chestNameKey = _chestNameKey;
+        chest.date = _date.Ticks;
+        openChests.Add(chest);
+    }
+
+    /// <summary>
+    /// The gladiators' average meta level (0 without any): the loot level of the merchant's
+    /// chests.
+    /// </summary>
+    public int GetFightersTweakedMetalevel()
+    {
+        List<CityFighter> fighters = CityManager.Instance.GetAllFighters();
+        if (fighters.Count == 0)
+        {
+            return 0;
+        }
+        int total = 0;
+        foreach (CityFighter fighter in fighters)
+        {
+            total += fighter.Data.GetMetaLevel();
+        }
+        return total / fighters.Count;
+    }
+
+    /// <summary>
+    /// Holds a free armory slot while rewards are checked (EquipableReward), so that rewards
+    /// competing for the same room report the lack of it; cleared when the check ends.
+    /// </summary>
+    public void ReserveSpaceForArmoryItem()
+    {
+        Reserve(armory, RESERVED_ARMORY_SLOT);
+    }
+
+    public void ClearArmoryReservedSlots()
+    {
+        ClearReserved(armory, RESERVED_ARMORY_SLOT);
+    }
+
+    public void ReserveSpaceForConsumableItem()
+    {
+        Reserve(inventoryConsumable, RESERVED_CONSUMABLE_SLOT);
+    }
+
+    public void ClearConsumableReservedSlots()
+    {
+        ClearReserved(inventoryConsumable, RESERVED_CONSUMABLE_SLOT);
+    }
+
+    private static void Reserve<T>(Inventory<T> _inventory, T _reserved) where T : GenericItemData
+    {
+        ItemSlot<T> slot = _inventory.standardInventory.Find(s => s.itemData == null);
+        if (slot != null)
+        {
+            slot.itemData = _reserved;
+        }
+    }
+
+    private static void ClearReserved<T>(Inventory<T> _inventory, T _reserved) where T : GenericItemData
+    {
+        foreach (ItemSlot<T> slot in _inventory.standardInventory)
+        {
+            if (slot.itemData == _reserved)
+            {
+                slot.itemData = null;
+            }
+        }
     }
 }

@@ -27,6 +27,11 @@ public class GameFSM : MonoBehaviour
     public static event Action<UserInfo> SceneInitialized;
 
     /// <summary>
+    /// Raised when the city scene goes away.
+    /// </summary>
+    public static event Action SceneExit;
+
+    /// <summary>
     /// True while visiting another player's city: nothing there produces.
     /// </summary>
     public bool isSpectator;
@@ -47,6 +52,14 @@ public class GameFSM : MonoBehaviour
     void Awake()
     {
         Instance = this;
+    }
+
+    void OnDestroy()
+    {
+        if (SceneExit != null)
+        {
+            SceneExit();
+        }
     }
 
     /// <summary>

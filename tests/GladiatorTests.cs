@@ -1,0 +1,134 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The gladiators in the city through their windows: healing (G1), training and levelling up
+/// (G2), training loss and the training loop (G3), the residence roster and hire cards (G4), with
+/// the buildings' capacity limits and error messages.
+/// </summary>
+public class GladiatorTests : GameTest
+{
+    private const string HEAL = "Gladiators/InfirmaryWindow/Heal ";
+    private const string TRAIN = "Gladiators/TrainingWindow/Train ";
+
+    private readonly StringWriter output = new StringWriter();
+    private readonly Session session;
+
+    public GladiatorTests()
+    {
+        session = StartSession(output);
+        // The city takes taps once its intro has played.
+        session.Run("wait 4");
+    }
+
+    private static CityFighter Fighter(string _name)
+    {
+        return CityManager.Instance.fighterEntities.Find(f => f.name == _name);
+    }
+
+    /// <summary>
+    /// The output since the last call.
+    /// </summary>
+    private string Screen()
+    {
+        string text = output.ToString();
+        output.GetStringBuilder().Clear();
+        return text;
+    }
+
+    [Fact]
+    public void HealTakesGoldAndTimeOrHardCoinsToFinishNow()
+    {
+        session.Run("tap Infirmary");
+        Assert.Contains("\"1m 40s\"", Screen());
+
+        session.Run("tap " + HEAL + "Marcus/NeedHealing/Heal");
+        string screen = Screen();
+        Assert.Contains("GOLD 440/650", screen);
+        Assert.Contains("Task: HEALING Marcus, 1m 40s left", screen);
+
+        session.Run("tap " + HEAL + "Marcus/Healing/FinishNow");
+        screen = Screen();
+        Assert.Contains("Gladiator Marcus: level 2, rank 1, health 100%", screen);
+        Assert.Contains("HARD_COIN 18", screen);
+    }
+
+    [Fact]
+    public void InfirmaryTellsBusyGladiatorsAndItsCapacity()
+    {
+        Fighter("Livia").Data.normalizedHealth = 0.5f;
+        session.Run("tap SpearTraining");
+        session.Run("tap " + TRAIN + "Livia/CanTrain/Train");
+        session.Run("back");
+        session.Run("tap Infirmary");
+        Assert.Contains("\"The gladiator is busy\"", Screen());
+
+        session.Run("tap " + HEAL + "Marcus/NeedHealing/Heal");
+        session.Run("wait 61");
+        Assert.Contains("\"Upgrade the infirmary to heal more gladiators\"", Screen());
+        Assert.Null(GameObject.Find(HEAL + "Livia/NeedHealing/Heal"));
+    }
+
+    [Fact]
+    public void TrainingRaisesTrainingAndPowerAndTheLevelUpRaisesTheLevel()
+    {
+        session.Run("tap SpearTraining");
+        Assert.Contains("\"This gladiator can't train here\"", Screen());
+        session.Run("tap " + TRAIN + "Livia/CanTrain/Train");
+        Assert.Contains("Task: TRAINING Livia, 1m 0s left", Screen());
+        session.Run("wait 61");
+        Assert.Contains("Gladiator Livia: level 1, rank 1, health 100%, training 1, power 59, idle", Screen());
+
+        // The promotion has no way in from the screen yet: it is asked for as the fighter window would.
+        CityHud.Instance.OpenPromoteFighter(Fighter("Livia"), false, (TrainingBuilding)CityManager.Instance.GetEntity("SpearTraining"), "Fighter Window");
+        session.Run("wait 1");
+        Assert.Contains("Task: LEVELING_UP Livia", Screen());
+        session.Run("wait 30");
+        Assert.Contains("Gladiator Livia: level 2, rank 1, health 100%, training 1, power 66, idle", Screen());
+    }
+
+    [Fact]
+    public void TrainingGroundTellsWhenItIsFullAndFinishesNowForHardCoins()
+    {
+        Fighter("Marcus").Data.type = FighterTypes.SPEAR;
+        session.Run("tap SpearTraining");
+        session.Run("tap " + TRAIN + "Livia/CanTrain/Train");
+        Assert.Contains("\"Wait until a training ends\"", Screen());
+
+        session.Run("tap " + TRAIN + "Livia/Training/FinishNow");
+        string screen = Screen();
+        Assert.Contains("Gladiator Livia: level 1, rank 1, health 100%, training 1", screen);
+        Assert.Contains("HARD_COIN 19", screen);
+    }
+
+    [Fact]
+    public void TrainingIsLostAtItsDeadlineAndTheTrainingLoopPlaysSounds()
+    {
+        Random.InitState(1);
+        FighterManager.Instance.SetTrainingLost(Fighter("Marcus").Data, 5f);
+        session.Run("tap SpearTraining");
+        session.Run("tap " + TRAIN + "Livia/CanTrain/Train");
+        session.Run("wait 30");
+        string screen = Screen();
+        Assert.Contains("Gladiator Marcus: level 2, rank 1, health 60%, training 1, power 61, idle", screen);
+        Assert.Contains("Sounds: GladiatorAttack [BACKGROUND]", screen);
+    }
+
+    [Fact]
+    public void ResidenceListsTheRosterAndTheGladiatorsForHire()
+    {
+        session.Run("tap GladiatorResidence");
+        string screen = Screen();
+        Assert.Contains("[Livia]\n  \"Livia\"\n  \"Rank 1 Lv. 1\"\n  \"56\"", screen);
+        Assert.Contains("\"Unlocked at level 2\"", screen);
+        Assert.Contains("[Hire Tertia]\n", screen);
+        Assert.Contains("\"Tertia\"\n  \"1\"\n  \"70\"\n  \"1600\"", screen);
+
+        // The residence is full, so the cards are greyed.
+        FighterHireInfo card = GameObject.Find("Gladiators/ResidenceWindow/Hire/Hire Tertia").GetComponent<FighterHireInfo>();
+        Assert.Same(card.disabledMaterial, card.imagesToDisable[0].material);
+        session.Run("tap Hire Tertia");
+        Assert.Contains("\"1600 Gold\"", Screen());
+    }
+}
