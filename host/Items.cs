@@ -104,6 +104,7 @@ public static class Items
         slot.price = Label("Price", slot.gameObject);
         slot.sell = Button("SellItem", slot.gameObject);
         slot.locked = Picture("Locked", slot.gameObject);
+        slot.locked.sprite = Resources.Load<Sprite>("UI/Locked");
         slot.gameObject.SetActive(false);
         window.filledTemplate = slot;
         window.slots = new List<FENLAREXSlotUI>();
@@ -174,7 +175,7 @@ public static class Items
         window.forgeBar.gainTxt = Label("Text", window.forgeBar.gameObject);
         window.scriptableWeaponsData = ScriptableObject.CreateInstance<ForgeWeaponSO>();
         window.locked = Button("LockItem", item);
-        window.lockedImage = window.locked.GetComponent<Image>();
+        window.lockedImage = Picture("State", window.locked.gameObject);
         window.lockedSprite = Resources.Load<Sprite>("UI/Locked");
         window.unlockedSprite = Resources.Load<Sprite>("UI/Unlocked");
         window.starsBaseWidth = new int[] { 68, 136, 204, 272, 340 };

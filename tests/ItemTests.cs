@@ -28,10 +28,6 @@ public class ItemTests : GameTest
         output.GetStringBuilder().Clear();
         foreach (string command in _commands)
         {
-            if (command == "tap Armory") { CityHud.Instance.armoryWindow.Open(CityManager.Instance.FindBuilding(UniqueBuildingTypes.ARMORY)); session.Run("wait 0.1"); continue; }
-            if (command == "tap Storehouse") { CityHud.Instance.storehouseWindow.Open((Building)CityManager.Instance.GetEntity("Storehouse")); session.Run("wait 0.1"); continue; }
-            if (command == "tap GladiatorResidence") { continue; }
-            if (command == "tap Marcus") { CityHud.Instance.FighterWindow.OpenWithOwnedFighter(Marcus()); session.Run("wait 0.1"); continue; }
             session.Run(command);
         }
         return output.ToString();
@@ -104,7 +100,7 @@ public class ItemTests : GameTest
         Assert.Contains("\"Forge level 0/5\"", screen);
         Assert.Contains("\"Next forge level: Damage +1.5\"", screen);
 
-        Run("tap LockItem");
+        Assert.Contains("(icon Locked)", Run("tap LockItem"));
         screen = Run("tap CloseItem");
         Assert.True(GameFSM.gameData.armory.GetAllItems().Find(i => i.objPath == "Items/Equipable/Spear_R1").locked);
         // Three unlocked items keep their sell button, the spear has none.
@@ -167,7 +163,7 @@ public class ItemTests : GameTest
         {
             GameFSM.gameData.AddArmoryItem(new EquipableItemData("Items/Equipable/Helmet_R2"), SlotType.Generic, false);
         }
-        Run("tap EquipItem", "tap CloseFighter");
+        Run("tap EquipItem", "tap CloseFighter", "back");
         Assert.Single(GameFSM.gameData.armory.GetAllOverflowItems());
         Assert.Contains("\"Weapons capacity11/10\"", Run("tap Armory"));
         Assert.Equal(Color.red, CityHud.Instance.armoryWindow.capacity.color);

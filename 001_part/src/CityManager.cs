@@ -319,7 +319,8 @@ public class CityManager : MonoBehaviour
     /// <summary>
     /// A tap on a building, taken only while the city's input is on. A building being placed is
     /// built there; a production building with stock collects it; the infirmary, a training
-    /// building or the residence opens their gladiators window; any other opens its own window.
+    /// building or the residence opens their gladiators window; the armory and the storehouse their
+    /// items; any other opens its own window.
     /// </summary>
     public void OnBuildingTapped(Building _building)
     {
@@ -349,6 +350,14 @@ public class CityManager : MonoBehaviour
         else if (_building is GladiatorResidence)
         {
             CityHud.Instance.userFightersWindow.Open(_building, null, "City");
+        }
+        else if (_building is Armory)
+        {
+            CityHud.Instance.armoryWindow.Open(_building);
+        }
+        else if (_building is Storehouse)
+        {
+            CityHud.Instance.storehouseWindow.Open(_building);
         }
         else
         {
