@@ -7,8 +7,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The rewards' part of the scene: the loot tables and packs (Resources/Loot), the city level-up
-/// rewards, the shop and its special offers (Resources/Merchant), the rewards window, and the
-/// chained-match strip (Match/ChainedMatch). The city's HUD already stands.
+/// rewards, the merchant window with its chests and special offer (Resources/Merchant), the
+/// rewards window, and the chained-match strip (Match/ChainedMatch). The city's HUD already stands.
 /// </summary>
 public static class Rewards
 {
@@ -47,6 +47,12 @@ public static class Rewards
     /// The item lists of a new user, which name every item definition shipped.
     /// </summary>
     [Serializable]
+    private class MerchantColumns
+    {
+        public MerchantRewardGenerator[] columns;
+    }
+
+    [Serializable]
     private class ItemPaths
     {
         public List<string> armory = new List<string>();
@@ -75,6 +81,8 @@ public static class Rewards
         JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("Merchant/ShopOffers").text, managers.AddComponent<ShopOffersManager>());
 
         GameObject windows = Canvas("RewardsWindows");
+        CityHud.Instance.merchantWindow = CreateMerchantWindow(windows);
+        CityHud.Instance.merchantPreviewWindow = CreatePreviewWindow(windows);
         RewardsWindow rewards = CreateRewardsWindow(windows);
         CityHud.Instance.merchantRewardsWindow = rewards;
         CityHud.Instance.pendingRewardsWindow = rewards;
@@ -135,6 +143,111 @@ public static class Rewards
             }
         }
         Resources.Register("City/CityLevelUpRewards", asset);
+    }
+
+    /// <summary>
+    /// The merchant: a column for each chest of Merchant/Columns, and the special offer's column.
+    /// </summary>
+    private static MerchantWindow CreateMerchantWindow(GameObject _canvas)
+    {
+        GameObject go = UI("MerchantWindow", _canvas);
+        MerchantWindow window = go.AddComponent<MerchantWindow>();
+        window.background = Resources.Load<GameObject>("UI/WindowBackground");
+        LocalizedLabel("MerchantTitle", go, "BUILDING_MERCHANT");
+        window.closeButton = Button("CloseMerchantButton", go);
+        window.buyHardCoins = Button("BuyHardCoinsButton", go);
+        window.scroll = go.AddComponent<ScrollRect>();
+        window.scroolContent = (RectTransform)UI("Content", go).transform;
+        window.offerColumn = CreateOfferColumn(window.scroolContent.gameObject);
+
+        MerchantChestRewardsSO chests = Scene.LoadAsset<MerchantChestRewardsSO>("Merchant/MerchantChests");
+        foreach (MerchantRewardGenerator generator in JsonUtility.FromJson<MerchantColumns>(Resources.Load<TextAsset>("Merchant/Columns").text).columns)
+        {
+            string chestName = Path.GetFileName(generator.chestPrefabPath);
+            generator.chestInfoScriptable = chests;
+            GameObject columnGo = UI(chestName, window.scroolContent.gameObject);
+            MerchantChestColumn column = columnGo.AddComponent<MerchantChestColumn>();
+            column.chestRewardGenerator = generator;
+            column.chestName = LocalizedLabel(chestName + "Name", columnGo, "").GetComponent<CustomLocalization>();
+            column.chestLevel = Label(chestName + "Level", columnGo, "");
+            column.cost = Label(chestName + "Cost", columnGo, "");
+            column.previewButton = Button(chestName + "Button", columnGo);
+            window.chestColumns.Add(column);
+        }
+        return window;
+    }
+
+    private static ShopOfferColum CreateOfferColumn(GameObject _parent)
+    {
+        GameObject go = UI("OfferColumn", _parent);
+        ShopOfferColum column = go.AddComponent<ShopOfferColum>();
+        JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("Merchant/ShopOfferColumn").text, column);
+        GameObject thumbnail = UI("OfferChest", go);
+        column.chestThumbnail = thumbnail.AddComponent<Thumbnail>();
+        column.chestThumbnail.rawImg = thumbnail.AddComponent<RawImage>();
+        column.timer = Label("OfferTimer", go, "");
+        column.hardCoinsQuantity = Label("OfferHardCoins", go, "");
+        column.scrollcontent = UI("OfferContents", go);
+        column.statueReward = CreateOfferRow<ShopOfferRewardsModule>("OfferStatues");
+        column.itemReward = CreateOfferRow<ShopOfferRewardsModule>("OfferItems");
+        column.forgeStoneReward = CreateOfferRow<ShopOfferRewardsModule>("OfferForgeStones");
+        column.transmutableReward = CreateOfferRow<ShopOfferTransmutableRewardModule>("OfferTransmutationStones");
+        column.transmutableReward.transmutationStoneImage.AddRange(new Sprite[] { null, null, null, null });
+        GameObject buy = UI("BuyOfferButton", go);
+        column.buyButton = buy.AddComponent<ShopOfferBuyButtonModule>();
+        column.buyButton.priceText = Label("OfferPrice", buy, "");
+        column.price = column.buyButton.priceText;
+        column.objectsToDisabledColumn.Add(go);
+        return column;
+    }
+
+    /// <summary>
+    /// "Merchant/OfferRows/NAME": a row prefab of the offer's contents, which the column clones.
+    /// </summary>
+    private static T CreateOfferRow<T>(string _name) where T : ShopOfferRewardsModule
+    {
+        GameObject go = new GameObject(_name);
+        go.AddComponent<RectTransform>();
+        T row = go.AddComponent<T>();
+        JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("Merchant/ShopOfferRow").text, row);
+        row.rewardImage = go.AddComponent<Image>();
+        row.numberOfItems = Label(_name + "Count", go, "");
+        row.description = LocalizedLabel(_name + "Description", go, "").GetComponent<CustomLocalization>();
+        Resources.Register("Merchant/OfferRows/" + _name, go);
+        return row;
+    }
+
+    /// <summary>
+    /// A chest's preview, shown over the merchant window.
+    /// </summary>
+    private static MerchantRewardPreviewWindow CreatePreviewWindow(GameObject _canvas)
+    {
+        GameObject go = UI("MerchantPreviewWindow", _canvas);
+        MerchantRewardPreviewWindow window = go.AddComponent<MerchantRewardPreviewWindow>();
+        JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("Merchant/PreviewWindow").text, window);
+        window.popUpWindow = true;
+        window.closeButton = Button("ClosePreviewButton", go);
+        window.chestNameKey = LocalizedLabel("PreviewChestName", go, "").GetComponent<CustomLocalization>();
+        window.chestLevelValue = Label("PreviewChestLevel", go, "");
+        window.chestItemsValue = Label("PreviewChestItems", go, "");
+        window.rarityChancesImage = Picture("PreviewRarity", go);
+        window.rarityChancesText = LocalizedLabel("PreviewRarityChances", go, "").GetComponent<CustomLocalization>();
+        GameObject guarantee = UI("PreviewGuaranteedItem", go);
+        window.guaranteeItemsTemplate = guarantee.AddComponent<GuaranteeItemsInModule>();
+        window.guaranteeItemsTemplate.icon = guarantee.AddComponent<Image>();
+        window.guaranteeItemsTemplate.value = Label("PreviewGuaranteedCount", guarantee, "");
+        guarantee.SetActive(false);
+        GameObject chest = UI("PreviewChest", go);
+        window.chestRenderTexture = chest.AddComponent<RenderTextureImage>();
+        window.chestRenderTexture.image = chest.AddComponent<RawImage>();
+        GameObject buy = UI("BuyChest", go);
+        window.buyButton = buy.AddComponent<FENLAREXMultiResourceButton>();
+        window.buyButton.button = Button("BuyChestButton", buy);
+        window.buyButton.label = Label("BuyChestLabel", buy, "");
+        window.buyButton.timeText = Label("BuyChestTime", buy, "");
+        window.buyButton.timeText.enabled = false;
+        window.buyButton.costTemplate = Label("BuyChestCost", buy, "");
+        return window;
     }
 
     private static RewardsWindow CreateRewardsWindow(GameObject _canvas)
@@ -238,6 +351,13 @@ public static class Rewards
     {
         Text text = UI(_name, _parent).AddComponent<Text>();
         text.text = _text;
+        return text;
+    }
+
+    private static Text LocalizedLabel(string _name, GameObject _parent, string _key)
+    {
+        Text text = Label(_name, _parent, "");
+        text.gameObject.AddComponent<CustomLocalization>().key = _key;
         return text;
     }
 

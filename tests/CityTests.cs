@@ -38,7 +38,7 @@ public class CityTests : GameTest
         Restart(output);
         Assert.Contains("GOLD 321/650", output.ToString());
         Assert.Contains("Task: UPGRADE Headquarters", output.ToString());
-        Assert.Equal(9, CityManager.Instance.entities.Count);
+        Assert.Equal(10, CityManager.Instance.entities.Count);
     }
 
     [Fact]

@@ -4,9 +4,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Rewards: a chest's rolled rewards and the city's level-up gift are shown, wait as pending
-/// rewards across a restart, and are claimed once into the armory, storehouse, resources and
-/// orbs; rewards that don't fit stay unclaimed; registries merge; loot follows the rarity
+/// Rewards: the merchant's chests are previewed, bought and claimed into the armory, storehouse
+/// and resources; the special offer counts down and its purchase is refused unpaid; an unclaimed
+/// chest and the city's level-up gift wait on the HUD badges across a restart and are claimed
+/// once; rewards that don't fit stay unclaimed; registries merge; loot follows the rarity
 /// weights; the chained-match strip shows its stages.
 /// </summary>
 public class RewardTests : GameTest
@@ -30,56 +31,88 @@ public class RewardTests : GameTest
     }
 
     /// <summary>
-    /// The merchant's royal chest (hard coins, two weapons, one consumable) rolled and shown as
-    /// bought.
+    /// Past the intro, the merchant's royal chest (10 hard coins: 2 hard coins, two weapons and a
+    /// consumable) bought.
     /// </summary>
-    private static void OpenRoyalChest(Session _session)
+    private static void BuyRoyalChest(Session _session)
     {
-        MerchantRewardGenerator royal = new MerchantRewardGenerator();
-        royal.chestInfoScriptable = Scene.LoadAsset<MerchantChestRewardsSO>("Merchant/MerchantChests");
-        royal.chestQuality = MerchantChestRewardsSO.ChestSize.MID;
-        royal.chestPrefabPath = "Merchant/Chests/RoyalChest";
-        CityHud.Instance.OpenMerchantsRewardsWindow(royal.GenerateMerchantReward(), royal.GetChestModelPath());
-        _session.Run("wait 0.1");
+        _session.Run("wait 4");
+        _session.Run("tap Merchant");
+        _session.Run("tap RoyalChestButton");
+        _session.Run("tap BuyChestButton");
     }
 
     [Fact]
-    public void ChestAndCityLevelUpGiftWaitAcrossARestartAndAreClaimedOnce()
+    public void MerchantChestIsPreviewedBoughtAndClaimedIntoArmoryStorehouseAndResources()
+    {
+        StringWriter output = new StringWriter();
+        Session session = StartSession(output);
+        int armory = GameFSM.gameData.armory.GetAllItems().Count;
+        int storehouse = GameFSM.gameData.inventoryConsumable.GetAllItems().Count;
+
+        BuyRoyalChest(session);
+        string screen = output.ToString().Replace("\r", "");
+        Assert.Contains("\"Royal chest\"\n\"Level 1\"\n\"Hard coins 10\"", screen);
+        Assert.Contains("\"x3\"\n\"Better odds of rare items\"\n[BuyChestButton]\n\"Buy\"\n\"Hard coins 10\"\n\"x2\"", screen);
+        Assert.Equal(10, Resource(ResourceTypes.HARD_COIN));
+        Assert.Contains("\"x2 HARD_COIN\"", output.ToString());
+
+        session.Run("tap ClaimRewardsButton");
+        Assert.Equal(12, Resource(ResourceTypes.HARD_COIN));
+        Assert.Equal(armory + 2, GameFSM.gameData.armory.GetAllItems().Count);
+        Assert.Equal(storehouse + 1, GameFSM.gameData.inventoryConsumable.GetAllItems().Count);
+        Assert.Empty(GameFSM.gameData.pendingRewards);
+    }
+
+    [Fact]
+    public void OfferShowsItsContentsCountsDownAndItsPurchaseIsRefusedUnpaid()
+    {
+        StringWriter output = new StringWriter();
+        Session session = StartSession(output);
+        session.Run("wait 4");
+        session.Run("tap Merchant");
+        Assert.Contains("\"x 100\"\n\"x 1\"\n\"Uncommon items\"\n\"x 2\"\n\"Common items\"", output.ToString().Replace("\r", ""));
+        session.Run("wait 61");
+        Assert.Contains("\"23h 58m\"", output.ToString());
+
+        session.Run("tap BuyOfferButton");
+        Assert.Contains("\"The purchase was not completed\"", output.ToString());
+        Assert.Equal(20, Resource(ResourceTypes.HARD_COIN));
+        Assert.True(GameFSM.gameData.OfferAvailable());
+    }
+
+    [Fact]
+    public void UnclaimedChestAndCityLevelUpGiftWaitOnTheBadgesAcrossARestartAndAreClaimedOnce()
     {
         StringWriter output = new StringWriter();
         Session session = StartSession(output);
         ((Building)CityManager.Instance.GetEntity("Headquarters")).UpgradeBuilding(1, true);
-        OpenRoyalChest(session);
-        Assert.Contains("\"x2 HARD_COIN\"", output.ToString());
+        BuyRoyalChest(session);
         session.Run("tap CloseRewardsButton");
-        Assert.Single(GameFSM.gameData.pendingRewards);
-        Assert.Single(GameFSM.gameData.pendingRewardsFromGifts);
+        Assert.Contains("[RewardsBadge]", output.ToString());
+        Assert.Contains("[GiftsBadge]", output.ToString());
         session.Run("quit");
 
         Engine.Reset();
         RandomReward.ClearCache();
         session = StartSession(output = new StringWriter());
-        session.Run("wait 1");
+        session.Run("wait 4");
         int helmets = Helmets();
         int consumables = GameFSM.gameData.inventoryConsumable.GetAllItems().Count;
-        RewardsRegistry gift = GameFSM.gameData.GetFirstPendingReward(true);
-        CityHud.Instance.OpenPendingGiftsRewardsWindow(gift);
-        session.Run("wait 0.1");
+        session.Run("tap GiftsBadge");
         Assert.Contains("\"The city grew! A gift for its new level\"", output.ToString());
         session.Run("tap ClaimRewardsButton");
-        Assert.Equal(25, Resource(ResourceTypes.HARD_COIN));
+        Assert.Equal(15, Resource(ResourceTypes.HARD_COIN));
         Assert.True(Helmets() > helmets);
         Assert.Equal(2, OrbManager.Instance.GetOrbs(OrbManager.OrbColor.RED, OrbManager.OrbSize.SMALL));
         Assert.Empty(GameFSM.gameData.pendingRewardsFromGifts);
 
-        CityHud.Instance.OpenPendingRewardsWindow(GameFSM.gameData.GetFirstPendingReward(false));
+        session.Run("tap RewardsBadge");
         session.Run("tap ClaimRewardsButton");
-        Assert.Equal(27, Resource(ResourceTypes.HARD_COIN));
+        Assert.Equal(17, Resource(ResourceTypes.HARD_COIN));
         Assert.True(GameFSM.gameData.inventoryConsumable.GetAllItems().Count > consumables);
         Assert.Empty(GameFSM.gameData.pendingRewards);
-        // A claimed collection grants nothing again.
-        gift.TryToClaimAllRewards("Test");
-        Assert.Equal(27, Resource(ResourceTypes.HARD_COIN));
+        Assert.DoesNotContain("[RewardsBadge]", output.ToString().Substring(output.ToString().LastIndexOf("> tap ClaimRewardsButton")));
     }
 
     [Fact]
@@ -93,17 +126,17 @@ public class RewardTests : GameTest
         {
             armory.AddItem(new EquipableItemData("Items/Equipable/Sword_R1"));
         }
-        OpenRoyalChest(session);
+        BuyRoyalChest(session);
         session.Run("tap ClaimRewardsButton");
 
         Assert.Contains("\"The armory is full: no room for ", output.ToString());
-        Assert.Equal(20, Resource(ResourceTypes.HARD_COIN));
+        Assert.Equal(10, Resource(ResourceTypes.HARD_COIN));
         session.Run("tap CloseRewardsButton");
         Assert.Single(GameFSM.gameData.pendingRewards);
     }
 
     [Fact]
-    public void MergeAddsQuantitiesAndCounts()
+    public void MergeAddsQuantitiesAndCountsAndAClaimGrantsOnce()
     {
         StartSession(new StringWriter());
         ResourceReward coins = Resources.Load<ResourceReward>("HARD_COIN");
@@ -116,6 +149,10 @@ public class RewardTests : GameTest
         first.Merge(second);
         Assert.Equal(9, first.GetRegisteredRewardIfExist<ResourceReward>()[coins].quantity);
         Assert.Equal(3, first.GetNumberOfRewards(coins));
+
+        first.TryToClaimAllRewards("Test");
+        first.TryToClaimAllRewards("Test");
+        Assert.Equal(29, Resource(ResourceTypes.HARD_COIN));
     }
 
     [Fact]

@@ -38,6 +38,8 @@ public class CityHud : MonoBehaviour
     public FENLAREXBuildingSelectedWindow buildingSelectedWindow;
     public FENLAREXHeadquarterSelectedWindow headquarterSelectedWindow;
     public FENLAREXSculptorStatueSelectedWindow statueSelectedWindow;
+    public MerchantWindow merchantWindow;
+    public MerchantRewardPreviewWindow merchantPreviewWindow;
     /// <summary>
     /// Show a chest just bought, a pending reward and a gift.
     /// </summary>

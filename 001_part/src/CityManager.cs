@@ -320,7 +320,7 @@ public class CityManager : MonoBehaviour
     /// A tap on a building, taken only while the city's input is on. A building being placed is
     /// built there; a production building with stock collects it; the infirmary, a training
     /// building or the residence opens their gladiators window; the armory and the storehouse their
-    /// items; any other opens its own window.
+    /// items; the merchant its chests; any other opens its own window.
     /// </summary>
     public void OnBuildingTapped(Building _building)
     {
@@ -358,6 +358,10 @@ public class CityManager : MonoBehaviour
         else if (_building is Storehouse)
         {
             CityHud.Instance.storehouseWindow.Open(_building);
+        }
+        else if (_building is Merchant)
+        {
+            CityHud.Instance.merchantWindow.Open();
         }
         else
         {

@@ -45,6 +45,15 @@ public class MerchantWindow : FENLAREXWindow
 		}
 	}
 
+	/// <summary>
+	/// Shown again as it was when a window stacked above it closes: Open would add the offer's
+	/// rows and the handlers a second time.
+	/// </summary>
+	protected override void OpenFromStack()
+	{
+		base.Open();
+	}
+
 	public override void Close(bool _withAnimation = true)
 	{
 		base.Close(_withAnimation);
