@@ -51,6 +51,14 @@ public class FENLAREXMultiResourceButton : MonoBehaviour
         costTemplate.gameObject.SetActive(false);
     }
 
+    /// <summary>
+    /// The button of an action that costs nothing.
+    /// </summary>
+    public void InitializeAsFree(Action<bool> _onClick, string _labelKey)
+    {
+        Initialize(new FENLAREXResourcesCollection[0], 0f, _onClick, _labelKey, null);
+    }
+
     private void HandleOnClick(GameObject _source)
     {
         onClick(enoughResources);

@@ -80,7 +80,7 @@ public class MerchantRewardPreviewWindow : FENLAREXWindow
 		}
 		else
 		{
-			this.buyButton.Initialize(new FENLAREXResourcesCollection[0], 0f, new Action<bool>(this.OnHandledClickButton), "BUY", null);
+			this.buyButton.InitializeAsFree(new Action<bool>(this.OnHandledClickButton), "BUY");
 		}
 		this.buyButton.gameObject.SetActive(true);
 	}
@@ -227,7 +227,7 @@ public class MerchantRewardPreviewWindow : FENLAREXWindow
 				Vector2 rectTransformSizeInPixels = ObjectRenderer.GetRectTransformSizeInPixels(CityHud.Instance.hudCamera, component);
 				// The texture is sized to the image's RectTransform in pixels, so the model
 				// renders at the displayed resolution.
-				Texture texture = this.objectRenderer.OpenInstantiated(this.chestInstance.gameObject, this.RENDER_TO_TEXTURE_CONFIG, (int)rectTransformSizeInPixels.x, (int)rectTransformSizeInPixels.y, 15f, 1f, 30f);
+				Texture texture = this.objectRenderer.OpenInstantiated(this.chestInstance.gameObject, this.RENDER_TO_TEXTURE_CONFIG, (int)rectTransformSizeInPixels.x, (int)rectTransformSizeInPixels.y, 15f, 1f, 30f, true);
 				this.chestRenderTexture.SetTexture(texture);
 			}
 		}));

@@ -74,6 +74,15 @@ public class ObjectRenderer : MonoBehaviour
         return OpenInstantiated(_instance, new Vector3(0f, 0f, -3f), Vector3.zero, _width, _height, _fov, 0.3f, 1000f, Vector3.zero);
     }
 
+    /// <summary>
+    /// The same render, with tone mapping on or off.
+    /// </summary>
+    public Texture OpenInstantiated(GameObject _instance, string _config, int _width, int _height, float _keyLight, float _fillLight, float _fov, bool _toneMapping)
+    {
+        ToggleToneMapoping(_toneMapping);
+        return OpenInstantiated(_instance, _config, _width, _height, _keyLight, _fillLight, _fov);
+    }
+
     public void ToggleToneMapoping(bool _toggle)
     {
         ToneMapping = _toggle;
