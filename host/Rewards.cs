@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using static UIBuilder;
 
 /// <summary>
 /// The rewards' part of the scene: the loot tables and packs (Resources/Loot), the city level-up
@@ -326,50 +327,5 @@ public static class Rewards
         Label(_name + "Text", go, _text);
         bar.blueImg = Blue(go);
         return bar;
-    }
-
-    private static GameObject Canvas(string _name)
-    {
-        GameObject go = new GameObject(_name);
-        go.SetActive(false);
-        go.AddComponent<Canvas>();
-        return go;
-    }
-
-    /// <summary>
-    /// An active UI object under _parent.
-    /// </summary>
-    private static GameObject UI(string _name, GameObject _parent)
-    {
-        GameObject go = new GameObject(_name);
-        go.AddComponent<RectTransform>();
-        go.transform.SetParent(_parent.transform, false);
-        return go;
-    }
-
-    private static Text Label(string _name, GameObject _parent, string _text)
-    {
-        Text text = UI(_name, _parent).AddComponent<Text>();
-        text.text = _text;
-        return text;
-    }
-
-    private static Text LocalizedLabel(string _name, GameObject _parent, string _key)
-    {
-        Text text = Label(_name, _parent, "");
-        text.gameObject.AddComponent<CustomLocalization>().key = _key;
-        return text;
-    }
-
-    private static Image Picture(string _name, GameObject _parent)
-    {
-        return UI(_name, _parent).AddComponent<Image>();
-    }
-
-    private static RebornButton Button(string _name, GameObject _parent)
-    {
-        GameObject go = UI(_name, _parent);
-        go.AddComponent<Image>();
-        return go.AddComponent<RebornButton>();
     }
 }

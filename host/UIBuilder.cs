@@ -1,0 +1,58 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The small builders the host's scene parts use to make UI objects, as a scene file would hold them.
+/// </summary>
+public static class UIBuilder
+{
+    public static GameObject Canvas(string _name)
+    {
+        GameObject go = new GameObject(_name);
+        go.SetActive(false);
+        go.AddComponent<Canvas>();
+        return go;
+    }
+
+    /// <summary>
+    /// An active UI object under _parent.
+    /// </summary>
+    public static GameObject UI(string _name, GameObject _parent)
+    {
+        GameObject go = new GameObject(_name);
+        go.AddComponent<RectTransform>();
+        go.transform.SetParent(_parent.transform, false);
+        return go;
+    }
+
+    public static Text Label(string _name, GameObject _parent, string _text)
+    {
+        Text text = UI(_name, _parent).AddComponent<Text>();
+        text.text = _text;
+        return text;
+    }
+
+    public static Text LocalizedLabel(string _name, GameObject _parent, string _key)
+    {
+        Text text = Label(_name, _parent, "");
+        text.gameObject.AddComponent<CustomLocalization>().key = _key;
+        return text;
+    }
+
+    public static Image Picture(string _name, GameObject _parent)
+    {
+        return UI(_name, _parent).AddComponent<Image>();
+    }
+
+    public static RebornButton Button(string _name, GameObject _parent)
+    {
+        GameObject go = UI(_name, _parent);
+        go.AddComponent<Image>();
+        return go.AddComponent<RebornButton>();
+    }
+
+    public static Slider Bar(string _name, GameObject _parent)
+    {
+        return UI(_name, _parent).AddComponent<Slider>();
+    }
+}
