@@ -203,7 +203,8 @@ public static class Items
         window.statRows = new FighterDetailRow[] { DetailRow("Health", rows), DetailRow("Damage", rows), DetailRow("Armor", rows), DetailRow("Critical", rows) };
         window.rarityRow = DetailRow("Rarity", rows);
         GameObject skills = UI("Skills", go);
-        window.skills = new FighterDetailSkill[] { Skill("Skill1", skills), Skill("Skill2", skills), Skill("Skill3", skills) };
+        SkillTooltip skillTooltip = CreateSkillTooltip(go);
+        window.skills = new FighterDetailSkill[] { Skill("Skill1", skills, skillTooltip), Skill("Skill2", skills, skillTooltip), Skill("Skill3", skills, skillTooltip) };
 
         window.equipmentGrp = UI("Equipment", go);
         window.helmetSlot = DetailSlot("HeadSlot", SlotType.Head, window.equipmentGrp);
@@ -223,6 +224,7 @@ public static class Items
         items.thumbnailsToShowOnOpen = 4;
         FighterDetailItemSelect row = UI("ItemRow", items.gameObject).AddComponent<FighterDetailItemSelect>();
         ItemSlot(row);
+        SpecialBadge(row, CreateItemTooltip(go));
         row.btn = Button("EquipItem", row.gameObject);
         row.equippedText = LocalizedLabel("Equipped", row.gameObject, "EQUIPPED").gameObject;
         row.arrowParent = UI("Arrow", row.gameObject);
@@ -265,6 +267,31 @@ public static class Items
         _slot.disabledTxt = Label("Disabled", _slot.gameObject);
     }
 
+    /// <summary>
+    /// The panel a held special badge opens, telling what makes the item special.
+    /// </summary>
+    private static ItemTooltip CreateItemTooltip(GameObject _parent)
+    {
+        GameObject go = UI("ItemTooltip", _parent);
+        go.SetActive(false);
+        ItemTooltip panel = go.AddComponent<ItemTooltip>();
+        panel.bonusLbl = Label("Bonus", go);
+        panel.keySpecial = "ITEM_SPECIAL_TOOLTIP";
+        go.SetActive(true);
+        return panel;
+    }
+
+    /// <summary>
+    /// The special badge of an item row, held to open _tooltip.
+    /// </summary>
+    private static void SpecialBadge(FENLAREXItemSlotBase _slot, ItemTooltip _tooltip)
+    {
+        GameObject badge = _slot.isEspecial.gameObject;
+        badge.name = "SpecialItem";
+        badge.AddComponent<RebornButton>();
+        badge.AddComponent<ItemTooltipButton>().tooltip = _tooltip;
+    }
+
     private static void ConsumableSlot(FENLAREXConsumableSlotBase _slot)
     {
         _slot.icon = Icon(_slot.gameObject);
@@ -304,7 +331,7 @@ public static class Items
         return slot;
     }
 
-    private static FighterDetailSlot DetailSlot(string _name, SlotType _type, GameObject _parent)
+    internal static FighterDetailSlot DetailSlot(string _name, SlotType _type, GameObject _parent)
     {
         GameObject go = UI(_name, _parent);
         go.SetActive(false);
@@ -337,18 +364,37 @@ public static class Items
         return row;
     }
 
-    private static FighterDetailSkill Skill(string _name, GameObject _parent)
+    /// <summary>
+    /// The panel a held skill opens: its name, and its description with the level's values.
+    /// </summary>
+    private static SkillTooltip CreateSkillTooltip(GameObject _parent)
+    {
+        GameObject go = UI("SkillTooltip", _parent);
+        go.SetActive(false);
+        SkillTooltip panel = go.AddComponent<SkillTooltip>();
+        panel.title = Label("Title", go);
+        panel.descr = Label("Description", go);
+        go.SetActive(true);
+        return panel;
+    }
+
+    /// <summary>
+    /// A skill of the gladiator window; holding it opens _tooltip.
+    /// </summary>
+    private static FighterDetailSkill Skill(string _name, GameObject _parent, SkillTooltip _tooltip)
     {
         GameObject go = UI(_name, _parent);
         go.SetActive(false);
         FighterDetailSkill skill = go.AddComponent<FighterDetailSkill>();
         skill.skillImg = go.AddComponent<Image>();
+        go.AddComponent<RebornButton>();
+        go.AddComponent<SkillTooltipButton>().tooltip = _tooltip;
         skill.levelTxt = Label("Level", UI("LevelGroup", go));
         go.SetActive(true);
         return skill;
     }
 
-    private static StatDetail StatRow(string _name, GameObject _parent)
+    internal static StatDetail StatRow(string _name, GameObject _parent)
     {
         StatDetail stat = UI(_name, _parent).AddComponent<StatDetail>();
         stat.icon = stat.gameObject.AddComponent<Image>();

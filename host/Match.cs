@@ -35,7 +35,7 @@ public static class Match
         combat.enemySide = new GameObject("EnemySide").transform;
         combat.enemySide.SetParent(arena.transform, false);
         combat.enemySide.localPosition = new Vector3(2f, 0f, 0f);
-        combat.fighterPrefab = CreateFighterPrefab();
+        combat.fighterPrefab = CreateFighterPrefab(CreateFighterTooltip(windows));
         combat.hudPrefab = CreateHud();
         combat.arCombatPrefab = CreateArCombat();
         combat.endGameWindow = CreateEndGameWindow();
@@ -69,7 +69,7 @@ public static class Match
     /// <summary>
     /// "Match/CombatFighter": a fighter with its name plate, life bar and portrait on a world canvas.
     /// </summary>
-    private static CombatFighter CreateFighterPrefab()
+    private static CombatFighter CreateFighterPrefab(FighterTooltip _tooltip)
     {
         GameObject go = new GameObject("CombatFighter");
         go.SetActive(false);
@@ -77,6 +77,8 @@ public static class Match
         CombatFighter fighter = go.AddComponent<CombatFighter>();
         GameObject plate = UI("NamePlate", go);
         plate.AddComponent<FighterNameInfo>().nameLabel = plate.AddComponent<Text>();
+        plate.AddComponent<RebornButton>();
+        plate.AddComponent<FENLAREXTooltipButton>().tooltip = _tooltip;
         GameObject bar = UI("LifeBar", go);
         bar.AddComponent<LifeBar>().bar = bar.AddComponent<Slider>();
         GameObject portrait = UI("Portrait", go);
@@ -85,6 +87,43 @@ public static class Match
         portrait.AddComponent<CombatFighterInfo>().fighterThumbnail = thumbnail;
         Resources.Register("Match/CombatFighter", go);
         return fighter;
+    }
+
+    /// <summary>
+    /// The panel a held name plate opens: the fighter's power, name, rank, main stats, skills and gear.
+    /// </summary>
+    private static FighterTooltip CreateFighterTooltip(GameObject _canvas)
+    {
+        GameObject go = UI("FighterTooltip", _canvas);
+        go.SetActive(false);
+        FighterTooltip panel = go.AddComponent<FighterTooltip>();
+        panel.powerLabel = Label("Power", go, "");
+        panel.nameLabel = Label("Name", go, "");
+        panel.rankAndLevel = Label("Rank", go, "");
+        panel.classIcon = Picture("Class", go);
+        panel.mainStats = new FighterStatSO[] { Stat(StatType.HEALTH), Stat(StatType.DAMAGE), Stat(StatType.ARMOR) };
+        panel.statDetailTemplate = Items.StatRow("Stat", UI("Stats", go));
+        panel.skillsHeader = Label("SkillsHeader", go, "Skills").gameObject;
+        panel.skillsContent = UI("Skills", go);
+        SkillInfo skill = UI("Skill", panel.skillsContent).AddComponent<SkillInfo>();
+        skill.icon = skill.gameObject.AddComponent<Image>();
+        skill.nameTxt = Label("Name", skill.gameObject, "");
+        skill.levelTxt = Label("Level", skill.gameObject, "");
+        skill.gameObject.SetActive(false);
+        panel.skillInfoTemplate = skill;
+        GameObject gear = UI("Gear", go);
+        panel.helmetSlot = Items.DetailSlot("TooltipHead", SlotType.Head, gear);
+        panel.leftSlot = Items.DetailSlot("TooltipLeft", SlotType.LeftWeapon, gear);
+        panel.rightSlot = Items.DetailSlot("TooltipRight", SlotType.RightWeapon, gear);
+        panel.util1Slot = Items.DetailSlot("TooltipUtility1", SlotType.Utility1, gear);
+        panel.util2Slot = Items.DetailSlot("TooltipUtility2", SlotType.Utility2, gear);
+        go.SetActive(true);
+        return panel;
+    }
+
+    private static FighterStatSO Stat(StatType _type)
+    {
+        return Resources.Load<FighterStatSO>(FighterStatSO.RESOURCES_PATH + _type);
     }
 
     /// <summary>

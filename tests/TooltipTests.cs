@@ -197,4 +197,54 @@ public class TooltipTests : GameTest
         Engine.Frame(0.1f);
         Assert.False(panel.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void HoldingAGladiatorsSkillShowsItsPanelFromTheHost()
+    {
+        System.IO.StringWriter output = new System.IO.StringWriter();
+        Session session = StartSession(output);
+        session.Run("wait 3");
+        session.Run("tap GladiatorResidence");
+        session.Run("tap Marcus");
+        session.Run("hold Skill1");
+        session.Run("wait 1");
+        Assert.Contains("\"Stuns the enemy 10% of the timeActive skill\"", output.ToString());
+        output.GetStringBuilder().Clear();
+        session.Run("release Skill1");
+        Assert.DoesNotContain("Shield bash", output.ToString());
+    }
+
+    [Fact]
+    public void HoldingAnItemsSpecialBadgeShowsItsPanelFromTheHost()
+    {
+        System.IO.StringWriter output = new System.IO.StringWriter();
+        Session session = StartSession(output);
+        session.Run("wait 3");
+        session.Run("tap GladiatorResidence");
+        session.Run("tap Marcus");
+        session.Run("tap LeftWeaponSlot");
+        session.Run("hold SpecialItem");
+        session.Run("wait 1");
+        Assert.Contains("\"Special item: it gives more than one bonus\"", output.ToString());
+        output.GetStringBuilder().Clear();
+        session.Run("release SpecialItem");
+        Assert.DoesNotContain("Special item:", output.ToString());
+    }
+
+    [Fact]
+    public void HoldingAFightersNamePlateShowsItsPanelFromTheHost()
+    {
+        System.IO.StringWriter output = new System.IO.StringWriter();
+        Session session = StartSession(output);
+        session.Run("wait 3");
+        session.Run("tap FightButton");
+        session.Run("wait 1.5");
+        session.Run("hold NamePlate");
+        session.Run("wait 0.6");
+        Assert.Contains("\"Rank 1 Lv. 2\"\n(icon SWORD_SHIELD)\n\"Health\"\n\"265\"", output.ToString().Replace("\r", ""));
+        Assert.Contains("[TooltipHead]\n  \"Rank 1 Lv. 3\"", output.ToString().Replace("\r", ""));
+        output.GetStringBuilder().Clear();
+        session.Run("release NamePlate");
+        Assert.DoesNotContain("[TooltipHead]", output.ToString());
+    }
 }
