@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,12 +16,37 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Engine.Reset();
+        ClearStaticEvents();
         SoundManager.hasBeenDestroyed = false;
         SaveDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(SaveDir);
         Application.persistentDataPath = SaveDir;
         Application.dataPath = Path.Combine(SaveDir, "Data");
         Directory.CreateDirectory(Application.dataPath);
+    }
+
+    /// <summary>
+    /// A new process starts with no handler on the game's static events: handlers of objects from
+    /// an earlier test (a row whose window was never closed, say) must not run in this one.
+    /// </summary>
+    private static void ClearStaticEvents()
+    {
+        BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        foreach (Type type in typeof(GameFSM).Assembly.GetTypes())
+        {
+            if (type.ContainsGenericParameters)
+            {
+                continue;
+            }
+            foreach (EventInfo info in type.GetEvents(flags))
+            {
+                FieldInfo field = type.GetField(info.Name, flags);
+                if (field != null)
+                {
+                    field.SetValue(null, null);
+                }
+            }
+        }
     }
 
     public virtual void Dispose()

@@ -128,7 +128,9 @@ public class ItemTests : GameTest
         Run("tap GladiatorResidence", "tap Marcus");
         Assert.Contains("\"Power 64\"", Run("tap RightWeaponSlot"));
 
-        string screen = Run("tap EquipItem");
+        FighterDetailItemSelect sword = System.Array.Find(Object.FindObjectsOfType<FighterDetailItemSelect>(), _row => _row.Item.objPath == "Items/Equipable/Sword_R1");
+        UnityEngine.EventSystems.EventSystem.Click(sword.btn.gameObject);
+        string screen = Run("wait 0.1");
         Assert.Contains("\"Power 70\"", screen);
         Assert.Contains("\"Equipped\"", screen);
         Assert.Equal("Items/Equipable/Sword_R1", Marcus().Data.GetItem(SlotType.RightWeapon).objPath);
