@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using static UIBuilder;
 
 /// <summary>
 /// The items' part of the scene: the item managers, the item models, the armory, storehouse, item
@@ -436,37 +437,5 @@ public static class Items
         GameObject go = UI(_name, _canvas);
         go.SetActive(false);
         return go;
-    }
-
-    private static GameObject UI(string _name, GameObject _parent)
-    {
-        GameObject go = new GameObject(_name);
-        go.AddComponent<RectTransform>();
-        go.transform.SetParent(_parent.transform, false);
-        return go;
-    }
-
-    private static Text Label(string _name, GameObject _parent)
-    {
-        return UI(_name, _parent).AddComponent<Text>();
-    }
-
-    private static Text LocalizedLabel(string _name, GameObject _parent, string _key)
-    {
-        Text text = Label(_name, _parent);
-        text.gameObject.AddComponent<CustomLocalization>().key = _key;
-        return text;
-    }
-
-    private static Image Picture(string _name, GameObject _parent)
-    {
-        return UI(_name, _parent).AddComponent<Image>();
-    }
-
-    private static RebornButton Button(string _name, GameObject _parent)
-    {
-        GameObject go = UI(_name, _parent);
-        go.AddComponent<Image>();
-        return go.AddComponent<RebornButton>();
     }
 }

@@ -25,7 +25,7 @@ public static class UIBuilder
         return go;
     }
 
-    public static Text Label(string _name, GameObject _parent, string _text)
+    public static Text Label(string _name, GameObject _parent, string _text = "")
     {
         Text text = UI(_name, _parent).AddComponent<Text>();
         text.text = _text;
