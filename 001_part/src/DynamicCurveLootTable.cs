@@ -29,15 +29,6 @@ public class DynamicCurveLootTable : GenericLootInfo
                 total += weight;
             }
         }
-        float roll = UnityEngine.Random.Range(0f, total);
-        for (int i = 0; i < items.Count; i++)
-        {
-            roll -= weights[i];
-            if (roll < 0f || i == items.Count - 1)
-            {
-                return items[i];
-            }
-        }
-        return null;
+        return PickByWeight(items, weights, total);
     }
 }

@@ -57,22 +57,14 @@ public class StaticLootTable : GenericLootInfo
                 total += weight;
             }
         }
-        float roll = UnityEngine.Random.Range(0f, total);
-        for (int i = 0; i < items.Count; i++)
+        GenericLootInfo chosen = GenericLootInfo.PickByWeight(items, weights, total);
+        if (chosen != null && _reduceChance)
         {
-            roll -= weights[i];
-            if (roll < 0f || i == items.Count - 1)
-            {
-                if (_reduceChance)
-                {
-                    int picked;
-                    picks.TryGetValue(items[i].lootInfoPath, out picked);
-                    picks[items[i].lootInfoPath] = picked + 1;
-                }
-                return items[i];
-            }
+            int picked;
+            picks.TryGetValue(chosen.lootInfoPath, out picked);
+            picks[chosen.lootInfoPath] = picked + 1;
         }
-        return null;
+        return chosen;
     }
 
     /// <summary>
