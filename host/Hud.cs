@@ -76,7 +76,9 @@ public static class Hud
 
         GameObject errors = Node("ErrorMessageManager", hud.transform);
         errors.SetActive(false);
-        errors.AddComponent<ErrorMessageManager>().errorText = Label("ErrorText", hud.transform, string.Empty);
+        ErrorMessageManager errorMessages = errors.AddComponent<ErrorMessageManager>();
+        errorMessages.errorText = Label("ErrorText", hud.transform, string.Empty);
+        errorMessages.errorSound = new AudioClip("Error", 0.5f);
         errors.SetActive(true);
 
         PropertyTooltip propertyTooltip = CreatePropertyTooltip(hud.transform);
@@ -153,7 +155,9 @@ public static class Hud
             animator.points[i].position = path.points[i];
             animator.points[i].rotation = main.transform.rotation;
         }
-        intro.AddComponent<CityIntro>().cameraPathAnimator = animator;
+        CityIntro cityIntro = intro.AddComponent<CityIntro>();
+        cityIntro.cameraPathAnimator = animator;
+        cityIntro.introSound = new AudioClip("IntroMusic", 3f);
         intro.SetActive(true);
 
         return new GameObject("HudCamera").AddComponent<Camera>();

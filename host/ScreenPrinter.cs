@@ -6,7 +6,8 @@ using Reborn.TaskManaging;
 
 /// <summary>
 /// Prints what the screen shows: the time, the sounds that played since the last screen, the
-/// active UI with its texts, and the city: its buildings, resources, orbs and running tasks.
+/// active UI with its texts, and the city: its buildings, resources, orbs, camera and running
+/// tasks.
 /// </summary>
 public class ScreenPrinter
 {
@@ -43,7 +44,7 @@ public class ScreenPrinter
 
     /// <summary>
     /// The city's buildings (tap them by the name in brackets) with their levels, the resources
-    /// (stored/capacity), the orbs, and the running tasks with the time left.
+    /// (stored/capacity), the orbs, the camera's position, and the running tasks with the time left.
     /// </summary>
     private void PrintCity()
     {
@@ -88,6 +89,7 @@ public class ScreenPrinter
             }
         }
         output.WriteLine("Campaigns: " + (campaigns.Count > 0 ? string.Join(", ", campaigns) : "none"));
+        output.WriteLine("Camera: " + Camera.main.transform.position);
         foreach (Task<TaskTypes> task in GameFSM.gameData.tasks)
         {
             output.WriteLine("Task: " + task.type + " " + task.GetTarget().name + ", " + Task<TaskTypes>.GetFormatedDate(task.GetRemainingSeconds()) + " left" + (task.status == Status.PAUSED ? " (paused)" : string.Empty));

@@ -51,5 +51,10 @@ public class ExperienceTests : GameTest
         Assert.Equal(40f, module.GetLevelTotalExp(40), 3);
         Assert.Equal(0.25f, module.GetLevelProgress(40.25f), 2);
         Assert.Equal(-1f, module.GetLevelProgress(100f));
+
+        module.topLevel = 20f;
+        module.maxExperienceToMaxLevel = 4000f;
+        Assert.Equal(1000f, module.GetLevelTotalExp(5), 2);
+        Assert.Equal(5, module.GetLevel(1000f));
     }
 }

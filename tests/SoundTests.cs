@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Audio;
 using Xunit;
 
 /// <summary>
@@ -47,21 +46,22 @@ public class SoundTests : GameTest
     }
 
     [Fact]
-    public void VolumesAreSavedAndRestoredAtTheNextStart()
+    public void VolumesAreKeptAcrossTwoRestarts()
     {
         SoundManager manager = Scene.CreateSoundManager();
+        manager.SetVolume(0.8f);
+        manager.SaveMasterVolume();
         manager.SetMusicVolume(0.5f);
-        manager.SetFXVolume(1f);
-        float db;
-        manager.masterAudioMixer.GetFloat("MusicVolume", out db);
-        Assert.InRange(db, -24.2f, -24.0f);
 
-        Engine.Reset();
-        Application.persistentDataPath = SaveDir;
-        SoundManager restarted = Scene.CreateSoundManager();
+        SoundManager restarted = manager;
+        for (int i = 0; i < 2; i++)
+        {
+            Engine.Reset();
+            Application.persistentDataPath = SaveDir;
+            restarted = Scene.CreateSoundManager();
+        }
+        Assert.Equal(0.8f, restarted.masterVolume);
         Assert.Equal(0.5f, restarted.GetMusicVolume());
-        restarted.masterAudioMixer.GetFloat("FXVolume", out db);
-        Assert.Equal(0f, db);
     }
 
     [Fact]

@@ -7,7 +7,7 @@ public class CurveExperienceModule : ExperienceModuleGeneric
 {
     /// <summary>
     /// Maps the fraction totalExp / maxExperienceToMaxLevel to a value that GetLevel scales by
-    /// maxExperienceToMaxLevel.
+    /// topLevel.
     /// </summary>
     public AnimationCurve experienceCurve;
     public AnimationCurve invertedExperienceCurve;
@@ -47,7 +47,7 @@ public class CurveExperienceModule : ExperienceModuleGeneric
     public override int GetLevel(float _totalExp, bool _minLevelReturnsOne = false)
     {
         float time = _totalExp / maxExperienceToMaxLevel;
-        float level = experienceCurve.Evaluate(time) * maxExperienceToMaxLevel;
+        float level = experienceCurve.Evaluate(time) * topLevel;
         float min = _minLevelReturnsOne ? 1.0f : 0.0f;
         // With 100/100 and 50 exp, time is 0.5. If the curve gives 0.305, the level is 30.5, which
         // truncates to 30.

@@ -386,11 +386,11 @@ public class SoundManager : MonoBehaviour
         {
             float savedVolume = PlayerPrefs.GetFloat("SoundManagerVolume");
 
+            SetVolume(savedVolume);
             if (masterVolume != savedVolume)
             {
                 SaveMasterVolume();
             }
-            SetVolume(savedVolume);
         }
         else
         {
