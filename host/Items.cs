@@ -128,6 +128,9 @@ public static class Items
 
         FENLAREXConsumableStorehouseSlotBase slot = UI("StorehouseSlot", go).AddComponent<FENLAREXConsumableStorehouseSlotBase>();
         ConsumableSlot(slot);
+        slot.price = Label("Price", slot.gameObject);
+        slot.sell = Button("SellConsumable", slot.gameObject);
+        slot.use = Button("UseBooster", slot.gameObject);
         slot.gameObject.SetActive(false);
         window.filledTemplate = slot;
         window.slots = new List<FENLAREXSlotUI>();

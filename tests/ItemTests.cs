@@ -4,7 +4,8 @@ using Xunit;
 
 /// <summary>
 /// The items from the host: the armory sells and buys back, the storehouse lists its consumables,
-/// an item's details lock it, a consumable heals a gladiator, and a gladiator equips items.
+/// sells, buys back and uses a booster, an item's details lock it, a consumable heals a gladiator,
+/// and a gladiator equips items.
 /// </summary>
 public class ItemTests : GameTest
 {
@@ -86,6 +87,29 @@ public class ItemTests : GameTest
         Assert.Equal(Color.red, CityHud.Instance.storehouseWindow.capacity.color);
         // The one over the capacity is listed once, like the others.
         Assert.Equal(6, CityHud.Instance.storehouseWindow.slots.FindAll(s => s is FENLAREXConsumableStorehouseSlotBase).Count);
+    }
+
+    [Fact]
+    public void StorehouseSellsBuysBackAndUsesABoosterOnlyWhileNoneIsOn()
+    {
+        Begin();
+        // The booster comes first and sells for 25, the potion for 10.
+        string screen = Run("tap Storehouse", "tap SellConsumable", "tap SellConsumable");
+        Assert.Equal(535, Gold());
+        Assert.Contains("\"Consumables capacity 0/5\"", screen);
+        Assert.Contains("[SoldTab]", screen);
+
+        screen = Run("tap SoldTab", "tap SellConsumable");
+        Assert.Equal(510, Gold());
+        Assert.Contains("\"Consumables capacity 1/5\"", screen);
+
+        Run("tap StoredTab", "tap UseBooster");
+        Assert.True(BoosterManager.Instance.CheckIfBoostersAreActive(BoosterType.XP));
+        Assert.Empty(GameFSM.gameData.inventoryConsumable.GetAllItems());
+        GameFSM.gameData.AddConsumableItem(new ConsumableItemData("Items/Consumable/XpBooster_R2"), false);
+        screen = Run("tap CloseStorehouse", "tap Storehouse", "tap UseBooster");
+        Assert.Contains("\"A Experience booster is already on\"", screen);
+        Assert.Single(GameFSM.gameData.inventoryConsumable.GetAllItems());
     }
 
     [Fact]

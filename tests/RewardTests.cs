@@ -65,6 +65,20 @@ public class RewardTests : GameTest
     }
 
     [Fact]
+    public void MerchantPreviewShowsOnlyTheCostOfTheChestItShows()
+    {
+        StringWriter output = new StringWriter();
+        Session session = StartSession(output);
+        session.Run("wait 4");
+        session.Run("tap Merchant");
+        session.Run("tap WoodenChestButton");
+        session.Run("tap ClosePreviewButton");
+        output.GetStringBuilder().Clear();
+        session.Run("tap RoyalChestButton");
+        Assert.Contains("[BuyChestButton]\n\"Buy\"\n\"Hard coins 10\"\n\"x2\"", output.ToString().Replace("\r", ""));
+    }
+
+    [Fact]
     public void OfferShowsItsContentsCountsDownAndItsPurchaseIsRefusedUnpaid()
     {
         StringWriter output = new StringWriter();

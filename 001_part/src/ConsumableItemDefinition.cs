@@ -21,6 +21,10 @@ public class ConsumableItemDefinition
     public Color valueColor = Color.white;
     public float value;
     public float duration;
+    /// <summary>
+    /// The gold selling it gives, which is also what recovering it costs.
+    /// </summary>
+    public int sellValue;
 
     /// <summary>
     /// The value as a percentage: 0.25 gives "+25%".

@@ -24,6 +24,7 @@ public class FENLAREXMultiResourceButton : MonoBehaviour
 
     private Action<bool> onClick;
     private bool enoughResources;
+    private List<Text> costLines = new List<Text>();
 
     void Awake()
     {
@@ -38,6 +39,12 @@ public class FENLAREXMultiResourceButton : MonoBehaviour
         label.text = RebornLocalization.Get(_labelKey);
         timeText.text = Task<TaskTypes>.GetFormatedDate(_seconds);
         enoughResources = true;
+        // A button shown again drops the cost lines of its last showing.
+        foreach (Text line in costLines)
+        {
+            Destroy(line.gameObject);
+        }
+        costLines.Clear();
         costTemplate.gameObject.SetActive(true);
         foreach (FENLAREXResourcesCollection cost in _costs)
         {
@@ -46,6 +53,7 @@ public class FENLAREXMultiResourceButton : MonoBehaviour
             costText.transform.SetParent(costTemplate.transform.parent, false);
             costText.text = RebornLocalization.Get("_" + cost.type) + " " + cost.quantity;
             costText.color = enough ? costTemplate.color : noMoneyColor;
+            costLines.Add(costText);
             enoughResources &= enough;
         }
         costTemplate.gameObject.SetActive(false);

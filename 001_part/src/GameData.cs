@@ -161,13 +161,7 @@ public class GameData
     /// </summary>
     public void RemoveArmoryItem(string _id)
     {
-        EquipableItemData item = armory.FindItem(_id);
-        armory.RemoveItem(item);
-        if (armory.recoverItems.Count == MAX_RECOVER_ITEMS)
-        {
-            armory.recoverItems.RemoveAt(0);
-        }
-        armory.recoverItems.Add(item);
+        SellItem(armory, _id);
     }
 
     /// <summary>
@@ -175,12 +169,7 @@ public class GameData
     /// </summary>
     public void RecoverArmoryItem(string _id)
     {
-        EquipableItemData item = armory.recoverItems.Find(i => i.id == _id);
-        if (item != null)
-        {
-            armory.recoverItems.Remove(item);
-            armory.AddItem(item);
-        }
+        RecoverItem(armory, _id);
     }
 
     /// <summary>
@@ -207,6 +196,44 @@ public class GameData
     public void ClearConsumableRecoverItems()
     {
         inventoryConsumable.recoverItems.Clear();
+    }
+
+    /// <summary>
+    /// Sells the consumable: it leaves the storehouse and waits among the last 12 sold to be
+    /// bought back.
+    /// </summary>
+    public void SellConsumableItem(string _id)
+    {
+        SellItem(inventoryConsumable, _id);
+    }
+
+    /// <summary>
+    /// Buys back a sold consumable; an id that was not sold does nothing.
+    /// </summary>
+    public void RecoverConsumableItem(string _id)
+    {
+        RecoverItem(inventoryConsumable, _id);
+    }
+
+    private static void SellItem<T>(Inventory<T> _inventory, string _id) where T : GenericItemData
+    {
+        T item = _inventory.FindItem(_id);
+        _inventory.RemoveItem(item);
+        if (_inventory.recoverItems.Count == MAX_RECOVER_ITEMS)
+        {
+            _inventory.recoverItems.RemoveAt(0);
+        }
+        _inventory.recoverItems.Add(item);
+    }
+
+    private static void RecoverItem<T>(Inventory<T> _inventory, string _id) where T : GenericItemData
+    {
+        T item = _inventory.recoverItems.Find(i => i.id == _id);
+        if (item != null)
+        {
+            _inventory.recoverItems.Remove(item);
+            _inventory.AddItem(item);
+        }
     }
 
     /// <summary>
