@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Reborn.TaskManaging;
 using UnityEngine;
@@ -55,8 +56,14 @@ public class CityTests : GameTest
         session.Run("tap GoldMine");
         Assert.Contains("GOLD 600/650", output.ToString());
         session.Run("wait 101");
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
         session.Run("tap GoldMine");
+        Console.SetOut(console);
         Assert.Contains("GOLD 650/650", output.ToString());
+        // The analytics event counts what was added, not what was stored.
+        Assert.Contains("[analytics] AddResource GOLD 50 City", log.ToString());
         Assert.Equal(50, ((ProductionBuilding)Find("GoldMine")).GetStoredResources());
     }
 

@@ -153,8 +153,7 @@ public class Infirmary : ActionBuilding
                     false,
                     this);
 
-        if (_taskBar != null)
-            _taskBar.GetComponent<FENLAREXProgressBar>().InitBar(this, task);
+        _taskBar.GetComponent<FENLAREXProgressBar>().InitBar(this, task);
 
         // EVENT DDNA HEAL GLADIATOR
         EventTracker.Instance.GladiatorActionDDNA(_gladiator.Data, "gladiatorHeal", EventTracker.ProcessStatus.START, _time, this, _hardCoins, null, new FENLAREXResourcesCollection[] { new FENLAREXResourcesCollection(ResourceTypes.GOLD, _cost.quantity) });

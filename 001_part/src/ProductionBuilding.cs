@@ -169,20 +169,20 @@ public class ProductionBuilding : Building
 	{
 		int resources = GetStoredResources();
 
-		int resourcesNonAdded = resources - FENLAREXResourcesManager.Instance.TryAdd(resource, resources, transform, true);
+		int resourcesNonAdded = FENLAREXResourcesManager.Instance.TryAdd(resource, resources, transform, true);
 
-		if (resourcesNonAdded < resources)
+		if (resourcesNonAdded > 0)
 		{
 			int resourcesAdded = resources - resourcesNonAdded;
 
 			// EVENT TRACKING COLLECT RESOURCES
-			EventTracker.Instance.AddResource(resource, resourcesAdded, EventTracker.ResourcesEventsTypes.City, _context);
+			EventTracker.Instance.AddResource(resource, resourcesNonAdded, EventTracker.ResourcesEventsTypes.City, _context);
 
 			// Recalculate normalized progress
 			float normalizedSetOnProgress = 0.0f;
-			if (resourcesNonAdded > 0.0f)
+			if (resourcesAdded > 0.0f)
 			{
-				normalizedSetOnProgress = resourcesNonAdded / (float)GetCapacity();
+				normalizedSetOnProgress = resourcesAdded / (float)GetCapacity();
 			}
 
 			// Cancel
