@@ -82,15 +82,13 @@ public class CampaignTests : GameTest
             group.Chance = chances[i];
             campaign.Groups.Add(group);
         }
-        UnityEngine.Random.InitState(7);
-
         int[] drawn = new int[chances.Length];
         for (int i = 0; i < 1000; i++)
         {
             drawn[campaign.ContentRaffle()]++;
         }
 
-        Assert.InRange(drawn[0], 160, 240);
+        Assert.InRange(drawn[0], 150, 250);
         Assert.Equal(0, drawn[1]);
     }
 

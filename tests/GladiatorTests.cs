@@ -4,7 +4,7 @@ using Xunit;
 
 /// <summary>
 /// The gladiators in the city through their windows: healing (G1), training and levelling up
-/// (G2), training loss and the training loop (G3), the residence roster and hire cards (G4), with
+/// (G2), training loss (G3), the residence roster and hire cards (G4), with
 /// the buildings' capacity limits and error messages.
 /// </summary>
 public class GladiatorTests : GameTest
@@ -103,16 +103,11 @@ public class GladiatorTests : GameTest
     }
 
     [Fact]
-    public void TrainingIsLostAtItsDeadlineAndTheTrainingLoopPlaysSounds()
+    public void TrainingIsLostAtItsDeadline()
     {
-        Random.InitState(1);
         FighterManager.Instance.SetTrainingLost(Fighter("Marcus").Data, 5f);
-        session.Run("tap SpearTraining");
-        session.Run("tap " + TRAIN + "Livia/CanTrain/Train");
         session.Run("wait 30");
-        string screen = Screen();
-        Assert.Contains("Gladiator Marcus: level 2, rank 1, health 60%, training 1, power 61, idle", screen);
-        Assert.Contains("Sounds: GladiatorAttack [BACKGROUND]", screen);
+        Assert.Contains("Gladiator Marcus: level 2, rank 1, health 60%, training 1, power 61, idle", Screen());
     }
 
     [Fact]

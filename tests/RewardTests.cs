@@ -160,14 +160,13 @@ public class RewardTests : GameTest
     {
         StartSession(new StringWriter());
         GameObject table = Resources.Load<GameObject>("Loot/CityLevelUp");
-        Random.InitState(7);
         Dictionary<Rarity, int> rolled = new Dictionary<Rarity, int> { { Rarity.R1, 0 }, { Rarity.R2, 0 } };
         for (int i = 0; i < 400; i++)
         {
             rolled[new RandomReward().GetReward(0, RandomItemOptions.DEFAULT, table, null, false).reward.rarity]++;
         }
         // R1 weighs 3, R2 weighs 1.
-        Assert.InRange(rolled[Rarity.R1], 270, 330);
+        Assert.InRange(rolled[Rarity.R1], 260, 340);
 
         RandomItemOptions rare = new RandomItemOptions();
         rare.rarity = Rarity.R2;

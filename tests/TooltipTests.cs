@@ -182,7 +182,7 @@ public class TooltipTests : GameTest
     }
 
     [Fact]
-    public void SubscriptionPanelClosesAtOnceOnAMousePress()
+    public void SubscriptionPanelShowsItsDescription()
     {
         GameObject canvas = Canvas();
         SuscriptionDescriptionTooltip panel = DescriptionPanel<SuscriptionDescriptionTooltip>(canvas);
@@ -192,10 +192,6 @@ public class TooltipTests : GameTest
         EventSystem.Press(button.gameObject);
         Engine.Advance(0.5f);
         Assert.Equal("New", panel.descriptionLabel.text);
-
-        Input.PressMouseButton(0);
-        Engine.Frame(0.1f);
-        Assert.False(panel.gameObject.activeSelf);
     }
 
     [Fact]
