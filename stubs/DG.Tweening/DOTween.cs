@@ -9,7 +9,7 @@ namespace DG.Tweening
 {
     /// <summary>
     /// Makes tweens and plays them. Each frame of UnityEngine.Engine moves every playing tween on by
-    /// the frame time (scaled, or unscaled for SetUpdate(true)).
+    /// the scaled frame time.
     /// </summary>
     public static class DOTween
     {
@@ -30,33 +30,11 @@ namespace DG.Tweening
                 (a, b) => a + b);
         }
 
-        /// <summary>
-        /// Tweens an int; the value is rounded each frame.
-        /// </summary>
-        public static TweenerCore<int, int, NoOptions> To(DOGetter<int> _getter, DOSetter<int> _setter, int _endValue, float _duration)
-        {
-            return Create<int, NoOptions>(_getter, _setter, _endValue, _duration,
-                (a, b, t) => (int)System.Math.Round(a * (1.0 - t) + b * (double)t),
-                (a, b) => a + b);
-        }
-
-        public static TweenerCore<Vector2, Vector2, VectorOptions> To(DOGetter<Vector2> _getter, DOSetter<Vector2> _setter, Vector2 _endValue, float _duration)
-        {
-            return Create<Vector2, VectorOptions>(_getter, _setter, _endValue, _duration,
-                (a, b, t) => new Vector2(a.x * (1f - t) + b.x * t, a.y * (1f - t) + b.y * t),
-                (a, b) => new Vector2(a.x + b.x, a.y + b.y));
-        }
-
         public static TweenerCore<Vector3, Vector3, VectorOptions> To(DOGetter<Vector3> _getter, DOSetter<Vector3> _setter, Vector3 _endValue, float _duration)
         {
             return Create<Vector3, VectorOptions>(_getter, _setter, _endValue, _duration,
                 (a, b, t) => new Vector3(a.x * (1f - t) + b.x * t, a.y * (1f - t) + b.y * t, a.z * (1f - t) + b.z * t),
                 (a, b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z));
-        }
-
-        public static TweenerCore<Color, Color, ColorOptions> To(DOGetter<Color> _getter, DOSetter<Color> _setter, Color _endValue, float _duration)
-        {
-            return Create<Color, ColorOptions>(_getter, _setter, _endValue, _duration, LerpColor, AddColor);
         }
 
         /// <summary>
@@ -154,7 +132,7 @@ namespace DG.Tweening
         /// One frame: every live, playing tween not inside a sequence moves on. Tweens whose target
         /// was destroyed are killed without callbacks; killed ones are dropped.
         /// </summary>
-        private static void Update(float _deltaTime, float _unscaledDeltaTime)
+        private static void Update(float _deltaTime)
         {
             List<Tween> snapshot = new List<Tween>(tweens);
             for (int i = 0; i < snapshot.Count; i++)
@@ -174,7 +152,7 @@ namespace DG.Tweening
                 {
                     continue;
                 }
-                tween.Advance(tween.isIndependentUpdate ? _unscaledDeltaTime : _deltaTime);
+                tween.Advance(_deltaTime);
             }
             for (int i = tweens.Count - 1; i >= 0; i--)
             {

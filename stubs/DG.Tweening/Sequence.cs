@@ -40,7 +40,6 @@ namespace DG.Tweening
             }
             _tween.delay = 0f;
             _tween.elapsedDelay = 0f;
-            _tween.autoKill = false;
             _tween.sequencedPosition = _atPosition;
             float end = _atPosition + _tween.FullDuration();
             if (end > duration)
@@ -48,20 +47,6 @@ namespace DG.Tweening
                 duration = end;
             }
             children.Add(_tween);
-        }
-
-        internal void InsertCallback(float _atPosition, TweenCallback _callback)
-        {
-            SequenceCallback part = new SequenceCallback(_callback);
-            part.sequenceParent = this;
-            part.sequencedPosition = _atPosition;
-            part.autoKill = false;
-            lastInsertTime = _atPosition;
-            if (_atPosition > duration)
-            {
-                duration = _atPosition;
-            }
-            children.Add(part);
         }
 
         internal override void ApplyCycle(float _cyclePosition, int _cycleIndex, bool _silent)
@@ -192,28 +177,6 @@ namespace DG.Tweening
             else
             {
                 _child.SetPositionSilently(local);
-            }
-        }
-    }
-
-    /// <summary>
-    /// A callback placed on a sequence's timeline. It runs each time the timeline passes it
-    /// going forward.
-    /// </summary>
-    internal sealed class SequenceCallback : Tween
-    {
-        private readonly TweenCallback callback;
-
-        internal SequenceCallback(TweenCallback _callback)
-        {
-            callback = _callback;
-        }
-
-        internal override void ApplyCycle(float _cyclePosition, int _cycleIndex, bool _silent)
-        {
-            if (!_silent && callback != null)
-            {
-                callback();
             }
         }
     }

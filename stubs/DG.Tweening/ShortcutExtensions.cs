@@ -30,14 +30,6 @@ namespace DG.Tweening
         }
 
         /// <summary>
-        /// Moves the local position. Snapping is ignored.
-        /// </summary>
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMove(this Transform _target, Vector3 _endValue, float _duration, bool _snapping = false)
-        {
-            return DOTween.To(() => _target.localPosition, x => _target.localPosition = x, _endValue, _duration).SetTarget(_target);
-        }
-
-        /// <summary>
         /// Kills the tweens whose target is this component or its transform (with _complete they
         /// first jump to their end). Returns how many were killed.
         /// </summary>

@@ -4,8 +4,8 @@ namespace DG.Tweening
 {
     /// <summary>
     /// A tween or a sequence. It plays by itself from the next frame on (DOTween's autoplay), over
-    /// the scaled frame time, or the unscaled one after SetUpdate(true). When it ends it calls its
-    /// callbacks and, unless SetAutoKill(false), is killed. A killed tween does nothing more.
+    /// the scaled frame time. When it ends it calls its callbacks and, outside a sequence, is
+    /// killed. A killed tween does nothing more.
     /// Inside a sequence it plays on the sequence's timeline instead.
     /// </summary>
     public abstract class Tween
@@ -23,14 +23,10 @@ namespace DG.Tweening
         internal LoopType loopType = LoopType.Restart;
         internal Ease ease = Ease.OutQuad;
         internal bool isRelative;
-        internal bool isIndependentUpdate;
-        internal bool autoKill = true;
 
         internal TweenCallback onStart;
-        internal TweenCallback onUpdate;
         internal TweenCallback onStepComplete;
         internal TweenCallback onComplete;
-        internal TweenCallback onKill;
 
         /// <summary>False once killed.</summary>
         internal bool active = true;
@@ -150,10 +146,6 @@ namespace DG.Tweening
                 {
                     position = _to;
                     ApplyCycle(_to - cycleStart, completedLoops, false);
-                    if (active && onUpdate != null)
-                    {
-                        onUpdate();
-                    }
                     return;
                 }
                 ApplyCycle(duration, completedLoops, false);
@@ -166,10 +158,9 @@ namespace DG.Tweening
                 if (loops >= 0 && completedLoops >= loops)
                 {
                     isComplete = true;
-                    Call(onUpdate);
                     Call(onStepComplete);
                     Call(onComplete);
-                    if (active && autoKill && sequenceParent == null)
+                    if (active && sequenceParent == null)
                     {
                         Die();
                     }
@@ -269,16 +260,12 @@ namespace DG.Tweening
         }
 
         /// <summary>
-        /// Marks the tween killed and calls OnKill.
+        /// Marks the tween killed.
         /// </summary>
         internal virtual void Die()
         {
             active = false;
             isPlaying = false;
-            if (onKill != null)
-            {
-                onKill();
-            }
         }
 
         private void Call(TweenCallback _callback)

@@ -16,15 +16,6 @@ namespace DG.Tweening
             return _tween;
         }
 
-        public static T Pause<T>(this T _tween) where T : Tween
-        {
-            if (_tween != null && _tween.active)
-            {
-                _tween.isPlaying = false;
-            }
-            return _tween;
-        }
-
         /// <summary>
         /// Kills the tween; with _complete it first jumps to the end and calls OnComplete.
         /// </summary>
@@ -63,16 +54,6 @@ namespace DG.Tweening
                 return 0f;
             }
             return includeLoops ? _tween.FullDuration() : _tween.duration;
-        }
-
-        public static bool IsPlaying(this Tween _tween)
-        {
-            return _tween != null && _tween.active && _tween.isPlaying && !_tween.isComplete;
-        }
-
-        public static bool IsActive(this Tween _tween)
-        {
-            return _tween != null && _tween.active;
         }
     }
 }

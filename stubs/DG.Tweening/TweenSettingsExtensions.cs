@@ -90,30 +90,6 @@ namespace DG.Tweening
         }
 
         /// <summary>
-        /// True: the tween runs on unscaled time, so Time.timeScale does not slow it.
-        /// </summary>
-        public static T SetUpdate<T>(this T _tween, bool _isIndependentUpdate) where T : Tween
-        {
-            if (_tween != null && _tween.active)
-            {
-                _tween.isIndependentUpdate = _isIndependentUpdate;
-            }
-            return _tween;
-        }
-
-        /// <summary>
-        /// False: the tween stays alive when done (it can still be killed).
-        /// </summary>
-        public static T SetAutoKill<T>(this T _tween, bool _autoKillOnCompletion = true) where T : Tween
-        {
-            if (_tween != null && _tween.active && _tween.sequenceParent == null)
-            {
-                _tween.autoKill = _autoKillOnCompletion;
-            }
-            return _tween;
-        }
-
-        /// <summary>
         /// Called once, when the tween starts playing (after its delay).
         /// </summary>
         public static T OnStart<T>(this T _tween, TweenCallback _action) where T : Tween
@@ -121,18 +97,6 @@ namespace DG.Tweening
             if (_tween != null && _tween.active)
             {
                 _tween.onStart = _action;
-            }
-            return _tween;
-        }
-
-        /// <summary>
-        /// Called each time the tween moves.
-        /// </summary>
-        public static T OnUpdate<T>(this T _tween, TweenCallback _action) where T : Tween
-        {
-            if (_tween != null && _tween.active)
-            {
-                _tween.onUpdate = _action;
             }
             return _tween;
         }
@@ -157,18 +121,6 @@ namespace DG.Tweening
             if (_tween != null && _tween.active)
             {
                 _tween.onComplete = _action;
-            }
-            return _tween;
-        }
-
-        /// <summary>
-        /// Called when the tween is killed (auto-kill included).
-        /// </summary>
-        public static T OnKill<T>(this T _tween, TweenCallback _action) where T : Tween
-        {
-            if (_tween != null && _tween.active)
-            {
-                _tween.onKill = _action;
             }
             return _tween;
         }
@@ -217,30 +169,6 @@ namespace DG.Tweening
             if (_sequence != null && _sequence.active && _interval > 0f)
             {
                 _sequence.duration += _interval;
-            }
-            return _sequence;
-        }
-
-        /// <summary>
-        /// Calls the callback when the timeline reaches the current end.
-        /// </summary>
-        public static Sequence AppendCallback(this Sequence _sequence, TweenCallback _callback)
-        {
-            if (_sequence != null && _sequence.active)
-            {
-                _sequence.InsertCallback(_sequence.duration, _callback);
-            }
-            return _sequence;
-        }
-
-        /// <summary>
-        /// Calls the callback when the timeline reaches the given time.
-        /// </summary>
-        public static Sequence InsertCallback(this Sequence _sequence, float _atPosition, TweenCallback _callback)
-        {
-            if (_sequence != null && _sequence.active)
-            {
-                _sequence.InsertCallback(_atPosition, _callback);
             }
             return _sequence;
         }

@@ -24,24 +24,16 @@ namespace UnityEngine
         private static bool s_inFrame;
 
         /// <summary>
-        /// Raised once a frame after the coroutines, with the scaled and the unscaled delta time. The DOTween stand-in
+        /// Raised once a frame after the coroutines, with the scaled delta time. The DOTween stand-in
         /// subscribes to it.
         /// </summary>
-        internal static event Action<float, float> TweenUpdate;
+        internal static event Action<float> TweenUpdate;
 
         /// <summary>
         /// Raised at the start of Reset, before the objects are destroyed, so other parts of the stand-in can clear
         /// their static state.
         /// </summary>
         internal static event Action Resetting;
-
-        /// <summary>
-        /// True while Frame runs.
-        /// </summary>
-        internal static bool InFrame
-        {
-            get { return s_inFrame; }
-        }
 
         /// <summary>
         /// Runs one frame of _deltaTime unscaled seconds: Time, Input, Start, Update, Invoke, coroutines, tweens,
@@ -570,14 +562,14 @@ namespace UnityEngine
 
         private static void RaiseTweenUpdate()
         {
-            Action<float, float> handler = TweenUpdate;
+            Action<float> handler = TweenUpdate;
             if (handler == null)
             {
                 return;
             }
             try
             {
-                handler(Time.deltaTime, Time.unscaledDeltaTime);
+                handler(Time.deltaTime);
             }
             catch (Exception e)
             {

@@ -17,8 +17,4 @@ namespace DG.Tweening.Plugins.Options
     public struct ColorOptions : IPlugOptions
     {
     }
-
-    public struct NoOptions : IPlugOptions
-    {
-    }
 }
