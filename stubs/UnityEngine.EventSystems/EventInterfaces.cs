@@ -25,35 +25,10 @@ namespace UnityEngine.EventSystems
     }
 
     /// <summary>
-    /// Declared for the game's handlers; EventSystem does not send enter events.
-    /// </summary>
-    public interface IPointerEnterHandler : IEventSystemHandler
-    {
-        void OnPointerEnter(PointerEventData _eventData);
-    }
-
-    /// <summary>
-    /// Declared for the game's handlers; EventSystem does not send exit events.
-    /// </summary>
-    public interface IPointerExitHandler : IEventSystemHandler
-    {
-        void OnPointerExit(PointerEventData _eventData);
-    }
-
-    /// <summary>
     /// Declared for the game's handlers; EventSystem does not send drag events.
     /// </summary>
     public interface IBeginDragHandler : IEventSystemHandler
     {
-        void OnBeginDrag(PointerEventData _eventData);
-    }
-
-    /// <summary>
-    /// Declared for the game's handlers; EventSystem does not send drag events.
-    /// </summary>
-    public interface IDragHandler : IEventSystemHandler
-    {
-        void OnDrag(PointerEventData _eventData);
     }
 
     /// <summary>
@@ -61,6 +36,5 @@ namespace UnityEngine.EventSystems
     /// </summary>
     public interface IEndDragHandler : IEventSystemHandler
     {
-        void OnEndDrag(PointerEventData _eventData);
     }
 }

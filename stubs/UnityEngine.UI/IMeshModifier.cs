@@ -7,6 +7,5 @@ namespace UnityEngine.UI
     /// </summary>
     public interface IMeshModifier
     {
-        void ModifyMesh(VertexHelper _verts);
     }
 }

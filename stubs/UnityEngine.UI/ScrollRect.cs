@@ -11,8 +11,6 @@ namespace UnityEngine.UI
     {
         public RectTransform content { get; set; }
         public bool horizontal { get; set; } = true;
-        public bool vertical { get; set; } = true;
-        public float horizontalNormalizedPosition { get; set; }
         public float verticalNormalizedPosition { get; set; } = 1f;
     }
 }

@@ -3,54 +3,22 @@
 namespace UnityEngine.UI
 {
     /// <summary>
-    /// A slider. value stays within minValue..maxValue.
+    /// A slider over 0..1: value and normalizedValue are the same.
     /// </summary>
     public class Slider : Selectable
     {
-        private float sliderMin;
-        private float sliderMax = 1f;
         private float sliderValue;
-
-        public float minValue
-        {
-            get { return sliderMin; }
-            set
-            {
-                sliderMin = value;
-                this.value = sliderValue;
-            }
-        }
-
-        public float maxValue
-        {
-            get { return sliderMax; }
-            set
-            {
-                sliderMax = value;
-                this.value = sliderValue;
-            }
-        }
 
         public virtual float value
         {
             get { return sliderValue; }
-            set { sliderValue = Mathf.Clamp(value, sliderMin, sliderMax); }
+            set { sliderValue = Mathf.Clamp01(value); }
         }
 
-        /// <summary>
-        /// value mapped to 0..1 over minValue..maxValue (0 when they are equal).
-        /// </summary>
         public float normalizedValue
         {
-            get
-            {
-                if (sliderMax == sliderMin)
-                {
-                    return 0f;
-                }
-                return (sliderValue - sliderMin) / (sliderMax - sliderMin);
-            }
-            set { this.value = sliderMin + (sliderMax - sliderMin) * Mathf.Clamp01(value); }
+            get { return sliderValue; }
+            set { this.value = value; }
         }
     }
 }

@@ -15,20 +15,6 @@ namespace UnityEngine.UI
         {
         }
 
-        /// <summary>
-        /// Starts with the mesh's vertices.
-        /// </summary>
-        public VertexHelper(Mesh _mesh)
-        {
-            Vector3[] positions = _mesh.vertices;
-            for (int i = 0; i < positions.Length; i++)
-            {
-                UIVertex vertex = new UIVertex();
-                vertex.position = positions[i];
-                vertices.Add(vertex);
-            }
-        }
-
         public int currentVertCount
         {
             get { return vertices.Count; }

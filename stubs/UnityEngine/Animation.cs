@@ -82,60 +82,18 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The Mecanim component. Parameters are recorded and can be read back; Play records the
-    /// state that GetCurrentAnimatorStateInfo reports. Nothing moves.
+    /// The Mecanim component. Play records the state that GetCurrentAnimatorStateInfo reports.
+    /// Nothing moves.
     /// </summary>
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        private readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         private string currentState;
 
-        public float speed { get; set; } = 1f;
-
         /// <summary>
-        /// Sets the trigger; GetBool reads it back as true (nothing consumes it).
+        /// Nothing consumes triggers.
         /// </summary>
         public void SetTrigger(string _name)
         {
-            bools[_name] = true;
-        }
-
-        public void SetBool(string _name, bool _value)
-        {
-            bools[_name] = _value;
-        }
-
-        public bool GetBool(string _name)
-        {
-            bool value;
-            bools.TryGetValue(_name, out value);
-            return value;
-        }
-
-        public void SetFloat(string _name, float _value)
-        {
-            floats[_name] = _value;
-        }
-
-        public float GetFloat(string _name)
-        {
-            float value;
-            floats.TryGetValue(_name, out value);
-            return value;
-        }
-
-        public void SetInteger(string _name, int _value)
-        {
-            ints[_name] = _value;
-        }
-
-        public int GetInteger(string _name)
-        {
-            int value;
-            ints.TryGetValue(_name, out value);
-            return value;
         }
 
         public void Play(string _stateName, int _layer = -1, float _normalizedTime = float.NegativeInfinity)

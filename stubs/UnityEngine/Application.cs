@@ -75,11 +75,6 @@ namespace UnityEngine
             set { s_dataPath = value; }
         }
 
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
         public static SystemLanguage systemLanguage
         {
             get { return SystemLanguage.English; }
@@ -94,11 +89,6 @@ namespace UnityEngine
         /// Records the request in quitRequested; the host decides when to stop.
         /// </summary>
         public static void Quit()
-        {
-            quitRequested = true;
-        }
-
-        public static void Quit(int _exitCode)
         {
             quitRequested = true;
         }

@@ -48,14 +48,11 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         /// <summary>
-        /// Stand-in only: raised by Play and PlayOneShot, so the host can show which sounds play.
-        /// After PlayOneShot, lastPlayedClip holds the one-shot clip.
+        /// Stand-in only: raised by Play, so the host can show which sounds play.
         /// </summary>
         public static event System.Action<AudioSource> Played;
 
         private bool playing;
-        private bool paused;
-        private bool oneShot;
         private float startTime;
         private float playLength;
 
@@ -72,7 +69,7 @@ namespace UnityEngine
         public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
 
         /// <summary>
-        /// Stand-in only: the clip of the last Play or PlayOneShot.
+        /// Stand-in only: the clip of the last Play.
         /// </summary>
         public AudioClip lastPlayedClip { get; private set; }
 
@@ -93,11 +90,7 @@ namespace UnityEngine
                     playing = false;
                     return false;
                 }
-                if (paused)
-                {
-                    return false;
-                }
-                if ((oneShot || !loop) && Time.unscaledTime - startTime >= playLength - 0.0001f)
+                if (!loop && Time.unscaledTime - startTime >= playLength - 0.0001f)
                 {
                     playing = false;
                     return false;
@@ -111,49 +104,22 @@ namespace UnityEngine
         /// </summary>
         public void Play()
         {
-            paused = false;
             if (clip == null || !isActiveAndEnabled)
             {
                 playing = false;
                 return;
             }
-            Begin(clip, false);
-        }
-
-        /// <summary>
-        /// Plays the clip once, without changing the source's own clip.
-        /// </summary>
-        public void PlayOneShot(AudioClip _clip)
-        {
-            if (_clip == null || !isActiveAndEnabled)
-            {
-                return;
-            }
-            paused = false;
-            Begin(_clip, true);
+            Begin(clip);
         }
 
         public void Stop()
         {
             playing = false;
-            paused = false;
         }
 
-        /// <summary>
-        /// Pauses; Play starts the clip again from the beginning.
-        /// </summary>
-        public void Pause()
-        {
-            if (playing)
-            {
-                paused = true;
-            }
-        }
-
-        private void Begin(AudioClip _clip, bool _oneShot)
+        private void Begin(AudioClip _clip)
         {
             playing = true;
-            oneShot = _oneShot;
             startTime = Time.unscaledTime;
             float speed = Mathf.Abs(pitch);
             playLength = speed > 0f ? _clip.length / speed : float.MaxValue;

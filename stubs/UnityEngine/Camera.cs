@@ -11,8 +11,6 @@ namespace UnityEngine
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
         public RenderTexture targetTexture { get; set; }
 
         /// <summary>
@@ -86,16 +84,6 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 _position)
         {
             return ViewportToWorldPoint(new Vector3(_position.x / pixelWidth, _position.y / pixelHeight, _position.z));
-        }
-
-        public Vector3 ScreenToViewportPoint(Vector3 _position)
-        {
-            return new Vector3(_position.x / pixelWidth, _position.y / pixelHeight, _position.z);
-        }
-
-        public Vector3 ViewportToScreenPoint(Vector3 _position)
-        {
-            return new Vector3(_position.x * pixelWidth, _position.y * pixelHeight, _position.z);
         }
     }
 }

@@ -21,64 +21,19 @@ namespace UnityEngine
             a = _a;
         }
 
-        public Color(float _r, float _g, float _b)
-        {
-            r = _r;
-            g = _g;
-            b = _b;
-            a = 1f;
-        }
-
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
         public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
         public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
         public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
         public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
         public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
-        public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
         public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-        public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
         public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-
-        public static Color Lerp(Color _a, Color _b, float _t)
-        {
-            return LerpUnclamped(_a, _b, Mathf.Clamp01(_t));
-        }
-
-        public static Color LerpUnclamped(Color _a, Color _b, float _t)
-        {
-            return new Color(_a.r + (_b.r - _a.r) * _t, _a.g + (_b.g - _a.g) * _t, _a.b + (_b.b - _a.b) * _t, _a.a + (_b.a - _a.a) * _t);
-        }
-
-        public static Color operator +(Color _a, Color _b)
-        {
-            return new Color(_a.r + _b.r, _a.g + _b.g, _a.b + _b.b, _a.a + _b.a);
-        }
-
-        public static Color operator -(Color _a, Color _b)
-        {
-            return new Color(_a.r - _b.r, _a.g - _b.g, _a.b - _b.b, _a.a - _b.a);
-        }
 
         public static Color operator *(Color _a, Color _b)
         {
             return new Color(_a.r * _b.r, _a.g * _b.g, _a.b * _b.b, _a.a * _b.a);
-        }
-
-        public static Color operator *(Color _a, float _d)
-        {
-            return new Color(_a.r * _d, _a.g * _d, _a.b * _d, _a.a * _d);
-        }
-
-        public static Color operator *(float _d, Color _a)
-        {
-            return new Color(_a.r * _d, _a.g * _d, _a.b * _d, _a.a * _d);
-        }
-
-        public static Color operator /(Color _a, float _d)
-        {
-            return new Color(_a.r / _d, _a.g / _d, _a.b / _d, _a.a / _d);
         }
 
         /// <summary>
@@ -101,16 +56,6 @@ namespace UnityEngine
         public static implicit operator Color32(Color _c)
         {
             return new Color32(ToByte(_c.r), ToByte(_c.g), ToByte(_c.b), ToByte(_c.a));
-        }
-
-        public static implicit operator Vector4(Color _c)
-        {
-            return new Vector4(_c.r, _c.g, _c.b, _c.a);
-        }
-
-        public static implicit operator Color(Vector4 _v)
-        {
-            return new Color(_v.x, _v.y, _v.z, _v.w);
         }
 
         private static byte ToByte(float _f)
@@ -153,21 +98,6 @@ namespace UnityEngine
             g = _g;
             b = _b;
             a = _a;
-        }
-
-        public static implicit operator Color(Color32 _c)
-        {
-            return new Color(_c.r / 255f, _c.g / 255f, _c.b / 255f, _c.a / 255f);
-        }
-
-        public static Color32 Lerp(Color32 _a, Color32 _b, float _t)
-        {
-            _t = Mathf.Clamp01(_t);
-            return new Color32(
-                (byte)(_a.r + (_b.r - _a.r) * _t),
-                (byte)(_a.g + (_b.g - _a.g) * _t),
-                (byte)(_a.b + (_b.b - _a.b) * _t),
-                (byte)(_a.a + (_b.a - _a.a) * _t));
         }
 
         public override string ToString()

@@ -52,29 +52,9 @@ namespace UnityEngine
             return m_gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type _type)
-        {
-            return m_gameObject.GetComponent(_type);
-        }
-
-        public bool TryGetComponent<T>(out T _component)
-        {
-            return m_gameObject.TryGetComponent(out _component);
-        }
-
         public T[] GetComponents<T>()
         {
             return m_gameObject.GetComponents<T>();
-        }
-
-        public void GetComponents<T>(List<T> _results)
-        {
-            m_gameObject.GetComponents(_results);
-        }
-
-        public Component[] GetComponents(Type _type)
-        {
-            return m_gameObject.GetComponents(_type);
         }
 
         public T GetComponentInChildren<T>()
@@ -87,16 +67,6 @@ namespace UnityEngine
             return m_gameObject.GetComponentInChildren<T>(_includeInactive);
         }
 
-        public Component GetComponentInChildren(Type _type)
-        {
-            return m_gameObject.GetComponentInChildren(_type, false);
-        }
-
-        public Component GetComponentInChildren(Type _type, bool _includeInactive)
-        {
-            return m_gameObject.GetComponentInChildren(_type, _includeInactive);
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return m_gameObject.GetComponentsInChildren<T>(false);
@@ -107,44 +77,9 @@ namespace UnityEngine
             return m_gameObject.GetComponentsInChildren<T>(_includeInactive);
         }
 
-        public void GetComponentsInChildren<T>(bool _includeInactive, List<T> _results)
-        {
-            m_gameObject.GetComponentsInChildren(_includeInactive, _results);
-        }
-
-        public Component[] GetComponentsInChildren(Type _type)
-        {
-            return m_gameObject.GetComponentsInChildren(_type, false);
-        }
-
-        public Component[] GetComponentsInChildren(Type _type, bool _includeInactive)
-        {
-            return m_gameObject.GetComponentsInChildren(_type, _includeInactive);
-        }
-
         public T GetComponentInParent<T>()
         {
             return m_gameObject.GetComponentInParent<T>(false);
-        }
-
-        public T GetComponentInParent<T>(bool _includeInactive)
-        {
-            return m_gameObject.GetComponentInParent<T>(_includeInactive);
-        }
-
-        public Component GetComponentInParent(Type _type)
-        {
-            return m_gameObject.GetComponentInParent(_type);
-        }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            return m_gameObject.GetComponentsInParent<T>(false);
-        }
-
-        public T[] GetComponentsInParent<T>(bool _includeInactive)
-        {
-            return m_gameObject.GetComponentsInParent<T>(_includeInactive);
         }
     }
 

@@ -16,8 +16,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_owner;
-        internal IEnumerator m_routine;
-        internal string m_methodName;
         internal readonly List<IEnumerator> m_stack = new List<IEnumerator>();
         internal CoroutineRunner.WaitKind m_wait;
         internal object m_waitTarget;
@@ -53,95 +51,6 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A yield instruction that waits while keepWaiting is true.
-    /// </summary>
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
-    }
-
-    /// <summary>
-    /// Waits the given seconds of unscaled time.
-    /// </summary>
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private float m_waitUntil = -1f;
-
-        public WaitForSecondsRealtime(float _time)
-        {
-            waitTime = _time;
-        }
-
-        public float waitTime { get; set; }
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_waitUntil < 0f)
-                {
-                    m_waitUntil = Time.realtimeSinceStartup + waitTime;
-                }
-                bool wait = Time.realtimeSinceStartup < m_waitUntil;
-                if (!wait)
-                {
-                    m_waitUntil = -1f;
-                }
-                return wait;
-            }
-        }
-
-        public override void Reset()
-        {
-            m_waitUntil = -1f;
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_predicate;
-
-        public WaitUntil(Func<bool> _predicate)
-        {
-            m_predicate = _predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !m_predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_predicate;
-
-        public WaitWhile(Func<bool> _predicate)
-        {
-            m_predicate = _predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return m_predicate(); }
-        }
-    }
-
-    /// <summary>
     /// An asynchronous operation. Everything here finishes at once.
     /// </summary>
     public class AsyncOperation : YieldInstruction
@@ -150,15 +59,6 @@ namespace UnityEngine
         {
             get { return true; }
         }
-
-        public float progress
-        {
-            get { return 1f; }
-        }
-
-        public int priority { get; set; }
-
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     /// <summary>
@@ -192,7 +92,7 @@ namespace UnityEngine
         private static readonly List<Coroutine> s_running = new List<Coroutine>();
         private static int s_endOfFrameSerial;
 
-        internal static Coroutine Start(MonoBehaviour _owner, IEnumerator _routine, string _methodName)
+        internal static Coroutine Start(MonoBehaviour _owner, IEnumerator _routine)
         {
             if (_routine == null)
             {
@@ -207,8 +107,6 @@ namespace UnityEngine
             }
             Coroutine co = new Coroutine();
             co.m_owner = _owner;
-            co.m_routine = _routine;
-            co.m_methodName = _methodName;
             co.m_stack.Add(_routine);
             s_running.Add(co);
             Step(co);
@@ -388,30 +286,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopRoutine(MonoBehaviour _owner, IEnumerator _routine)
-        {
-            Coroutine[] snapshot = s_running.ToArray();
-            for (int i = 0; i < snapshot.Length; i++)
-            {
-                if (ReferenceEquals(snapshot[i].m_owner, _owner) && ReferenceEquals(snapshot[i].m_routine, _routine))
-                {
-                    Stop(snapshot[i]);
-                }
-            }
-        }
-
-        internal static void StopNamed(MonoBehaviour _owner, string _methodName)
-        {
-            Coroutine[] snapshot = s_running.ToArray();
-            for (int i = 0; i < snapshot.Length; i++)
-            {
-                if (ReferenceEquals(snapshot[i].m_owner, _owner) && snapshot[i].m_methodName == _methodName)
-                {
-                    Stop(snapshot[i]);
-                }
-            }
-        }
-
         internal static void Compact()
         {
             s_running.RemoveAll(IsDone);
@@ -505,19 +379,6 @@ namespace UnityEngine
                     entry.cancelled = true;
                 }
             }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour _owner, string _methodName)
-        {
-            for (int i = 0; i < s_entries.Count; i++)
-            {
-                Entry entry = s_entries[i];
-                if (!entry.cancelled && ReferenceEquals(entry.owner, _owner) && (_methodName == null || entry.methodName == _methodName))
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         internal static void Compact()

@@ -71,11 +71,6 @@ namespace UnityEngine
             get { return m_Curve.Length; }
         }
 
-        public Keyframe this[int _index]
-        {
-            get { return m_Curve[_index]; }
-        }
-
         public float Evaluate(float _time)
         {
             Keyframe[] k = m_Curve;
@@ -137,25 +132,11 @@ namespace UnityEngine
             return index;
         }
 
-        public int AddKey(float _time, float _value)
-        {
-            return AddKey(new Keyframe(_time, _value));
-        }
-
         public void RemoveKey(int _index)
         {
             List<Keyframe> list = new List<Keyframe>(m_Curve);
             list.RemoveAt(_index);
             m_Curve = list.ToArray();
-        }
-
-        /// <summary>
-        /// Replaces a key and returns its new index in time order.
-        /// </summary>
-        public int MoveKey(int _index, Keyframe _key)
-        {
-            RemoveKey(_index);
-            return AddKey(_key);
         }
 
         public static AnimationCurve Linear(float _timeStart, float _valueStart, float _timeEnd, float _valueEnd)
@@ -166,20 +147,6 @@ namespace UnityEngine
             }
             float tangent = (_valueEnd - _valueStart) / (_timeEnd - _timeStart);
             return new AnimationCurve(new Keyframe(_timeStart, _valueStart, 0f, tangent), new Keyframe(_timeEnd, _valueEnd, tangent, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float _timeStart, float _valueStart, float _timeEnd, float _valueEnd)
-        {
-            if (_timeStart == _timeEnd)
-            {
-                return new AnimationCurve(new Keyframe(_timeStart, _valueStart));
-            }
-            return new AnimationCurve(new Keyframe(_timeStart, _valueStart), new Keyframe(_timeEnd, _valueEnd));
-        }
-
-        public static AnimationCurve Constant(float _timeStart, float _timeEnd, float _value)
-        {
-            return Linear(_timeStart, _value, _timeEnd, _value);
         }
 
         private static int CompareTime(Keyframe _a, Keyframe _b)

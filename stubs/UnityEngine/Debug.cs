@@ -28,19 +28,9 @@ namespace UnityEngine
             }
         }
 
-        public static void Log(object _message, Object _context)
-        {
-            Log(_message);
-        }
-
         public static void LogFormat(string _format, params object[] _args)
         {
             Log(string.Format(CultureInfo.InvariantCulture, _format, _args));
-        }
-
-        public static void LogFormat(Object _context, string _format, params object[] _args)
-        {
-            LogFormat(_format, _args);
         }
 
         public static void LogWarning(object _message)
@@ -48,19 +38,9 @@ namespace UnityEngine
             Write("warning", _message);
         }
 
-        public static void LogWarning(object _message, Object _context)
-        {
-            LogWarning(_message);
-        }
-
         public static void LogWarningFormat(string _format, params object[] _args)
         {
             LogWarning(string.Format(CultureInfo.InvariantCulture, _format, _args));
-        }
-
-        public static void LogWarningFormat(Object _context, string _format, params object[] _args)
-        {
-            LogWarningFormat(_format, _args);
         }
 
         public static void LogError(object _message)
@@ -68,19 +48,9 @@ namespace UnityEngine
             Write("error", _message);
         }
 
-        public static void LogError(object _message, Object _context)
-        {
-            LogError(_message);
-        }
-
         public static void LogErrorFormat(string _format, params object[] _args)
         {
             LogError(string.Format(CultureInfo.InvariantCulture, _format, _args));
-        }
-
-        public static void LogErrorFormat(Object _context, string _format, params object[] _args)
-        {
-            LogErrorFormat(_format, _args);
         }
 
         public static void LogException(Exception _exception)
@@ -107,10 +77,6 @@ namespace UnityEngine
         }
 
         public UnityException(string _message) : base(_message)
-        {
-        }
-
-        public UnityException(string _message, Exception _innerException) : base(_message, _innerException)
         {
         }
     }

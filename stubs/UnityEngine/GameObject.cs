@@ -26,14 +26,6 @@ namespace UnityEngine
             Engine.RegisterGameObject(this);
         }
 
-        public GameObject(string _name, params Type[] _components) : this(_name)
-        {
-            for (int i = 0; i < _components.Length; i++)
-            {
-                AddComponent(_components[i]);
-            }
-        }
-
         public Transform transform
         {
             get { return m_transform; }
@@ -240,12 +232,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T _component)
-        {
-            _component = GetComponent<T>();
-            return _component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> results = new List<T>();
@@ -265,19 +251,6 @@ namespace UnityEngine
             }
         }
 
-        public Component[] GetComponents(Type _type)
-        {
-            List<Component> results = new List<Component>();
-            for (int i = 0; i < m_components.Count; i++)
-            {
-                if (_type.IsInstanceOfType(m_components[i]))
-                {
-                    results.Add(m_components[i]);
-                }
-            }
-            return results.ToArray();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return GetComponentInChildren<T>(false);
@@ -294,18 +267,6 @@ namespace UnityEngine
             return results.Count > 0 ? results[0] : default(T);
         }
 
-        public Component GetComponentInChildren(Type _type)
-        {
-            return GetComponentInChildren(_type, false);
-        }
-
-        public Component GetComponentInChildren(Type _type, bool _includeInactive)
-        {
-            List<Component> results = new List<Component>();
-            CollectInChildren(this, _type, _includeInactive, true, results);
-            return results.Count > 0 ? results[0] : null;
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return GetComponentsInChildren<T>(false);
@@ -315,24 +276,6 @@ namespace UnityEngine
         {
             List<T> results = new List<T>();
             CollectInChildren(this, typeof(T), _includeInactive, false, results);
-            return results.ToArray();
-        }
-
-        public void GetComponentsInChildren<T>(bool _includeInactive, List<T> _results)
-        {
-            _results.Clear();
-            CollectInChildren(this, typeof(T), _includeInactive, false, _results);
-        }
-
-        public Component[] GetComponentsInChildren(Type _type)
-        {
-            return GetComponentsInChildren(_type, false);
-        }
-
-        public Component[] GetComponentsInChildren(Type _type, bool _includeInactive)
-        {
-            List<Component> results = new List<Component>();
-            CollectInChildren(this, _type, _includeInactive, false, results);
             return results.ToArray();
         }
 
@@ -349,25 +292,6 @@ namespace UnityEngine
             List<T> results = new List<T>();
             CollectInParents(this, typeof(T), _includeInactive, true, results);
             return results.Count > 0 ? results[0] : default(T);
-        }
-
-        public Component GetComponentInParent(Type _type)
-        {
-            List<Component> results = new List<Component>();
-            CollectInParents(this, _type, false, true, results);
-            return results.Count > 0 ? results[0] : null;
-        }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            return GetComponentsInParent<T>(false);
-        }
-
-        public T[] GetComponentsInParent<T>(bool _includeInactive)
-        {
-            List<T> results = new List<T>();
-            CollectInParents(this, typeof(T), _includeInactive, false, results);
-            return results.ToArray();
         }
 
         private static bool CollectInChildren<T>(GameObject _go, Type _type, bool _includeInactive, bool _firstOnly, List<T> _results)
@@ -478,19 +402,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string _tag)
-        {
-            List<GameObject> found = new List<GameObject>();
-            foreach (GameObject go in Engine.LiveGameObjects())
-            {
-                if (go.m_tag == _tag && go.activeInHierarchy)
-                {
-                    found.Add(go);
-                }
-            }
-            return found.ToArray();
         }
     }
 }

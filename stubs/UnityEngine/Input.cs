@@ -69,25 +69,17 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
     /// <summary>
-    /// A key press given with PressKey is seen in the next frame: GetKeyDown, GetKey and GetKeyUp are all true during
-    /// that frame. Mouse buttons work the same through PressMouseButton.
+    /// A key press given with PressKey is seen in the next frame: GetKeyDown and GetKey are true during
+    /// that frame. No mouse is fed: the host taps through the EventSystem.
     /// </summary>
     public static class Input
     {
         private static readonly HashSet<KeyCode> s_pendingKeys = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> s_frameKeys = new HashSet<KeyCode>();
-        private static readonly HashSet<int> s_pendingButtons = new HashSet<int>();
-        private static readonly HashSet<int> s_frameButtons = new HashSet<int>();
-        private static Vector3 s_mousePosition;
 
         /// <summary>
         /// Stand-in only: the key counts as pressed (down, held and released) during the next frame.
@@ -97,25 +89,9 @@ namespace UnityEngine
             s_pendingKeys.Add(_key);
         }
 
-        /// <summary>
-        /// Stand-in only: the mouse button counts as pressed (down, held and released) during the next frame.
-        /// </summary>
-        public static void PressMouseButton(int _button)
-        {
-            s_pendingButtons.Add(_button);
-        }
-
-        /// <summary>
-        /// Stand-in only: sets what mousePosition returns.
-        /// </summary>
-        public static void SetMousePosition(Vector3 _position)
-        {
-            s_mousePosition = _position;
-        }
-
         public static Vector3 mousePosition
         {
-            get { return s_mousePosition; }
+            get { return Vector3.zero; }
         }
 
         public static bool GetKeyDown(KeyCode _key)
@@ -128,24 +104,14 @@ namespace UnityEngine
             return s_frameKeys.Contains(_key);
         }
 
-        public static bool GetKeyUp(KeyCode _key)
-        {
-            return s_frameKeys.Contains(_key);
-        }
-
         public static bool GetMouseButtonDown(int _button)
         {
-            return s_frameButtons.Contains(_button);
+            return false;
         }
 
         public static bool GetMouseButton(int _button)
         {
-            return s_frameButtons.Contains(_button);
-        }
-
-        public static bool GetMouseButtonUp(int _button)
-        {
-            return s_frameButtons.Contains(_button);
+            return false;
         }
 
         /// <summary>
@@ -171,24 +137,17 @@ namespace UnityEngine
             s_frameKeys.Clear();
             s_frameKeys.UnionWith(s_pendingKeys);
             s_pendingKeys.Clear();
-            s_frameButtons.Clear();
-            s_frameButtons.UnionWith(s_pendingButtons);
-            s_pendingButtons.Clear();
         }
 
         internal static void EndFrame()
         {
             s_frameKeys.Clear();
-            s_frameButtons.Clear();
         }
 
         internal static void ResetState()
         {
             s_pendingKeys.Clear();
             s_frameKeys.Clear();
-            s_pendingButtons.Clear();
-            s_frameButtons.Clear();
-            s_mousePosition = Vector3.zero;
             simulateMouseWithTouches = true;
         }
     }

@@ -6,36 +6,13 @@ namespace UnityEngine
 {
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-        public const float Infinity = float.PositiveInfinity;
-        public const float NegativeInfinity = float.NegativeInfinity;
         public const float Deg2Rad = (float)(Math.PI / 180.0);
         public const float Rad2Deg = (float)(180.0 / Math.PI);
         public static readonly float Epsilon = float.Epsilon;
 
-        public static float Sin(float _f)
-        {
-            return (float)Math.Sin(_f);
-        }
-
-        public static float Cos(float _f)
-        {
-            return (float)Math.Cos(_f);
-        }
-
         public static float Tan(float _f)
         {
             return (float)Math.Tan(_f);
-        }
-
-        public static float Asin(float _f)
-        {
-            return (float)Math.Asin(_f);
-        }
-
-        public static float Acos(float _f)
-        {
-            return (float)Math.Acos(_f);
         }
 
         public static float Atan(float _f)
@@ -46,31 +23,6 @@ namespace UnityEngine
         public static float Atan2(float _y, float _x)
         {
             return (float)Math.Atan2(_y, _x);
-        }
-
-        public static float Sqrt(float _f)
-        {
-            return (float)Math.Sqrt(_f);
-        }
-
-        public static float Pow(float _f, float _p)
-        {
-            return (float)Math.Pow(_f, _p);
-        }
-
-        public static float Exp(float _power)
-        {
-            return (float)Math.Exp(_power);
-        }
-
-        public static float Log(float _f)
-        {
-            return (float)Math.Log(_f);
-        }
-
-        public static float Log(float _f, float _p)
-        {
-            return (float)Math.Log(_f, _p);
         }
 
         public static float Log10(float _f)
@@ -88,11 +40,6 @@ namespace UnityEngine
             return Math.Abs(_value);
         }
 
-        public static float Min(float _a, float _b)
-        {
-            return _a < _b ? _a : _b;
-        }
-
         public static int Min(int _a, int _b)
         {
             return _a < _b ? _a : _b;
@@ -106,50 +53,6 @@ namespace UnityEngine
         public static int Max(int _a, int _b)
         {
             return _a > _b ? _a : _b;
-        }
-
-        public static float Min(params float[] _values)
-        {
-            if (_values.Length == 0)
-            {
-                return 0f;
-            }
-            float m = _values[0];
-            for (int i = 1; i < _values.Length; i++)
-            {
-                if (_values[i] < m)
-                {
-                    m = _values[i];
-                }
-            }
-            return m;
-        }
-
-        public static float Max(params float[] _values)
-        {
-            if (_values.Length == 0)
-            {
-                return 0f;
-            }
-            float m = _values[0];
-            for (int i = 1; i < _values.Length; i++)
-            {
-                if (_values[i] > m)
-                {
-                    m = _values[i];
-                }
-            }
-            return m;
-        }
-
-        public static float Floor(float _f)
-        {
-            return (float)Math.Floor(_f);
-        }
-
-        public static float Ceil(float _f)
-        {
-            return (float)Math.Ceiling(_f);
         }
 
         /// <summary>
@@ -173,11 +76,6 @@ namespace UnityEngine
         public static int RoundToInt(float _f)
         {
             return (int)Math.Round(_f);
-        }
-
-        public static float Sign(float _f)
-        {
-            return _f >= 0f ? 1f : -1f;
         }
 
         public static float Clamp(float _value, float _min, float _max)
@@ -216,11 +114,6 @@ namespace UnityEngine
             return _a + (_b - _a) * Clamp01(_t);
         }
 
-        public static float LerpUnclamped(float _a, float _b, float _t)
-        {
-            return _a + (_b - _a) * _t;
-        }
-
         public static float InverseLerp(float _a, float _b, float _value)
         {
             if (_a == _b)
@@ -228,63 +121,6 @@ namespace UnityEngine
                 return 0f;
             }
             return Clamp01((_value - _a) / (_b - _a));
-        }
-
-        public static float LerpAngle(float _a, float _b, float _t)
-        {
-            float delta = Repeat(_b - _a, 360f);
-            if (delta > 180f)
-            {
-                delta -= 360f;
-            }
-            return _a + delta * Clamp01(_t);
-        }
-
-        public static float MoveTowards(float _current, float _target, float _maxDelta)
-        {
-            if (Math.Abs(_target - _current) <= _maxDelta)
-            {
-                return _target;
-            }
-            return _current + Sign(_target - _current) * _maxDelta;
-        }
-
-        public static float Repeat(float _t, float _length)
-        {
-            return Clamp(_t - Floor(_t / _length) * _length, 0f, _length);
-        }
-
-        public static float PingPong(float _t, float _length)
-        {
-            _t = Repeat(_t, _length * 2f);
-            return _length - Math.Abs(_t - _length);
-        }
-
-        public static float DeltaAngle(float _current, float _target)
-        {
-            float delta = Repeat(_target - _current, 360f);
-            if (delta > 180f)
-            {
-                delta -= 360f;
-            }
-            return delta;
-        }
-
-        public static float SmoothStep(float _from, float _to, float _t)
-        {
-            _t = Clamp01(_t);
-            _t = -2f * _t * _t * _t + 3f * _t * _t;
-            return _to * _t + _from * (1f - _t);
-        }
-
-        public static bool Approximately(float _a, float _b)
-        {
-            return Math.Abs(_b - _a) < Math.Max(1e-6f * Math.Max(Math.Abs(_a), Math.Abs(_b)), float.Epsilon * 8f);
-        }
-
-        public static bool IsPowerOfTwo(int _value)
-        {
-            return _value > 0 && (_value & (_value - 1)) == 0;
         }
     }
 }

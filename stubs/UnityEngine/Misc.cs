@@ -15,15 +15,6 @@ namespace UnityEngine
         public Material()
         {
         }
-
-        /// <summary>
-        /// A copy of the source's name and colour.
-        /// </summary>
-        public Material(Material _source)
-        {
-            name = _source.name;
-            color = _source.color;
-        }
     }
 
     /// <summary>
@@ -58,12 +49,6 @@ namespace UnityEngine
     {
         private Mesh shared;
 
-        public Mesh sharedMesh
-        {
-            get { return shared; }
-            set { shared = value; }
-        }
-
         public Mesh mesh
         {
             get
@@ -97,7 +82,6 @@ namespace UnityEngine
     {
         private Material[] rendererMaterials = new Material[0];
 
-        public bool enabled { get; set; } = true;
         public bool receiveShadows { get; set; } = true;
 
         public Material sharedMaterial
@@ -111,38 +95,25 @@ namespace UnityEngine
             get { return sharedMaterial; }
             set { sharedMaterial = value; }
         }
-
-        public Material[] materials
-        {
-            get { return (Material[])rendererMaterials.Clone(); }
-            set { rendererMaterials = value == null ? new Material[0] : (Material[])value.Clone(); }
-        }
     }
 
     /// <summary>
-    /// Shows a sprite, tinted by color.
+    /// Shows a sprite.
     /// </summary>
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     /// <summary>
-    /// A particle effect. Play and Stop switch isPlaying; no particles exist.
+    /// A particle effect. Nothing plays it here, so isPlaying stays false; no particles exist.
     /// </summary>
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
 
-        public void Play()
-        {
-            isPlaying = true;
-        }
-
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 
@@ -152,6 +123,5 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public bool isKinematic { get; set; }
     }
 }

@@ -23,7 +23,7 @@ namespace UnityEngine
         /// </summary>
         public Coroutine StartCoroutine(IEnumerator _routine)
         {
-            return CoroutineRunner.Start(this, _routine, null);
+            return CoroutineRunner.Start(this, _routine);
         }
 
         public Coroutine StartCoroutine(string _methodName)
@@ -42,22 +42,12 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + _methodName + "' couldn't be started!");
                 return null;
             }
-            return CoroutineRunner.Start(this, routine, _methodName);
-        }
-
-        public void StopCoroutine(IEnumerator _routine)
-        {
-            CoroutineRunner.StopRoutine(this, _routine);
+            return CoroutineRunner.Start(this, routine);
         }
 
         public void StopCoroutine(Coroutine _routine)
         {
             CoroutineRunner.Stop(_routine);
-        }
-
-        public void StopCoroutine(string _methodName)
-        {
-            CoroutineRunner.StopNamed(this, _methodName);
         }
 
         public void StopAllCoroutines()
@@ -86,24 +76,9 @@ namespace UnityEngine
             InvokeRunner.Add(this, _methodName, _time, _repeatRate, true);
         }
 
-        public void CancelInvoke()
-        {
-            InvokeRunner.Cancel(this, null);
-        }
-
         public void CancelInvoke(string _methodName)
         {
             InvokeRunner.Cancel(this, _methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return InvokeRunner.IsInvoking(this, null);
-        }
-
-        public bool IsInvoking(string _methodName)
-        {
-            return InvokeRunner.IsInvoking(this, _methodName);
         }
 
         public static void print(object _message)

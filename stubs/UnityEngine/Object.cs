@@ -43,11 +43,6 @@ namespace UnityEngine
             m_name = _name ?? "";
         }
 
-        public int GetInstanceID()
-        {
-            return m_instanceId;
-        }
-
         public override int GetHashCode()
         {
             return m_instanceId;
@@ -130,11 +125,6 @@ namespace UnityEngine
             return Cloner.Instantiate(_original, null, true, true, _position, _rotation);
         }
 
-        public static Object Instantiate(Object _original, Vector3 _position, Quaternion _rotation, Transform _parent)
-        {
-            return Cloner.Instantiate(_original, _parent, true, true, _position, _rotation);
-        }
-
         public static T Instantiate<T>(T _original) where T : Object
         {
             return (T)Instantiate((Object)_original);
@@ -153,11 +143,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T _original, Vector3 _position, Quaternion _rotation) where T : Object
         {
             return (T)Instantiate((Object)_original, _position, _rotation);
-        }
-
-        public static T Instantiate<T>(T _original, Vector3 _position, Quaternion _rotation, Transform _parent) where T : Object
-        {
-            return (T)Instantiate((Object)_original, _position, _rotation, _parent);
         }
 
         // ---- Destroy ----
@@ -179,11 +164,6 @@ namespace UnityEngine
         }
 
         public static void DestroyImmediate(Object _obj)
-        {
-            Engine.DestroyNow(_obj);
-        }
-
-        public static void DestroyImmediate(Object _obj, bool _allowDestroyingAssets)
         {
             Engine.DestroyNow(_obj);
         }

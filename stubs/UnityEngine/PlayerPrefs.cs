@@ -19,12 +19,6 @@ namespace UnityEngine
         private static Dictionary<string, object> s_values;
         private static string s_loadedFrom;
 
-        public static void SetInt(string _key, int _value)
-        {
-            Values[_key] = _value;
-            Save();
-        }
-
         public static void SetFloat(string _key, float _value)
         {
             Values[_key] = _value;
@@ -35,20 +29,6 @@ namespace UnityEngine
         {
             Values[_key] = _value ?? "";
             Save();
-        }
-
-        public static int GetInt(string _key)
-        {
-            return GetInt(_key, 0);
-        }
-
-        /// <summary>
-        /// The int stored under the key, or the default when the key is missing or holds another type.
-        /// </summary>
-        public static int GetInt(string _key, int _defaultValue)
-        {
-            object value;
-            return Values.TryGetValue(_key, out value) && value is int ? (int)value : _defaultValue;
         }
 
         public static float GetFloat(string _key)
@@ -78,24 +58,9 @@ namespace UnityEngine
             return Values.ContainsKey(_key);
         }
 
-        public static void DeleteKey(string _key)
-        {
-            if (Values.Remove(_key))
-            {
-                Save();
-            }
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
         public static void Save()
         {
             string path = FilePath;
-            JObject ints = new JObject();
             JObject floats = new JObject();
             JObject strings = new JObject();
             List<string> keys = new List<string>(Values.Keys);
@@ -103,11 +68,7 @@ namespace UnityEngine
             for (int i = 0; i < keys.Count; i++)
             {
                 object value = s_values[keys[i]];
-                if (value is int)
-                {
-                    ints[keys[i]] = (int)value;
-                }
-                else if (value is float)
+                if (value is float)
                 {
                     floats[keys[i]] = (double)(float)value;
                 }
@@ -117,7 +78,6 @@ namespace UnityEngine
                 }
             }
             JObject root = new JObject();
-            root["ints"] = ints;
             root["floats"] = floats;
             root["strings"] = strings;
             try
@@ -160,16 +120,8 @@ namespace UnityEngine
             try
             {
                 JObject root = JObject.Parse(File.ReadAllText(_path));
-                JObject ints = root["ints"] as JObject;
                 JObject floats = root["floats"] as JObject;
                 JObject strings = root["strings"] as JObject;
-                if (ints != null)
-                {
-                    foreach (KeyValuePair<string, JToken> pair in ints)
-                    {
-                        values[pair.Key] = pair.Value.Value<int>();
-                    }
-                }
                 if (floats != null)
                 {
                     foreach (KeyValuePair<string, JToken> pair in floats)

@@ -8,8 +8,6 @@ namespace UnityEngine
     [Serializable]
     public struct Quaternion : IEquatable<Quaternion>
     {
-        public const float kEpsilon = 1e-6f;
-
         public float x;
         public float y;
         public float z;
@@ -25,11 +23,6 @@ namespace UnityEngine
 
         public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
-        public Quaternion normalized
-        {
-            get { return Normalize(this); }
-        }
-
         /// <summary>
         /// Euler angles in degrees, each in [0, 360).
         /// </summary>
@@ -37,19 +30,6 @@ namespace UnityEngine
         {
             get { return ToEuler(this); }
             set { this = Euler(value); }
-        }
-
-        public void Set(float _x, float _y, float _z, float _w)
-        {
-            x = _x;
-            y = _y;
-            z = _z;
-            w = _w;
-        }
-
-        public void Normalize()
-        {
-            this = Normalize(this);
         }
 
         public static Quaternion Normalize(Quaternion _q)
@@ -140,17 +120,6 @@ namespace UnityEngine
             return _a.x * _b.x + _a.y * _b.y + _a.z * _b.z + _a.w * _b.w;
         }
 
-        public static float Angle(Quaternion _a, Quaternion _b)
-        {
-            float d = Math.Min(Math.Abs(Dot(_a, _b)), 1f);
-            return d > 1f - kEpsilon ? 0f : (float)Math.Acos(d) * 2f * Mathf.Rad2Deg;
-        }
-
-        public static Quaternion Lerp(Quaternion _a, Quaternion _b, float _t)
-        {
-            return LerpUnclamped(_a, _b, Mathf.Clamp01(_t));
-        }
-
         public static Quaternion LerpUnclamped(Quaternion _a, Quaternion _b, float _t)
         {
             if (Dot(_a, _b) < 0f)
@@ -189,16 +158,6 @@ namespace UnityEngine
             return new Quaternion(wa * _a.x + wb * _b.x, wa * _a.y + wb * _b.y, wa * _a.z + wb * _b.z, wa * _a.w + wb * _b.w);
         }
 
-        public static Quaternion RotateTowards(Quaternion _from, Quaternion _to, float _maxDegreesDelta)
-        {
-            float angle = Angle(_from, _to);
-            if (angle == 0f)
-            {
-                return _to;
-            }
-            return SlerpUnclamped(_from, _to, Math.Min(1f, _maxDegreesDelta / angle));
-        }
-
         public static Quaternion operator *(Quaternion _a, Quaternion _b)
         {
             return new Quaternion(
@@ -214,19 +173,6 @@ namespace UnityEngine
             Vector3 q = new Vector3(_r.x, _r.y, _r.z);
             Vector3 t = 2f * Vector3.Cross(q, _p);
             return _p + _r.w * t + Vector3.Cross(q, t);
-        }
-
-        /// <summary>
-        /// Approximate equality, like Unity.
-        /// </summary>
-        public static bool operator ==(Quaternion _a, Quaternion _b)
-        {
-            return Dot(_a, _b) > 1f - kEpsilon;
-        }
-
-        public static bool operator !=(Quaternion _a, Quaternion _b)
-        {
-            return !(_a == _b);
         }
 
         private static Quaternion FromBasis(Vector3 _r, Vector3 _u, Vector3 _f)

@@ -29,22 +29,10 @@ namespace UnityEngine
             m_Height = _size.y;
         }
 
-        public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
-
         public float x { get { return m_XMin; } set { m_XMin = value; } }
         public float y { get { return m_YMin; } set { m_YMin = value; } }
         public float width { get { return m_Width; } set { m_Width = value; } }
         public float height { get { return m_Height; } set { m_Height = value; } }
-
-        public Vector2 position
-        {
-            get { return new Vector2(m_XMin, m_YMin); }
-            set
-            {
-                m_XMin = value.x;
-                m_YMin = value.y;
-            }
-        }
 
         public Vector2 size
         {
@@ -103,29 +91,9 @@ namespace UnityEngine
             set { m_Height = value - m_YMin; }
         }
 
-        public bool Contains(Vector2 _point)
-        {
-            return _point.x >= xMin && _point.x < xMax && _point.y >= yMin && _point.y < yMax;
-        }
-
-        public bool Contains(Vector3 _point)
-        {
-            return Contains(new Vector2(_point.x, _point.y));
-        }
-
         public bool Overlaps(Rect _other)
         {
             return _other.xMax > xMin && _other.xMin < xMax && _other.yMax > yMin && _other.yMin < yMax;
-        }
-
-        public static bool operator ==(Rect _a, Rect _b)
-        {
-            return _a.Equals(_b);
-        }
-
-        public static bool operator !=(Rect _a, Rect _b)
-        {
-            return !_a.Equals(_b);
         }
 
         public bool Equals(Rect _other)

@@ -9,8 +9,6 @@ namespace UnityEngine
     {
         private Vector2 m_sizeDelta = new Vector2(100f, 100f);
         private Vector2 m_pivot = new Vector2(0.5f, 0.5f);
-        private Vector2 m_anchorMin = new Vector2(0.5f, 0.5f);
-        private Vector2 m_anchorMax = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition
         {
@@ -18,34 +16,10 @@ namespace UnityEngine
             set { localPosition = new Vector3(value.x, value.y, m_localPosition.z); }
         }
 
-        public Vector3 anchoredPosition3D
-        {
-            get { return m_localPosition; }
-            set { localPosition = value; }
-        }
-
         public Vector2 sizeDelta
         {
             get { return m_sizeDelta; }
             set { m_sizeDelta = value; }
-        }
-
-        public Vector2 pivot
-        {
-            get { return m_pivot; }
-            set { m_pivot = value; }
-        }
-
-        public Vector2 anchorMin
-        {
-            get { return m_anchorMin; }
-            set { m_anchorMin = value; }
-        }
-
-        public Vector2 anchorMax
-        {
-            get { return m_anchorMax; }
-            set { m_anchorMax = value; }
         }
 
         /// <summary>
@@ -64,8 +38,6 @@ namespace UnityEngine
             {
                 m_sizeDelta = source.m_sizeDelta;
                 m_pivot = source.m_pivot;
-                m_anchorMin = source.m_anchorMin;
-                m_anchorMax = source.m_anchorMax;
             }
         }
     }

@@ -170,11 +170,6 @@ namespace UnityEngine
             return LoadAsync(_path, typeof(Object));
         }
 
-        public static ResourceRequest LoadAsync<T>(string _path) where T : Object
-        {
-            return LoadAsync(_path, typeof(T));
-        }
-
         /// <summary>
         /// Loads at once; the request is already done.
         /// </summary>

@@ -46,8 +46,6 @@ namespace UnityEngine
     /// </summary>
     public class Texture2D : Texture
     {
-        private TextureFormat m_format;
-
         public Texture2D(int _width, int _height) : this(_width, _height, TextureFormat.RGBA32, true)
         {
         }
@@ -56,22 +54,12 @@ namespace UnityEngine
         {
             width = _width;
             height = _height;
-            m_format = _textureFormat;
-        }
-
-        public TextureFormat format
-        {
-            get { return m_format; }
         }
 
         /// <summary>
         /// Does nothing: there is no screen to read.
         /// </summary>
         public void ReadPixels(Rect _source, int _destX, int _destY, bool _recalculateMipMaps = true)
-        {
-        }
-
-        public void Apply(bool _updateMipmaps = true, bool _makeNoLongerReadable = false)
         {
         }
 
@@ -100,11 +88,6 @@ namespace UnityEngine
         public int anisoLevel { get; set; }
 
         public int antiAliasing { get; set; } = 1;
-
-        public bool Create()
-        {
-            return true;
-        }
 
         public void Release()
         {
@@ -136,11 +119,6 @@ namespace UnityEngine
                 }
                 return m_texture;
             }
-        }
-
-        public Rect rect
-        {
-            get { return new Rect(0f, 0f, texture.width, texture.height); }
         }
     }
 

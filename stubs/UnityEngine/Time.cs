@@ -25,16 +25,6 @@ namespace UnityEngine
         /// </summary>
         public static float realtimeSinceStartup { get; private set; }
 
-        public static float timeSinceLevelLoad
-        {
-            get { return time; }
-        }
-
-        public static float smoothDeltaTime
-        {
-            get { return deltaTime; }
-        }
-
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static int frameCount { get; private set; }

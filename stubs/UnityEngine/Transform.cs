@@ -5,12 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space
-    {
-        World = 0,
-        Self = 1
-    }
-
     /// <summary>
     /// Local position, rotation and scale under a parent; world values are parent TRS * local. Enumerating it gives the children.
     /// </summary>
@@ -100,18 +94,6 @@ namespace UnityEngine
         {
             get { return rotation * Vector3.right; }
             set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-            set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
-        }
-
-        public void SetPositionAndRotation(Vector3 _position, Quaternion _rotation)
-        {
-            position = _position;
-            rotation = _rotation;
         }
 
         // ---- Hierarchy ----
@@ -244,18 +226,6 @@ namespace UnityEngine
             return current;
         }
 
-        public bool IsChildOf(Transform _parent)
-        {
-            for (Transform t = this; t != null; t = t.m_parent)
-            {
-                if (t == _parent)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         /// <summary>
         /// The index among the parent's children (0 for a root object).
         /// </summary>
@@ -330,54 +300,6 @@ namespace UnityEngine
             return p;
         }
 
-        public Vector3 TransformDirection(Vector3 _direction)
-        {
-            return rotation * _direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 _direction)
-        {
-            return Quaternion.Inverse(rotation) * _direction;
-        }
-
-        public void Translate(Vector3 _translation)
-        {
-            Translate(_translation, Space.Self);
-        }
-
-        public void Translate(Vector3 _translation, Space _relativeTo)
-        {
-            position += _relativeTo == Space.Self ? TransformDirection(_translation) : _translation;
-        }
-
-        public void Translate(float _x, float _y, float _z)
-        {
-            Translate(new Vector3(_x, _y, _z), Space.Self);
-        }
-
-        public void Rotate(Vector3 _eulers)
-        {
-            Rotate(_eulers, Space.Self);
-        }
-
-        public void Rotate(Vector3 _eulers, Space _relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(_eulers);
-            if (_relativeTo == Space.Self)
-            {
-                localRotation = m_localRotation * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
-        }
-
-        public void Rotate(float _xAngle, float _yAngle, float _zAngle)
-        {
-            Rotate(new Vector3(_xAngle, _yAngle, _zAngle), Space.Self);
-        }
-
         public void Rotate(Vector3 _axis, float _angle)
         {
             localRotation = m_localRotation * Quaternion.AngleAxis(_angle, _axis);
@@ -388,25 +310,6 @@ namespace UnityEngine
             Quaternion q = Quaternion.AngleAxis(_angle, _axis);
             position = _point + q * (position - _point);
             rotation = q * rotation;
-        }
-
-        public void LookAt(Transform _target)
-        {
-            LookAt(_target.position, Vector3.up);
-        }
-
-        public void LookAt(Vector3 _worldPosition)
-        {
-            LookAt(_worldPosition, Vector3.up);
-        }
-
-        public void LookAt(Vector3 _worldPosition, Vector3 _worldUp)
-        {
-            Vector3 direction = _worldPosition - position;
-            if (direction.sqrMagnitude > 1e-12f)
-            {
-                rotation = Quaternion.LookRotation(direction, _worldUp);
-            }
         }
 
         /// <summary>

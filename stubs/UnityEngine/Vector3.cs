@@ -21,13 +21,6 @@ namespace UnityEngine
             z = _z;
         }
 
-        public Vector3(float _x, float _y)
-        {
-            x = _x;
-            y = _y;
-            z = 0f;
-        }
-
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
         public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
@@ -35,33 +28,12 @@ namespace UnityEngine
         public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
         public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-        public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
-
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 
         public Vector3 normalized
         {
             get { return Normalize(this); }
-        }
-
-        public void Set(float _x, float _y, float _z)
-        {
-            x = _x;
-            y = _y;
-            z = _z;
-        }
-
-        public void Normalize()
-        {
-            this = Normalize(this);
-        }
-
-        public void Scale(Vector3 _scale)
-        {
-            x *= _scale.x;
-            y *= _scale.y;
-            z *= _scale.z;
         }
 
         public static Vector3 Normalize(Vector3 _v)
@@ -74,11 +46,6 @@ namespace UnityEngine
             return zero;
         }
 
-        public static float Magnitude(Vector3 _v)
-        {
-            return _v.magnitude;
-        }
-
         public static float Dot(Vector3 _a, Vector3 _b)
         {
             return _a.x * _b.x + _a.y * _b.y + _a.z * _b.z;
@@ -87,11 +54,6 @@ namespace UnityEngine
         public static Vector3 Cross(Vector3 _a, Vector3 _b)
         {
             return new Vector3(_a.y * _b.z - _a.z * _b.y, _a.z * _b.x - _a.x * _b.z, _a.x * _b.y - _a.y * _b.x);
-        }
-
-        public static float Distance(Vector3 _a, Vector3 _b)
-        {
-            return (_a - _b).magnitude;
         }
 
         /// <summary>
@@ -107,12 +69,6 @@ namespace UnityEngine
             return (float)Math.Acos(Mathf.Clamp(Dot(_from, _to) / d, -1f, 1f)) * Mathf.Rad2Deg;
         }
 
-        public static float SignedAngle(Vector3 _from, Vector3 _to, Vector3 _axis)
-        {
-            float angle = Angle(_from, _to);
-            return Dot(_axis, Cross(_from, _to)) < 0f ? -angle : angle;
-        }
-
         public static Vector3 Lerp(Vector3 _a, Vector3 _b, float _t)
         {
             return LerpUnclamped(_a, _b, Mathf.Clamp01(_t));
@@ -123,59 +79,9 @@ namespace UnityEngine
             return new Vector3(_a.x + (_b.x - _a.x) * _t, _a.y + (_b.y - _a.y) * _t, _a.z + (_b.z - _a.z) * _t);
         }
 
-        public static Vector3 MoveTowards(Vector3 _current, Vector3 _target, float _maxDistanceDelta)
-        {
-            Vector3 d = _target - _current;
-            float m = d.magnitude;
-            if (m <= _maxDistanceDelta || m == 0f)
-            {
-                return _target;
-            }
-            return _current + d / m * _maxDistanceDelta;
-        }
-
         public static Vector3 Scale(Vector3 _a, Vector3 _b)
         {
             return new Vector3(_a.x * _b.x, _a.y * _b.y, _a.z * _b.z);
-        }
-
-        public static Vector3 Project(Vector3 _v, Vector3 _onNormal)
-        {
-            float sqr = Dot(_onNormal, _onNormal);
-            if (sqr < 1e-15f)
-            {
-                return zero;
-            }
-            return _onNormal * (Dot(_v, _onNormal) / sqr);
-        }
-
-        public static Vector3 ProjectOnPlane(Vector3 _v, Vector3 _planeNormal)
-        {
-            return _v - Project(_v, _planeNormal);
-        }
-
-        public static Vector3 Reflect(Vector3 _direction, Vector3 _normal)
-        {
-            return _direction - 2f * Dot(_normal, _direction) * _normal;
-        }
-
-        public static Vector3 ClampMagnitude(Vector3 _v, float _maxLength)
-        {
-            if (_v.sqrMagnitude > _maxLength * _maxLength)
-            {
-                return _v.normalized * _maxLength;
-            }
-            return _v;
-        }
-
-        public static Vector3 Min(Vector3 _a, Vector3 _b)
-        {
-            return new Vector3(Math.Min(_a.x, _b.x), Math.Min(_a.y, _b.y), Math.Min(_a.z, _b.z));
-        }
-
-        public static Vector3 Max(Vector3 _a, Vector3 _b)
-        {
-            return new Vector3(Math.Max(_a.x, _b.x), Math.Max(_a.y, _b.y), Math.Max(_a.z, _b.z));
         }
 
         public static Vector3 operator +(Vector3 _a, Vector3 _b)
@@ -186,11 +92,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 _a, Vector3 _b)
         {
             return new Vector3(_a.x - _b.x, _a.y - _b.y, _a.z - _b.z);
-        }
-
-        public static Vector3 operator -(Vector3 _a)
-        {
-            return new Vector3(-_a.x, -_a.y, -_a.z);
         }
 
         public static Vector3 operator *(Vector3 _a, float _d)
