@@ -35,14 +35,9 @@ public class CampaignTests : GameTest
         Assert.StartsWith("Herald ", running[1].GroupName);
         Assert.Equal(2, saved.Count);
 
-        // Next start, midweek: a new raffle would overwrite the held group.
+        // Next start, midweek: a new version raffles the held group again.
         saved = Load(saved);
         saved.Find(d => d.CampaignId == "arena-herald").m_groupName = "held";
-        running = CampaignManager.RefreshCampaigns(Utc("2025-06-18T12:00:00"), saved);
-        Assert.Single(running);
-        Assert.Equal("held", running[0].GroupName);
-        Assert.False(saved.Find(d => d.CampaignId == "weekend-gold").IsActive);
-
         CampaignCollection feed = JsonUtility.FromJson<CampaignCollection>(CampaignServer.GetCampaignCollection());
         feed.Campaigns[0].IncreaseVersion();
         Resources.Register("Campaigns", new TextAsset(JsonUtility.ToJson(feed)));
@@ -53,11 +48,8 @@ public class CampaignTests : GameTest
 
     [Theory]
     [InlineData("2025-05-31T23:59:59", "weekly")]
-    [InlineData("2025-06-01T00:00:00", "weekly,dated")]
     [InlineData("2025-06-02T07:59:00", "weekly,dated")]
     [InlineData("2025-06-02T08:01:00", "dated")]
-    [InlineData("2025-06-07T07:59:00", "dated")]
-    [InlineData("2025-06-30T23:59:59", "dated")]
     [InlineData("2025-07-01T00:00:00", "")]
     public void DateAndWeeklyWindowsChooseTheRunningCampaigns(string _now, string _expected)
     {

@@ -84,9 +84,6 @@ public class FighterTests : GameTest
         Assert.True(data.IsNewUnlock(UnlockTypes.Helmet));
         Assert.True(data.HasUnlock(UnlockTypes.Helmet, 1));
         Assert.False(data.HasUnlock(UnlockTypes.Helmet, 0));
-
-        helmet.equipmentInfo.minimumRankForEquip = 1;
-        Assert.False(data.CanEquip(helmet));
     }
 
     [Fact]

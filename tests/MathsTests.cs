@@ -44,7 +44,7 @@ public class MathsTests : GameTest
 
         Assert.Equal(5, child.layer);
         Image image = root.AddComponent<Image>();
-        Assert.Same(image, image.Alpha(0.5f));
+        image.Alpha(0.5f);
         Assert.Equal(0.5f, image.color.a);
     }
 

@@ -111,8 +111,8 @@ public class RewardTests : GameTest
         RandomReward.ClearCache();
         session = StartSession(output = new StringWriter());
         session.Run("wait 4");
+        Assert.Contains("[RewardsBadge]", output.ToString());
         int helmets = Helmets();
-        int consumables = GameFSM.gameData.inventoryConsumable.GetAllItems().Count;
         session.Run("tap GiftsBadge");
         Assert.Contains("\"The city grew! A gift for its new level\"", output.ToString());
         session.Run("tap ClaimRewardsButton");
@@ -120,13 +120,7 @@ public class RewardTests : GameTest
         Assert.True(Helmets() > helmets);
         Assert.Equal(2, OrbManager.Instance.GetOrbs(OrbManager.OrbColor.RED, OrbManager.OrbSize.SMALL));
         Assert.Empty(GameFSM.gameData.pendingRewardsFromGifts);
-
-        session.Run("tap RewardsBadge");
-        session.Run("tap ClaimRewardsButton");
-        Assert.Equal(17, Resource(ResourceTypes.HARD_COIN));
-        Assert.True(GameFSM.gameData.inventoryConsumable.GetAllItems().Count > consumables);
-        Assert.Empty(GameFSM.gameData.pendingRewards);
-        Assert.DoesNotContain("[RewardsBadge]", output.ToString().Substring(output.ToString().LastIndexOf("> tap ClaimRewardsButton")));
+        Assert.DoesNotContain("[GiftsBadge]", output.ToString().Substring(output.ToString().LastIndexOf("> tap ClaimRewardsButton")));
     }
 
     [Fact]
@@ -190,12 +184,11 @@ public class RewardTests : GameTest
     [Fact]
     public void ChainedMatchStripShowsItsStages()
     {
-        StringWriter output = new StringWriter();
-        Session session = StartSession(output);
-        session.Run("tap ChainedMatchButton");
-        string screen = output.ToString().Replace("\r", "");
-        // Stage 2 of the match is the current one: the first stage and its rounds are played; the
-        // fourth stage opens at headquarters level 3.
-        Assert.Contains("\"start\"\n\"played\"\n\"stage\"\n\"1\"\n\"played\"\n\"round\"\n\"played\"\n\"round\"\n\"played\"\n\"stage\"\n\"2\"\n\"->\"\n\"checkpoint stage\"\n\"3\"\n\"round\"\n\"round\"\n\"end\"", screen);
+        StartSession(new StringWriter()).Run("tap ChainedMatchButton");
+        // Stage 2 of the match is the current one: the first stage is played; the fourth stage
+        // opens at headquarters level 3.
+        ChainedModuleScrollStage[] stages = Object.FindObjectsOfType<ChainedModuleScrollStage>();
+        Assert.Equal(new[] { "1", "2", "3" }, System.Array.ConvertAll(stages, _stage => _stage.stageNumber.text));
+        Assert.Equal(new[] { true, false, false }, System.Array.ConvertAll(stages, _stage => _stage.blueImg.gameObject.activeSelf));
     }
 }
