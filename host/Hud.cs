@@ -68,7 +68,13 @@ public static class Hud
             tooltipButton.type = BAR_RESOURCES[i];
             cityHud.resourceLabels[i].amount = Label("Amount", tooltipButton.transform, string.Empty);
         }
-        Label("Vip", hud.transform, "VIP").gameObject.AddComponent<VipPlayerHUDComponent>();
+        GameObject vip = Label("Vip", hud.transform, "VIP").gameObject;
+        vip.AddComponent<VipPlayerHUDComponent>();
+        UIBuilder.TooltipButton<SubscriptionTooltip>(vip, UIBuilder.DescriptionTooltip<SuscriptionDescriptionTooltip>("SubscriptionTooltip", hud));
+        // The subscription panel reads its keys here; this button has no panel of its own.
+        GeneralTitleAndDescriptionTooltipButton vipKeys = vip.AddComponent<GeneralTitleAndDescriptionTooltipButton>();
+        vipKeys.titleKey = "VIP_SUBSCRIPTION";
+        vipKeys.descriptionKey = "VIP_SUBSCRIPTION_DESC";
         cityHud.gladiatorThumbnailsParent = Node("TrainingThumbnails", hud.transform).transform;
         cityHud.gladiatorThumbnailPrefab = CreateGladiatorThumbnail();
         cityHud.buildButton = Button("Build", hud.transform, RebornLocalization.Get("_BUILD"));
@@ -444,16 +450,11 @@ public static class Hud
     }
 
     /// <summary>
-    /// A press-and-hold tooltip button showing _tooltip. The RebornButton comes first, as the
-    /// tooltip button hooks it when it wakes.
+    /// A press-and-hold tooltip button of that name showing _tooltip.
     /// </summary>
     private static T TooltipButton<T>(string _name, Transform _parent, Tooltip _tooltip) where T : FENLAREXTooltipButton
     {
-        GameObject go = Node(_name, _parent);
-        go.AddComponent<RebornButton>();
-        T button = go.AddComponent<T>();
-        button.tooltip = _tooltip;
-        return button;
+        return UIBuilder.TooltipButton<T>(Node(_name, _parent), _tooltip);
     }
 
     private static RebornButton Button(string _name, Transform _parent, string _label)

@@ -55,10 +55,14 @@ public static class Match
         ARFsm arPhoto = CreateArPhoto();
         managers.SetActive(true);
 
-        ButtonAction("FightButton", menu, () => CombatManager.Instance.StartMatch(MatchMode.DEFAULT, null, false));
-        ButtonAction("RoundsFightButton", menu, () => CombatManager.Instance.StartMatch(MatchMode.ROUNDS, null, false));
-        ButtonAction("ArFightButton", menu, () => CombatManager.Instance.StartMatch(MatchMode.DEFAULT, null, true));
-        ButtonAction("ClanWarFightButton", menu, ClanWarsManager.Instance.StartWarMatch);
+        GeneralDescriptionTooltip randomMission = DescriptionTooltip<GeneralDescriptionTooltip>("RandomMissionTooltip", menu);
+        GeneralDescriptionTooltip roundsMission = DescriptionTooltip<GeneralDescriptionTooltip>("RoundsMissionTooltip", menu);
+        Mission(ButtonAction("FightButton", menu, () => CombatManager.Instance.StartMatch(MatchMode.DEFAULT, null, false)), MatchMode.DEFAULT, randomMission, roundsMission);
+        Mission(ButtonAction("RoundsFightButton", menu, () => CombatManager.Instance.StartMatch(MatchMode.ROUNDS, null, false)), MatchMode.ROUNDS, randomMission, roundsMission);
+        Mission(ButtonAction("ArFightButton", menu, () => CombatManager.Instance.StartMatch(MatchMode.DEFAULT, null, true)), MatchMode.DEFAULT, randomMission, roundsMission);
+        GeneralTitleAndDescriptionTooltipButton clanWar = TooltipButton<GeneralTitleAndDescriptionTooltipButton>(ButtonAction("ClanWarFightButton", menu, ClanWarsManager.Instance.StartWarMatch), DescriptionTooltip<GeneralDescriptionTooltip>("ClanWarTooltip", menu));
+        clanWar.titleKey = "CLAN_WAR_EVENT";
+        clanWar.descriptionKey = "CLAN_WAR_EVENT_INFO";
         ButtonAction("EventsButton", menu, events.Open);
         ButtonAction("RankingButton", menu, ranking.Open);
         ButtonAction("ArPhotoButton", menu, () => arPhoto.gameObject.SetActive(true));
@@ -376,11 +380,28 @@ public static class Match
     /// <summary>
     /// A button whose tap calls _action, as a scene's button event would.
     /// </summary>
-    private static void ButtonAction(string _name, GameObject _parent, System.Action _action)
+    private static GameObject ButtonAction(string _name, GameObject _parent, System.Action _action)
     {
         GameObject go = UI(_name, _parent);
         go.AddComponent<Image>();
         go.AddComponent<Button>().onClick.AddListener(_action);
+        return go;
+    }
+
+    /// <summary>
+    /// The mission panel that a held match button opens: the button picks the panel and the keys
+    /// of its mode.
+    /// </summary>
+    private static void Mission(GameObject _button, MatchMode _mode, GeneralDescriptionTooltip _random, GeneralDescriptionTooltip _rounds)
+    {
+        MissionTitleAndDescriptionTooltupButton mission = TooltipButton<MissionTitleAndDescriptionTooltupButton>(_button, null);
+        mission.randomTooltip = _random;
+        mission.randomTitle = "MISSION_RANDOM";
+        mission.randomDesc = "MISSION_RANDOM_DESC";
+        mission.roundTooltip = _rounds;
+        mission.roundsTitle = "MISSION_ROUNDS";
+        mission.roundsDesc = "MISSION_ROUNDS_DESC";
+        mission.Initialize(_mode);
     }
 
     private static ParticleSystem Particles(string _name)

@@ -147,7 +147,8 @@ public static class Rewards
     }
 
     /// <summary>
-    /// The merchant: a column for each chest of Merchant/Columns, and the special offer's column.
+    /// The merchant: a column for each chest of Merchant/Columns, and the special offer's column. A
+    /// held token cost opens the token's panel.
     /// </summary>
     private static MerchantWindow CreateMerchantWindow(GameObject _canvas)
     {
@@ -161,6 +162,10 @@ public static class Rewards
         window.scroolContent = (RectTransform)UI("Content", go).transform;
         window.offerColumn = CreateOfferColumn(window.scroolContent.gameObject);
 
+        GameObject token = UI("TokenTooltip", go);
+        SpecialResouerceTooltip tokenTooltip = token.AddComponent<SpecialResouerceTooltip>();
+        tokenTooltip.resouerceTitle = Label("TokenTitle", token, "");
+        tokenTooltip.descriptionLabel = Label("TokenDescription", token, "");
         MerchantChestRewardsSO chests = Scene.LoadAsset<MerchantChestRewardsSO>("Merchant/MerchantChests");
         foreach (MerchantRewardGenerator generator in JsonUtility.FromJson<MerchantColumns>(Resources.Load<TextAsset>("Merchant/Columns").text).columns)
         {
@@ -173,6 +178,11 @@ public static class Rewards
             column.chestLevel = Label(chestName + "Level", columnGo, "");
             column.cost = Label(chestName + "Cost", columnGo, "");
             column.previewButton = Button(chestName + "Button", columnGo);
+            if (generator.kindOfChest == MerchantRewardGenerator.KindOfChest.CHALLENGE)
+            {
+                column.costTooltip = TooltipButton<SpecialResourceTooltipButton>(column.cost.gameObject, tokenTooltip);
+                column.costTooltip.descriptionKey = "CHALLENGE_TOKEN_DESC";
+            }
             window.chestColumns.Add(column);
         }
         return window;

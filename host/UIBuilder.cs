@@ -55,4 +55,27 @@ public static class UIBuilder
     {
         return UI(_name, _parent).AddComponent<Slider>();
     }
+
+    /// <summary>
+    /// Makes _go a press-and-hold button that opens _tooltip. The RebornButton comes first, as the
+    /// tooltip button hooks it when it wakes.
+    /// </summary>
+    public static T TooltipButton<T>(GameObject _go, Tooltip _tooltip) where T : FENLAREXTooltipButton
+    {
+        _go.AddComponent<RebornButton>();
+        T button = _go.AddComponent<T>();
+        button.tooltip = _tooltip;
+        return button;
+    }
+
+    /// <summary>
+    /// A title and description panel, hidden until a held button opens it.
+    /// </summary>
+    public static T DescriptionTooltip<T>(string _name, GameObject _parent) where T : GeneralDescriptionTooltip
+    {
+        T panel = UI(_name, _parent).AddComponent<T>();
+        panel.resouerceTitle = Label("Title", panel.gameObject);
+        panel.descriptionLabel = Label("Description", panel.gameObject);
+        return panel;
+    }
 }

@@ -199,7 +199,7 @@ public class TooltipTests : GameTest
     }
 
     [Fact]
-    public void HoldingAGladiatorsSkillShowsItsPanelFromTheHost()
+    public void HoldingAGladiatorsSkillShowsItsPanelAndAnEmptySlotOpensNothing()
     {
         System.IO.StringWriter output = new System.IO.StringWriter();
         Session session = StartSession(output);
@@ -211,7 +211,29 @@ public class TooltipTests : GameTest
         Assert.Contains("\"Stuns the enemy 10% of the timeActive skill\"", output.ToString());
         output.GetStringBuilder().Clear();
         session.Run("release Skill1");
+        session.Run("hold Skill3");
         Assert.DoesNotContain("Shield bash", output.ToString());
+    }
+
+    [Fact]
+    public void HoldingShowsTheMissionTokenSubscriptionAndGeneralPanelsFromTheHost()
+    {
+        System.IO.StringWriter output = new System.IO.StringWriter();
+        Session session = StartSession(output);
+        session.Run("wait 3");
+        // The store stand-in holds no subscription, so the label is shown as a VIP's HUD shows it.
+        CityHud.Instance.transform.Find("Vip").gameObject.SetActive(true);
+        session.Run("hold Vip");
+        Assert.Contains("\"VIP subscription\"\n\"VIP players heal and train their gladiators faster.\"", output.ToString().Replace("\r", ""));
+        session.Run("release Vip");
+        session.Run("tap Merchant");
+        session.Run("hold WoodenChestCost");
+        Assert.Contains("\"Wood challenge token\"\n\"Won in challenges.\"", output.ToString().Replace("\r", ""));
+        session.Run("back");
+        session.Run("hold ClanWarFightButton");
+        Assert.Contains("\"Clan War\"\n\"Win matches on the war map", output.ToString().Replace("\r", ""));
+        session.Run("hold RoundsFightButton");
+        Assert.Contains("\"Rounds match\"\n\"Fight several rounds in a row against the same rivals.\"", output.ToString().Replace("\r", ""));
     }
 
     [Fact]
@@ -232,7 +254,7 @@ public class TooltipTests : GameTest
     }
 
     [Fact]
-    public void HoldingAFightersNamePlateShowsItsPanelFromTheHost()
+    public void HoldingAFightersNamePlateShowsItsPanelAndThenAnothersAlone()
     {
         System.IO.StringWriter output = new System.IO.StringWriter();
         Session session = StartSession(output);
@@ -246,5 +268,9 @@ public class TooltipTests : GameTest
         output.GetStringBuilder().Clear();
         session.Run("release NamePlate");
         Assert.DoesNotContain("[TooltipHead]", output.ToString());
+        output.GetStringBuilder().Clear();
+        session.Run("hold Arena/EnemySide/Crixus/NamePlate");
+        Assert.Contains("\"Health\"\n\"180\"\n\"Damage\"", output.ToString().Replace("\r", ""));
+        Assert.DoesNotContain("\"265\"", output.ToString());
     }
 }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Hold-to-show panel for one fighter with power, name, rank, main stats, skills and gear slots.
-/// Every row it spawns is kept in garbage and destroyed after the hide animation ends.
+/// Every row it spawns is kept in garbage and destroyed when the panel hides.
 /// </summary>
 public class FighterTooltip : FENLAREXTooltip
 {
@@ -220,11 +220,13 @@ public class FighterTooltip : FENLAREXTooltip
     public override void Hide(bool _withAnimation)
     {
         base.Hide(_withAnimation);
+        if(!_withAnimation)
+            HideAnimaitonEnded();
     }
 
     /// <summary>
-    /// Runs after the animated hide. It drops this Show's rows so the next Show starts from the
-    /// templates alone.
+    /// Runs after the animated hide, or at once on a hide without animation. It drops this Show's
+    /// rows so the next Show starts from the templates alone.
     /// </summary>
     public override void HideAnimaitonEnded()
     {

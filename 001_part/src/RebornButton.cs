@@ -5,7 +5,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The game's tappable element. A tap raises OnClickEvent with this object and plays the click
-/// sound; pressing and releasing raise OnPointerPressEvent. A non-interactable button ignores taps.
+/// sound; pressing and releasing raise OnPointerPressEvent. A non-interactable button ignores taps
+/// and presses.
 /// </summary>
 public class RebornButton : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
 {
@@ -81,7 +82,7 @@ public class RebornButton : MonoBehaviour, IPointerClickHandler, IPointerDownHan
 
     public void OnPointerDown(PointerEventData _eventData)
     {
-        if (OnPointerPressEvent != null)
+        if (isInteractable && OnPointerPressEvent != null)
         {
             OnPointerPressEvent(gameObject, true);
         }
