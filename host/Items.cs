@@ -12,7 +12,7 @@ public static class Items
     /// <summary>
     /// The item lists of a new user, which name every item definition shipped.
     /// </summary>
-    private class ItemPaths
+    public class ItemPaths
     {
         public List<string> armory = new List<string>();
         public List<string> consumables = new List<string>();

@@ -53,13 +53,6 @@ public static class Rewards
         public MerchantRewardGenerator[] columns;
     }
 
-    [Serializable]
-    private class ItemPaths
-    {
-        public List<string> armory = new List<string>();
-        public List<string> consumables = new List<string>();
-    }
-
     /// <summary>
     /// A chained match and how far the player got in it.
     /// </summary>
@@ -99,7 +92,7 @@ public static class Rewards
     /// </summary>
     private static void RegisterLoot()
     {
-        ItemPaths items = JsonUtility.FromJson<ItemPaths>(Resources.Load<TextAsset>("Items/NewUserItems").text);
+        Items.ItemPaths items = JsonUtility.FromJson<Items.ItemPaths>(Resources.Load<TextAsset>("Items/NewUserItems").text);
         foreach (string path in items.armory.Concat(items.consumables))
         {
             Resources.Load<GameObject>(path).AddComponent<AutoDynamicLootItem>().lootInfoPath = path;
