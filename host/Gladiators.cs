@@ -178,8 +178,9 @@ public static class Gladiators
         info.statusImg = Add<Image>(info.statusGrp, "Icon");
         info.emptySlot = Object.Instantiate(emptyRow, fighter.transform);
         fighter.SetActive(false);
-        FighterHireInfo hireCard = HireCard(Child(residence.gameObject, "Hire"));
-        residence.OnInitialize += delegate { ShowFightersToHire(hireCard); };
+        FighterHirePanel hire = Add<FighterHirePanel>(residence.gameObject, "Hire");
+        hire.residenceWindow = residence;
+        hire.cardTemplate = HireCard(hire.gameObject);
 
         CityHud.Instance.infirmaryWindow = infirmary;
         CityHud.Instance.trainingWindow = training;
@@ -214,32 +215,6 @@ public static class Gladiators
         card.disabledMaterial = new Material();
         go.SetActive(false);
         return card;
-    }
-
-    /// <summary>
-    /// Fills the residence's hire panel with a card for each gladiator on hire, in place of the
-    /// last ones.
-    /// </summary>
-    private static void ShowFightersToHire(FighterHireInfo _template)
-    {
-        Transform panel = _template.transform.parent;
-        for (int i = panel.childCount - 1; i >= 0; i--)
-        {
-            FighterHireInfo card = panel.GetChild(i).GetComponent<FighterHireInfo>();
-            if (card != _template)
-            {
-                card.Close();
-                Object.Destroy(card.gameObject);
-            }
-        }
-        GladiatorResidence residence = (GladiatorResidence)CityManager.Instance.FindBuilding(UniqueBuildingTypes.GLADIATOR_RESIDENCE);
-        foreach (CityFighter fighter in CityManager.Instance.fightersToHire)
-        {
-            FighterHireInfo card = Object.Instantiate(_template, panel);
-            card.name = "Hire " + fighter.Data.name;
-            card.gameObject.SetActive(true);
-            card.Initialize(residence, fighter);
-        }
     }
 
     /// <summary>

@@ -67,7 +67,8 @@ public static class Items
     }
 
     /// <summary>
-    /// The head and hand anchors of the gladiator model, where its items are worn.
+    /// The head and hand anchors of the gladiator model, where its items are worn, and its one
+    /// armor level, which changes nothing.
     /// </summary>
     private static void AddEquipmentAnchors()
     {
@@ -76,6 +77,7 @@ public static class Items
         equipment.helmetAnchor = Anchor("Head", gladiator);
         equipment.leftArmAnchor = Anchor("LeftHand", gladiator);
         equipment.rightArmAnchor = Anchor("RightHand", gladiator);
+        equipment.armorLevels = new FighterEquipment.ArmorConfigLvl[] { new FighterEquipment.ArmorConfigLvl { objectsToActivate = new List<GameObject>(), objectsToDeactivate = new List<GameObject>() } };
     }
 
     private static Transform Anchor(string _name, GameObject _parent)
@@ -198,7 +200,8 @@ public static class Items
         window.nameTxt = Label("Name", go);
         window.powerTxt = Label("Power", go);
         window.rankTxt = Label("Rank", go);
-        window.priceTxt = Label("Price", go);
+        window.hireButton = Button("HireButton", go);
+        window.priceTxt = Label("Price", window.hireButton.gameObject);
         window.classImg = Picture("Class", go);
         GameObject rows = UI("Stats", go);
         window.statRows = new FighterDetailRow[] { DetailRow("Health", rows), DetailRow("Damage", rows), DetailRow("Armor", rows), DetailRow("Critical", rows) };

@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>
 /// The gladiators in the city through their windows: healing (G1), training and levelling up
 /// (G2), training loss and the training loop (G3), the residence roster and hire cards (G4), with
-/// the buildings' capacity limits and error messages.
+/// the buildings' capacity limits and error messages, and no error logged around the residence.
 /// </summary>
 public class GladiatorTests : GameTest
 {
@@ -35,6 +35,25 @@ public class GladiatorTests : GameTest
         string text = output.ToString();
         output.GetStringBuilder().Clear();
         return text;
+    }
+
+    /// <summary>
+    /// What the game logged while _run ran.
+    /// </summary>
+    private static string Logged(System.Action _run)
+    {
+        TextWriter console = System.Console.Out;
+        StringWriter log = new StringWriter();
+        System.Console.SetOut(log);
+        try
+        {
+            _run();
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        return log.ToString();
     }
 
     [Fact]
@@ -130,5 +149,58 @@ public class GladiatorTests : GameTest
         Assert.Same(card.disabledMaterial, card.imagesToDisable[0].material);
         session.Run("tap Hire Tertia");
         Assert.Contains("\"1600 Gold\"", Screen());
+    }
+
+    [Fact]
+    public void ACardHiresAGladiatorForHisGoldAndAFullResidenceRefusesTheNext()
+    {
+        ((Building)CityManager.Instance.GetEntity("GladiatorResidence")).UpgradeBuilding(1, true);
+        session.Run("tap GladiatorResidence");
+        session.Run("tap Hire Brutus");
+        session.Run("tap HireButton");
+        Assert.Contains("\"Hire Brutus for this price?\"", Screen());
+        session.Run("tap BuySellButton");
+        string screen = Screen();
+        Assert.Contains("[Brutus]\n", screen);
+        Assert.DoesNotContain("[Hire Brutus]", screen);
+        Assert.Contains("GOLD 300/650", screen);
+
+        session.Run("quit");
+        Session restarted = StartSession(output);
+        restarted.Run("wait 4");
+        restarted.Run("tap GladiatorResidence");
+        screen = Screen();
+        Assert.Contains("Gladiator Brutus: level 1", screen);
+        Assert.DoesNotContain("[Hire Brutus]", screen);
+        restarted.Run("tap Hire Gaius");
+        restarted.Run("tap HireButton");
+        Assert.Contains("\"Upgrade the residence to hire more gladiators\"", Screen());
+        Assert.Equal(3, CityManager.Instance.fighterEntities.Count);
+    }
+
+    [Fact]
+    public void TheResidenceLeftForACardOrARowAndClosedLogsNoError()
+    {
+        string log = Logged(() =>
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                session.Run("tap GladiatorResidence");
+                session.Run("tap Hire Brutus");
+                session.Run("back");
+                session.Run("tap Marcus");
+                session.Run("back");
+                session.Run("tap Close");
+            }
+        });
+        Assert.DoesNotContain("[error]", log);
+    }
+
+    [Fact]
+    public void QuittingWithAGladiatorOverTheResidenceLogsNoError()
+    {
+        session.Run("tap GladiatorResidence");
+        session.Run("tap Marcus");
+        Assert.DoesNotContain("[error]", Logged(() => session.Run("quit")));
     }
 }

@@ -4,7 +4,8 @@ using Xunit;
 
 /// <summary>
 /// The items from the host: the armory sells and buys back, the storehouse lists its consumables,
-/// an item's details lock it, a consumable heals a gladiator, and a gladiator equips items.
+/// an item's details lock it, a consumable heals a gladiator, and a gladiator equips items and
+/// wears them again after a restart.
 /// </summary>
 public class ItemTests : GameTest
 {
@@ -169,5 +170,15 @@ public class ItemTests : GameTest
         Assert.Single(GameFSM.gameData.armory.GetAllOverflowItems());
         Assert.Contains("\"Weapons capacity11/10\"", Run("tap Armory"));
         Assert.Equal(Color.red, CityHud.Instance.armoryWindow.capacity.color);
+    }
+
+    [Fact]
+    public void AnEquippedSwordIsInTheHandAgainAfterARestart()
+    {
+        Begin();
+        Run("tap GladiatorResidence", "tap Marcus", "tap RightWeaponSlot", "tap EquipItem", "quit");
+        session = StartSession(output);
+        Assert.Equal("Items/Equipable/Sword_R1", Marcus().GetComponent<FighterEquipment>().GetItem(SlotType.RightWeapon).itemPrefab.infoPrefabPath);
+        Assert.Equal(1, Marcus().GetComponent<FighterEquipment>().rightArmAnchor.childCount);
     }
 }

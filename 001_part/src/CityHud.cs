@@ -64,6 +64,14 @@ public class CityHud : MonoBehaviour
         buildButton.OnClickEvent += OpenBuildingsWindow;
     }
 
+    /// <summary>
+    /// The windows close before the scene goes, so none reopens the one beneath it.
+    /// </summary>
+    void OnApplicationQuit()
+    {
+        FENLAREXWindow.CloseAll();
+    }
+
     void OnDestroy()
     {
         GameFSM.SceneInitialized -= HandleOnSceneInitialized;

@@ -43,7 +43,7 @@ public class CityManager : MonoBehaviour
     /// </summary>
     public List<CityFighter> fighterEntities = new List<CityFighter>();
     /// <summary>
-    /// The gladiators the residence offers for hire.
+    /// The gladiators the residence offers for hire, less those the user has hired.
     /// </summary>
     public List<CityFighter> fightersToHire = new List<CityFighter>();
     /// <summary>
@@ -81,7 +81,10 @@ public class CityManager : MonoBehaviour
         }
         foreach (FighterData data in JsonConvert.DeserializeObject<List<FighterData>>(Resources.Load<TextAsset>(FIGHTERS_TO_HIRE_PATH).text))
         {
-            fightersToHire.Add(CreateFighter(data));
+            if (GetEntity(data.id) == null)
+            {
+                fightersToHire.Add(CreateFighter(data));
+            }
         }
         foreach (BuildingData data in GameFSM.gameData.buildings)
         {
@@ -106,13 +109,14 @@ public class CityManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A gladiator's model, named after it, with its stats worked out.
+    /// A gladiator's model, named after it and dressed in its items, with its stats worked out.
     /// </summary>
     private CityFighter CreateFighter(FighterData _data)
     {
         CityFighter fighter = Instantiate(Resources.Load<CityFighter>(_data.visualPrefab));
         fighter.name = _data.name;
         fighter.Initialize(_data);
+        FighterManager.Instance.EquipItems(fighter.gameObject, _data);
         fighter.GetComponent<FighterCityController>().Initialize();
         fighter.RefreshStats();
         fighter.gameObject.SetActive(true);
@@ -135,6 +139,16 @@ public class CityManager : MonoBehaviour
             return RebornLocalization.Get("UPGRADE_RESIDENCE_TO_HIRE_MORE_GLADIATORS");
         }
         return string.Empty;
+    }
+
+    /// <summary>
+    /// A gladiator for hire joins the user's gladiators, and the city is saved.
+    /// </summary>
+    public void HireFighter(CityFighter _fighter)
+    {
+        fightersToHire.Remove(_fighter);
+        fighterEntities.Add(_fighter);
+        Save();
     }
 
     private string GetNewId(string _prefabName)

@@ -317,9 +317,10 @@ public class FighterManager : MonoBehaviour
     #region MODELS
     /// <summary>
     /// Builds the fighter's model on a later frame and hands it to _onLoaded: the first of
-    /// _prefabs is the root and the others go under it. _initialize sets up its CityFighter (and
-    /// FighterCityController) with _data; the Animator runs only with _enableAnimator. A request
-    /// removed before then is dropped; a missing prefab calls _onError instead.
+    /// _prefabs is the root and the others go under it, and it wears the fighter's items.
+    /// _initialize sets up its CityFighter (and FighterCityController) with _data; the Animator
+    /// runs only with _enableAnimator. A request removed before then is dropped; a missing prefab
+    /// calls _onError instead.
     /// </summary>
     public void InstantiateAsyncFighter(string _id, FighterData _data, bool _initialize, bool _enableAnimator, Action<GameObject, FighterData> _onLoaded, Action _onError, params FIGHTER_PREFABS[] _prefabs)
     {
@@ -364,6 +365,7 @@ public class FighterManager : MonoBehaviour
         }
 
         fighter.GetComponent<Animator>().enabled = _enableAnimator;
+        EquipItems(fighter, _data);
         if (_initialize)
         {
             fighter.GetComponent<CityFighter>().Initialize(_data);
@@ -372,6 +374,19 @@ public class FighterManager : MonoBehaviour
         // The prefab is kept inactive; the model wakes once it is set up.
         fighter.SetActive(true);
         _onLoaded(fighter, _data);
+    }
+
+    /// <summary>
+    /// Dresses the model in the fighter's saved items, at its armor level.
+    /// </summary>
+    public void EquipItems(GameObject _fighter, FighterData _data)
+    {
+        List<EquipableItem> items = new List<EquipableItem>();
+        foreach (EquipableItemData item in _data.GetAllItems())
+        {
+            items.Add(FENLAREXEquipableItemManager.Instance.CreateItem(item));
+        }
+        _fighter.GetComponent<FighterEquipment>().EquipItems(_data.ArmorLevel, false, false, items.ToArray());
     }
     #endregion
 }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// <summary>
 /// One gladiator's window: power, rank, stats, skills and, for the user's own gladiators, the
 /// equipment slots with their item picker and the consumables to use on it. A gladiator for hire
-/// shows its price instead.
+/// shows its price instead, on the button that hires it.
 /// </summary>
 public class FighterWindow : FENLAREXWindow
 {
@@ -13,6 +13,7 @@ public class FighterWindow : FENLAREXWindow
     public Text powerTxt;
     public Text rankTxt;
     public Text priceTxt;
+    public RebornButton hireButton;
     public Image classImg;
     /// <summary>
     /// One row per stat, in StatType order, and the rarity row.
@@ -31,6 +32,7 @@ public class FighterWindow : FENLAREXWindow
     public RebornButton consumablesButton;
 
     private CityFighter fighter;
+    private FENLAREXResourcesCollection[] hiringCosts;
 
     protected override void OnEnable()
     {
@@ -41,6 +43,7 @@ public class FighterWindow : FENLAREXWindow
         FighterDetailConsumableSelect.onItemInfo += HandleOnConsumableInfo;
         ConsumableItemPrefab.OnConsumableUsed += HandleOnConsumableUsed;
         consumablesButton.OnClickEvent += HandleOnConsumablesTouch;
+        hireButton.OnClickEvent += HandleOnHireTouch;
     }
 
     protected override void OnDisable()
@@ -51,6 +54,7 @@ public class FighterWindow : FENLAREXWindow
         FighterDetailConsumableSelect.onItemInfo -= HandleOnConsumableInfo;
         ConsumableItemPrefab.OnConsumableUsed -= HandleOnConsumableUsed;
         consumablesButton.OnClickEvent -= HandleOnConsumablesTouch;
+        hireButton.OnClickEvent -= HandleOnHireTouch;
         base.OnDisable();
     }
 
@@ -59,7 +63,7 @@ public class FighterWindow : FENLAREXWindow
         fighter = _fighter;
         base.Open();
         equipmentGrp.SetActive(true);
-        priceTxt.gameObject.SetActive(false);
+        hireButton.gameObject.SetActive(false);
         Refresh();
     }
 
@@ -69,9 +73,10 @@ public class FighterWindow : FENLAREXWindow
     public void OpenWithHiringFighter(CityFighter _fighter, FENLAREXResourcesCollection[] _costs)
     {
         fighter = _fighter;
+        hiringCosts = _costs;
         base.Open();
         equipmentGrp.SetActive(false);
-        priceTxt.gameObject.SetActive(true);
+        hireButton.gameObject.SetActive(true);
         priceTxt.text = _costs[0].quantity + " " + RebornLocalization.Get("_" + _costs[0].type);
         Refresh();
     }
@@ -205,6 +210,30 @@ public class FighterWindow : FENLAREXWindow
         fighter.RefreshStats();
         CityManager.Instance.Save();
         Refresh();
+    }
+
+    /// <summary>
+    /// Refused while the residence is full; else the price is confirmed (a shortfall offered for
+    /// hard coins) and the gladiator joins the city.
+    /// </summary>
+    private void HandleOnHireTouch(GameObject _source)
+    {
+        string reason = CityManager.Instance.CanHireFighter();
+        if (!string.IsNullOrEmpty(reason))
+        {
+            ErrorMessageManager.Instance.ShowError(reason, true);
+            return;
+        }
+        FENLAREXBuySellWindow.Instance.Open(RebornLocalization.Get("HIRE_GLADIATOR"), RebornLocalization.Get("HIRE_GLADIATOR_MESSAGE", fighter.Data.name), "Hire Fighter", hiringCosts[0], HandleOnHired, true);
+    }
+
+    private void HandleOnHired(bool _paid, int _hardCoins)
+    {
+        if (_paid)
+        {
+            CityManager.Instance.HireFighter(fighter);
+            Close();
+        }
     }
 
     private void HandleOnItemInfo(EquipableItemData _item)
