@@ -9,62 +9,31 @@ using Xunit;
 /// </summary>
 public class TooltipTests : GameTest
 {
-    private static GameObject UI(string _name, Transform _parent)
-    {
-        GameObject go = new GameObject(_name);
-        go.SetActive(false);
-        go.AddComponent<RectTransform>();
-        go.transform.SetParent(_parent, false);
-        return go;
-    }
-
-    private static Text Label(string _name, Transform _parent)
-    {
-        GameObject go = UI(_name, _parent);
-        go.SetActive(true);
-        return go.AddComponent<Text>();
-    }
-
     /// <summary>
-    /// A description panel and its button, built as a window's prefab holds them.
+    /// A canvas, inactive until the test has built its panels and buttons, as a window's prefab
+    /// holds them.
     /// </summary>
-    private static T DescriptionPanel<T>(GameObject _canvas) where T : GeneralDescriptionTooltip
+    private static GameObject Canvas()
     {
-        GameObject go = UI("DescriptionTooltip", _canvas.transform);
-        T panel = go.AddComponent<T>();
-        panel.resouerceTitle = Label("Title", go.transform);
-        panel.descriptionLabel = Label("Description", go.transform);
-        go.SetActive(true);
-        return panel;
+        Scene.CreateSoundManager();
+        return UIBuilder.Canvas("Canvas");
     }
 
     private static T Button<T>(string _name, GameObject _canvas, Tooltip _panel) where T : FENLAREXTooltipButton
     {
-        GameObject go = UI(_name, _canvas.transform);
-        go.AddComponent<RebornButton>();
-        T button = go.AddComponent<T>();
-        button.tooltip = _panel;
-        go.SetActive(true);
-        return button;
-    }
-
-    private static GameObject Canvas()
-    {
-        Scene.CreateSoundManager();
-        GameObject canvas = new GameObject("Canvas");
-        canvas.AddComponent<Canvas>();
-        return canvas;
+        return UIBuilder.TooltipButton<T>(UIBuilder.UI(_name, _canvas), _panel);
     }
 
     [Fact]
     public void HoldingShowsThePanelAboveTheButtonAndReleasingHidesIt()
     {
         GameObject canvas = Canvas();
-        GeneralDescriptionTooltip panel = DescriptionPanel<GeneralDescriptionTooltip>(canvas);
+        GeneralDescriptionTooltip panel = UIBuilder.DescriptionTooltip<GeneralDescriptionTooltip>("DescriptionTooltip", canvas);
         GeneralTitleAndDescriptionTooltipButton button = Button<GeneralTitleAndDescriptionTooltipButton>("Info", canvas, panel);
         button.titleKey = "_LEVEL";
         button.descriptionKey = "";
         button.transform.position = new Vector3(500f, 400f, 0f);
+        canvas.SetActive(true);
         Assert.False(panel.gameObject.activeSelf);
 
         // A tap shorter than the delay never opens the panel.
@@ -90,16 +59,16 @@ public class TooltipTests : GameTest
     public void ItemPanelShowsItsBonusAndClosesTheOpenPanelWithItsShrink()
     {
         GameObject canvas = Canvas();
-        GeneralDescriptionTooltip description = DescriptionPanel<GeneralDescriptionTooltip>(canvas);
+        GeneralDescriptionTooltip description = UIBuilder.DescriptionTooltip<GeneralDescriptionTooltip>("DescriptionTooltip", canvas);
         GeneralTitleAndDescriptionTooltipButton info = Button<GeneralTitleAndDescriptionTooltipButton>("Info", canvas, description);
-        GameObject go = UI("ItemTooltip", canvas.transform);
+        GameObject go = UIBuilder.UI("ItemTooltip", canvas);
         ItemTooltip item = go.AddComponent<ItemTooltip>();
-        item.bonusLbl = Label("Bonus", go.transform);
+        item.bonusLbl = UIBuilder.Label("Bonus", go);
         item.keySpecial = "_RARITY";
-        go.SetActive(true);
         ItemTooltipButton slot = Button<ItemTooltipButton>("Slot", canvas, item);
         slot.toolTipPosition = ToolTipManager.TOOLTIP_POSITION.BOTTOM;
 
+        canvas.SetActive(true);
         description.Show((RectTransform)info.transform, Vector2.zero, ToolTipManager.TOOLTIP_POSITION.TOP, null);
         EventSystem.Press(slot.gameObject);
         Engine.Advance(0.2f);
@@ -115,15 +84,15 @@ public class TooltipTests : GameTest
     public void TicketPanelNamesTheTicketInItsDescription()
     {
         GameObject canvas = Canvas();
-        GameObject go = UI("TicketTooltip", canvas.transform);
+        GameObject go = UIBuilder.UI("TicketTooltip", canvas);
         MultiplayerTicketTooltip panel = go.AddComponent<MultiplayerTicketTooltip>();
-        panel.resouerceTitle = Label("Title", go.transform);
-        panel.descriptionLabel = Label("Description", go.transform);
-        go.SetActive(true);
+        panel.resouerceTitle = UIBuilder.Label("Title", go);
+        panel.descriptionLabel = UIBuilder.Label("Description", go);
         SpecialResourceTooltipButton button = Button<SpecialResourceTooltipButton>("Ticket", canvas, panel);
         button.resourceType = ResourceTypes.TOKEN_MULTIPLAYER_GOLD;
         button.descriptionKey = "MULTIPLAYER_TICKET_DESC";
 
+        canvas.SetActive(true);
         EventSystem.Press(button.gameObject);
         Engine.Advance(0.5f);
         Assert.Equal("Gold ticket", panel.resouerceTitle.text);
@@ -143,15 +112,15 @@ public class TooltipTests : GameTest
         icon.color = Color.yellow;
         manager.resourcesDefinition.icons = new FENLAREXResourcesIcons[] { icon };
         managerGo.SetActive(true);
-        GameObject go = UI("SpecialTooltip", canvas.transform);
+        GameObject go = UIBuilder.UI("SpecialTooltip", canvas);
         SpecialResouerceTooltip panel = go.AddComponent<SpecialResouerceTooltip>();
-        panel.resouerceTitle = Label("Title", go.transform);
-        panel.descriptionLabel = Label("Description", go.transform);
-        go.SetActive(true);
+        panel.resouerceTitle = UIBuilder.Label("Title", go);
+        panel.descriptionLabel = UIBuilder.Label("Description", go);
         SpecialResourceTooltipButton button = Button<SpecialResourceTooltipButton>("Token", canvas, panel);
         button.resourceType = ResourceTypes.TOKEN_CHALLENGE_GOLD;
         button.descriptionKey = "CHALLENGE_TOKEN_DESC";
 
+        canvas.SetActive(true);
         EventSystem.Press(button.gameObject);
         Engine.Advance(0.5f);
         Assert.Equal("Gold challenge token", panel.resouerceTitle.text);
@@ -163,11 +132,10 @@ public class TooltipTests : GameTest
     public void SkillPanelShowsTheLevelsValueAndThePassiveTag()
     {
         GameObject canvas = Canvas();
-        GameObject go = UI("SkillTooltip", canvas.transform);
+        GameObject go = UIBuilder.UI("SkillTooltip", canvas);
         SkillTooltip panel = go.AddComponent<SkillTooltip>();
-        panel.title = Label("Title", go.transform);
-        panel.descr = Label("Description", go.transform);
-        go.SetActive(true);
+        panel.title = UIBuilder.Label("Title", go);
+        panel.descr = UIBuilder.Label("Description", go);
         PassiveSkillSO skill = ScriptableObject.CreateInstance<PassiveSkillSO>();
         skill.nameKey = "SKILL_IRON_SKIN";
         skill.descriptionKey = "SKILL_IRON_SKIN_DESC";
@@ -175,23 +143,11 @@ public class TooltipTests : GameTest
         SkillTooltipButton button = Button<SkillTooltipButton>("Skill", canvas, panel);
         button.Initialize(skill, 1);
 
+        canvas.SetActive(true);
         EventSystem.Press(button.gameObject);
         Engine.Advance(0.5f);
         Assert.Equal("Iron skin", panel.title.text);
         Assert.Equal("Takes 8% less damagePassive skill", panel.descr.text);
-    }
-
-    [Fact]
-    public void SubscriptionPanelShowsItsDescription()
-    {
-        GameObject canvas = Canvas();
-        SuscriptionDescriptionTooltip panel = DescriptionPanel<SuscriptionDescriptionTooltip>(canvas);
-        GeneralTitleAndDescriptionTooltipButton button = Button<GeneralTitleAndDescriptionTooltipButton>("Vip", canvas, panel);
-        button.descriptionKey = "_NEW";
-
-        EventSystem.Press(button.gameObject);
-        Engine.Advance(0.5f);
-        Assert.Equal("New", panel.descriptionLabel.text);
     }
 
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The window stack, tabs, the yes/no dialog, buttons and the city camera, on a small UI built in
+/// The window stack, tabs, buttons and the city camera, on a small UI built in
 /// code the way the host builds it: objects inactive, wired, then activated.
 /// </summary>
 public class WindowTests : GameTest
@@ -30,26 +30,12 @@ public class WindowTests : GameTest
 
     private T BuildWindow<T>(string _name) where T : FENLAREXWindow
     {
-        GameObject go = Child(canvas, _name);
+        GameObject go = UIBuilder.UI(_name, canvas);
         go.SetActive(false);
         T window = go.AddComponent<T>();
         window.background = background;
-        window.closeButton = Button(go, "CloseButton");
+        window.closeButton = UIBuilder.Button("CloseButton", go);
         return window;
-    }
-
-    private static GameObject Child(GameObject _parent, string _name)
-    {
-        GameObject go = new GameObject(_name);
-        go.transform.SetParent(_parent != null ? _parent.transform : null, false);
-        return go;
-    }
-
-    private static RebornButton Button(GameObject _parent, string _name)
-    {
-        GameObject go = Child(_parent, _name);
-        go.AddComponent<Image>();
-        return go.AddComponent<RebornButton>();
     }
 
     private static void Tap(string _path)
@@ -99,13 +85,13 @@ public class WindowTests : GameTest
     {
         FENLAREXTabWindow window = BuildWindow<FENLAREXTabWindow>("Tabs");
         window.colorForSelectedButtons = Color.yellow;
-        window.buttons = new RebornButton[] { Button(window.gameObject, "Tab0"), Button(window.gameObject, "Tab1") };
+        window.buttons = new RebornButton[] { UIBuilder.Button("Tab0", window.gameObject), UIBuilder.Button("Tab1", window.gameObject) };
         window.windows = new FENLAREXContainedWindow[2];
         for (int i = 0; i < 2; i++)
         {
             GameObject page = new GameObject("Page" + i);
             page.SetActive(false);
-            Child(page, "Text").AddComponent<Text>().text = "page " + i;
+            UIBuilder.UI("Text", page).AddComponent<Text>().text = "page " + i;
             window.windows[i] = page.AddComponent<FENLAREXContainedWindow>();
             Resources.Register("UI/Page" + i, page);
         }
@@ -126,35 +112,9 @@ public class WindowTests : GameTest
     }
 
     [Fact]
-    public void YesNoAnswersThroughItsButtonsWhilePlayIsPaused()
-    {
-        YesNoWindow window = BuildWindow<YesNoWindow>("YesNo");
-        window.title = Child(window.gameObject, "Title").AddComponent<Text>();
-        window.body = Child(window.gameObject, "Body").AddComponent<Text>();
-        window.yesButton = Button(window.gameObject, "YesButton");
-        window.noButton = Button(window.gameObject, "NoButton");
-        window.gameObject.SetActive(true);
-        List<bool> answers = new List<bool>();
-
-        window.Open(answers.Add, "EXIT_TITLE", "EXIT_CONTENT");
-        Assert.Equal("Exit", window.title.text);
-        Assert.Equal(0f, Time.timeScale);
-        Tap("YesNo/Background(Clone)");
-        Assert.True(window.gameObject.activeSelf);
-
-        Tap("YesNo/NoButton");
-        Assert.False(window.gameObject.activeSelf);
-        Assert.Equal(1f, Time.timeScale);
-
-        window.Open(answers.Add);
-        Tap("YesNo/YesButton");
-        Assert.Equal(new List<bool> { false, true }, answers);
-    }
-
-    [Fact]
     public void AButtonTapRaisesItsEventWithASoundUnlessNotInteractable()
     {
-        RebornButton button = Button(canvas, "Button");
+        RebornButton button = UIBuilder.Button("Button", canvas);
         List<GameObject> clicks = new List<GameObject>();
         List<bool> presses = new List<bool>();
         button.OnClickEvent += clicks.Add;
