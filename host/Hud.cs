@@ -85,6 +85,8 @@ public static class Hud
         cityHud.buildingSelectedWindow.gameObject.SetActive(true);
         cityHud.headquarterSelectedWindow = CreateHeadquartersWindow(hud.transform, propertyTooltip);
         cityHud.statueSelectedWindow = CreateStatueWindow(hud.transform, propertyTooltip);
+        cityHud.claimStatueButton = Button("ClaimButton", cityHud.statueSelectedWindow.transform, RebornLocalization.Get("_CLAIM"));
+        cityHud.sculptorWindow = CreateSculptorWindow(hud.transform);
         CreateBuyHardWindow(hud.transform);
         CreateBuySellWindow(hud.transform);
         CreateShopWindow(hud.transform);
@@ -340,6 +342,23 @@ public static class Hud
         window.specialProperty = Label("Name", window.specialPropertyIcon.transform, string.Empty);
         window.compatibleBuildingsParent = Node("Compatible", window.transform);
         window.compatibleBuildingNameTemplate = Label("Building", window.compatibleBuildingsParent.transform, string.Empty);
+        window.gameObject.SetActive(true);
+        return window;
+    }
+
+    /// <summary>
+    /// The sculptor's statues: a "Statue" button template with a name and an orb cost that turns
+    /// red when the orbs are short.
+    /// </summary>
+    private static FENLAREXSculptorWindow CreateSculptorWindow(Transform _parent)
+    {
+        FENLAREXSculptorWindow window = Window<FENLAREXSculptorWindow>("SculptorWindow", _parent);
+        Label("Title", window.transform, RebornLocalization.Get("BUILDING_SCULPTOR"));
+        window.statueTemplate = Button("Statue", window.transform, string.Empty);
+        FENLAREXOrbIconPair cost = Node("OrbCost", window.statueTemplate.transform).AddComponent<FENLAREXOrbIconPair>();
+        cost.icon = Node("Icon", cost.transform).AddComponent<Image>();
+        cost.label = Label("Quantity", cost.transform, string.Empty);
+        cost.checkEnoughOrbs = true;
         window.gameObject.SetActive(true);
         return window;
     }

@@ -71,6 +71,25 @@ public class GladiatorTests : GameTest
     }
 
     [Fact]
+    public void TheUpgradedInfirmaryHealsTwoGladiatorsTogether()
+    {
+        Fighter("Livia").Data.normalizedHealth = 0.5f;
+        GameFSM.gameData.resources[0].quantity = 650;
+        ((Building)CityManager.Instance.GetEntity("Headquarters")).UpgradeBuilding(1, true);
+        session.Run("hold Infirmary");
+        Assert.Contains("\"Gladiators healing at once\"", Screen());
+        session.Run("tap UpgradeButton");
+        session.Run("wait 41");
+
+        session.Run("tap Infirmary");
+        session.Run("tap " + HEAL + "Marcus/NeedHealing/Heal");
+        session.Run("tap " + HEAL + "Livia/NeedHealing/Heal");
+        string screen = Screen();
+        Assert.Contains("Task: HEALING Marcus", screen);
+        Assert.Contains("Task: HEALING Livia", screen);
+    }
+
+    [Fact]
     public void TrainingRaisesTrainingAndPowerAndTheLevelUpRaisesTheLevel()
     {
         session.Run("tap SpearTraining");

@@ -140,6 +140,30 @@ public class HudTests : GameTest
     }
 
     [Fact]
+    public void AHeldArmoryShowsItsCapacityAndItsUpgradeAddsTheSlotsAtOnce()
+    {
+        Begin();
+        Find("Headquarters").UpgradeBuilding(1, true);
+        string screen = Run("hold Armory");
+        Assert.Contains("\"Weapons capacity\"", screen);
+        Assert.Contains("\"+4\"", screen);
+
+        Run("tap UpgradeButton", "wait 26");
+        Assert.Equal(14, GameFSM.gameData.armory.standardInventory.Count);
+        Assert.Contains("\"Weapons capacity4/14\"", Run("tap Armory"));
+    }
+
+    [Fact]
+    public void TheCatalogueCardNamesTheTopHeadquartersLevelForAThirdMine()
+    {
+        Begin();
+        Find("Headquarters").UpgradeBuilding(1, true);
+        Run("tap Build", "tap Gold mine", "tap GoldMine#2", "wait 11");
+
+        Assert.Contains("\"Headquarters level needed: 3\"", Run("tap Build"));
+    }
+
+    [Fact]
     public void ABuyIsConfirmedAndPaidThroughTheBuySellWindow()
     {
         Begin();
@@ -168,6 +192,28 @@ public class HudTests : GameTest
         Assert.Contains("Raises the production of the mines around it.", screen);
         Assert.Contains("\"+25% bonus\"", screen);
         Assert.Contains("\"- Gold mine\"", screen);
+    }
+
+    [Fact]
+    public void AStatueChosenAtTheSculptorIsBuiltWithAnOrbBesideTheMineAndClaimedBack()
+    {
+        Begin();
+        Assert.Contains("\"x1\"", Run("tap Sculptor"));
+        Run("tap RedSmallStatue", "tap RedSmallStatue");
+        Assert.Equal(0, OrbManager.Instance.GetOrbs(OrbManager.OrbColor.RED, OrbManager.OrbSize.SMALL));
+        Run("wait 11");
+        Assert.True(((ProductionBuilding)Find("GoldMine")).GetProductionRatioInHours() > 3600);
+        Assert.Contains("bonus\"", Run("tap RedSmallStatue"));
+
+        Run("tap ClaimButton");
+        Assert.Null(Find("RedSmallStatue"));
+        Assert.Equal(3600, ((ProductionBuilding)Find("GoldMine")).GetProductionRatioInHours());
+        Assert.Equal(1, OrbManager.Instance.GetOrbs(OrbManager.OrbColor.RED, OrbManager.OrbSize.MEDIUM));
+
+        // With no small orb left the cost shows red and the choice is refused.
+        Assert.Contains("\"Not enough orbs\"", Run("tap Sculptor", "tap RedSmallStatue"));
+        Assert.Equal(Color.red, GameObject.Find("HUD/SculptorWindow/RedSmallStatue/OrbCost/Quantity").GetComponent<UnityEngine.UI.Text>().color);
+        Assert.Null(Find("RedSmallStatue"));
     }
 
     [Fact]

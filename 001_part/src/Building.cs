@@ -10,7 +10,7 @@ using Reborn.TaskManaging;
 /// the task completes. Statue bonuses registered on it change what GetBonus reports. The model of
 /// the current level is a child of meshTransform.
 /// </summary>
-public class Building : BaseBuilding, IPointerClickHandler
+public class Building : BaseBuilding, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
 {
     /// <summary>
     /// The look of one level.
@@ -33,6 +33,7 @@ public class Building : BaseBuilding, IPointerClickHandler
     private static readonly string ICONS_PATH = "Buildings Icons/";
     private static readonly string CITY_LEVEL_UP_REWARDS_PATH = "City/CityLevelUpRewards";
     private static readonly string CITY_LEVEL_UP_MESSAGE_KEY = "CITY_LEVEL_UP_GIFT";
+    private static readonly float HOLD_SECONDS = 0.15f;
 
     public BuildingTaskProperty buildTaskProperty;
     public string nameKey;
@@ -193,7 +194,15 @@ public class Building : BaseBuilding, IPointerClickHandler
             Destroy(scaffolds);
             scaffolds = null;
         }
-        InstantiateModel(GetLevel());
+        if (this is Armory || this is Storehouse)
+        {
+            // Their Start shows the new level's model and adds the slots that level holds.
+            Start();
+        }
+        else
+        {
+            InstantiateModel(GetLevel());
+        }
         CityManager.Instance.RefreshStatues();
         if (uniqueType == UniqueBuildingTypes.HEADQUARTERS)
         {
@@ -348,5 +357,27 @@ public class Building : BaseBuilding, IPointerClickHandler
     public void OnPointerClick(PointerEventData _eventData)
     {
         CityManager.Instance.OnBuildingTapped(this);
+    }
+
+    /// <summary>
+    /// A press held on a placed building opens its own window (stats and upgrade), also for the
+    /// buildings whose tap opens their gladiators, items or statues.
+    /// </summary>
+    public void OnPointerDown(PointerEventData _eventData)
+    {
+        Invoke("OpenOwnWindow", HOLD_SECONDS);
+    }
+
+    public void OnPointerUp(PointerEventData _eventData)
+    {
+        CancelInvoke("OpenOwnWindow");
+    }
+
+    private void OpenOwnWindow()
+    {
+        if (CityManager.Instance.Fsm.enabled && IsPlaced())
+        {
+            CityHud.Instance.OpenBuildingWindow(this);
+        }
     }
 }

@@ -38,6 +38,11 @@ public class CityHud : MonoBehaviour
     public FENLAREXBuildingSelectedWindow buildingSelectedWindow;
     public FENLAREXHeadquarterSelectedWindow headquarterSelectedWindow;
     public FENLAREXSculptorStatueSelectedWindow statueSelectedWindow;
+    /// <summary>
+    /// In the statue's window: the built statue is given back for its orb.
+    /// </summary>
+    public RebornButton claimStatueButton;
+    public FENLAREXSculptorWindow sculptorWindow;
     public MerchantWindow merchantWindow;
     public MerchantRewardPreviewWindow merchantPreviewWindow;
     /// <summary>
@@ -56,12 +61,15 @@ public class CityHud : MonoBehaviour
     public ClanWindow clanWindow;
     public ClanWarInfoWindow clanWarInfoWindow;
 
+    private SculptorStatue openedStatue;
+
     void Awake()
     {
         Instance = this;
         GameFSM.SceneInitialized += HandleOnSceneInitialized;
         FENLAREXResourcesManager.Instance.OnResourcesModified += HandleOnResourcesModified;
         buildButton.OnClickEvent += OpenBuildingsWindow;
+        claimStatueButton.OnClickEvent += ClaimStatue;
     }
 
     void OnDestroy()
@@ -119,12 +127,14 @@ public class CityHud : MonoBehaviour
     }
 
     /// <summary>
-    /// The window of a tapped building: the statue's, the headquarters' or the common one.
+    /// A building's own window: the statue's, the headquarters' or the common one.
     /// </summary>
     public void OpenBuildingWindow(Building _building)
     {
         if (_building is SculptorStatue)
         {
+            openedStatue = (SculptorStatue)_building;
+            claimStatueButton.gameObject.SetActive(openedStatue.GetLevel() > 0);
             statueSelectedWindow.Open(_building);
         }
         else if (_building.uniqueType == UniqueBuildingTypes.HEADQUARTERS)
@@ -140,6 +150,12 @@ public class CityHud : MonoBehaviour
     private void OpenBuildingsWindow(GameObject _source)
     {
         buildingsWindow.Open();
+    }
+
+    private void ClaimStatue(GameObject _source)
+    {
+        statueSelectedWindow.Close();
+        openedStatue.ClaimStatue();
     }
 
     private void HandleOnSceneInitialized(UserInfo _user)

@@ -204,7 +204,14 @@ public class CityManager : MonoBehaviour
     public void PlaceTempBuilding(Building _building)
     {
         Building building = CreateBuilding(_building, null);
-        // It starts on the first free spot east of the city's centre.
+        // It starts on the first free spot east of the city's centre; a statue east of the first
+        // building its bonus reaches.
+        SculptorStatue statue = building as SculptorStatue;
+        AbstractEntity near = statue != null && !statue.bonusIsGlobal ? GetEntity(statue.compatibleBuildings[0].name) : null;
+        if (near != null)
+        {
+            building.transform.position = near.transform.position;
+        }
         while (GridManager.GetIntersectionObjects(building.transform, new Vector2(building.xSize, building.ySize)).Count > 0)
         {
             building.transform.position += Vector3.right;
@@ -320,7 +327,8 @@ public class CityManager : MonoBehaviour
     /// A tap on a building, taken only while the city's input is on. A building being placed is
     /// built there; a production building with stock collects it; the infirmary, a training
     /// building or the residence opens their gladiators window; the armory and the storehouse their
-    /// items; the merchant its chests; any other opens its own window.
+    /// items; the merchant its chests; the sculptor its statues; any other opens its own window (a
+    /// press held on a building opens that too, see Building.OnPointerDown).
     /// </summary>
     public void OnBuildingTapped(Building _building)
     {
@@ -363,6 +371,10 @@ public class CityManager : MonoBehaviour
         {
             CityHud.Instance.merchantWindow.Open();
         }
+        else if (_building is Sculptor)
+        {
+            CityHud.Instance.sculptorWindow.Open((Sculptor)_building);
+        }
         else
         {
             CityHud.Instance.OpenBuildingWindow(_building);
@@ -371,10 +383,18 @@ public class CityManager : MonoBehaviour
 
     /// <summary>
     /// Builds a placed building where it stands: its level-0 costs are paid (a shortfall through
-    /// the hard-coin window) and the UPGRADE to level 1 starts.
+    /// the hard-coin window) and the UPGRADE to level 1 starts. A statue is paid with its orb, its
+    /// bonus drawn and kept first.
     /// </summary>
     private void BuildTempBuilding(Building _building)
     {
+        SculptorStatue statue = _building as SculptorStatue;
+        if (statue != null)
+        {
+            GameFSM.gameData.AddSculptorStatueBonus(new BonusData(statue.GetId(), statue.bonusType, UnityEngine.Random.Range(0, SculptorStatue.POSSIBLE_VALUES_COUNT + 1)), statue.bonusIsGlobal);
+            statue.UpgradeBuilding();
+            return;
+        }
         TryToUpgradeBuilding(_building, _building.GetLevelCosts(0), TaskManager<TaskTypes>.Instance.GetActiveTasks(TaskTypes.UPGRADE), (_paid, _hardCoins) =>
         {
             if (_paid)

@@ -183,7 +183,7 @@ public class FENLAREXConstructionInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// Scans from the current HQ level up to, but not including, maxHqLevel for the first level
+    /// Scans from the current HQ level up to and including maxHqLevel for the first level
     /// whose cap exceeds the owned count. Example: owned 2, current level 3, caps 2, 2, 3 at levels
     /// 3 to 5 gives 5. If no level qualifies, the label shows 0.
     /// </summary>
@@ -194,7 +194,7 @@ public class FENLAREXConstructionInfo : MonoBehaviour
         int maxHqLevel = CityManager.Instance.GetMaxHqLevel();
         int hqNeededLevel = 0;
 
-        for (int i = CityManager.GetHqLevel(); i < maxHqLevel; ++i)
+        for (int i = CityManager.GetHqLevel(); i <= maxHqLevel; ++i)
         {
             int currentMax = building.GetMaxBuildings(i);
             if (currentMax > countBuildingInCity)
