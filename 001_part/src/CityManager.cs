@@ -397,14 +397,19 @@ public class CityManager : MonoBehaviour
 
     /// <summary>
     /// Builds a placed building where it stands: its level-0 costs are paid (a shortfall through
-    /// the hard-coin window) and the UPGRADE to level 1 starts. A statue is paid with its orb, its
-    /// bonus drawn and kept first.
+    /// the hard-coin window) and the UPGRADE to level 1 starts. A statue is paid with its orb (too few
+    /// is refused), its bonus drawn and kept first.
     /// </summary>
     private void BuildTempBuilding(Building _building)
     {
         SculptorStatue statue = _building as SculptorStatue;
         if (statue != null)
         {
+            if (!OrbManager.Instance.HasEnoughOrbs(statue.statueTaskProperty.orbCost))
+            {
+                ErrorMessageManager.Instance.ShowError(RebornLocalization.Get("NOT_ENOUGH_ORBS"), true);
+                return;
+            }
             GameFSM.gameData.AddSculptorStatueBonus(new BonusData(statue.GetId(), statue.bonusType, UnityEngine.Random.Range(0, SculptorStatue.POSSIBLE_VALUES_COUNT + 1)), statue.bonusIsGlobal);
             statue.UpgradeBuilding();
             return;
