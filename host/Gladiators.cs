@@ -1,7 +1,7 @@
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
+using static UIBuilder;
 
 /// <summary>
 /// The gladiators' part of the scene: the fighter manager with its tables, the gladiator model
@@ -10,15 +10,6 @@ using UnityEngine.UI;
 /// </summary>
 public static class Gladiators
 {
-    /// <summary>
-    /// The item lists of a new user, which name every item definition shipped.
-    /// </summary>
-    private class ItemPaths
-    {
-        public List<string> armory = new List<string>();
-        public List<string> consumables = new List<string>();
-    }
-
     /// <summary>
     /// Adds the fighter manager (with its experience table) and the booster manager to the scene's
     /// managers, and registers the prefabs the gladiators are built from.
@@ -87,7 +78,7 @@ public static class Gladiators
         Resources.Register("Fighters/Gladiator", gladiator);
         Resources.Register("Fighters/CityGladiator", new GameObject("CityGladiator"));
 
-        ItemPaths items = JsonUtility.FromJson<ItemPaths>(Resources.Load<TextAsset>("Items/NewUserItems").text);
+        Items.ItemPaths items = JsonUtility.FromJson<Items.ItemPaths>(Resources.Load<TextAsset>("Items/NewUserItems").text);
         foreach (string path in items.armory)
         {
             GameObject go = new GameObject(Path.GetFileName(path));
@@ -111,71 +102,70 @@ public static class Gladiators
     {
         GameObject canvas = new GameObject("Gladiators");
         canvas.AddComponent<Canvas>();
-        FENLAREXEmptySlot emptyRow = Child(null, "Empty").AddComponent<FENLAREXEmptySlot>();
-        emptyRow.lockImg = Add<Image>(emptyRow.gameObject, "Lock");
-        emptyRow.unlockAtLvlTxt = Add<Text>(emptyRow.gameObject, "Text");
+        FENLAREXEmptySlot emptyRow = new GameObject("Empty").AddComponent<FENLAREXEmptySlot>();
+        emptyRow.lockImg = Picture("Lock", emptyRow.gameObject);
+        emptyRow.unlockAtLvlTxt = Label("Text", emptyRow.gameObject);
         Resources.Register("UI/EmptyGladiatorSlot", emptyRow.gameObject);
 
         FENLAREXInfirmaryWindow infirmary = Window<FENLAREXInfirmaryWindow>(canvas, "InfirmaryWindow", emptyRow);
-        infirmary.capacityText = Add<Text>(infirmary.gameObject, "Capacity");
-        GameObject heal = Child(infirmary.gameObject, "HealRow");
+        infirmary.capacityText = Label("Capacity", infirmary.gameObject);
+        GameObject heal = UI("HealRow", infirmary.gameObject);
         infirmary.defaultInfo = Row<FENLAREXGladiatorInfirmaryInfo>(heal);
         infirmary.defaultInfo.btnInfo = Add<RebornButton>(heal, "Info");
-        infirmary.defaultInfo.needHealingGrp = Child(heal, "NeedHealing");
-        infirmary.defaultInfo.lifePercentTxt = Add<Text>(infirmary.defaultInfo.needHealingGrp, "Life");
-        infirmary.defaultInfo.lifeBar = Add<Slider>(infirmary.defaultInfo.needHealingGrp, "LifeBar");
-        infirmary.defaultInfo.timeAndMoneyBackground = Add<Image>(infirmary.defaultInfo.needHealingGrp, "Cost");
-        infirmary.defaultInfo.goldToHealTxt = Add<Text>(Child(infirmary.defaultInfo.timeAndMoneyBackground.gameObject, "GoldGroup"), "Gold");
-        infirmary.defaultInfo.GoldImg = Add<Image>(infirmary.defaultInfo.goldToHealTxt.transform.parent.gameObject, "GoldIcon").gameObject;
-        infirmary.defaultInfo.timeToHealTxt = Add<Text>(Child(infirmary.defaultInfo.timeAndMoneyBackground.gameObject, "TimeGroup"), "Time");
-        infirmary.defaultInfo.clockImg = Add<Image>(infirmary.defaultInfo.timeToHealTxt.transform.parent.gameObject, "Clock").gameObject;
+        infirmary.defaultInfo.needHealingGrp = UI("NeedHealing", heal);
+        infirmary.defaultInfo.lifePercentTxt = Label("Life", infirmary.defaultInfo.needHealingGrp);
+        infirmary.defaultInfo.lifeBar = Bar("LifeBar", infirmary.defaultInfo.needHealingGrp);
+        infirmary.defaultInfo.timeAndMoneyBackground = Picture("Cost", infirmary.defaultInfo.needHealingGrp);
+        infirmary.defaultInfo.goldToHealTxt = Label("Gold", UI("GoldGroup", infirmary.defaultInfo.timeAndMoneyBackground.gameObject));
+        infirmary.defaultInfo.GoldImg = Picture("GoldIcon", infirmary.defaultInfo.goldToHealTxt.transform.parent.gameObject).gameObject;
+        infirmary.defaultInfo.timeToHealTxt = Label("Time", UI("TimeGroup", infirmary.defaultInfo.timeAndMoneyBackground.gameObject));
+        infirmary.defaultInfo.clockImg = Picture("Clock", infirmary.defaultInfo.timeToHealTxt.transform.parent.gameObject).gameObject;
         infirmary.defaultInfo.actionButton = Add<RebornButton>(infirmary.defaultInfo.needHealingGrp, "Heal");
-        infirmary.defaultInfo.healingGrp = Child(heal, "Healing");
+        infirmary.defaultInfo.healingGrp = UI("Healing", heal);
         infirmary.defaultInfo.healingBar = ProgressBar(infirmary.defaultInfo.healingGrp, "HealingBar");
         infirmary.defaultInfo.hardButton = FinishNow(infirmary.defaultInfo.healingGrp);
         heal.SetActive(false);
 
         FENLAREXTrainingWindow training = Window<FENLAREXTrainingWindow>(canvas, "TrainingWindow", emptyRow);
-        training.classImg = Add<Image>(training.gameObject, "Class");
-        GameObject train = Child(training.gameObject, "TrainRow");
+        training.classImg = Picture("Class", training.gameObject);
+        GameObject train = UI("TrainRow", training.gameObject);
         FENLAREXGladiatorTrainingInfo row = training.defaultInfo = Row<FENLAREXGladiatorTrainingInfo>(train);
-        row.powerGrp = Child(train, "Power");
-        row.power = Add<Text>(row.powerGrp, "Value");
-        row.extraPower = Add<Text>(row.powerGrp, "Extra");
-        row.canTrainGrp = Child(train, "CanTrain");
+        row.powerGrp = UI("Power", train);
+        row.power = Label("Value", row.powerGrp);
+        row.extraPower = Label("Extra", row.powerGrp);
+        row.canTrainGrp = UI("CanTrain", train);
         row.TrainingProgress = Add<TrainingProgressSlider>(row.canTrainGrp, "Trained");
         row.TrainingProgress.slider = row.TrainingProgress.gameObject.AddComponent<Slider>();
-        row.timeAndMoneyBackground = Add<Image>(row.canTrainGrp, "Cost");
-        row.goldToTrainTxt = Add<Text>(Child(row.timeAndMoneyBackground.gameObject, "GoldGroup"), "Gold");
-        row.timeToTrainTxt = Add<Text>(Child(row.timeAndMoneyBackground.gameObject, "TimeGroup"), "Time");
-        row.clock = Add<Image>(row.timeToTrainTxt.transform.parent.gameObject, "Clock");
-        row.maxTrained = Add<Text>(row.timeAndMoneyBackground.gameObject, "MaxTrained");
-        row.maxTrained.text = RebornLocalization.Get("GLADIATOR_MAX_TRAINED");
-        row.levelUp = Add<Text>(row.canTrainGrp, "LevelUp");
+        row.timeAndMoneyBackground = Picture("Cost", row.canTrainGrp);
+        row.goldToTrainTxt = Label("Gold", UI("GoldGroup", row.timeAndMoneyBackground.gameObject));
+        row.timeToTrainTxt = Label("Time", UI("TimeGroup", row.timeAndMoneyBackground.gameObject));
+        row.clock = Picture("Clock", row.timeToTrainTxt.transform.parent.gameObject);
+        row.maxTrained = Label("MaxTrained", row.timeAndMoneyBackground.gameObject, RebornLocalization.Get("GLADIATOR_MAX_TRAINED"));
+        row.levelUp = Label("LevelUp", row.canTrainGrp);
         row.actionButton = Add<RebornButton>(row.canTrainGrp, "Train");
-        row.trainingGrp = Child(train, "Training");
+        row.trainingGrp = UI("Training", train);
         row.TrainingBar = ProgressBar(row.trainingGrp, "TrainingBar");
         row.hardButton = FinishNow(row.trainingGrp);
         train.SetActive(false);
 
         FENLAREXUserFightersWindow residence = Window<FENLAREXUserFightersWindow>(canvas, "ResidenceWindow", emptyRow);
-        GameObject fighter = Child(residence.gameObject, "FighterRow");
+        GameObject fighter = UI("FighterRow", residence.gameObject);
         AvailableGladiatorInfo info = residence.defaultInfo = fighter.AddComponent<AvailableGladiatorInfo>();
         info.btn = fighter.AddComponent<RebornButton>();
-        info.availableGrp = Child(fighter, "Available");
-        info.gladiatorNameTxt = Add<Text>(info.availableGrp, "Name");
-        info.rankLvlTxt = Add<Text>(info.availableGrp, "Level");
-        info.powerTxt = Add<Text>(info.availableGrp, "Power");
-        info.gladiatorClassImg = Add<Image>(info.availableGrp, "Class");
-        info.gladiatorThumb = Thumbnail(info.availableGrp);
+        info.availableGrp = UI("Available", fighter);
+        info.gladiatorNameTxt = Label("Name", info.availableGrp);
+        info.rankLvlTxt = Label("Level", info.availableGrp);
+        info.powerTxt = Label("Power", info.availableGrp);
+        info.gladiatorClassImg = Picture("Class", info.availableGrp);
+        info.gladiatorThumb = Thumbnail("Picture", info.availableGrp);
         info.gladiatorThumb.gameObject.AddComponent<ScrollAutoHideElement>().element = info.gladiatorThumb;
-        info.healthSlider = Add<Slider>(info.availableGrp, "Health");
-        info.expSlider = Add<Slider>(info.availableGrp, "Experience");
+        info.healthSlider = Bar("Health", info.availableGrp);
+        info.expSlider = Bar("Experience", info.availableGrp);
         info.levelUpBadge = LevelUpBadge(info.availableGrp);
         info.weaponBadge = Add<BetterWeaponAvailableBadge>(info.availableGrp, "BetterWeapon");
-        info.statusGrp = Child(info.availableGrp, "Status");
-        info.statusTxt = Add<Text>(info.statusGrp, "Text");
-        info.statusImg = Add<Image>(info.statusGrp, "Icon");
+        info.statusGrp = UI("Status", info.availableGrp);
+        info.statusTxt = Label("Text", info.statusGrp);
+        info.statusImg = Picture("Icon", info.statusGrp);
         info.emptySlot = Object.Instantiate(emptyRow, fighter.transform);
         fighter.SetActive(false);
         FighterHirePanel hire = Add<FighterHirePanel>(residence.gameObject, "Hire");
@@ -195,21 +185,21 @@ public static class Gladiators
     /// </summary>
     private static FighterHireInfo HireCard(GameObject _panel)
     {
-        GameObject go = Child(_panel, "HireCard");
+        GameObject go = UI("HireCard", _panel);
         FighterHireInfo card = go.AddComponent<FighterHireInfo>();
         card.btn = go.AddComponent<RebornButton>();
-        card.classImg = Add<Image>(go, "Class");
+        card.classImg = Picture("Class", go);
         card.rarityImgs = new Image[5];
         for (int i = 0; i < card.rarityImgs.Length; i++)
         {
-            card.rarityImgs[i] = Add<Image>(go, "Star " + (i + 1));
+            card.rarityImgs[i] = Picture("Star " + (i + 1), go);
         }
-        card.nameTxt = Add<Text>(go, "Name");
-        card.rankTxt = Add<Text>(go, "Rank");
-        card.powerTxt = Add<Text>(go, "Power");
-        card.priceTxt = Add<Text>(go, "Price");
-        card.resourceImg = Add<Image>(go, "Resource");
-        card.thumbnail = Thumbnail(go);
+        card.nameTxt = Label("Name", go);
+        card.rankTxt = Label("Rank", go);
+        card.powerTxt = Label("Power", go);
+        card.priceTxt = Label("Price", go);
+        card.resourceImg = Picture("Resource", go);
+        card.thumbnail = Thumbnail("Picture", go);
         card.infoBtn = Add<RebornButton>(go, "Info");
         card.imagesToDisable = new Image[] { card.classImg, card.resourceImg };
         card.disabledMaterial = new Material();
@@ -222,7 +212,7 @@ public static class Gladiators
     /// </summary>
     private static T Window<T>(GameObject _canvas, string _name, FENLAREXEmptySlot _emptyRow) where T : FENLAREXGladiatorsActionWindow
     {
-        GameObject go = Child(_canvas, _name);
+        GameObject go = UI(_name, _canvas);
         go.SetActive(false);
         T window = go.AddComponent<T>();
         window.closeButton = Add<RebornButton>(go, "Close");
@@ -239,29 +229,19 @@ public static class Gladiators
     {
         T row = _row.AddComponent<T>();
         row.bgImg = _row.AddComponent<Image>();
-        row.nameTxt = Add<Text>(_row, "Name");
-        row.levelTxt = Add<Text>(_row, "Level");
-        row.iconGladiator = Thumbnail(_row);
-        row.infoImage = Add<Image>(_row, "InfoIcon");
+        row.nameTxt = Label("Name", _row);
+        row.levelTxt = Label("Level", _row);
+        row.iconGladiator = Thumbnail("Picture", _row);
+        row.infoImage = Picture("InfoIcon", _row);
         row.levelUpBadge = LevelUpBadge(_row);
-        row.disabledTxt = Add<Text>(_row, "Disabled");
+        row.disabledTxt = Label("Disabled", _row);
         row.imagesToDisable = new Image[] { row.bgImg, row.infoImage };
         return row;
     }
 
-    private static Thumbnail Thumbnail(GameObject _parent)
-    {
-        Thumbnail thumbnail = Add<Thumbnail>(_parent, "Picture");
-        thumbnail.gameObject.AddComponent<RectTransform>();
-        thumbnail.rawImg = thumbnail.gameObject.AddComponent<RawImage>();
-        return thumbnail;
-    }
-
     private static GameObject LevelUpBadge(GameObject _parent)
     {
-        Text badge = Add<Text>(_parent, "LevelUpBadge");
-        badge.text = RebornLocalization.Get("_LEVEL_UP");
-        return badge.gameObject;
+        return Label("LevelUpBadge", _parent, RebornLocalization.Get("_LEVEL_UP")).gameObject;
     }
 
     private static Slider ProgressBar(GameObject _parent, string _name)
@@ -279,22 +259,12 @@ public static class Gladiators
         RebornButton button = Add<RebornButton>(_parent, "FinishNow");
         FENLAREXBuyHardButton hard = button.gameObject.AddComponent<FENLAREXBuyHardButton>();
         hard.buyHardButton = button;
-        hard.priceText = Add<Text>(button.gameObject, "Price");
+        hard.priceText = Label("Price", button.gameObject);
         return hard;
     }
 
     private static T Add<T>(GameObject _parent, string _name) where T : Component
     {
-        return Child(_parent, _name).AddComponent<T>();
-    }
-
-    private static GameObject Child(GameObject _parent, string _name)
-    {
-        GameObject go = new GameObject(_name);
-        if (_parent != null)
-        {
-            go.transform.SetParent(_parent.transform, false);
-        }
-        return go;
+        return UI(_name, _parent).AddComponent<T>();
     }
 }

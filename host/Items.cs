@@ -295,8 +295,7 @@ public static class Items
     {
         GameObject badge = _slot.isEspecial.gameObject;
         badge.name = "SpecialItem";
-        badge.AddComponent<RebornButton>();
-        badge.AddComponent<ItemTooltipButton>().tooltip = _tooltip;
+        TooltipButton<ItemTooltipButton>(badge, _tooltip);
     }
 
     private static void ConsumableSlot(FENLAREXConsumableSlotBase _slot)
@@ -312,10 +311,8 @@ public static class Items
     /// </summary>
     private static Thumbnail Icon(GameObject _parent)
     {
-        GameObject go = UI("Icon", _parent);
-        Thumbnail thumbnail = go.AddComponent<Thumbnail>();
-        thumbnail.rawImg = go.AddComponent<RawImage>();
-        go.AddComponent<ScrollAutoHideElement>().element = thumbnail;
+        Thumbnail thumbnail = Thumbnail("Icon", _parent);
+        thumbnail.gameObject.AddComponent<ScrollAutoHideElement>().element = thumbnail;
         return thumbnail;
     }
 
@@ -394,8 +391,7 @@ public static class Items
         go.SetActive(false);
         FighterDetailSkill skill = go.AddComponent<FighterDetailSkill>();
         skill.skillImg = go.AddComponent<Image>();
-        go.AddComponent<RebornButton>();
-        go.AddComponent<SkillTooltipButton>().tooltip = _tooltip;
+        TooltipButton<SkillTooltipButton>(go, _tooltip);
         skill.levelTxt = Label("Level", UI("LevelGroup", go));
         go.SetActive(true);
         return skill;

@@ -81,14 +81,11 @@ public static class Match
         CombatFighter fighter = go.AddComponent<CombatFighter>();
         GameObject plate = UI("NamePlate", go);
         plate.AddComponent<FighterNameInfo>().nameLabel = plate.AddComponent<Text>();
-        plate.AddComponent<RebornButton>();
-        plate.AddComponent<FENLAREXTooltipButton>().tooltip = _tooltip;
+        TooltipButton<FENLAREXTooltipButton>(plate, _tooltip);
         GameObject bar = UI("LifeBar", go);
         bar.AddComponent<LifeBar>().bar = bar.AddComponent<Slider>();
-        GameObject portrait = UI("Portrait", go);
-        Thumbnail thumbnail = portrait.AddComponent<Thumbnail>();
-        thumbnail.rawImg = portrait.AddComponent<RawImage>();
-        portrait.AddComponent<CombatFighterInfo>().fighterThumbnail = thumbnail;
+        Thumbnail thumbnail = Thumbnail("Portrait", go);
+        thumbnail.gameObject.AddComponent<CombatFighterInfo>().fighterThumbnail = thumbnail;
         Resources.Register("Match/CombatFighter", go);
         return fighter;
     }

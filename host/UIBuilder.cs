@@ -44,11 +44,19 @@ public static class UIBuilder
         return UI(_name, _parent).AddComponent<Image>();
     }
 
-    public static RebornButton Button(string _name, GameObject _parent)
+    /// <summary>
+    /// A button under _parent, with a "Label" child showing _label unless it is null.
+    /// </summary>
+    public static RebornButton Button(string _name, GameObject _parent, string _label = null)
     {
         GameObject go = UI(_name, _parent);
         go.AddComponent<Image>();
-        return go.AddComponent<RebornButton>();
+        RebornButton button = go.AddComponent<RebornButton>();
+        if (_label != null)
+        {
+            Label("Label", go, _label);
+        }
+        return button;
     }
 
     public static Slider Bar(string _name, GameObject _parent)
@@ -56,15 +64,23 @@ public static class UIBuilder
         return UI(_name, _parent).AddComponent<Slider>();
     }
 
+    public static Thumbnail Thumbnail(string _name, GameObject _parent)
+    {
+        Thumbnail thumbnail = UI(_name, _parent).AddComponent<Thumbnail>();
+        thumbnail.rawImg = thumbnail.gameObject.AddComponent<RawImage>();
+        return thumbnail;
+    }
+
     /// <summary>
-    /// Makes _go a press-and-hold button that opens _tooltip. The RebornButton comes first, as the
-    /// tooltip button hooks it when it wakes.
+    /// Makes _go a press-and-hold button that opens _tooltip with a blank opening sound. The
+    /// RebornButton comes first, as the tooltip button hooks it when it wakes.
     /// </summary>
     public static T TooltipButton<T>(GameObject _go, Tooltip _tooltip) where T : FENLAREXTooltipButton
     {
         _go.AddComponent<RebornButton>();
         T button = _go.AddComponent<T>();
         button.tooltip = _tooltip;
+        button.tooltipSound = new AudioClip("TooltipOpen", 0.2f);
         return button;
     }
 
