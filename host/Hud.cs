@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using static UIBuilder;
 
 /// <summary>
 /// The city's UI part of the scene: the cameras, the intro's camera path, and the HUD canvas with
@@ -27,7 +28,7 @@ public static class Hud
     /// Prefabs sit under this inactive object, as assets do: they never wake, and clones of them
     /// start active.
     /// </summary>
-    private static Transform prefabs;
+    private static GameObject prefabs;
     private static GameObject background;
 
     /// <summary>
@@ -43,47 +44,47 @@ public static class Hud
         {
             icon.sprite = Resources.Load<Sprite>("Resources Icons/" + icon.type);
         }
-        GameObject prefabRoot = new GameObject("UIPrefabs");
-        prefabRoot.SetActive(false);
-        prefabs = prefabRoot.transform;
+        prefabs = new GameObject("UIPrefabs");
+        prefabs.SetActive(false);
         background = CreateBackground();
 
         CityManager.Instance.Fsm = new GameObject("CityFSM").AddComponent<CityFSM>();
         Camera hudCamera = CreateCameras();
-        GameObject hud = Node("HUD", null);
+        GameObject hud = new GameObject("HUD");
+        hud.AddComponent<RectTransform>();
         hud.SetActive(false);
         hud.AddComponent<Canvas>().worldCamera = hudCamera;
         CityHud cityHud = hud.AddComponent<CityHud>();
         cityHud.hudCamera = hudCamera;
         hud.AddComponent<AndroidBackKey>();
 
-        cityHud.resourcesHud = Node("Resources", hud.transform);
+        cityHud.resourcesHud = UI("Resources", hud);
         ResourceTooltip resourceTooltip = CreateResourceTooltip(hud.transform);
         cityHud.resourceLabels = new CityHud.ResourceLabel[BAR_RESOURCES.Length];
         for (int i = 0; i < BAR_RESOURCES.Length; i++)
         {
             cityHud.resourceLabels[i] = new CityHud.ResourceLabel();
             cityHud.resourceLabels[i].type = BAR_RESOURCES[i];
-            ResourceTooltipButton tooltipButton = TooltipButton<ResourceTooltipButton>(BAR_RESOURCES[i].ToString(), cityHud.resourcesHud.transform, resourceTooltip);
+            ResourceTooltipButton tooltipButton = TooltipButton<ResourceTooltipButton>(UI(BAR_RESOURCES[i].ToString(), cityHud.resourcesHud), resourceTooltip);
             tooltipButton.type = BAR_RESOURCES[i];
-            cityHud.resourceLabels[i].amount = Label("Amount", tooltipButton.transform, string.Empty);
+            cityHud.resourceLabels[i].amount = Label("Amount", tooltipButton.gameObject);
         }
-        GameObject vip = Label("Vip", hud.transform, "VIP").gameObject;
+        GameObject vip = Label("Vip", hud, "VIP").gameObject;
         vip.AddComponent<VipPlayerHUDComponent>();
-        UIBuilder.TooltipButton<SubscriptionTooltip>(vip, UIBuilder.DescriptionTooltip<SuscriptionDescriptionTooltip>("SubscriptionTooltip", hud));
+        TooltipButton<SubscriptionTooltip>(vip, DescriptionTooltip<SuscriptionDescriptionTooltip>("SubscriptionTooltip", hud));
         // The subscription panel reads its keys here; this button has no panel of its own.
         GeneralTitleAndDescriptionTooltipButton vipKeys = vip.AddComponent<GeneralTitleAndDescriptionTooltipButton>();
         vipKeys.titleKey = "VIP_SUBSCRIPTION";
         vipKeys.descriptionKey = "VIP_SUBSCRIPTION_DESC";
-        cityHud.gladiatorThumbnailsParent = Node("TrainingThumbnails", hud.transform).transform;
+        cityHud.gladiatorThumbnailsParent = UI("TrainingThumbnails", hud).transform;
         cityHud.gladiatorThumbnailPrefab = CreateGladiatorThumbnail();
-        cityHud.buildButton = Button("Build", hud.transform, RebornLocalization.Get("_BUILD"));
+        cityHud.buildButton = Button("Build", hud, RebornLocalization.Get("_BUILD"));
         CreateBadges(hud);
 
-        GameObject errors = Node("ErrorMessageManager", hud.transform);
+        GameObject errors = UI("ErrorMessageManager", hud);
         errors.SetActive(false);
         ErrorMessageManager errorMessages = errors.AddComponent<ErrorMessageManager>();
-        errorMessages.errorText = Label("ErrorText", hud.transform, string.Empty);
+        errorMessages.errorText = Label("ErrorText", hud);
         errorMessages.errorSound = new AudioClip("Error", 0.5f);
         errors.SetActive(true);
 
@@ -93,7 +94,7 @@ public static class Hud
         cityHud.buildingSelectedWindow.gameObject.SetActive(true);
         cityHud.headquarterSelectedWindow = CreateHeadquartersWindow(hud.transform, propertyTooltip);
         cityHud.statueSelectedWindow = CreateStatueWindow(hud.transform, propertyTooltip);
-        cityHud.claimStatueButton = Button("ClaimButton", cityHud.statueSelectedWindow.transform, RebornLocalization.Get("_CLAIM"));
+        cityHud.claimStatueButton = Button("ClaimButton", cityHud.statueSelectedWindow.gameObject, RebornLocalization.Get("_CLAIM"));
         cityHud.sculptorWindow = CreateSculptorWindow(hud.transform);
         CreateBuyHardWindow(hud.transform);
         CreateBuySellWindow(hud.transform);
@@ -118,11 +119,11 @@ public static class Hud
 
     private static NotificationButton Badge(string _name, Transform _parent)
     {
-        RebornButton button = Button(_name, _parent, null);
+        RebornButton button = Button(_name, _parent.gameObject);
         NotificationButton badge = button.gameObject.AddComponent<NotificationButton>();
         badge.button = button;
-        badge.badge = Node("Badge", button.transform);
-        badge.badgeTxt = Label("Count", badge.badge.transform, string.Empty);
+        badge.badge = UI("Badge", button.gameObject);
+        badge.badgeTxt = Label("Count", badge.badge);
         return badge;
     }
 
@@ -176,10 +177,10 @@ public static class Hud
     /// </summary>
     private static GameObject CreateBackground()
     {
-        GameObject go = Node("Background", prefabs);
+        GameObject go = UI("Background", prefabs);
         go.AddComponent<Image>();
         go.AddComponent<RebornButton>();
-        go.AddComponent<RenderTextureBackground>().imageRT = Node("Capture", go.transform).AddComponent<RawImage>();
+        go.AddComponent<RenderTextureBackground>().imageRT = UI("Capture", go).AddComponent<RawImage>();
         Resources.Register("UI/WindowBackground", go);
         return go;
     }
@@ -189,37 +190,37 @@ public static class Hud
     /// </summary>
     private static GladiatorThumbnail CreateGladiatorThumbnail()
     {
-        GameObject go = Node("GladiatorThumbnail", prefabs);
+        GameObject go = UI("GladiatorThumbnail", prefabs);
         GladiatorThumbnail thumbnail = go.AddComponent<GladiatorThumbnail>();
         thumbnail.thumbnail = go.AddComponent<Thumbnail>();
-        thumbnail.thumbnail.rawImg = Node("Picture", go.transform).AddComponent<RawImage>();
-        thumbnail.nameTxt = Label("Name", go.transform, string.Empty);
+        thumbnail.thumbnail.rawImg = UI("Picture", go).AddComponent<RawImage>();
+        thumbnail.nameTxt = Label("Name", go);
         return thumbnail;
     }
 
     private static ResourceTooltip CreateResourceTooltip(Transform _parent)
     {
-        GameObject go = Node("ResourceTooltip", _parent);
+        GameObject go = UI("ResourceTooltip", _parent.gameObject);
         go.SetActive(false);
         ResourceTooltip panel = go.AddComponent<ResourceTooltip>();
         panel.resourcesPerHourKey = "RESOURCES_PER_HOUR";
         panel.maxCapacityKey = "BASE_CAPACITY";
         panel.bonusCol = Color.green;
-        panel.resourceTitleTxt = Label("Title", go.transform, string.Empty);
-        panel.resourcesPerHourTxt = Label("PerHour", go.transform, string.Empty);
-        panel.resourcesPerHourDetailTxt = Label("PerHourDetail", go.transform, string.Empty);
-        panel.maxCapacityTxt = Label("Capacity", go.transform, string.Empty);
-        panel.maxCapacityDetailTxt = Label("CapacityDetail", go.transform, string.Empty);
+        panel.resourceTitleTxt = Label("Title", go);
+        panel.resourcesPerHourTxt = Label("PerHour", go);
+        panel.resourcesPerHourDetailTxt = Label("PerHourDetail", go);
+        panel.maxCapacityTxt = Label("Capacity", go);
+        panel.maxCapacityDetailTxt = Label("CapacityDetail", go);
         go.SetActive(true);
         return panel;
     }
 
     private static PropertyTooltip CreatePropertyTooltip(Transform _parent)
     {
-        GameObject go = Node("PropertyTooltip", _parent);
+        GameObject go = UI("PropertyTooltip", _parent.gameObject);
         go.SetActive(false);
         PropertyTooltip panel = go.AddComponent<PropertyTooltip>();
-        panel.infoDesc = Label("Description", go.transform, string.Empty);
+        panel.infoDesc = Label("Description", go);
         go.SetActive(true);
         return panel;
     }
@@ -230,20 +231,20 @@ public static class Hud
     private static FENLAREXBuildingsWindow CreateBuildingsWindow(Transform _parent)
     {
         FENLAREXBuildingsWindow window = Window<FENLAREXBuildingsWindow>("BuildingsWindow", _parent);
-        Label("Title", window.transform, RebornLocalization.Get("BUILDINGS_TITLE"));
+        Label("Title", window.gameObject, RebornLocalization.Get("BUILDINGS_TITLE"));
         window.colorForSelectedButtons = Color.yellow;
         window.buttons = new RebornButton[TAB_KEYS.Length];
         window.tabsCategories = new FENLAREXBuildingsWindow.BuildInfo[TAB_KEYS.Length];
         FENLAREXConstructionInfo card = CreateConstructionCard();
         for (int i = 0; i < TAB_KEYS.Length; i++)
         {
-            window.buttons[i] = Button("Tab" + i, window.transform, RebornLocalization.Get(TAB_KEYS[i]));
+            window.buttons[i] = Button("Tab" + i, window.gameObject, RebornLocalization.Get(TAB_KEYS[i]));
             window.tabsCategories[i] = new FENLAREXBuildingsWindow.BuildInfo();
             window.tabsCategories[i].predeterminateBuild = card;
             window.tabsCategories[i].buildCategory = (BuildingCategories)i;
         }
-        window.bonusText = Label("Bonus", window.transform, string.Empty);
-        window.gridTransform = Node("Grid", window.transform).transform;
+        window.bonusText = Label("Bonus", window.gameObject);
+        window.gridTransform = UI("Grid", window.gameObject).transform;
         window.gameObject.SetActive(true);
         return window;
     }
@@ -254,24 +255,24 @@ public static class Hud
     /// </summary>
     private static FENLAREXConstructionInfo CreateConstructionCard()
     {
-        GameObject go = Node("ConstructionInfo", prefabs);
+        GameObject go = UI("ConstructionInfo", prefabs);
         go.SetActive(false);
         FENLAREXConstructionInfo card = go.AddComponent<FENLAREXConstructionInfo>();
-        card.background = Node("CardBackground", go.transform).AddComponent<Image>();
-        card.iconBuild = Node("Icon", go.transform).AddComponent<Image>();
+        card.background = Picture("CardBackground", go);
+        card.iconBuild = Picture("Icon", go);
         card.tooltip = go.AddComponent<BuildingTooltipButton>();
-        card.buildButton = Button("BuildButton", go.transform, null);
-        card.buildName = Label("Name", card.buildButton.transform, string.Empty);
-        card.enable = Node("Buildable", go.transform);
-        card.clock = Node("Clock", card.enable.transform).AddComponent<Image>();
-        card.infoTime = Label("Time", card.enable.transform, string.Empty);
+        card.buildButton = Button("BuildButton", go);
+        card.buildName = Label("Name", card.buildButton.gameObject);
+        card.enable = UI("Buildable", go);
+        card.clock = Picture("Clock", card.enable);
+        card.infoTime = Label("Time", card.enable);
         card.gold = CostPair(ResourceTypes.GOLD, card.enable.transform);
         card.wood = CostPair(ResourceTypes.WOOD, card.enable.transform);
         card.stone = CostPair(ResourceTypes.STONE, card.enable.transform);
         card.iron = CostPair(ResourceTypes.IRON, card.enable.transform);
-        card.disable = Node("Locked", go.transform);
-        card.labelHqRequired = Label("HqRequired", card.disable.transform, string.Empty);
-        card.infoHowManyHave = Label("Count", go.transform, string.Empty);
+        card.disable = UI("Locked", go);
+        card.labelHqRequired = Label("HqRequired", card.disable);
+        card.infoHowManyHave = Label("Count", go);
         card.keyOF = "_OF";
         card.keyMaxReached = "_MAX_REACHED";
         card.keyHqRequired = "_HQ_REQUIRED";
@@ -288,10 +289,10 @@ public static class Hud
 
     private static FENLAREXResourceIconPair IconPair(string _name, Transform _parent)
     {
-        GameObject go = Node(_name, _parent);
+        GameObject go = UI(_name, _parent.gameObject);
         FENLAREXResourceIconPair pair = go.AddComponent<FENLAREXResourceIconPair>();
-        pair.iconSprite = Node("Icon", go.transform).AddComponent<Image>();
-        pair.quantityLabel = Label("Quantity", go.transform, string.Empty);
+        pair.iconSprite = Picture("Icon", go);
+        pair.quantityLabel = Label("Quantity", go);
         return pair;
     }
 
@@ -302,43 +303,42 @@ public static class Hud
     private static T CreateBuildingWindow<T>(string _name, Transform _parent, PropertyTooltip _tooltip) where T : FENLAREXBuildingSelectedWindow
     {
         T window = Window<T>(_name, _parent);
-        window.title = Label("Title", window.transform, string.Empty);
-        window.buildingImg = Node("Preview", window.transform).AddComponent<RawImage>();
+        window.title = Label("Title", window.gameObject);
+        window.buildingImg = UI("Preview", window.gameObject).AddComponent<RawImage>();
         ((RectTransform)window.buildingImg.transform).sizeDelta = new Vector2(256f, 256f);
         window.tooltip = window.gameObject.AddComponent<BuildingTooltipButton>();
-        Transform rows = Node("Rows", window.transform).transform;
-        GameObject row = Node("Row", rows);
+        GameObject row = UI("Row", UI("Rows", window.gameObject));
         window.referenceSlate = row.AddComponent<BuildingPropertyRow>();
-        window.referenceSlate.icon = Node("Icon", row.transform).AddComponent<Image>();
-        window.referenceSlate.hammerImg = Node("Hammer", row.transform).AddComponent<Image>();
-        window.referenceSlate.message = Label("Label", row.transform, string.Empty);
-        window.referenceSlate.value = Label("Value", row.transform, string.Empty);
-        window.referenceSlate.nextValue = Label("Next", row.transform, string.Empty);
-        window.referenceSlate.bonus = Label("Bonus", row.transform, string.Empty);
-        window.referenceSlate.barCurrent = Node("LevelBar", row.transform).AddComponent<Slider>();
-        window.referenceSlate.barNext = Node("NextLevelBar", row.transform).AddComponent<Slider>();
-        TooltipButton<FENLAREXTooltipButton>("PropertyInfo", row.transform, _tooltip);
-        window.errorGrp = Node("ErrorGroup", window.transform);
-        window.canUpgradeError = Label("Error", window.errorGrp.transform, string.Empty);
-        window.multiResourceButtonAnchor = Node("UpgradeAnchor", window.transform).transform;
-        window.hardButtonAnchor = Node("FinishNowAnchor", window.transform).transform;
+        window.referenceSlate.icon = Picture("Icon", row);
+        window.referenceSlate.hammerImg = Picture("Hammer", row);
+        window.referenceSlate.message = Label("Label", row);
+        window.referenceSlate.value = Label("Value", row);
+        window.referenceSlate.nextValue = Label("Next", row);
+        window.referenceSlate.bonus = Label("Bonus", row);
+        window.referenceSlate.barCurrent = Bar("LevelBar", row);
+        window.referenceSlate.barNext = Bar("NextLevelBar", row);
+        TooltipButton<FENLAREXTooltipButton>(UI("PropertyInfo", row), _tooltip);
+        window.errorGrp = UI("ErrorGroup", window.gameObject);
+        window.canUpgradeError = Label("Error", window.errorGrp);
+        window.multiResourceButtonAnchor = UI("UpgradeAnchor", window.gameObject).transform;
+        window.hardButtonAnchor = UI("FinishNowAnchor", window.gameObject).transform;
         window.multiResourcesButtonPrefab = CreateUpgradeButton();
-        window.hardButtonPrefab = CreateHardButton("HardButton", prefabs);
+        window.hardButtonPrefab = CreateHardButton("HardButton", prefabs.transform);
         return window;
     }
 
     private static FENLAREXHeadquarterSelectedWindow CreateHeadquartersWindow(Transform _parent, PropertyTooltip _tooltip)
     {
         FENLAREXHeadquarterSelectedWindow window = CreateBuildingWindow<FENLAREXHeadquarterSelectedWindow>("HeadquartersWindow", _parent, _tooltip);
-        window.unlockGrp = Node("Unlocks", window.transform);
-        Label("UnlocksTitle", window.unlockGrp.transform, RebornLocalization.Get("HQ_UNLOCKS"));
+        window.unlockGrp = UI("Unlocks", window.gameObject);
+        Label("UnlocksTitle", window.unlockGrp, RebornLocalization.Get("HQ_UNLOCKS"));
         window.scrollFitter = window.unlockGrp.AddComponent<ScrollFitter>();
-        window.scrollFitter.content = (RectTransform)Node("UnlockList", window.unlockGrp.transform).transform;
-        GameObject unlock = Node("Unlock", window.scrollFitter.content);
+        window.scrollFitter.content = (RectTransform)UI("UnlockList", window.unlockGrp).transform;
+        GameObject unlock = UI("Unlock", window.scrollFitter.content.gameObject);
         unlock.AddComponent<BuildingTooltipButton>();
         window.defaultUnlockBuilding = unlock.AddComponent<FENLAREXUnlockHqBuilding>();
-        window.defaultUnlockBuilding.icon = Node("Icon", unlock.transform).AddComponent<Image>();
-        window.defaultUnlockBuilding.infoLabel = Label("Count", unlock.transform, string.Empty);
+        window.defaultUnlockBuilding.icon = Picture("Icon", unlock);
+        window.defaultUnlockBuilding.infoLabel = Label("Count", unlock);
         window.gameObject.SetActive(true);
         return window;
     }
@@ -346,12 +346,12 @@ public static class Hud
     private static FENLAREXSculptorStatueSelectedWindow CreateStatueWindow(Transform _parent, PropertyTooltip _tooltip)
     {
         FENLAREXSculptorStatueSelectedWindow window = CreateBuildingWindow<FENLAREXSculptorStatueSelectedWindow>("StatueWindow", _parent, _tooltip);
-        window.description = Label("Description", window.transform, string.Empty);
-        window.bonus = Label("StatueBonus", window.transform, string.Empty);
-        window.specialPropertyIcon = Node("SpecialProperty", window.transform).AddComponent<Image>();
-        window.specialProperty = Label("Name", window.specialPropertyIcon.transform, string.Empty);
-        window.compatibleBuildingsParent = Node("Compatible", window.transform);
-        window.compatibleBuildingNameTemplate = Label("Building", window.compatibleBuildingsParent.transform, string.Empty);
+        window.description = Label("Description", window.gameObject);
+        window.bonus = Label("StatueBonus", window.gameObject);
+        window.specialPropertyIcon = Picture("SpecialProperty", window.gameObject);
+        window.specialProperty = Label("Name", window.specialPropertyIcon.gameObject);
+        window.compatibleBuildingsParent = UI("Compatible", window.gameObject);
+        window.compatibleBuildingNameTemplate = Label("Building", window.compatibleBuildingsParent);
         window.gameObject.SetActive(true);
         return window;
     }
@@ -363,11 +363,11 @@ public static class Hud
     private static FENLAREXSculptorWindow CreateSculptorWindow(Transform _parent)
     {
         FENLAREXSculptorWindow window = Window<FENLAREXSculptorWindow>("SculptorWindow", _parent);
-        Label("Title", window.transform, RebornLocalization.Get("BUILDING_SCULPTOR"));
-        window.statueTemplate = Button("Statue", window.transform, string.Empty);
-        FENLAREXOrbIconPair cost = Node("OrbCost", window.statueTemplate.transform).AddComponent<FENLAREXOrbIconPair>();
-        cost.icon = Node("Icon", cost.transform).AddComponent<Image>();
-        cost.label = Label("Quantity", cost.transform, string.Empty);
+        Label("Title", window.gameObject, RebornLocalization.Get("BUILDING_SCULPTOR"));
+        window.statueTemplate = Button("Statue", window.gameObject, string.Empty);
+        FENLAREXOrbIconPair cost = UI("OrbCost", window.statueTemplate.gameObject).AddComponent<FENLAREXOrbIconPair>();
+        cost.icon = Picture("Icon", cost.gameObject);
+        cost.label = Label("Quantity", cost.gameObject);
         cost.checkEnoughOrbs = true;
         window.gameObject.SetActive(true);
         return window;
@@ -378,13 +378,13 @@ public static class Hud
     /// </summary>
     private static FENLAREXMultiResourceButton CreateUpgradeButton()
     {
-        GameObject go = Node("MultiResourceButton", prefabs);
+        GameObject go = UI("MultiResourceButton", prefabs);
         go.SetActive(false);
         FENLAREXMultiResourceButton button = go.AddComponent<FENLAREXMultiResourceButton>();
-        button.button = Button("UpgradeButton", go.transform, null);
-        button.label = Label("Label", button.button.transform, string.Empty);
-        button.timeText = Label("Time", go.transform, string.Empty);
-        button.costTemplate = Label("Cost", go.transform, string.Empty);
+        button.button = Button("UpgradeButton", go);
+        button.label = Label("Label", button.button.gameObject);
+        button.timeText = Label("Time", go);
+        button.costTemplate = Label("Cost", go);
         go.SetActive(true);
         return button;
     }
@@ -394,11 +394,11 @@ public static class Hud
     /// </summary>
     private static FENLAREXBuyHardButton CreateHardButton(string _name, Transform _parent)
     {
-        GameObject go = Node(_name, _parent);
+        GameObject go = UI(_name, _parent.gameObject);
         go.SetActive(false);
         FENLAREXBuyHardButton button = go.AddComponent<FENLAREXBuyHardButton>();
-        button.buyHardButton = Button("BuyHardButton", go.transform, RebornLocalization.Get("_FINISH_NOW"));
-        button.priceText = Label("HardCoins", go.transform, string.Empty);
+        button.buyHardButton = Button("BuyHardButton", go, RebornLocalization.Get("_FINISH_NOW"));
+        button.priceText = Label("HardCoins", go);
         go.SetActive(true);
         return button;
     }
@@ -406,8 +406,8 @@ public static class Hud
     private static void CreateBuyHardWindow(Transform _parent)
     {
         FENLAREXBuyHardWindow window = Window<FENLAREXBuyHardWindow>("BuyHardWindow", _parent);
-        window.messageTxt = Label("Message", window.transform, string.Empty);
-        window.referenceIconQuantityPair = IconPair("Missing", Node("MissingList", window.transform).transform);
+        window.messageTxt = Label("Message", window.gameObject);
+        window.referenceIconQuantityPair = IconPair("Missing", UI("MissingList", window.gameObject).transform);
         window.hardButton = CreateHardButton("HardButton", window.transform);
         window.gameObject.SetActive(true);
     }
@@ -415,13 +415,13 @@ public static class Hud
     private static void CreateBuySellWindow(Transform _parent)
     {
         FENLAREXBuySellWindow window = Window<FENLAREXBuySellWindow>("BuySellWindow", _parent);
-        window.title = Label("Title", window.transform, string.Empty);
-        window.message = Label("Message", window.transform, string.Empty);
-        GameObject go = Node("ResourceButton", window.transform);
+        window.title = Label("Title", window.gameObject);
+        window.message = Label("Message", window.gameObject);
+        GameObject go = UI("ResourceButton", window.gameObject);
         FENLAREXSingleResourceButton button = go.AddComponent<FENLAREXSingleResourceButton>();
-        button.button = Button("BuySellButton", go.transform, null);
-        button.label = Label("Label", button.button.transform, string.Empty);
-        button.costText = Label("Cost", go.transform, string.Empty);
+        button.button = Button("BuySellButton", go);
+        button.label = Label("Label", button.button.gameObject);
+        button.costText = Label("Cost", go);
         window.resourcesButton = button;
         window.gameObject.SetActive(true);
     }
@@ -434,18 +434,18 @@ public static class Hud
         GladiatorShopWindows window = Window<GladiatorShopWindows>("ShopWindow", _parent, "ShopCloseButton");
         window.popUpWindow = true;
         JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("UI/GladiatorShop").text, window);
-        Label("Title", window.transform, RebornLocalization.Get("SHOP_TITLE"));
-        window.packTemplate = Button("Pack", window.transform, string.Empty);
+        Label("Title", window.gameObject, RebornLocalization.Get("SHOP_TITLE"));
+        window.packTemplate = Button("Pack", window.gameObject, string.Empty);
         window.gameObject.SetActive(true);
     }
 
     private static YesNoWindow CreateYesNoWindow(Transform _parent)
     {
         YesNoWindow window = Window<YesNoWindow>("YesNoWindow", _parent, null);
-        window.title = Label("Title", window.transform, string.Empty);
-        window.body = Label("Body", window.transform, string.Empty);
-        window.yesButton = Button("YesButton", window.transform, RebornLocalization.Get("_YES"));
-        window.noButton = Button("NoButton", window.transform, RebornLocalization.Get("_NO"));
+        window.title = Label("Title", window.gameObject);
+        window.body = Label("Body", window.gameObject);
+        window.yesButton = Button("YesButton", window.gameObject, RebornLocalization.Get("_YES"));
+        window.noButton = Button("NoButton", window.gameObject, RebornLocalization.Get("_NO"));
         window.gameObject.SetActive(true);
         return window;
     }
@@ -461,49 +461,14 @@ public static class Hud
     /// </summary>
     private static T Window<T>(string _name, Transform _parent, string _closeName) where T : FENLAREXWindow
     {
-        GameObject go = Node(_name, _parent);
+        GameObject go = UI(_name, _parent.gameObject);
         go.SetActive(false);
         T window = go.AddComponent<T>();
         window.background = background;
         if (_closeName != null)
         {
-            window.closeButton = Button(_closeName, go.transform, null);
+            window.closeButton = Button(_closeName, go);
         }
         return window;
-    }
-
-    /// <summary>
-    /// A press-and-hold tooltip button of that name showing _tooltip.
-    /// </summary>
-    private static T TooltipButton<T>(string _name, Transform _parent, Tooltip _tooltip) where T : FENLAREXTooltipButton
-    {
-        return UIBuilder.TooltipButton<T>(Node(_name, _parent), _tooltip);
-    }
-
-    private static RebornButton Button(string _name, Transform _parent, string _label)
-    {
-        GameObject go = Node(_name, _parent);
-        go.AddComponent<Image>();
-        RebornButton button = go.AddComponent<RebornButton>();
-        if (_label != null)
-        {
-            Label("Label", go.transform, _label);
-        }
-        return button;
-    }
-
-    private static Text Label(string _name, Transform _parent, string _text)
-    {
-        Text text = Node(_name, _parent).AddComponent<Text>();
-        text.text = _text;
-        return text;
-    }
-
-    private static GameObject Node(string _name, Transform _parent)
-    {
-        GameObject go = new GameObject(_name);
-        go.AddComponent<RectTransform>();
-        go.transform.SetParent(_parent, false);
-        return go;
     }
 }
