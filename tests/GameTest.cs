@@ -12,6 +12,8 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
     protected readonly string SaveDir;
+    protected readonly StringWriter output = new StringWriter();
+    protected Session session;
 
     protected GameTest()
     {
@@ -63,5 +65,37 @@ public abstract class GameTest : IDisposable
         Session session = new Session(_output);
         session.Start();
         return session;
+    }
+
+    /// <summary>
+    /// A new user's city once the intro is over.
+    /// </summary>
+    protected void Begin()
+    {
+        session = StartSession(output);
+        session.Run("wait 3");
+    }
+
+    /// <summary>
+    /// Runs the commands and returns what they printed.
+    /// </summary>
+    protected string Run(params string[] _commands)
+    {
+        Screen();
+        foreach (string command in _commands)
+        {
+            session.Run(command);
+        }
+        return Screen();
+    }
+
+    /// <summary>
+    /// The output since the last call.
+    /// </summary>
+    protected string Screen()
+    {
+        string text = output.ToString();
+        output.GetStringBuilder().Clear();
+        return text;
     }
 }

@@ -12,29 +12,14 @@ public class GladiatorTests : GameTest
     private const string HEAL = "Gladiators/InfirmaryWindow/Heal ";
     private const string TRAIN = "Gladiators/TrainingWindow/Train ";
 
-    private readonly StringWriter output = new StringWriter();
-    private readonly Session session;
-
     public GladiatorTests()
     {
-        session = StartSession(output);
-        // The city takes taps once its intro has played.
-        session.Run("wait 4");
+        Begin();
     }
 
     private static CityFighter Fighter(string _name)
     {
         return CityManager.Instance.fighterEntities.Find(f => f.name == _name);
-    }
-
-    /// <summary>
-    /// The output since the last call.
-    /// </summary>
-    private string Screen()
-    {
-        string text = output.ToString();
-        output.GetStringBuilder().Clear();
-        return text;
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using Reborn.TaskManaging;
 using UnityEngine;
 using Xunit;
@@ -11,18 +10,6 @@ using Xunit;
 /// </summary>
 public class HudTests : GameTest
 {
-    private readonly StringWriter output = new StringWriter();
-    private Session session;
-
-    /// <summary>
-    /// A new user's city once the intro is over.
-    /// </summary>
-    private void Begin()
-    {
-        session = StartSession(output);
-        session.Run("wait 3");
-    }
-
     private static int Resource(ResourceTypes _type)
     {
         return FENLAREXResourcesManager.Instance.GetResource(_type);
@@ -31,19 +18,6 @@ public class HudTests : GameTest
     private static Building Find(string _name)
     {
         return (Building)CityManager.Instance.GetEntity(_name);
-    }
-
-    /// <summary>
-    /// Runs the commands and returns what they printed.
-    /// </summary>
-    private string Run(params string[] _commands)
-    {
-        output.GetStringBuilder().Clear();
-        foreach (string command in _commands)
-        {
-            session.Run(command);
-        }
-        return output.ToString();
     }
 
     [Fact]

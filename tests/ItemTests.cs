@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,31 +8,6 @@ using Xunit;
 /// </summary>
 public class ItemTests : GameTest
 {
-    private readonly StringWriter output = new StringWriter();
-    private Session session;
-
-    /// <summary>
-    /// A new user's city once the intro is over.
-    /// </summary>
-    private void Begin()
-    {
-        session = StartSession(output);
-        session.Run("wait 3");
-    }
-
-    /// <summary>
-    /// Runs the commands and returns what they printed.
-    /// </summary>
-    private string Run(params string[] _commands)
-    {
-        output.GetStringBuilder().Clear();
-        foreach (string command in _commands)
-        {
-            session.Run(command);
-        }
-        return output.ToString();
-    }
-
     private static int Gold()
     {
         return FENLAREXResourcesManager.Instance.GetResource(ResourceTypes.GOLD);

@@ -10,25 +10,9 @@ using Xunit;
 /// </summary>
 public class MatchTests : GameTest
 {
-    private readonly StringWriter output = new StringWriter();
-    private Session session;
-
     public MatchTests()
     {
         session = StartSession(output);
-    }
-
-    /// <summary>
-    /// Runs the commands and returns what they printed.
-    /// </summary>
-    private string Run(params string[] _commands)
-    {
-        int start = output.GetStringBuilder().Length;
-        foreach (string command in _commands)
-        {
-            session.Run(command);
-        }
-        return output.ToString().Substring(start);
     }
 
     private static FighterData Gladiator(string _name)
