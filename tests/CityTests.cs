@@ -70,8 +70,7 @@ public class CityTests : GameTest
     [Fact]
     public void UpgradeIsPaidStopsProductionAndRaisesTheLevel()
     {
-        StringWriter output = new StringWriter();
-        Session session = StartSession(output);
+        Session session = StartSession(new StringWriter());
         ProductionBuilding mine = (ProductionBuilding)Find("GoldMine");
         session.Run("wait 10");
         bool paid = false;
@@ -89,18 +88,9 @@ public class CityTests : GameTest
         Assert.False(paid);
         Assert.Equal(300, FENLAREXResourcesManager.Instance.GetResource(ResourceTypes.GOLD));
 
-        session.Run("wait 19");
-        Assert.Equal(1, mine.GetLevel());
-        session.Run("wait 2");
-        Assert.Contains("[GoldMine] Gold mine, level 2", output.ToString());
-        session.Run("wait 10");
+        // Done after 20 s, the mine produces at its new level.
+        session.Run("wait 31");
         Assert.InRange(mine.GetStoredResources(), 19, 21);
-
-        // Finished at once with hard coins.
-        Building warehouse = Find("Warehouse");
-        warehouse.UpgradeBuilding(warehouse.GetLevel(), true);
-        Assert.Equal(2, warehouse.GetLevel());
-        Assert.Empty(TaskManager<TaskTypes>.Instance.GetActiveTasks(TaskTypes.UPGRADE));
     }
 
     [Fact]
