@@ -153,9 +153,7 @@ public class TooltipTests : GameTest
     [Fact]
     public void HoldingAGladiatorsSkillShowsItsPanelAndAnEmptySlotOpensNothing()
     {
-        System.IO.StringWriter output = new System.IO.StringWriter();
-        Session session = StartSession(output);
-        session.Run("wait 3");
+        Begin();
         session.Run("tap GladiatorResidence");
         session.Run("tap Marcus");
         session.Run("hold Skill1");
@@ -170,9 +168,7 @@ public class TooltipTests : GameTest
     [Fact]
     public void HoldingShowsTheMissionTokenSubscriptionAndGeneralPanelsFromTheHost()
     {
-        System.IO.StringWriter output = new System.IO.StringWriter();
-        Session session = StartSession(output);
-        session.Run("wait 3");
+        Begin();
         // The store stand-in holds no subscription, so the label is shown as a VIP's HUD shows it.
         CityHud.Instance.transform.Find("Vip").gameObject.SetActive(true);
         session.Run("hold Vip");
@@ -191,9 +187,7 @@ public class TooltipTests : GameTest
     [Fact]
     public void HoldingAnItemsSpecialBadgeShowsItsPanelFromTheHost()
     {
-        System.IO.StringWriter output = new System.IO.StringWriter();
-        Session session = StartSession(output);
-        session.Run("wait 3");
+        Begin();
         session.Run("tap GladiatorResidence");
         session.Run("tap Marcus");
         session.Run("tap LeftWeaponSlot");
@@ -208,9 +202,7 @@ public class TooltipTests : GameTest
     [Fact]
     public void HoldingAFightersNamePlateShowsItsPanelAndThenAnothersAlone()
     {
-        System.IO.StringWriter output = new System.IO.StringWriter();
-        Session session = StartSession(output);
-        session.Run("wait 3");
+        Begin();
         session.Run("tap FightButton");
         session.Run("wait 1.5");
         session.Run("hold NamePlate");
