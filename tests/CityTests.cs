@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>
 /// The city: it starts for a new user and loads back from the save, mines produce and are
 /// collected within the capacity, buildings upgrade through UPGRADE tasks, capacities and item
-/// slots follow the levels, and statues are built, give their bonus and are claimed back.
+/// slots follow the levels.
 /// </summary>
 public class CityTests : GameTest
 {
@@ -15,11 +15,6 @@ public class CityTests : GameTest
     {
         Engine.Reset();
         return StartSession(_output);
-    }
-
-    private static Building Find(string _name)
-    {
-        return (Building)CityManager.Instance.GetEntity(_name);
     }
 
     [Fact]
@@ -56,14 +51,10 @@ public class CityTests : GameTest
         session.Run("tap GoldMine");
         Assert.Contains("GOLD 600/650", output.ToString());
         session.Run("wait 101");
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        session.Run("tap GoldMine");
-        Console.SetOut(console);
+        string log = Logged(() => session.Run("tap GoldMine"));
         Assert.Contains("GOLD 650/650", output.ToString());
         // The analytics event counts what was added, not what was stored.
-        Assert.Contains("[analytics] AddResource GOLD 50 City", log.ToString());
+        Assert.Contains("[analytics] AddResource GOLD 50 City", log);
         Assert.Equal(50, ((ProductionBuilding)Find("GoldMine")).GetStoredResources());
     }
 
@@ -112,34 +103,5 @@ public class CityTests : GameTest
         Restart(output).Run("wait 1");
         Assert.Equal(14, GameFSM.gameData.armory.standardInventory.Count);
         Assert.Equal(8, GameFSM.gameData.inventoryConsumable.standardInventory.Count);
-    }
-
-    [Fact]
-    public void StatueCostsAnOrbRaisesTheNearbyMineAndIsClaimedBack()
-    {
-        StringWriter output = new StringWriter();
-        Session session = StartSession(output);
-        session.Run("wait 1");
-        ProductionBuilding mine = (ProductionBuilding)Find("GoldMine");
-        SculptorStatue prefab = ((Sculptor)Find("Sculptor")).GetStatue(OrbManager.OrbColor.RED, OrbManager.OrbSize.SMALL);
-        CityManager.Instance.PlaceTempBuilding(prefab);
-        SculptorStatue statue = (SculptorStatue)Find("RedSmallStatue");
-        statue.transform.position = new Vector3(6f, 0f, 4f);
-        GameFSM.gameData.AddSculptorStatueBonus(new BonusData(statue.GetId(), statue.bonusType, 3), statue.bonusIsGlobal);
-
-        statue.UpgradeBuilding();
-        Assert.Equal(0, OrbManager.Instance.GetOrbs(OrbManager.OrbColor.RED, OrbManager.OrbSize.SMALL));
-        Assert.True(statue.IsUpgradeActive());
-        session.Run("wait 11");
-        Assert.Equal(1, statue.GetLevel());
-        Assert.Equal(4500, mine.GetProductionRatioInHours());
-
-        statue.ClaimStatue();
-        session.Run("wait 1");
-        Assert.Equal(3600, mine.GetProductionRatioInHours());
-        Assert.Null(CityManager.Instance.GetEntity("RedSmallStatue"));
-        Restart(output);
-        Assert.Equal(1, OrbManager.Instance.GetOrbs(OrbManager.OrbColor.RED, OrbManager.OrbSize.MEDIUM));
-        Assert.Null(CityManager.Instance.GetEntity("RedSmallStatue"));
     }
 }

@@ -71,7 +71,7 @@ public class FighterTests : GameTest
     }
 
     [Fact]
-    public void UnlocksAndRankDecideWhatTheFighterCanEquip()
+    public void UnlocksDecideWhatTheFighterCanEquipAndTheLevelThatUnlocksThem()
     {
         FighterData data = Fighter(0, 0, 0);
         EquipableItemPrefab helmet = ItemPrefab("Items/Equipable/Helmet_R2");

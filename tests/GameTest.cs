@@ -98,4 +98,33 @@ public abstract class GameTest : IDisposable
         output.GetStringBuilder().Clear();
         return text;
     }
+
+    protected static Building Find(string _name)
+    {
+        return (Building)CityManager.Instance.GetEntity(_name);
+    }
+
+    protected static int Resource(ResourceTypes _type)
+    {
+        return FENLAREXResourcesManager.Instance.GetResource(_type);
+    }
+
+    /// <summary>
+    /// What the game logged while _run ran.
+    /// </summary>
+    protected static string Logged(Action _run)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            _run();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
+    }
 }

@@ -22,25 +22,6 @@ public class GladiatorTests : GameTest
         return CityManager.Instance.fighterEntities.Find(f => f.name == _name);
     }
 
-    /// <summary>
-    /// What the game logged while _run ran.
-    /// </summary>
-    private static string Logged(System.Action _run)
-    {
-        TextWriter console = System.Console.Out;
-        StringWriter log = new StringWriter();
-        System.Console.SetOut(log);
-        try
-        {
-            _run();
-        }
-        finally
-        {
-            System.Console.SetOut(console);
-        }
-        return log.ToString();
-    }
-
     [Fact]
     public void HealTakesGoldAndTimeOrHardCoinsToFinishNow()
     {

@@ -5,21 +5,12 @@ using Xunit;
 
 /// <summary>
 /// The city's HUD and windows as the player reaches them from the host: the intro, a building's
-/// window and its upgrade, construction, hard coins for missing resources, the statue window, the
-/// back key and the tooltips of the stat rows and the resource bar.
+/// window and its upgrade, construction, hard coins for missing resources, the sculptor's statues
+/// and their limit, the statue window, the VIP label and an orb cost (C10), the back key and the
+/// tooltips of the stat rows and the resource bar.
 /// </summary>
 public class HudTests : GameTest
 {
-    private static int Resource(ResourceTypes _type)
-    {
-        return FENLAREXResourcesManager.Instance.GetResource(_type);
-    }
-
-    private static Building Find(string _name)
-    {
-        return (Building)CityManager.Instance.GetEntity(_name);
-    }
-
     [Fact]
     public void TheIntroFliesOverTheNewCityThenGivesTheTapsBack()
     {
@@ -182,12 +173,42 @@ public class HudTests : GameTest
         Run("tap ClaimButton");
         Assert.Null(Find("RedSmallStatue"));
         Assert.Equal(3600, ((ProductionBuilding)Find("GoldMine")).GetProductionRatioInHours());
+        Engine.Reset();
+        session = StartSession(output);
         Assert.Equal(1, OrbManager.Instance.GetOrbs(OrbManager.OrbColor.RED, OrbManager.OrbSize.MEDIUM));
-
-        // With no small orb left the cost shows red and the choice is refused.
-        Assert.Contains("\"Not enough orbs\"", Run("tap Sculptor", "tap RedSmallStatue"));
-        Assert.Equal(Color.red, GameObject.Find("HUD/SculptorWindow/RedSmallStatue/OrbCost/Quantity").GetComponent<UnityEngine.UI.Text>().color);
         Assert.Null(Find("RedSmallStatue"));
+
+        // With no small orb left the choice is refused.
+        Assert.Contains("\"Not enough orbs\"", Run("wait 1", "tap Sculptor", "tap RedSmallStatue"));
+        Assert.Null(Find("RedSmallStatue"));
+    }
+
+    [Fact]
+    public void TheSculptorKeepsAsManyStatuesAsItsLevelAllowsPlacedOnesCounted()
+    {
+        Begin();
+        OrbManager.Instance.Add(new OrbCollection(OrbManager.OrbColor.RED, OrbManager.OrbSize.SMALL, 1));
+        Run("tap Sculptor", "tap RedSmallStatue");
+        Assert.Contains("\"Maximum reached\"", Run("tap Sculptor", "tap RedSmallStatue"));
+        Assert.Null(Find("RedSmallStatue#2"));
+
+        Find("Headquarters").UpgradeBuilding(1, true);
+        Find("Sculptor").UpgradeBuilding(1, true);
+        Run("back", "tap Sculptor", "tap RedSmallStatue", "tap RedSmallStatue#2", "wait 11");
+        Assert.Equal(1, Find("RedSmallStatue#2").GetLevel());
+    }
+
+    [Fact]
+    public void TheVipLabelIsHiddenWithoutTheSubscriptionAndAStatueCostTurnsRedWhileTheOrbsAreShort()
+    {
+        Begin();
+        string screen = Run("tap Sculptor");
+        Assert.DoesNotContain("\"VIP\"", screen);
+        Assert.NotEqual(Color.red, GameObject.Find("HUD/SculptorWindow/RedSmallStatue/OrbCost/Quantity").GetComponent<UnityEngine.UI.Text>().color);
+
+        OrbManager.Instance.Substract(new OrbCollection[] { new OrbCollection(OrbManager.OrbColor.RED, OrbManager.OrbSize.SMALL, 1) });
+        Run("back", "tap Sculptor");
+        Assert.Equal(Color.red, GameObject.Find("HUD/SculptorWindow/RedSmallStatue/OrbCost/Quantity").GetComponent<UnityEngine.UI.Text>().color);
     }
 
     [Fact]

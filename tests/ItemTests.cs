@@ -8,11 +8,6 @@ using Xunit;
 /// </summary>
 public class ItemTests : GameTest
 {
-    private static int Gold()
-    {
-        return FENLAREXResourcesManager.Instance.GetResource(ResourceTypes.GOLD);
-    }
-
     private static CityFighter Marcus()
     {
         return CityManager.Instance.fighterEntities.Find(f => f.name == "Marcus");
@@ -26,13 +21,13 @@ public class ItemTests : GameTest
 
         // The spear comes first, as the best item, and sells for 20.
         string screen = Run("tap SellItem");
-        Assert.Equal(520, Gold());
+        Assert.Equal(520, Resource(ResourceTypes.GOLD));
         Assert.Contains("\"Weapons capacity3/10\"", screen);
         Assert.Contains("[SoldTab]", screen);
 
         Run("tap SoldTab");
         screen = Run("tap SellItem");
-        Assert.Equal(500, Gold());
+        Assert.Equal(500, Resource(ResourceTypes.GOLD));
         Assert.Contains("\"Weapons capacity4/10\"", screen);
         Assert.DoesNotContain("[SoldTab]", screen);
 
@@ -69,12 +64,12 @@ public class ItemTests : GameTest
         Begin();
         // The booster comes first and sells for 25, the potion for 10.
         string screen = Run("tap Storehouse", "tap SellConsumable", "tap SellConsumable");
-        Assert.Equal(535, Gold());
+        Assert.Equal(535, Resource(ResourceTypes.GOLD));
         Assert.Contains("\"Consumables capacity 0/5\"", screen);
         Assert.Contains("[SoldTab]", screen);
 
         screen = Run("tap SoldTab", "tap SellConsumable");
-        Assert.Equal(510, Gold());
+        Assert.Equal(510, Resource(ResourceTypes.GOLD));
         Assert.Contains("\"Consumables capacity 1/5\"", screen);
 
         Run("tap StoredTab", "tap UseBooster");

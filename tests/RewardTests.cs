@@ -20,11 +20,6 @@ public class RewardTests : GameTest
         RandomReward.ClearCache();
     }
 
-    private static int Resource(ResourceTypes _type)
-    {
-        return FENLAREXResourcesManager.Instance.GetResource(_type);
-    }
-
     private static int Helmets()
     {
         return GameFSM.gameData.armory.FilterItems(i => i.objPath == "Items/Equipable/Helmet_R2", true).Count;
@@ -72,9 +67,13 @@ public class RewardTests : GameTest
         session.Run("wait 4");
         session.Run("tap Merchant");
         session.Run("tap WoodenChestButton");
+        // The preview's backdrop covers the merchant beneath it.
+        session.Run("tap RoyalChestButton");
+        Assert.Contains("Nothing to tap named 'RoyalChestButton'.", output.ToString());
         session.Run("tap ClosePreviewButton");
         output.GetStringBuilder().Clear();
         session.Run("tap RoyalChestButton");
+        Assert.DoesNotContain("\"x1\"", output.ToString());
         Assert.Contains("[BuyChestButton]\n\"Buy\"\n\"Hard coins 10\"\n\"x2\"", output.ToString().Replace("\r", ""));
     }
 
@@ -96,7 +95,7 @@ public class RewardTests : GameTest
     }
 
     [Fact]
-    public void UnclaimedChestAndCityLevelUpGiftWaitOnTheBadgesAcrossARestartAndAreClaimedOnce()
+    public void UnclaimedChestStaysOnItsBadgeAcrossARestartAndTheCityLevelUpGiftIsClaimedOnce()
     {
         StringWriter output = new StringWriter();
         Session session = StartSession(output);

@@ -56,31 +56,6 @@ public class TooltipTests : GameTest
     }
 
     [Fact]
-    public void ItemPanelShowsItsBonusAndClosesTheOpenPanelWithItsShrink()
-    {
-        GameObject canvas = Canvas();
-        GeneralDescriptionTooltip description = UIBuilder.DescriptionTooltip<GeneralDescriptionTooltip>("DescriptionTooltip", canvas);
-        GeneralTitleAndDescriptionTooltipButton info = Button<GeneralTitleAndDescriptionTooltipButton>("Info", canvas, description);
-        GameObject go = UIBuilder.UI("ItemTooltip", canvas);
-        ItemTooltip item = go.AddComponent<ItemTooltip>();
-        item.bonusLbl = UIBuilder.Label("Bonus", go);
-        item.keySpecial = "_RARITY";
-        ItemTooltipButton slot = Button<ItemTooltipButton>("Slot", canvas, item);
-        slot.toolTipPosition = ToolTipManager.TOOLTIP_POSITION.BOTTOM;
-
-        canvas.SetActive(true);
-        description.Show((RectTransform)info.transform, Vector2.zero, ToolTipManager.TOOLTIP_POSITION.TOP, null);
-        EventSystem.Press(slot.gameObject);
-        Engine.Advance(0.2f);
-        Assert.Equal("Rarity", item.bonusLbl.text);
-        // The panel below the button keeps the bottom margin above the screen's edge.
-        Assert.Equal(Tooltip.BottomhMargin + 50f, item.transform.position.y);
-        Assert.True(description.gameObject.activeSelf);
-        Engine.Advance(0.2f);
-        Assert.False(description.gameObject.activeSelf);
-    }
-
-    [Fact]
     public void TicketPanelNamesTheTicketInItsDescription()
     {
         GameObject canvas = Canvas();

@@ -4,8 +4,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The sculptor's statues: a button for each, named after it, with its name and its orb cost (red
-/// when the orbs are short). A statue chosen with enough orbs is put beside a building its bonus
-/// reaches, and a tap on it there builds it.
+/// when the orbs are short). A statue chosen with enough orbs, while the city holds fewer statues
+/// (placed ones count) than the sculptor keeps, is put beside a building its bonus reaches, and a
+/// tap on it there builds it.
 /// </summary>
 public class FENLAREXSculptorWindow : FENLAREXWindow
 {
@@ -16,10 +17,12 @@ public class FENLAREXSculptorWindow : FENLAREXWindow
     public RebornButton statueTemplate;
 
     private List<RebornButton> statueButtons = new List<RebornButton>();
+    private Sculptor sculptor;
 
     public void Open(Sculptor _sculptor)
     {
         base.Open();
+        sculptor = _sculptor;
         statueTemplate.gameObject.SetActive(true);
         foreach (SculptorStatue statue in _sculptor.statues)
         {
@@ -49,6 +52,11 @@ public class FENLAREXSculptorWindow : FENLAREXWindow
         if (!OrbManager.Instance.HasEnoughOrbs(_statue.statueTaskProperty.orbCost))
         {
             ErrorMessageManager.Instance.ShowError(RebornLocalization.Get("NOT_ENOUGH_ORBS"), true);
+            return;
+        }
+        if (CityManager.Instance.GetEntitiesOfType<SculptorStatue>().Count >= sculptor.GetMaxStatues())
+        {
+            ErrorMessageManager.Instance.ShowError(RebornLocalization.Get("_MAX_REACHED"), true);
             return;
         }
         CityManager.Instance.PlaceTempBuilding(_statue);
