@@ -93,9 +93,8 @@ public class CampaignTests : GameTest
         GameFSM.gameData.campaigns.Find(d => d.CampaignId == "arena-herald").m_groupName = "held";
         SaveGameManager.Instance.SaveGame();
 
-        Engine.Reset();
         System.IO.StringWriter second = new System.IO.StringWriter();
-        StartSession(second);
+        Restart(second);
 
         Assert.Contains("Arena herald [held]", second.ToString());
     }

@@ -11,12 +11,6 @@ using Xunit;
 /// </summary>
 public class CityTests : GameTest
 {
-    private Session Restart(StringWriter _output)
-    {
-        Engine.Reset();
-        return StartSession(_output);
-    }
-
     [Fact]
     public void NewUserGetsTheStartingCityAndTheNextStartLoadsTheSave()
     {

@@ -68,6 +68,15 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
+    /// The game started again on the same save, as after the app is closed.
+    /// </summary>
+    protected Session Restart(StringWriter _output)
+    {
+        Engine.Reset();
+        return StartSession(_output);
+    }
+
+    /// <summary>
     /// A new user's city once the intro is over.
     /// </summary>
     protected void Begin()

@@ -173,8 +173,7 @@ public class HudTests : GameTest
         Run("tap ClaimButton");
         Assert.Null(Find("RedSmallStatue"));
         Assert.Equal(3600, ((ProductionBuilding)Find("GoldMine")).GetProductionRatioInHours());
-        Engine.Reset();
-        session = StartSession(output);
+        session = Restart(output);
         Assert.Equal(1, OrbManager.Instance.GetOrbs(OrbManager.OrbColor.RED, OrbManager.OrbSize.MEDIUM));
         Assert.Null(Find("RedSmallStatue"));
 

@@ -89,9 +89,8 @@ public class TaskTests : GameTest
         TaskManager<TaskTypes>.Instance.GetActiveTasks(headquarters)[0].SetProgress(1f);
         session.Run("quit");
 
-        Engine.Reset();
         StringWriter output = new StringWriter();
-        StartSession(output);
+        Restart(output);
         Assert.Contains("[Headquarters] Headquarters, level 2", output.ToString());
         Assert.Empty(GameFSM.gameData.tasks);
     }
