@@ -58,6 +58,7 @@ public class Session
         }
         string arg = parts.Length > 1 ? parts[1].Trim() : string.Empty;
         output.WriteLine("> " + _line.Trim());
+        Scene.NoteShownWindows();
 
         switch (parts[0].ToLowerInvariant())
         {

@@ -75,6 +75,20 @@ public class RewardTests : GameTest
         session.Run("tap RoyalChestButton");
         Assert.DoesNotContain("\"x1\"", output.ToString());
         Assert.Contains("[BuyChestButton]\n\"Buy\"\n\"Hard coins 10\"\n\"x2\"", output.ToString().Replace("\r", ""));
+
+        // The missing tokens are paid with hard coins in the window opened over the wooden chest's preview.
+        session.Run("tap ClosePreviewButton");
+        session.Run("tap WoodenChestButton");
+        session.Run("tap BuyChestButton");
+        int armory = GameFSM.gameData.armory.GetAllItems().Count;
+        int storehouse = GameFSM.gameData.inventoryConsumable.GetAllItems().Count;
+        output.GetStringBuilder().Clear();
+        session.Run("tap BuyHardButton");
+        Assert.Contains("\"Your rewards\"", output.ToString());
+        Assert.Equal(19, Resource(ResourceTypes.HARD_COIN));
+        session.Run("tap ClaimRewardsButton");
+        Assert.Equal(armory + 1, GameFSM.gameData.armory.GetAllItems().Count);
+        Assert.Equal(storehouse + 1, GameFSM.gameData.inventoryConsumable.GetAllItems().Count);
     }
 
     [Fact]
