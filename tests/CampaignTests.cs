@@ -37,6 +37,7 @@ public class CampaignTests : GameTest
 
         // Next start, midweek: a new version raffles the held group again.
         saved = Load(saved);
+        Assert.Equal(Utc("2025-06-14T12:00:00"), saved[0].LastRefreshDate);
         saved.Find(d => d.CampaignId == "arena-herald").m_groupName = "held";
         CampaignCollection feed = JsonUtility.FromJson<CampaignCollection>(CampaignServer.GetCampaignCollection());
         feed.Campaigns[0].IncreaseVersion();
@@ -61,6 +62,18 @@ public class CampaignTests : GameTest
         List<CampaignData> running = CampaignManager.RefreshCampaigns(Utc(_now), new List<CampaignData>());
 
         Assert.Equal(_expected, string.Join(",", running.ConvertAll(d => d.CampaignId)));
+    }
+
+    [Fact]
+    public void ARemovedEndDateNoLongerEndsTheCampaign()
+    {
+        Campaign campaign = new Campaign("dated");
+        campaign.EndDate = "2025-06-01T00:00:00";
+        Assert.False(campaign.IsActive(Utc("2025-06-14T12:00:00")));
+
+        campaign.EndDate = null;
+
+        Assert.True(campaign.IsActive(Utc("2025-06-14T12:00:00")));
     }
 
     [Fact]

@@ -30,5 +30,6 @@ public class CaptureTests : GameTest
         string[] shots = Directory.GetFiles(Path.Combine(SaveDir, "Screenshots"), "shot*.png", SearchOption.AllDirectories);
         Assert.Equal(3, shots.Length);
         Assert.Equal(20, Time.captureFramerate);
+        Assert.Empty(Object.FindObjectsOfType<Texture>());
     }
 }

@@ -37,6 +37,8 @@ public class ExperienceTests : GameTest
         Assert.Equal(0f, module.GetLevelProgress(100));
         Assert.Equal(1f, Table(true).GetLevelProgress(100));
         Assert.Equal(50f, module.GetCurrentLevelExp(300));
+        Assert.Equal(1f, module.GetLevelProgress(700));
+        Assert.Equal(module.GetLevel(float.MaxValue), module.GetMaxLevel());
     }
 
     [Fact]

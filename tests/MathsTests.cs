@@ -35,6 +35,7 @@ public class MathsTests : GameTest
     public void ExtensionsFormatTimeAndMoveLayersRecursively()
     {
         Assert.Equal("01:05", 65f.FormatFloatToTime(BravoExtensionMethods.TIME_FORMAT.ToSeconds));
+        Assert.Equal("01:15:05", 75.05f.FormatFloatToTime(BravoExtensionMethods.TIME_FORMAT.ToMilliseconds));
         GameObject root = new GameObject("Root");
         GameObject child = new GameObject("Child");
         child.transform.SetParent(root.transform);

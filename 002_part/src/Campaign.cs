@@ -353,6 +353,10 @@ public class Campaign
 
     private void ParseDates ()
     {
+        // A date that was removed leaves no cached value behind.
+        m_startDateTimeUtc = null;
+        m_endDateTimeUtc = null;
+
         if (!string.IsNullOrEmpty (m_startDate))
         {
             DateTime date;

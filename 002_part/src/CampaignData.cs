@@ -45,8 +45,8 @@ public class CampaignData
 
     public DateTime LastRefreshDate
     {
-        get;
-        private set;
+        get { return DateTime.Parse(m_lastRefreshDate, CultureInfo.InvariantCulture); }
+        private set { m_lastRefreshDate = value.ToString(CultureInfo.InvariantCulture); }
     }
 
     public int GroupIndex
@@ -191,8 +191,7 @@ public class CampaignData
     {
         LastRefreshDate = serverTime;
         // The date is stored as an invariant-culture string because DateTime is not serialized.
-        // LastRefreshDate itself is set only here, so after deserialization it keeps the value
-        // from the parameterless constructor until RefreshDate is called again.
+        // LastRefreshDate reads that string back, so a loaded record gives its saved date.
         m_lastRefreshDate = LastRefreshDate.ToString(CultureInfo.InvariantCulture);
     }
 

@@ -87,10 +87,9 @@ public static class BravoExtensionMethods
             // Hours are dropped: 3700 s gives "01:40" in ToSeconds.
             case TIME_FORMAT.ToMilliseconds:
 
-                // Milliseconds usually print three digits and the cut keeps the first two, e.g.
-                // 75.123 s gives "01:15:123", then "01:15:12". D2 keeps the string at least 8
-                // characters long.
-                str = string.Format("{0:D2}:{1:D2}:{2:D2}",
+                // Milliseconds print three digits and the cut keeps the first two, the hundredths,
+                // e.g. 75.123 s gives "01:15:123", then "01:15:12", and 75.05 s gives "01:15:05".
+                str = string.Format("{0:D2}:{1:D2}:{2:D3}",
                                      t.Minutes,
                                      t.Seconds,
                                      t.Milliseconds);

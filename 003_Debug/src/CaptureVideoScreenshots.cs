@@ -82,6 +82,8 @@ public class CaptureVideoScreenShots : MonoBehaviour {
         RenderTexture.active = null;
         byte[] bytes = screenShot.EncodeToPNG();
         File.WriteAllBytes(_path, bytes);
-        
+        // Each shot makes its own textures, so they are freed here rather than kept every frame.
+        Destroy(rt);
+        Destroy(screenShot);
     }
 }

@@ -159,8 +159,9 @@ public class TableExperienceModule : ExperienceModuleGeneric
         }
 
         // With keys [0,100,250], 100 XP is level 1 with progress 0, or 1 when maxExpLevelsUp is
-        // set. 175 XP gives 75/150 = 0.5.
-        if (_experience == lvlExp && maxExpLevelsUp)
+        // set. 175 XP gives 75/150 = 0.5. The last row has no next level, so its XP gives 1 like
+        // any XP past it.
+        if (_experience == lvlExp && (maxExpLevelsUp || nextLvlExp == lvlExp))
         {
             return 1f;
         }
@@ -174,6 +175,6 @@ public class TableExperienceModule : ExperienceModuleGeneric
 
     public override int GetMaxLevel()
     {
-        return experienceTable.tableKeys.Length;
+        return experienceTable.tableKeys.Length - 1;
     }
 }
