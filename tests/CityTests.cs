@@ -82,10 +82,20 @@ public class CityTests : GameTest
     public void CapacityAndItemSlotsFollowTheLevels()
     {
         StringWriter output = new StringWriter();
-        StartSession(output).Run("wait 1");
+        Session session = StartSession(output);
+        session.Run("wait 3");
         Assert.Equal(650, FENLAREXResourcesManager.Instance.GetCapacity(ResourceTypes.GOLD));
         Assert.Equal(10, GameFSM.gameData.armory.standardInventory.Count);
         Assert.Equal(5, GameFSM.gameData.inventoryConsumable.standardInventory.Count);
+        // The windows show the slots that each level to the top unlocks.
+        foreach (string name in new[] { "Armory", "Storehouse" })
+        {
+            output.GetStringBuilder().Clear();
+            session.Run("tap " + name);
+            session.Run("back");
+            Assert.Contains("\"Unlocked at level 2\"", output.ToString());
+            Assert.Contains("\"Unlocked at level 3\"", output.ToString());
+        }
 
         foreach (string name in new[] { "Warehouse", "Armory", "Storehouse" })
         {

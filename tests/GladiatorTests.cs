@@ -1,4 +1,5 @@
 using System.IO;
+using Reborn.TaskManaging;
 using UnityEngine;
 using Xunit;
 
@@ -37,6 +38,12 @@ public class GladiatorTests : GameTest
         screen = Screen();
         Assert.Contains("Gladiator Marcus: level 2, rank 1, health 100%", screen);
         Assert.Contains("HARD_COIN 18", screen);
+
+        // A heal asked for with no progress bar starts all the same.
+        Fighter("Livia").Data.normalizedHealth = 0.5f;
+        ((Infirmary)CityManager.Instance.GetEntity("Infirmary")).DoAction(Fighter("Livia"), "INFIRMARY_BUILDING");
+        session.Run("wait 1");
+        Assert.Contains("Task: HEALING Livia", Screen());
     }
 
     [Fact]
@@ -88,6 +95,14 @@ public class GladiatorTests : GameTest
         CityHud.Instance.OpenPromoteFighter(Fighter("Livia"), false, (TrainingBuilding)CityManager.Instance.GetEntity("SpearTraining"), "Fighter Window");
         session.Run("wait 1");
         Assert.Contains("Task: LEVELING_UP Livia", Screen());
+        // Level-ups take the training slots too: the ground's one slot is taken.
+        Fighter("Marcus").Data.type = FighterTypes.SPEAR;
+        Fighter("Marcus").Data.totalExperience = 250;
+        GameFSM.gameData.resources[0].quantity = 650;
+        CityHud.Instance.OpenPromoteFighter(Fighter("Marcus"), false, (TrainingBuilding)CityManager.Instance.GetEntity("SpearTraining"), "Fighter Window");
+        session.Run("wait 1");
+        Assert.DoesNotContain("LEVELING_UP Marcus", Screen());
+        Assert.Equal(650, Resource(ResourceTypes.GOLD));
         session.Run("wait 30");
         Assert.Contains("Gladiator Livia: level 2, rank 1, health 100%, training 1, power 66, idle", Screen());
     }
@@ -104,6 +119,51 @@ public class GladiatorTests : GameTest
         string screen = Screen();
         Assert.Contains("Gladiator Livia: level 1, rank 1, health 100%, training 1", screen);
         Assert.Contains("HARD_COIN 19", screen);
+    }
+
+    [Fact]
+    public void ATrainingGroundShowsOneGladiatorAtATimeAndGivesItsModelBack()
+    {
+        TrainingBuilding training = (TrainingBuilding)CityManager.Instance.GetEntity("SpearTraining");
+        int models = Object.FindObjectsOfType<FighterCityController>().Length;
+        training.UpgradeBuilding(1, true);
+        // Disabled and enabled again, it still hears its tasks end.
+        training.gameObject.SetActive(false);
+        training.gameObject.SetActive(true);
+        Fighter("Marcus").Data.type = FighterTypes.SPEAR;
+        session.Run("tap SpearTraining");
+        session.Run("tap " + TRAIN + "Livia/CanTrain/Train");
+        session.Run("tap " + TRAIN + "Marcus/CanTrain/Train");
+        session.Run("wait 1");
+        Assert.Equal(1, training.fighterAnchor.childCount);
+        Assert.Equal(1, CityManager.Instance.gladiatorsAlive);
+        session.Run("wait 200");
+        Assert.Equal(0, CityManager.Instance.gladiatorsAlive);
+        Assert.Equal(models, Object.FindObjectsOfType<FighterCityController>().Length);
+
+        // A training that ended while the game was closed gives back the model it asked for.
+        GameFSM.gameData.resources[0].quantity = 650;
+        session.Run("tap " + TRAIN + "Livia/CanTrain/Train");
+        TaskManager<TaskTypes>.Instance.GetActiveTasks(Fighter("Livia"))[0].SetProgress(1f);
+        session.Run("quit");
+        Restart(output).Run("wait 1");
+        Assert.Equal(0, CityManager.Instance.gladiatorsAlive);
+    }
+
+    [Fact]
+    public void AGladiatorHiddenWhileTrainingTrainsAgainWhenShown()
+    {
+        session.Run("tap SpearTraining");
+        session.Run("tap " + TRAIN + "Livia/CanTrain/Train");
+        session.Run("wait 1");
+        TaskManager<TaskTypes>.Instance.GetActiveTasks(Fighter("Livia"))[0].ChangeLength(400f);
+        GameObject model = ((TrainingBuilding)CityManager.Instance.GetEntity("SpearTraining")).fighterAnchor.GetChild(0).gameObject;
+        model.SetActive(false);
+        model.SetActive(true);
+        model.GetComponent<FighterCityController>().StartTraining();
+        Screen();
+        session.Run("wait 300");
+        Assert.Contains("GladiatorAttack [BACKGROUND]", Screen());
     }
 
     [Fact]

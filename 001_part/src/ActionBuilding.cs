@@ -36,7 +36,11 @@ public abstract class ActionBuilding : Building
     protected override void Start()
     {
         base.Start();
-        // Subscribed here and removed in OnDisable.
+    }
+
+    public virtual void OnEnable()
+    {
+        // Subscribed on every enable and removed in OnDisable.
         TaskManager<TaskTypes>.Instance.OnTaskComplete += HandleOnTaskComplete;
         TaskManager<TaskTypes>.Instance.OnTaskCancel += HandleOnTaskCancel;
     }

@@ -40,15 +40,15 @@ public class Armory : Building
     }
 
     /// <summary>
-    /// Adds maxItemsAllowed entries from index level-1 up to _level-1. Example: level 2 to _level 4
-    /// adds entries 1, 2 and 3. If _level is below the current level, the current count is
-    /// returned.
+    /// Adds the maxItemsAllowed entries of the levels above the current one, up to index _level.
+    /// Example: level 2 to _level 4 adds entries 2, 3 and 4. If _level is not above the current
+    /// level's index, the current count is returned.
     /// </summary>
     public int GetItemCapacity(int _level)
     {
         int cap = GetItemCapacity();
-        //Need to subtract one cause are arrays.
-        for (int i = GetLevel() - 1; i < _level; i++)
+        //Arrays start at 0, so GetLevel() is the index of the next level.
+        for (int i = GetLevel(); i <= _level; i++)
         {
             cap += maxItemsAllowed[i];
         }

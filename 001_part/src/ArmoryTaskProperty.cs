@@ -9,17 +9,17 @@ public class ArmoryTaskProperty : BuildingTaskProperty
     public int baseItemsAllowed;
 
     /// <summary>
-    /// Slots each upgrade adds: entry 0 from level 1 to 2, and so on.
+    /// Slots each level adds, indexed by level minus one: entry 0 is level 1's, within the base.
     /// </summary>
     public int[] maxItemsAllowed;
 
     /// <summary>
-    /// All the slots at that level (1-based). Example: base 10 and [4, 6] at level 2 gives 14.
+    /// All the slots at that level (1-based). Example: base 10 and [0, 4, 6] at level 2 gives 14.
     /// </summary>
     public int GetTotalSlotsForLevel(int _level)
     {
         int total = baseItemsAllowed;
-        for (int i = 0; i < _level - 1 && i < maxItemsAllowed.Length; i++)
+        for (int i = 0; i < _level && i < maxItemsAllowed.Length; i++)
         {
             total += maxItemsAllowed[i];
         }

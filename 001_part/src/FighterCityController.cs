@@ -101,6 +101,8 @@ public class FighterCityController : MonoBehaviour
 
     void OnDisable()
     {
+        // A disabled object's coroutines stop, so the next StartTraining starts the loop again.
+        alreadyTraining = false;
         if (animationNotifier != null)
         {
             animationNotifier.OnAttackStart -= HandleOnAttackStart;

@@ -153,7 +153,8 @@ public class Infirmary : ActionBuilding
                     false,
                     this);
 
-        _taskBar.GetComponent<FENLAREXProgressBar>().InitBar(this, task);
+        if (_taskBar != null)
+            _taskBar.GetComponent<FENLAREXProgressBar>().InitBar(this, task);
 
         // EVENT DDNA HEAL GLADIATOR
         EventTracker.Instance.GladiatorActionDDNA(_gladiator.Data, "gladiatorHeal", EventTracker.ProcessStatus.START, _time, this, _hardCoins, null, new FENLAREXResourcesCollection[] { new FENLAREXResourcesCollection(ResourceTypes.GOLD, _cost.quantity) });

@@ -18,7 +18,7 @@ public class Storehouse : Building
     public int GetItemCapacity(int _level)
     {
         int value = GetItemCapacity();
-        for(int i = GetLevel()-1; i < _level; i++)
+        for(int i = GetLevel(); i <= _level; i++)
         {
             value += maxItemsAllowed[i];
         }

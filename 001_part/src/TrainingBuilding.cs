@@ -71,8 +71,9 @@ public class TrainingBuilding : ActionBuilding
         return maxGladiators[_level];
     }
 
-    public virtual void OnEnable()
+    public override void OnEnable()
     {
+        base.OnEnable();
         GameFSM.SceneInitialized += TasksInitialized;
     }
 
@@ -384,10 +385,11 @@ public class TrainingBuilding : ActionBuilding
     {
         if (CityManager.Instance.gladiatorsAlive < QualitySettingsConfigurator.Instance.MaxNumberOfFightersInCity)
         {
-            CityManager.Instance.gladiatorsAlive++;
             this.asyncId = this.GetAsyncId(_fighter.Data);
             FighterManager.Instance.InstantiateAsyncFighter(this.asyncId, _fighter.Data, true, true, (go, data) =>
             {
+                // Counted once loaded: a request dropped before then takes no slot.
+                CityManager.Instance.gladiatorsAlive++;
                 Animator anim = go.GetComponent<Animator>();
 
                 if (anim != null)
@@ -412,13 +414,14 @@ public class TrainingBuilding : ActionBuilding
     }
 
     /// <summary>
-    /// Deducts the cost, creates the task with this building as its source, then spawns the visual.
+    /// Deducts the cost, creates the task with this building as its source, then spawns the visual
+    /// unless the building already holds one.
     /// </summary>
     public override void StartAction(CityFighter _gladiator, float _time, FENLAREXResourcesCollection _cost, Slider _taskBar, bool _paidWithHardCoins, int _hardCoins, string _context, bool consumable = false)
     {
         trainingTaskProperty = this.taskProperty as TrainingTaskProperty;
 
-        if(GetActiveActionsInThisBuilding(TaskTypes.TRAINING) < GetMaxGladiatorsHealing())
+        if(GetActiveActionsInThisBuilding(TaskTypes.TRAINING) + GetActiveActionsInThisBuilding(TaskTypes.LEVELING_UP) < GetMaxGladiatorsHealing())
         {
             FENLAREXResourcesManager.Instance.TrySubstract(_cost, transform);
             currentGladiator = _gladiator;
@@ -460,7 +463,8 @@ public class TrainingBuilding : ActionBuilding
                 _taskBar.GetComponent<FENLAREXProgressBar>().InitBar(this, currentActionTask);
             }
 
-            this.InstantiateGladiatorForTrain(_gladiator);
+            if (string.IsNullOrEmpty(this.asyncId))
+                this.InstantiateGladiatorForTrain(_gladiator);
 
             if (_paidWithHardCoins)
             {
