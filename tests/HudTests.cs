@@ -88,6 +88,27 @@ public class HudTests : GameTest
     }
 
     [Fact]
+    public void AnUpgradeEndingUnderTheBuyWindowKeepsWhatIsMissingAndOnlyThePurchaseIsReported()
+    {
+        Begin();
+        Run("tap Headquarters", "tap BuyHardButton", "tap Warehouse", "tap UpgradeButton");
+        GameFSM.gameData.resources[0].quantity = 100;
+        Run("hold Armory", "tap UpgradeButton");
+        List<bool> outcomes = new List<bool>();
+        FENLAREXBuyHardWindow.Instance.OnYesNoEvent += outcomes.Add;
+
+        // The warehouse's upgrade ends under the window, which is built again.
+        string screen = Run("wait 21");
+        Assert.Contains("Buy what is missing", screen);
+        Assert.Contains("\"150\"", screen);
+        Assert.Empty(outcomes);
+
+        Run("tap BuyHardButton");
+        Assert.Equal(new List<bool> { true }, outcomes);
+        Assert.True(Find("Armory").IsUpgradeActive());
+    }
+
+    [Fact]
     public void WithoutEnoughHardCoinsTheShopOpensAndItsPurchaseIsUnpaid()
     {
         Begin();
@@ -208,6 +229,17 @@ public class HudTests : GameTest
         OrbManager.Instance.Substract(new OrbCollection[] { new OrbCollection(OrbManager.OrbColor.RED, OrbManager.OrbSize.SMALL, 1) });
         Run("back", "tap Sculptor");
         Assert.Equal(Color.red, GameObject.Find("HUD/SculptorWindow/RedSmallStatue/OrbCost/Quantity").GetComponent<UnityEngine.UI.Text>().color);
+
+        // A cost filled in before it was ever shown keeps its label's colour.
+        GameObject costs = UIBuilder.Canvas("Costs");
+        FENLAREXOrbIconPair cost = UIBuilder.UI("OrbCost", costs).AddComponent<FENLAREXOrbIconPair>();
+        cost.icon = UIBuilder.Picture("Icon", cost.gameObject);
+        cost.label = UIBuilder.Label("Quantity", cost.gameObject);
+        cost.label.color = Color.white;
+        cost.checkEnoughOrbs = true;
+        cost.Set(OrbManager.OrbColor.RED, OrbManager.OrbSize.SMALL, 0);
+        costs.SetActive(true);
+        Assert.Equal(Color.white, cost.label.color);
     }
 
     [Fact]

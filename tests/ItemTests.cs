@@ -40,6 +40,24 @@ public class ItemTests : GameTest
     }
 
     [Fact]
+    public void AFullArmoryAtTheTopLevelGetsAnEmptySlotForTheItemSold()
+    {
+        Begin();
+        Find("Armory").UpgradeBuilding(1, true);
+        Find("Armory").UpgradeBuilding(2, true);
+        for (int i = 0; i < 16; i++)
+        {
+            GameFSM.gameData.AddArmoryItem(new EquipableItemData("Items/Equipable/Helmet_R2"), SlotType.Generic, false);
+        }
+        Assert.Contains("\"Weapons capacity20/20\"", Run("tap Armory"));
+
+        Run("tap SellItem");
+        FENLAREXArmoryWindow window = CityHud.Instance.armoryWindow;
+        Assert.Single(window.slots.FindAll(s => s is FENLAREXEmptySlot));
+        Assert.Equal(window.slots.Count, window.gridTransform.childCount);
+    }
+
+    [Fact]
     public void StorehouseListsItsConsumablesAgainstItsCapacity()
     {
         Begin();
@@ -82,9 +100,38 @@ public class ItemTests : GameTest
     }
 
     [Fact]
+    public void StorehouseGridKeepsOneSlotAPlaceAfterTheLastBuyBackAndASaleWhenFull()
+    {
+        Begin();
+        FENLAREXStorehouseWindow window = CityHud.Instance.storehouseWindow;
+        Run("tap Storehouse", "tap SellConsumable", "tap SellConsumable", "tap SoldTab", "tap SellConsumable");
+        string screen = Run("tap SellConsumable");
+        Assert.Contains("\"Consumables capacity 2/5\"", screen);
+        Assert.DoesNotContain("[SoldTab]", screen);
+        Assert.Equal(8, window.slots.Count);
+        Assert.Equal(8, window.gridTransform.childCount);
+
+        Run("tap CloseStorehouse");
+        Find("Storehouse").UpgradeBuilding(1, true);
+        Find("Storehouse").UpgradeBuilding(2, true);
+        for (int i = 0; i < 10; i++)
+        {
+            GameFSM.gameData.AddConsumableItem(new ConsumableItemData("Items/Consumable/HealingPotion_R1"), false);
+        }
+        Assert.Contains("\"Consumables capacity 12/12\"", Run("tap Storehouse"));
+        Run("tap SellConsumable");
+        Assert.Single(window.slots.FindAll(s => s is FENLAREXEmptySlot));
+        Assert.Equal(window.slots.Count, window.gridTransform.childCount);
+    }
+
+    [Fact]
     public void ItemDetailShowsStatsAndForgeGainAndALockedItemIsNotForSale()
     {
         Begin();
+        // A visitor's item window has no lock; back home it has one again.
+        Run("tap RankingButton", "tap RankingRow1", "tap VisitCityButton", "tap Armory");
+        Assert.DoesNotContain("[LockItem]", Run("tap ItemInfo"));
+        Run("tap CloseItem", "tap CloseArmory", "tap ReturnHomeButton");
         Run("tap Armory");
         string screen = Run("tap ItemInfo");
         Assert.Contains("\"Hasta\"", screen);

@@ -56,6 +56,28 @@ public class TooltipTests : GameTest
     }
 
     [Fact]
+    public void APanelThatDoesNotAnimateClosesWhenAnotherOpens()
+    {
+        GameObject canvas = Canvas();
+        GeneralDescriptionTooltip still = UIBuilder.DescriptionTooltip<GeneralDescriptionTooltip>("Still", canvas);
+        still.animated = false;
+        GeneralDescriptionTooltip other = UIBuilder.DescriptionTooltip<GeneralDescriptionTooltip>("Other", canvas);
+        GeneralTitleAndDescriptionTooltipButton first = Button<GeneralTitleAndDescriptionTooltipButton>("First", canvas, still);
+        GeneralTitleAndDescriptionTooltipButton second = Button<GeneralTitleAndDescriptionTooltipButton>("Second", canvas, other);
+        first.titleKey = second.titleKey = "_LEVEL";
+        first.descriptionKey = second.descriptionKey = "";
+        canvas.SetActive(true);
+
+        EventSystem.Press(first.gameObject);
+        Engine.Advance(0.5f);
+        Assert.True(still.gameObject.activeSelf);
+        EventSystem.Press(second.gameObject);
+        Engine.Advance(0.5f);
+        Assert.True(other.gameObject.activeSelf);
+        Assert.False(still.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void TicketPanelNamesTheTicketInItsDescription()
     {
         GameObject canvas = Canvas();

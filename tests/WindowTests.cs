@@ -81,6 +81,31 @@ public class WindowTests : GameTest
     }
 
     [Fact]
+    public void CloseAllSparesTheWindowItIsGivenAndShowsItAgain()
+    {
+        PlainWindow first = BuildWindow<PlainWindow>("First");
+        PlainWindow second = BuildWindow<PlainWindow>("Second");
+        PlainWindow third = BuildWindow<PlainWindow>("Third");
+        foreach (PlainWindow window in new PlainWindow[] { first, second, third })
+        {
+            window.gameObject.SetActive(true);
+            window.Open();
+        }
+
+        FENLAREXWindow.CloseAll(third);
+        Assert.False(first.gameObject.activeSelf);
+        Assert.True(third.gameObject.activeSelf);
+        Assert.Equal(1, FENLAREXWindow.GetOpenedWindows());
+
+        first.Open();
+        FENLAREXWindow.CloseAll(third);
+        Assert.False(first.gameObject.activeSelf);
+        Assert.True(third.gameObject.activeSelf);
+        Assert.Same(third, FENLAREXWindow.GetCurrentOpenedWindow());
+        Assert.Equal(1, FENLAREXWindow.GetOpenedWindows());
+    }
+
+    [Fact]
     public void TabsSwitchTheContainedWindow()
     {
         FENLAREXTabWindow window = BuildWindow<FENLAREXTabWindow>("Tabs");
@@ -159,6 +184,20 @@ public class WindowTests : GameTest
         Assert.Equal(x, cameraObject.transform.position.x);
 
         Tap("Window/CloseButton");
+        Input.PressKey(KeyCode.RightArrow);
+        Engine.Frame(0.1f);
+        Assert.True(cameraObject.transform.position.x > x);
+
+        // A pop-up over the bare city holds the camera too, and gives it back as it closes.
+        PlainWindow popUp = BuildWindow<PlainWindow>("PopUp");
+        popUp.popUpWindow = true;
+        popUp.gameObject.SetActive(true);
+        popUp.Open();
+        x = cameraObject.transform.position.x;
+        Input.PressKey(KeyCode.RightArrow);
+        Engine.Frame(0.1f);
+        Assert.Equal(x, cameraObject.transform.position.x);
+        Tap("PopUp/CloseButton");
         Input.PressKey(KeyCode.RightArrow);
         Engine.Frame(0.1f);
         Assert.True(cameraObject.transform.position.x > x);

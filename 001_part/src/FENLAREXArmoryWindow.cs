@@ -220,6 +220,13 @@ public class FENLAREXArmoryWindow : FENLAREXGridWindow
                     break;
                 }
             }
+
+            // A full grid at the top level holds no empty slot: the new one stays last.
+            if (!slots.Contains(slot))
+            {
+                slot.Initialize(false, string.Empty);
+                slots.Add(slot);
+            }
         }
 
         slots.Remove(_sold);

@@ -177,6 +177,10 @@ public class FENLAREXBuyHardWindow : FENLAREXWindow
                 this.buyCallback.Invoke(false);
         }
 
+        // The rebuild's own Close keeps the listeners for the outcome of the reopened window.
+        if (this.skipCallingCallback)
+            return;
+
         if (OnYesNoEvent != null)
             OnYesNoEvent(paid);
 

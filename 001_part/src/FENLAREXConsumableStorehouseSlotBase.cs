@@ -63,6 +63,9 @@ public class FENLAREXConsumableStorehouseSlotBase : FENLAREXConsumableSlotBase
     /// </summary>
     public void HandleOnClickRecover(GameObject _source)
     {
+        // Without that gold the item stays sold.
+        if (FENLAREXResourcesManager.Instance.GetResource(ResourceTypes.GOLD) < itemInfoPrefab.GetConsumableItemDefinition().sellValue)
+            return;
         GameFSM.gameData.RecoverConsumableItem(Item.id);
         FENLAREXResourcesManager.Instance.TrySubstract(new FENLAREXResourcesCollection(ResourceTypes.GOLD, itemInfoPrefab.GetConsumableItemDefinition().sellValue));
         gameObject.SetActive(false);

@@ -267,6 +267,10 @@ public class FENLAREXItemWindow : FENLAREXWindow
         {
             locked.gameObject.SetActive(false);
         }
+        else
+        {
+            locked.gameObject.SetActive(true);
+        }
     }
 
     /// <summary>
@@ -296,6 +300,9 @@ public class FENLAREXItemWindow : FENLAREXWindow
         }
         else
             SetWindowForMaxLevelWithAnim(item, _oldLevel);
+
+        // An opening while spectating may have hidden the lock.
+        locked.gameObject.SetActive(!GameFSM.Instance.isSpectator);
     }
 
     public void SetWindowForMaxLevel(EquipableItemData _item)

@@ -8,16 +8,18 @@ public class FENLAREXOrbIconPair : MonoBehaviour
     public bool checkEnoughOrbs;
 
     private OrbCollection orbCost;
-    private Color originalColor;
+    private Color? originalColor;
 
     void Awake()
     {
-        originalColor = label.color;
+        // Set may have come first, on an icon that was never active, and kept the colour then.
+        if (originalColor == null)
+            originalColor = label.color;
     }
 
     /// <summary>
     /// Shows "x{quantity}" with the orb sprite. With checkEnoughOrbs set, the label is red when
-    /// unaffordable; otherwise it gets the colour captured in Awake.
+    /// unaffordable; otherwise it gets the label's colour from before the first Set.
     /// </summary>
     public void Set(OrbCollection _orb)
     {
@@ -26,11 +28,13 @@ public class FENLAREXOrbIconPair : MonoBehaviour
         icon.sprite = OrbManager.Instance.GetSprite(orbCost.orbColor, orbCost.orbSize);
         if (checkEnoughOrbs)
         {
+            if (originalColor == null)
+                originalColor = label.color;
             bool hasEnough = OrbManager.Instance.HasEnoughOrbs(orbCost);
             if (!hasEnough)
                 label.color = Color.red;
             else
-                label.color = originalColor;
+                label.color = originalColor.Value;
         }
 
         gameObject.SetActive(true);

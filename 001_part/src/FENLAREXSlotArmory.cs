@@ -73,6 +73,9 @@ public class FENLAREXSlotArmory : FENLAREXItemSlotBase
     public void HandleOnClickRecover(GameObject _source)
     {
         int itemRecoverValue = EquipableItem.GetItemSellValue(Item, itemInfoPrefab);
+        // Without that gold the item stays sold.
+        if (FENLAREXResourcesManager.Instance.GetResource(ResourceTypes.GOLD) < itemRecoverValue)
+            return;
 
         GameFSM.gameData.RecoverArmoryItem(Item.id);
 

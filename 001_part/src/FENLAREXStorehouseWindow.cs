@@ -167,7 +167,7 @@ public class FENLAREXStorehouseWindow : FENLAREXGridWindow {
 
 		// Once the last recover item is gone, the grid is loaded as the normal storage view.
 		if (GameFSM.gameData.inventoryConsumable.recoverItems.Count <= 0) {
-			LoadGrid (0);
+			ButtonClickedHandler (GetButton (0).gameObject);
 		} else {
 			RefreshItemsThumbnails ();
 			ResetScrollRect ();
@@ -198,6 +198,11 @@ public class FENLAREXStorehouseWindow : FENLAREXGridWindow {
 				}
 			}
 
+			// A full grid at the top level holds no empty slot: the new one stays last.
+			if (!slots.Contains(slot)) {
+				slot.Initialize(false, string.Empty);
+				slots.Add(slot);
+			}
 		}
 
 		slots.Remove(_sold);

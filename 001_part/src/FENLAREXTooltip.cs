@@ -99,13 +99,19 @@ public class FENLAREXTooltip : Tooltip
             transform.DOKill(false);
             transform.localScale = Vector3.one;
 
-            // Shrinks to 0.1 scale over 0.15 s, then runs the base hide and HideAnimaitonEnded.
+            // Shrinks to 0.1 scale over 0.15 s, then runs the base hide and HideAnimaitonEnded;
+            // a panel that does not animate runs them at once.
             if(animated)
                 transform.DOScale(Vector3.one * 0.1f, 0.15f).SetEase(Ease.InBack).OnComplete(()=>
                 {
                     base.Hide(_withAnimation);
                     HideAnimaitonEnded();
                 });
+            else
+            {
+                base.Hide(_withAnimation);
+                HideAnimaitonEnded();
+            }
         }
         else
         {
@@ -122,7 +128,7 @@ public class FENLAREXTooltip : Tooltip
     }
 
     /// <summary>
-    /// Runs after an animated hide completes, never after Hide(false).
+    /// Runs after Hide(true) completes, never after Hide(false).
     /// </summary>
     public virtual void HideAnimaitonEnded()
     {

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -148,6 +149,14 @@ public abstract class FENLAREXWindow : MonoBehaviour {
 				Fabric.Crashlytics.Crashlytics.RecordCustomException( "NUll FENLAREXWindow CloseAll() window = null" , "This is protectet but should not happen", "no stack trace. Custom");
 			}
 
+			if( w != null && w == _exceptThisOne ) {
+				// The kept window goes to the bottom of the stack, so the hidden ones it covered
+				// close next, each through the branch that pops it.
+				openedWindowsStack = new Stack<FENLAREXWindow>(new FENLAREXWindow[] { w }.Concat(openedWindowsStack.Skip(1).Reverse()));
+				firstTime = false;
+				continue;
+			}
+
 			if( w == null || w == _exceptThisOne || w.IsClosing ) {
 				continue;
 			}
@@ -162,6 +171,11 @@ public abstract class FENLAREXWindow : MonoBehaviour {
 			}
 		}
 		closingAll = false;
+
+		// A kept window that was covered is shown again.
+		if( _exceptThisOne != null && _exceptThisOne.hidden ) {
+			_exceptThisOne.OpenFromStack();
+		}
 	}
 
 	private void Hide()
@@ -250,7 +264,7 @@ public abstract class FENLAREXWindow : MonoBehaviour {
 				}
 
 				// handling camera
-				if(openedWindowsStack.Count == 1) {
+				if(openedWindowsStack.Count == (popUpWindow ? 0 : 1)) {
 					CameraBehaviour cameraBehaviour = CameraBehaviour.Instance;
 					if(cameraBehaviour != null) {
 						cameraBehaviour.ToggleCamera(true);

@@ -63,7 +63,7 @@ public class PlayerOptionsTooltip : MonoBehaviour
 
     public void Initialize(string _userId, Vector3 _position)
     {
-        userClan = GetClanOfUser(userId);
+        userClan = GetClanOfUser(_userId);
         userId = _userId;
         // The clan button shows only when a clan was found.
         if(userClan != null)

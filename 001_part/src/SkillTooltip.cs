@@ -18,6 +18,7 @@ public class SkillTooltip : FENLAREXTooltip
 
         if(skillBtn.skill == null)
         {
+            Hide(false);
             return null; // Validation to avoid showing the tooltip if there's no skill
         }
 
