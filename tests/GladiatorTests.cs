@@ -4,8 +4,9 @@ using Xunit;
 
 /// <summary>
 /// The gladiators in the city through their windows: healing (G1), training and levelling up
-/// (G2), training loss (G3), the residence roster and hire cards (G4), with the buildings'
-/// capacity limits and error messages, and no error logged around the residence.
+/// (G2), training loss (G3), the residence roster and hire cards (G4), an item taken off the
+/// model (G6), with the buildings' capacity limits and error messages, and no error logged around
+/// the residence.
 /// </summary>
 public class GladiatorTests : GameTest
 {
@@ -132,6 +133,14 @@ public class GladiatorTests : GameTest
     }
 
     [Fact]
+    public void ARosterRowOfAGladiatorOnAnotherTaskReadsRestingAndOpensHim()
+    {
+        TaskManager<TaskTypes>.Instance.CreateTask(Fighter("Marcus"), 60, TaskTypes.NONE, false, null, false, null);
+        Assert.Contains("Experience [53%]\n  \"Resting\"", Run("tap GladiatorResidence"));
+        Assert.Contains("\"Power 64\"", Run("tap Marcus"));
+    }
+
+    [Fact]
     public void ACardHiresAGladiatorForHisGoldAndAFullResidenceRefusesTheNext()
     {
         ((Building)CityManager.Instance.GetEntity("GladiatorResidence")).UpgradeBuilding(1, true);
@@ -174,6 +183,16 @@ public class GladiatorTests : GameTest
             }
         });
         Assert.DoesNotContain("[error]", log);
+    }
+
+    [Fact]
+    public void ASwordTakenOffLeavesItsSlotEmptyAndTheItemsStillToggle()
+    {
+        Run("tap GladiatorResidence", "tap Marcus", "tap RightWeaponSlot", "tap EquipItem", "tap EquipItem");
+        FighterEquipment equipment = Fighter("Marcus").GetComponent<FighterEquipment>();
+        Assert.True(ReferenceEquals(null, equipment.GetItem(SlotType.RightWeapon)));
+        equipment.RemoveItem(SlotType.Head);
+        equipment.ToggleEquipableItems(false);
     }
 
     [Fact]

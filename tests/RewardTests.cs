@@ -192,6 +192,11 @@ public class RewardTests : GameTest
         RandomItemOptions rare = new RandomItemOptions();
         rare.rarity = Rarity.R2;
         Assert.Equal(Rarity.R2, new RandomReward().GetReward(0, rare, table, null, false).reward.rarity);
+
+        // A roll that keeps the chances keeps them in a table inside the table too.
+        StaticLootTable outer = new GameObject("Outer").AddComponent<StaticLootTable>();
+        outer.loot.Add(new StaticLootTable.LootEntry { lootInfoPath = "Loot/CityLevelUp" });
+        Assert.Empty(new RandomReward().GetReward(0, RandomItemOptions.DEFAULT, outer.gameObject, null, false).reductionRegistry);
     }
 
     [Fact]

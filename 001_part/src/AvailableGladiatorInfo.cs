@@ -96,10 +96,11 @@ public class AvailableGladiatorInfo : MonoBehaviour
                         statusImg.sprite = trainingSp;
                         break;
                     }
-                // Any other task type returns here. The status text and sprite keep their previous
-                // values, and the thumbnail and click handlers are not wired.
+                // Any other task type leaves the gladiator free, so it reads as resting.
                 default: {
-                        return;
+                        statusTxt.text = RebornLocalization.Get("STATUS_RESTING");
+                        statusImg.sprite = restingSp;
+                        break;
                     }
             }
         }

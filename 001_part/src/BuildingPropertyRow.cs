@@ -122,6 +122,7 @@ public class BuildingPropertyRow : MonoBehaviour
 		if(_nextExp == -1)
 		{
 			value.text = RebornLocalization.Get("_MAX");
+			value.gameObject.SetActive(true);
 			nextValue.gameObject.SetActive(false);
 		}
 		else

@@ -115,7 +115,7 @@ public class EndGameClanWarVictoryPointsAnimation : EndGameWindowAnimationForMat
 		Tween t = DOTween.ToAlpha(() => _iconImage.color, delegate(Color x)
 		{
 			_iconImage.color = x;
-		}, 0f, cupFadeInTime).From().OnComplete(delegate
+		}, 0f, cupFadeInTime).From().OnStart(delegate
 		{
 			_parent.gameObject.SetActive(value: true);
 		});

@@ -111,6 +111,7 @@ public class FENLAREXCityNotifications : MonoBehaviour
         weapon.button.OnClickEvent -= OpenGladiatorsEquipment;
         infirmary.button.OnClickEvent -= OpenInfirmary;
         pendingRewards.button.OnClickEvent -= OpenRewardsWindow;
+        pendingGiftRewards.button.OnClickEvent -= OpenGiftRewardsWindow;
     }
     #endregion // EVENT_MANAGEMENT
 
@@ -291,6 +292,7 @@ public class FENLAREXCityNotifications : MonoBehaviour
         // Counts volatile items that are an upgrade for at least one fighter; an item counts once
         // even if several fighters could use it.
         int found = 0;
+        fighterToEquip = null;
         foreach (EquipableItemData item in FENLAREXEquipableItemManager.volatileItems)
         {
             // Exact type check, so subclasses of EquipableItemData are skipped.

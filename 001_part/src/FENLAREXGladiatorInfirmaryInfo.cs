@@ -48,15 +48,12 @@ public class FENLAREXGladiatorInfirmaryInfo : FENLAREXGladiatorActionInfo
     }
 
     /// <summary>
-    /// Only tasks aimed at other gladiators refresh this card; a task added for this gladiator does
-    /// not.
+    /// A task for this gladiator changes its state, and one for another gladiator can take the
+    /// last free slot, so every added task refreshes this card.
     /// </summary>
     private void HandleOnTaskAdded(Task<TaskTypes> _task)
     {
-        if (_task.GetTarget() != this.gladiator)
-        {
-            this.UpdateStatus();
-        }
+        this.UpdateStatus();
     }
 
     private void HandleOnTaskComplete(Task<TaskTypes> _task)

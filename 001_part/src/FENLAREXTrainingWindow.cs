@@ -104,7 +104,7 @@ public class FENLAREXTrainingWindow : FENLAREXGladiatorsActionWindow
             // Each newly placed class member gets one pass of neighbour swaps toward the front.
             // Matching fighters sit together at the front, so z-1 is always of the same class.
             // Level-up or promote candidates move ahead of those that can do neither. Otherwise,
-            // fighters that can train move ahead of those that cannot.
+            // fighters that can train move ahead of those that can neither train nor level up.
             if (sortingArray[i].Data.type == _type)
             {
                 for (var z = i; z > 0; z--)
@@ -118,7 +118,7 @@ public class FENLAREXTrainingWindow : FENLAREXGladiatorsActionWindow
                             sortingArray[z - 1] = item;
                         }
                     }
-                    else if (((TrainingBuilding)myBuilding).CanDoAction(sortingArray[z], "TRAINING_BUILDING").canDoAction == true && ((TrainingBuilding)myBuilding).CanDoAction(sortingArray[z - 1], "TRAINING_BUILDING").canDoAction == false)
+                    else if (((TrainingBuilding)myBuilding).CanDoAction(sortingArray[z], "TRAINING_BUILDING").canDoAction == true && ((TrainingBuilding)myBuilding).CanDoAction(sortingArray[z - 1], "TRAINING_BUILDING").canDoAction == false && !sortingArray[z - 1].Data.CanLevelUp() && !sortingArray[z - 1].Data.CanPromote())
                     {
                         item = sortingArray[z];
                         sortingArray[z] = sortingArray[z - 1];

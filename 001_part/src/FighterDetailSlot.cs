@@ -60,6 +60,8 @@ public class FighterDetailSlot : MonoBehaviour{
 			itemThumbnail.gameObject.SetActive(true);
 			ShowThumbnail();
 
+			itemThumbnail.onShow -= ShowThumbnail;
+			itemThumbnail.onHide -= RemoveCoroutine;
 			itemThumbnail.onShow += ShowThumbnail;
 			itemThumbnail.onHide += RemoveCoroutine;
 		}

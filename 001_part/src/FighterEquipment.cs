@@ -159,13 +159,13 @@ public class FighterEquipment : MonoBehaviour
         Transform current = GetItemAnchor(_slot);
         if (current != null)
         {
-            foreach (Transform child in current)
+            for (int i = current.childCount - 1; i >= 0; i--)
             {
-                DestroyImmediate(child.gameObject);
+                DestroyImmediate(current.GetChild(i).gameObject);
             }
         }
 
-        if (!slots.ContainsKey(_slot))
+        if (slots.ContainsKey(_slot))
         {
             slots[_slot] = null;
         }
@@ -173,9 +173,9 @@ public class FighterEquipment : MonoBehaviour
 
     public void RemoveAll()
     {
-        foreach (KeyValuePair<SlotType, EquipableItem> pair in slots)
+        foreach (SlotType slot in new List<SlotType>(slots.Keys))
         {
-            RemoveItem(pair.Key);
+            RemoveItem(slot);
         }
     }
 
@@ -207,6 +207,7 @@ public class FighterEquipment : MonoBehaviour
     {
         foreach (KeyValuePair<SlotType, EquipableItem> pair in slots)
         {
+            if (pair.Value != null)
                 pair.Value.gameObject.SetActive(_option);
         }
     }

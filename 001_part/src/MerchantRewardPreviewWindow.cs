@@ -220,7 +220,7 @@ public class MerchantRewardPreviewWindow : FENLAREXWindow
 			{
 				UnityEngine.Object.Destroy(obj);
 			}
-			else
+			else if (obj != null)
 			{
 				this.chestInstance = obj;
 				RectTransform component = this.chestRenderTexture.GetComponent<RectTransform>();

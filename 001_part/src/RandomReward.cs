@@ -135,7 +135,7 @@ public class RandomReward
 			return returnReward;
 		}
 
-		returnReward = GetReward(_lootMetaLevel, _options, itemDefinition.gameObject, _filter);
+		returnReward = GetReward(_lootMetaLevel, _options, itemDefinition.gameObject, _filter, _reduceChance);
 
 		// The registry counts per table name and loot path, e.g. table A picking X after rejecting
 		// Y once gives A: {X: 1, Y: 1}.
