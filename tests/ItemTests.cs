@@ -108,8 +108,8 @@ public class ItemTests : GameTest
         string screen = Run("tap SellConsumable");
         Assert.Contains("\"Consumables capacity 2/5\"", screen);
         Assert.DoesNotContain("[SoldTab]", screen);
-        Assert.Equal(8, window.slots.Count);
-        Assert.Equal(8, window.gridTransform.childCount);
+        Assert.Equal(12, window.slots.Count);
+        Assert.Equal(12, window.gridTransform.childCount);
 
         Run("tap CloseStorehouse");
         Find("Storehouse").UpgradeBuilding(1, true);
