@@ -48,7 +48,7 @@ public static class CampaignManager
                 continue;
             }
 
-            bool raffle = data == null || data.CampaignId != campaign.Id || data.Version != campaign.Version;
+            bool needsRaffle = data == null || data.CampaignId != campaign.Id || data.Version != campaign.Version;
             if (data == null)
             {
                 data = new CampaignData(campaign, _serverTime);
@@ -59,7 +59,7 @@ public static class CampaignManager
                 data.UpdateCampaignDataOfSameType(campaign, _serverTime);
             }
 
-            if (raffle)
+            if (needsRaffle)
             {
                 int index = campaign.ContentRaffle();
                 CampaignGroup group = campaign.GetGroup(index);
