@@ -72,7 +72,7 @@ public static class BravoExtensionMethods
 
     public static string FormatFloatToTime(this float _time, TIME_FORMAT _timeFormat)
     {
-        string str = string.Empty;
+        string formattedTime = string.Empty;
         // TimeSpan.FromSeconds throws on values this large, so this exact value returns text
         // instead.
         if (_time == float.MaxValue)
@@ -89,23 +89,23 @@ public static class BravoExtensionMethods
 
                 // Milliseconds print three digits and the cut keeps the first two, the hundredths,
                 // e.g. 75.123 s gives "01:15:123", then "01:15:12", and 75.05 s gives "01:15:05".
-                str = string.Format("{0:D2}:{1:D2}:{2:D3}",
+                formattedTime = string.Format("{0:D2}:{1:D2}:{2:D3}",
                                      t.Minutes,
                                      t.Seconds,
                                      t.Milliseconds);
                 //Eliminar caracteres sobrantes
-                str = str.Substring(0, 8);
+                formattedTime = formattedTime.Substring(0, 8);
                 break;
 
             case TIME_FORMAT.ToSeconds:
 
-                str = string.Format("{0:D2}:{1:D2}",
+                formattedTime = string.Format("{0:D2}:{1:D2}",
                                      t.Minutes,
                                      t.Seconds);
                 break;
         }
 
-        return str;
+        return formattedTime;
     }
 
 

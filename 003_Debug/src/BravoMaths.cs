@@ -194,12 +194,12 @@ public class BravoMaths : MonoBehaviour
             }
         }
 
-        float[] valuesNMax = new float[_valuesToReturn];
+        float[] valuesNMin = new float[_valuesToReturn];
         for (int i = 0; i < _valuesToReturn; i++)
         {
-            valuesNMax[i] = _values[positions[i]];
+            valuesNMin[i] = _values[positions[i]];
         }
 
-        return valuesNMax;
+        return valuesNMin;
     }
 }

@@ -69,8 +69,7 @@ public class CSVDictionary
             value = value.ToUpper();
         }
 
-        T enumValue = (T)Enum.Parse(typeof(T), value);
-        return enumValue;
+        return (T)Enum.Parse(typeof(T), value);
     }
 
     public bool GetBool(string _key, int _index, bool _showError = true)
