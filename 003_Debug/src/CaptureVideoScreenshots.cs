@@ -40,11 +40,11 @@ public class CaptureVideoScreenShots : MonoBehaviour {
         {
             // Frames are numbered from 0 in capture order, so the files sort into a frame
             // sequence.
-            string name = Application.dataPath + "/../Screenshots/" + captureFolder + "/shot" + shotCount + ".png";
+            string shotPath = Application.dataPath + "/../Screenshots/" + captureFolder + "/shot" + shotCount + ".png";
             if (useCustomCapture)
-                TakeHiResShot(name);
+                TakeHiResShot(shotPath);
             else
-                ScreenCapture.CaptureScreenshot(name, resolutionMultiplier);            
+                ScreenCapture.CaptureScreenshot(shotPath, resolutionMultiplier);            
             shotCount++;   
         }
         else

@@ -128,8 +128,8 @@ public class TableExperienceModule : ExperienceModuleGeneric
     {
         float level = experienceTable.EvaluateExp(_totalExp);
         // With _minLevelReturnsOne, levels below 1 are raised to 1.
-        float lvl = _minLevelReturnsOne ? 1f : 0f;
-        return (int)Mathf.Max(lvl, level);
+        float minLevel = _minLevelReturnsOne ? 1f : 0f;
+        return (int)Mathf.Max(minLevel, level);
     }
 
     public override float GetLevelTotalExp(int _level)
