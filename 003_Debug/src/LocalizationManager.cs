@@ -82,17 +82,17 @@ public class LocalizationManager : ScriptableObject
         // Set before any check, so a false return from the "KEY" test below still leaves it
         // changed.
         currentLanguage = languageToLoad;
-        int x = 0;
+        int column = 0;
         if (!textTable.ContainsKey("KEY"))
         {
             return false;
         }
 
 
-        for (x = 0; x < textTable["KEY"].Length; x++)
+        for (column = 0; column < textTable["KEY"].Length; column++)
         {
             // Language names match ignoring case.
-            if (textTable["KEY"][x].ToUpper() == currentLanguage.ToUpper())
+            if (textTable["KEY"][column].ToUpper() == currentLanguage.ToUpper())
             {
                 languageStringLoaded = true;
                 break;
@@ -102,7 +102,7 @@ public class LocalizationManager : ScriptableObject
         if (languageStringLoaded)
         {
             canBeLoaded = true;
-            currentLanguageIndex = x;
+            currentLanguageIndex = column;
             // Compares the name as passed, so only upper-case "ARABIC" or "PERSIAN" sets
             // ItsArabic.
             ItsArabicMode.ItsArabic = (currentLanguage == "ARABIC" || currentLanguage == "PERSIAN");
@@ -112,16 +112,16 @@ public class LocalizationManager : ScriptableObject
         else
         {
             //Use the English text version
-            string defaultLanguage = "ENGLISH";
+            string fallbackLanguage = "ENGLISH";
             // The English fallback selects the English column but still returns false. If there is
             // no English column, the previous index stays.
-            for (x = 0; x < textTable["KEY"].Length; x++)
+            for (column = 0; column < textTable["KEY"].Length; column++)
             {
-                if (textTable["KEY"][x].ToUpper() == defaultLanguage)
+                if (textTable["KEY"][column].ToUpper() == fallbackLanguage)
                 {
                     languageStringLoaded = true;
-                    currentLanguageIndex = x;
-                    currentLanguage = defaultLanguage;
+                    currentLanguageIndex = column;
+                    currentLanguage = fallbackLanguage;
                     break;
                 }
             }
@@ -230,8 +230,7 @@ public class LocalizationManager : ScriptableObject
         {
             if (textTable.ContainsKey(key))
             {
-                string[] textArray = textTable[key];
-                return textArray;
+                return textTable[key];
             }
             else
             {
