@@ -337,13 +337,13 @@ public class SoundManager : MonoBehaviour
                 // If it is still null, load it from the resources
                 if (instance == null)
                 {
-                    Object go = Resources.Load("SoundManager");
-                    if (go == null)
+                    Object prefab = Resources.Load("SoundManager");
+                    if (prefab == null)
                     {
                         return null;
                     }
                     // Instantiate runs Awake, which also sets instance.
-                    instance = (Instantiate(go) as GameObject).GetComponent<SoundManager>();
+                    instance = (Instantiate(prefab) as GameObject).GetComponent<SoundManager>();
                     instance.name = "SoundManager";
                 }
             }
@@ -399,14 +399,12 @@ public class SoundManager : MonoBehaviour
 
         if (PlayerPrefs.HasKey("SoundFXVolume"))
         {
-            float savedFXVolume = PlayerPrefs.GetFloat("SoundFXVolume");
-            SetFXVolume(savedFXVolume);
+            SetFXVolume(PlayerPrefs.GetFloat("SoundFXVolume"));
         }
 
         if (PlayerPrefs.HasKey("SoundMusicVolume"))
         {
-            float savedMusicVolume = PlayerPrefs.GetFloat("SoundMusicVolume");
-            SetMusicVolume(savedMusicVolume);
+            SetMusicVolume(PlayerPrefs.GetFloat("SoundMusicVolume"));
         }
 
         foreach (var group in groups)
@@ -423,9 +421,9 @@ public class SoundManager : MonoBehaviour
     {
         // Silences the master volume when the OS user name matches an entry. SetVolume does not
         // save it, so the stored preference is left as it was.
-        foreach (string d in deviceNamesToStopSound)
+        foreach (string deviceName in deviceNamesToStopSound)
         {
-            if (d == System.Environment.UserName)
+            if (deviceName == System.Environment.UserName)
             {
                 SetVolume(0);
             }
@@ -518,10 +516,10 @@ public class SoundManager : MonoBehaviour
     private void SetVolumeInAudioMixer(float _volume, string _parameter)
     {
         // Conversions from 0 to 1 to -80 to 0                
-        float volume = Mathf.Log10(_volume);
+        float logVolume = Mathf.Log10(_volume);
         // Lerp clamps its factor to 0..1, so 1 gives 0 dB, 0.5 gives log10 -0.301, a factor of
         // 0.699 and about -24.1 dB, and any value at or below 0.1, including 0, gives -80 dB.
-        float mixerVolume = Mathf.Lerp(-80f, 0f, volume + 1);
+        float mixerVolume = Mathf.Lerp(-80f, 0f, logVolume + 1);
         masterAudioMixer.SetFloat(_parameter, mixerVolume);
     }
 
@@ -583,8 +581,7 @@ public class SoundManager : MonoBehaviour
             musicAudioSource = musicAudioGameObject.AddComponent<AudioSource>();
 
             // Requires a MUSIC row in groups.
-            AudioMixerGroup groupDefault = groupsDictionary[SoundMangerAudiomixers.MUSIC];
-            musicAudioSource.outputAudioMixerGroup = groupDefault;
+            musicAudioSource.outputAudioMixerGroup = groupsDictionary[SoundMangerAudiomixers.MUSIC];
             musicAudioSource.pitch = 1;
             musicAudioSource.loop = true;
             musicAudioSource.volume = 1;
