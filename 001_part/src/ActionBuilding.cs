@@ -61,14 +61,14 @@ public abstract class ActionBuilding : Building
     /// </summary>
     protected virtual void HandleOnTaskCancel(Task<TaskTypes> _task)
     {
-        if (_task.type != TaskTypes.PRODUCTION && _task.type != TaskTypes.NONE && _task.GetSource() == (UnityEngine.Object)this)
+        if (_task.type != TaskTypes.PRODUCTION && _task.type != TaskTypes.NONE && _task.GetSource() == this)
         {
         }
     }
 
     protected virtual void HandleOnTaskComplete(Task<TaskTypes> _task)
     {
-        if (_task.type != TaskTypes.PRODUCTION && _task.type != TaskTypes.NONE && _task.GetSource() == (UnityEngine.Object)this)
+        if (_task.type != TaskTypes.PRODUCTION && _task.type != TaskTypes.NONE && _task.GetSource() == this)
         {
         }
     }
@@ -113,8 +113,7 @@ public abstract class ActionBuilding : Building
     protected virtual float GetTimeBonusReduction(BonusTypes _bonusType)
     {
         float time = 1;
-        float reduce = 1;
-        if (GetBonus(_bonusType, true, false, out reduce))
+        if (GetBonus(_bonusType, true, false, out float reduce))
         {
             time = reduce;
         }

@@ -31,10 +31,10 @@ public class Armory : Building
 
         ArmoryTaskProperty armoryProperty = buildTaskProperty as ArmoryTaskProperty;
         int level = GetLevel();
-        int totalSLots = armoryProperty.GetTotalSlotsForLevel(level);
-        if (capacity < totalSLots)
+        int totalSlots = armoryProperty.GetTotalSlotsForLevel(level);
+        if (capacity < totalSlots)
         {
-            int difference = totalSLots - capacity;
+            int difference = totalSlots - capacity;
             GameFSM.gameData.AddArmorySlots(difference);
         }
     }

@@ -48,10 +48,10 @@ public class AvailableGladiatorInfo : MonoBehaviour
 
     public void Open(CityFighter _fighter, bool _isAvailableSlot, int _unlockAt)
     {
-        bool flag = _fighter != null;
-        availableGrp.SetActive(flag);
-        emptySlot.gameObject.SetActive(!flag);
-        if (!flag)
+        bool hasFighter = _fighter != null;
+        availableGrp.SetActive(hasFighter);
+        emptySlot.gameObject.SetActive(!hasFighter);
+        if (!hasFighter)
         {
             // The unlock index is shown one higher than passed: _unlockAt 4 reads "UNLOCKED_AT 5".
             emptySlot.Initialize(!_isAvailableSlot, RebornLocalization.Get("UNLOCKED_AT") + " " + (_unlockAt + 1));
@@ -210,8 +210,7 @@ public class AvailableGladiatorInfo : MonoBehaviour
             return;
         }
         FighterManager.Instance.InstantiateAsyncFighter(GetAsyncId(), fighter.Data, true, false, (GameObject go, FighterData data) => {
-            Animator component = go.GetComponent<Animator>();
-            component.enabled = true;
+            go.GetComponent<Animator>().enabled = true;
             gladiatorThumb.TakeSnapshot(fighter.Data.id, go, "USER_FIGHTERS_WINDOW", true, new Vector2(), false);
         }, null, new FIGHTER_PREFABS[] { FIGHTER_PREFABS.VISUAL, FIGHTER_PREFABS.CITY });
     }

@@ -46,8 +46,7 @@ public class BonusData
     /// </summary>
     public static string GenerateBonusId(string _buildingId, BonusTypes _bonusType, int _randomIndex, string _randomProperty = null)
     {
-        string _bonusId = string.Format("{0}_{1}_{2}_{3}", _buildingId, _bonusType, _randomIndex, _randomProperty);
-        return _bonusId;
+        return string.Format("{0}_{1}_{2}_{3}", _buildingId, _bonusType, _randomIndex, _randomProperty);
     }
 
     public void RefreshValue(SculptorStatue _statue)
@@ -63,8 +62,7 @@ public class BonusData
 
     public override string ToString()
     {
-        string desc = string.Format("Bonus {0} Index:{1} RandomProperty:{2} Building:{3} ExpirationDate:{4}", bonusType, randomIndex, randomProperty, buildingId, expirationDate);
-        return desc;
+        return string.Format("Bonus {0} Index:{1} RandomProperty:{2} Building:{3} ExpirationDate:{4}", bonusType, randomIndex, randomProperty, buildingId, expirationDate);
     }
     #endregion PUBLIC_METHODS
     [Serializable]
@@ -126,13 +124,13 @@ public class BonusData
         /// </summary>
         public List<string> GetBuildingsIds(BonusTypes _bonusType)
         {
-            List<string> bonus = null;
+            List<string> buildingIds = null;
             if (HasBonus(_bonusType))
             {
-                bonus = bonuses[_bonusType];
+                buildingIds = bonuses[_bonusType];
             }
 
-            return bonus;
+            return buildingIds;
         }
 
         public bool HasBonus(BonusTypes _bonusType)
