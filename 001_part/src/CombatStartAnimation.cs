@@ -54,52 +54,52 @@ public class CombatStartAnimation : MonoBehaviour
 		sequence = DOTween.Sequence();
 		// The From() tweens below run from the given value back to the value the part has when
 		// this is called. The shield starts at 2x scale and fully transparent.
-		float num = 0.3f;
-		Tween t = DOTween.To(() => shield.transform.localScale, delegate(Vector3 x)
+		float shieldDuration = 0.3f;
+		Tween shieldScaleTween = DOTween.To(() => shield.transform.localScale, delegate(Vector3 x)
 		{
 			shield.transform.localScale = x;
-		}, Vector3.one * 2f, num).From().SetEase(Ease.OutQuart)
+		}, Vector3.one * 2f, shieldDuration).From().SetEase(Ease.OutQuart)
 			.OnStart(delegate
 			{
 				shield.gameObject.SetActive(value: true);
 			});
-		Tween t2 = DOTween.ToAlpha(() => shield.color, delegate(Color x)
+		Tween shieldFadeTween = DOTween.ToAlpha(() => shield.color, delegate(Color x)
 		{
 			shield.color = x;
-		}, 0f, num).From().SetEase(Ease.OutQuart);
-		float num2 = 2f;
-		float num3 = 0.3f;
+		}, 0f, shieldDuration).From().SetEase(Ease.OutQuart);
+		float swordOffset = 2f;
+		float swordDuration = 0.3f;
 		Ease ease = Ease.OutCubic;
 		// Start position is taken from the current position. The right sword comes in from 2 units
 		// right and 2 units down; the left sword from 2 left and 2 down.
-		Tween t3 = DOTween.To(() => rightSword.transform.position, delegate(Vector3 x)
+		Tween rightSwordMoveTween = DOTween.To(() => rightSword.transform.position, delegate(Vector3 x)
 		{
 			rightSword.transform.position = x;
-		}, rightSword.transform.position + Vector3.right * num2 + Vector3.down * num2, num3).From().SetEase(ease)
+		}, rightSword.transform.position + Vector3.right * swordOffset + Vector3.down * swordOffset, swordDuration).From().SetEase(ease)
 			.OnStart(delegate
 			{
 				rightSword.gameObject.SetActive(value: true);
 			});
-		Tween t4 = DOTween.ToAlpha(() => rightSword.color, delegate(Color x)
+		Tween rightSwordFadeTween = DOTween.ToAlpha(() => rightSword.color, delegate(Color x)
 		{
 			rightSword.color = x;
-		}, 0f, num3).From().SetEase(ease);
-		float num4 = 0.45f;
-		Tween t5 = DOTween.ToAlpha(() => swordGlow.color, delegate(Color x)
+		}, 0f, swordDuration).From().SetEase(ease);
+		float glowDuration = 0.45f;
+		Tween glowFadeTween = DOTween.ToAlpha(() => swordGlow.color, delegate(Color x)
 		{
 			swordGlow.color = x;
-		}, 0f, num4 / 2f).SetLoops(2, LoopType.Yoyo).From().OnStart(delegate
+		}, 0f, glowDuration / 2f).SetLoops(2, LoopType.Yoyo).From().OnStart(delegate
 		{
 			swordGlow.gameObject.SetActive(value: true);
 		});
-		Tween t6 = DOTween.To(() => swordGlow.transform.eulerAngles, delegate(Vector3 x)
+		Tween glowRotateTween = DOTween.To(() => swordGlow.transform.eulerAngles, delegate(Vector3 x)
 		{
 			swordGlow.transform.eulerAngles = x;
-		}, new Vector3(0f, 0f, 35f), num4);
-		Tween t7 = DOTween.To(() => leftSword.transform.position, delegate(Vector3 x)
+		}, new Vector3(0f, 0f, 35f), glowDuration);
+		Tween leftSwordMoveTween = DOTween.To(() => leftSword.transform.position, delegate(Vector3 x)
 		{
 			leftSword.transform.position = x;
-		}, leftSword.transform.position + Vector3.left * num2 + Vector3.down * num2, num3).From().SetDelay(num3 / 4f)
+		}, leftSword.transform.position + Vector3.left * swordOffset + Vector3.down * swordOffset, swordDuration).From().SetDelay(swordDuration / 4f)
 			.SetEase(ease)
 			.OnStart(delegate
 			{
@@ -109,16 +109,16 @@ public class CombatStartAnimation : MonoBehaviour
 			{
 				SoundManager.Instance.Play2DSound(swordSound, SoundManager.SoundMangerAudiomixers.SFX);
 			});
-		Tween t8 = DOTween.ToAlpha(() => leftSword.color, delegate(Color x)
+		Tween leftSwordFadeTween = DOTween.ToAlpha(() => leftSword.color, delegate(Color x)
 		{
 			leftSword.color = x;
-		}, 0f, num3).From().SetDelay(num3 / 4f)
+		}, 0f, swordDuration).From().SetDelay(swordDuration / 4f)
 			.SetEase(ease);
-		float num5 = 0.3f;
-		Tween t9 = DOTween.To(() => ribbon.transform.localScale, delegate(Vector3 x)
+		float ribbonDuration = 0.3f;
+		Tween ribbonScaleTween = DOTween.To(() => ribbon.transform.localScale, delegate(Vector3 x)
 		{
 			ribbon.transform.localScale = x;
-		}, Vector3.one * 2f, num5).From()
+		}, Vector3.one * 2f, ribbonDuration).From()
 			.OnStart(delegate
 			{
 				ribbon.gameObject.SetActive(value: true);
@@ -127,55 +127,55 @@ public class CombatStartAnimation : MonoBehaviour
 			{
 				SoundManager.Instance.Play2DSound(battleStart, SoundManager.SoundMangerAudiomixers.SFX);
 			});
-		Tween t10 = DOTween.ToAlpha(() => ribbon.color, delegate(Color x)
+		Tween ribbonFadeTween = DOTween.ToAlpha(() => ribbon.color, delegate(Color x)
 		{
 			ribbon.color = x;
-		}, 0f, num5).From();
-		Tween t11 = DOTween.ToAlpha(() => text.color, delegate(Color x)
+		}, 0f, ribbonDuration).From();
+		Tween textFadeTween = DOTween.ToAlpha(() => text.color, delegate(Color x)
 		{
 			text.color = x;
-		}, 0f, num5).From();
+		}, 0f, ribbonDuration).From();
 		CanvasGroup group = GetComponent<CanvasGroup>();
-		float num6 = 0.3f;
-		Tween t12 = DOTween.To(() => group.alpha, delegate(float x)
+		float fadeDuration = 0.3f;
+		Tween groupFadeTween = DOTween.To(() => group.alpha, delegate(float x)
 		{
 			group.alpha = x;
-		}, 0f, num6).SetDelay(0.6f);
-		Tween t13 = DOTween.To(() => rightSword.transform.eulerAngles, delegate(Vector3 x)
+		}, 0f, fadeDuration).SetDelay(0.6f);
+		Tween rightSwordSwingTween = DOTween.To(() => rightSword.transform.eulerAngles, delegate(Vector3 x)
 		{
 			rightSword.transform.eulerAngles = x;
 		}, rightSword.transform.eulerAngles - new Vector3(0f, 0f, 75f), 0.3f).SetEase(Ease.InBack);
-		Tween t14 = DOTween.To(() => leftSword.transform.eulerAngles, delegate(Vector3 x)
+		Tween leftSwordSwingTween = DOTween.To(() => leftSword.transform.eulerAngles, delegate(Vector3 x)
 		{
 			leftSword.transform.eulerAngles = x;
 		}, leftSword.transform.eulerAngles + new Vector3(0f, 0f, 75f), 0.3f).SetEase(Ease.InBack);
-		Tween t15 = DOTween.ToAlpha(() => rightSword.color, delegate(Color x)
+		Tween rightSwordFadeOutTween = DOTween.ToAlpha(() => rightSword.color, delegate(Color x)
 		{
 			rightSword.color = x;
 		}, 0f, 0.3f).SetEase(Ease.Linear);
-		Tween t16 = DOTween.ToAlpha(() => leftSword.color, delegate(Color x)
+		Tween leftSwordFadeOutTween = DOTween.ToAlpha(() => leftSword.color, delegate(Color x)
 		{
 			leftSword.color = x;
 		}, 0f, 0.3f).SetEase(Ease.Linear);
-		sequence.Append(t).Join(t2);
-		sequence.Append(t3).Join(t4);
-		sequence.Join(t7);
-		sequence.Join(t8);
+		sequence.Append(shieldScaleTween).Join(shieldFadeTween);
+		sequence.Append(rightSwordMoveTween).Join(rightSwordFadeTween);
+		sequence.Join(leftSwordMoveTween);
+		sequence.Join(leftSwordFadeTween);
 		// Timeline: shield 0–0.3 s, swords 0.3–0.675 s (the left one starts 0.075 s later), glow
 		// 0.675–1.125 s with its rotation over the same span, ribbon 1.125–1.425 s, swing apart
 		// 1.425–1.725 s.
-		sequence.Insert(sequence.Duration(includeLoops: true), t5);
-		sequence.Insert(sequence.Duration(includeLoops: true) - num4, t6);
-		sequence.Append(t9);
-		sequence.Join(t10);
-		sequence.Join(t11);
-		sequence.Append(t13);
-		sequence.Join(t14);
-		sequence.Join(t15);
-		sequence.Join(t16);
+		sequence.Insert(sequence.Duration(includeLoops: true), glowFadeTween);
+		sequence.Insert(sequence.Duration(includeLoops: true) - glowDuration, glowRotateTween);
+		sequence.Append(ribbonScaleTween);
+		sequence.Join(ribbonFadeTween);
+		sequence.Join(textFadeTween);
+		sequence.Append(rightSwordSwingTween);
+		sequence.Join(leftSwordSwingTween);
+		sequence.Join(rightSwordFadeOutTween);
+		sequence.Join(leftSwordFadeOutTween);
 		// The fade is placed 0.5 s before the end (1.225 s), then waits its 0.6 s delay, so the
 		// group fades from 1.825 s to 2.125 s.
-		sequence.Insert(sequence.Duration(includeLoops: true) - 0.5f, t12);
+		sequence.Insert(sequence.Duration(includeLoops: true) - 0.5f, groupFadeTween);
 		sequence.Play();
 		sequence.OnComplete(delegate
 		{

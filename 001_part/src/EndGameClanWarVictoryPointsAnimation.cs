@@ -63,26 +63,26 @@ public class EndGameClanWarVictoryPointsAnimation : EndGameWindowAnimationForMat
 			base.gameObject.SetActive(value: true);
 			ClanWarMultiplayerEvent clanWarMultiplayerEvent = _result.matchSnapshot.LoadBaseMatch<ClanWarMultiplayerEvent>();
 			capturePointScoreLabel.text = $"+{clanWarMultiplayerEvent.CalculateMatchScore(_result)}";
-			Tween t = DOTween.ToAlpha(() => scoresBackground.color, delegate(Color x)
+			Tween backgroundFadeTween = DOTween.ToAlpha(() => scoresBackground.color, delegate(Color x)
 			{
 				scoresBackground.color = x;
 			}, 0f, fadeInTime).From();
-			Tween t2 = DOTween.To(() => scoresParent.transform.position, delegate(Vector3 x)
+			Tween moveTween = DOTween.To(() => scoresParent.transform.position, delegate(Vector3 x)
 			{
 				scoresParent.transform.position = x;
 			}, destinationAnchor.position, finalTweenTime);
-			Tween t3 = DOTween.To(() => scoresParent.transform.localScale, delegate(Vector3 x)
+			Tween shrinkTween = DOTween.To(() => scoresParent.transform.localScale, delegate(Vector3 x)
 			{
 				scoresParent.transform.localScale = x;
 			}, Vector3.one * 0.7f, finalTweenTime);
 			// Order: the background fades in, then capture points, fame and XP rows one after
 			// another. Last, the whole panel moves to destinationAnchor and shrinks to 0.7 scale.
-			result.Append(t);
+			result.Append(backgroundFadeTween);
 			AnimateScore(capturePointParent, capturePointIcon, capturePointScoreLabel, ref result);
 			// At the cap the row shows the localized max label instead of a "+N" reward.
 			if (IsClanFameAtMax())
 			{
-				clanFameValueLabel.text = RebornLocalization.Get("_MAX");
+				clanFameValueLabel.text = RebornLocalization.Get(MAX_KEY);
 			}
 			else
 			{
@@ -91,15 +91,15 @@ public class EndGameClanWarVictoryPointsAnimation : EndGameWindowAnimationForMat
 			AnimateScore(clanFameParent, clanFameIcon, clanFameValueLabel, ref result);
 			if (IsClanXpAtMax())
 			{
-				clanXPValueLabel.text = RebornLocalization.Get("_MAX");
+				clanXPValueLabel.text = RebornLocalization.Get(MAX_KEY);
 			}
 			else
 			{
 				clanXPValueLabel.text = $"+{clanWarMultiplayerEvent.GetClanXpReward()}";
 			}
 			AnimateScore(clanXpParent, clanXpIcon, clanXPValueLabel, ref result);
-			result.Append(t2);
-			result.Join(t3);
+			result.Append(moveTween);
+			result.Join(shrinkTween);
 		}
 		return result;
 	}
@@ -112,14 +112,14 @@ public class EndGameClanWarVictoryPointsAnimation : EndGameWindowAnimationForMat
 	private void AnimateScore(GameObject _parent, Image _iconImage, Text _scoreLabel, ref Sequence _sequence)
 	{
 		_parent.SetActive(value: false);
-		Tween t = DOTween.ToAlpha(() => _iconImage.color, delegate(Color x)
+		Tween iconFadeTween = DOTween.ToAlpha(() => _iconImage.color, delegate(Color x)
 		{
 			_iconImage.color = x;
 		}, 0f, cupFadeInTime).From().OnStart(delegate
 		{
 			_parent.gameObject.SetActive(value: true);
 		});
-		Tween t2 = DOTween.To(() => _iconImage.transform.localScale, delegate(Vector3 x)
+		Tween iconScaleTween = DOTween.To(() => _iconImage.transform.localScale, delegate(Vector3 x)
 		{
 			_iconImage.transform.localScale = x;
 		}, _iconImage.transform.localScale * 1.5f, cupScaleTime).From().SetEase(Ease.OutQuart)
@@ -129,19 +129,19 @@ public class EndGameClanWarVictoryPointsAnimation : EndGameWindowAnimationForMat
 				SoundManager.Instance.Play2DSound(appearSound, SoundManager.SoundMangerAudiomixers.SFX);
 				ParticleSystemManager.Instance.Emit(appearParticles.gameObject, _iconImage.transform.position, true);
 			});
-		Tween t3 = DOTween.ToAlpha(() => _scoreLabel.color, delegate(Color x)
+		Tween labelFadeTween = DOTween.ToAlpha(() => _scoreLabel.color, delegate(Color x)
 		{
 			_scoreLabel.color = x;
 		}, 0f, scoresFadeInTime).From();
-		Tween t4 = DOTween.To(() => _scoreLabel.transform.localScale, delegate(Vector3 x)
+		Tween labelScaleTween = DOTween.To(() => _scoreLabel.transform.localScale, delegate(Vector3 x)
 		{
 			_scoreLabel.transform.localScale = x;
 		}, _scoreLabel.transform.localScale * 1.5f, scoresScaleTime).From().SetEase(Ease.OutBounce)
 			.SetDelay(delay);
-		_sequence.Append(t2);
-		_sequence.Join(t);
-		_sequence.Append(t4);
-		_sequence.Join(t3);
+		_sequence.Append(iconScaleTween);
+		_sequence.Join(iconFadeTween);
+		_sequence.Append(labelScaleTween);
+		_sequence.Join(labelFadeTween);
 	}
 
 	private bool IsClanFameAtMax()
