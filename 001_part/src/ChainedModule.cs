@@ -16,9 +16,9 @@ public class ChainedModule : MonoBehaviour
     public ChainedModuleArrowBar finalBar;
     private int currentStage;
     private int currentRound;
-    private int cont; //moving different length bar depend has a checkpoint behing or not.
+    private int stripOffset; //moving different length bar depend has a checkpoint behing or not.
     /// <summary>
-    /// The widths are negative, so cont grows more negative with each element placed.
+    /// The widths are negative, so stripOffset grows more negative with each element placed.
     /// </summary>
     private int START_SPACE = -45;
     private int START_WIDTH = -50;
@@ -41,13 +41,13 @@ public class ChainedModule : MonoBehaviour
     {
         ResetModule();
         stagesPosition.Clear();
-        cont = 0;
+        stripOffset = 0;
         currentStage = _stage;
         currentRound = _round;
         calledFromMainWindow = _calledFromMainWindow;
 
         // Starting offset -95 covers the start space and the start bar.
-        cont = START_SPACE + START_WIDTH;
+        stripOffset = START_SPACE + START_WIDTH;
 
         startBar.gameObject.SetActive(true);
         startBar.Initialize(currentStage > 0);
@@ -89,7 +89,7 @@ public class ChainedModule : MonoBehaviour
                 stage.transform.localPosition = new Vector3(0, 0, 0);
                 stage.Initialize(_chainedMacht, stageIdx, hasPlay, _calledFromMainWindow, _hqLevel);
                 garbage.Add(stage.gameObject);
-                cont += STAGE_WIDTH;
+                stripOffset += STAGE_WIDTH;
             }
             else
             {
@@ -99,16 +99,16 @@ public class ChainedModule : MonoBehaviour
                 stage.transform.localPosition = new Vector3(0, 0, 0);
                 stage.Initialize(_chainedMacht, stageIdx, hasPlay, _calledFromMainWindow, _hqLevel);
                 garbage.Add(stage.gameObject);
-                cont += CHECKPOINT_WIDTH;
+                stripOffset += CHECKPOINT_WIDTH;
             }
 
             // Recorded after the stage's own width is added and before its rounds.
-            AddStagePosition(cont, stageIdx);
+            AddStagePosition(stripOffset, stageIdx);
             if (_chainedMacht.stages[stageIdx].matchMode != MatchMode.CHAINED &&
                 _chainedMacht.stages[stageIdx].matchMode != MatchMode.OBJECTIVE &&
                 _chainedMacht.stages[stageIdx].matchMode != MatchMode.RANDOM)
             {
-                bool _hasPlay = false;
+                bool roundPlayed = false;
 
                 int roundNum = _chainedMacht.stages[stageIdx].GetRoundsCount(true, _hqLevel);
 
@@ -119,20 +119,20 @@ public class ChainedModule : MonoBehaviour
                     if (currentStage == stageIdx && roundIdx < currentRound ||
                         calledFromMainWindow && currentStage - 1 == stageIdx)
                     {
-                        _hasPlay = true;
+                        roundPlayed = true;
                     }
                     else
                     {
-                        _hasPlay = false;
+                        roundPlayed = false;
                     }
 
                     roundTemplate.gameObject.SetActive(true);
                     ChainedModuleScrollBar bar = Instantiate(roundTemplate);
                     bar.transform.SetParent(barTemplate.transform.parent.transform, false);
                     bar.transform.localPosition = new Vector3(0, 0, 0);
-                    bar.Initialize(_hasPlay || currentStage > stageIdx);
+                    bar.Initialize(roundPlayed || currentStage > stageIdx);
                     garbage.Add(bar.gameObject);
-                    cont += ROUND_BAR_WIDTH;
+                    stripOffset += ROUND_BAR_WIDTH;
                 }
             }
 
@@ -150,7 +150,7 @@ public class ChainedModule : MonoBehaviour
                     //last case is to show all levels unlocked when we play any stage (not the last one).
                     bar.Initialize(stageIdx < currentStage && stageIdx != 0 || stageIdx < currentStage);
                     garbage.Add(bar.gameObject);
-                    cont += BAR_WIDTH;
+                    stripOffset += BAR_WIDTH;
                 }
             }
         }
@@ -165,7 +165,7 @@ public class ChainedModule : MonoBehaviour
         finalBar.transform.SetAsLastSibling();
 
         // The closing entry lets a stage number past the end center on the end of the strip.
-        AddStagePosition(cont, stagesPosition.Count + 1);
+        AddStagePosition(stripOffset, stagesPosition.Count + 1);
 
         CenterInCurrentStage(_stage);
     }
@@ -183,7 +183,7 @@ public class ChainedModule : MonoBehaviour
 
     public void AddStagePosition(int _position, int _stageNumber)
     {
-        // Offset is half the grandparent's width plus 70. For example, width 800 and cont -500
+        // Offset is half the grandparent's width plus 70. For example, width 800 and stripOffset -500
         // give 400 + 70 - 500 = -30. Stage numbers 0 and 1 map to 0.
         float barLength = transform.parent.transform.parent.GetComponent<RectTransform>().rect.width;
         barLength /= 2.0f;
