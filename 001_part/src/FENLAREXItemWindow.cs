@@ -74,8 +74,8 @@ public class FENLAREXItemWindow : FENLAREXWindow
         // toggles the lock several times.
         locked.OnClickEvent -= OnLockedClick;
 
-        foreach (StatDetail go in statsList)
-            Destroy(go.gameObject);
+        foreach (StatDetail row in statsList)
+            Destroy(row.gameObject);
 
         statsList = new List<StatDetail>();
 
@@ -124,20 +124,20 @@ public class FENLAREXItemWindow : FENLAREXWindow
 
             Vector3 movePosition = Vector3.zero;
 
-            var textToDestroy = string.Empty;
+            var diffLabel = string.Empty;
 
             if (_diff > 0)
             {
                 col = Color.green;
                 movePosition = Vector3.up;
-                textToDestroy = "+" + _diff.ToString();
+                diffLabel = "+" + _diff.ToString();
             }
 
             // The copy is parented to the original so it moves with it. It is destroyed in
             // OnComplete.
             Text newText = Instantiate(_text);
 
-            newText.text = textToDestroy;
+            newText.text = diffLabel;
             newText.color = col;
             newText.transform.SetParent(_text.transform, false);
             newText.transform.position = _text.transform.position;
@@ -215,10 +215,10 @@ public class FENLAREXItemWindow : FENLAREXWindow
     /// Only alpha changes. Interactable and raycast settings of the hidden group are left as they
     /// are.
     /// </summary>
-    void ShowWindow(bool item)
+    void ShowWindow(bool _isItem)
     {
-        itemsCanvasGroup.alpha = item ? 1 : 0;
-        consumablesCanvasGroup.alpha = item ? 0 : 1;
+        itemsCanvasGroup.alpha = _isItem ? 1 : 0;
+        consumablesCanvasGroup.alpha = _isItem ? 0 : 1;
     }
     
     /// <summary>
@@ -450,8 +450,8 @@ public class FENLAREXItemWindow : FENLAREXWindow
                 return;
 
             ItemGO = obj.gameObject;
-            var oo = obj.gameObject.AddComponent<OrbitalObject>();
-            oo.autoRotation = true;
+            var orbital = obj.gameObject.AddComponent<OrbitalObject>();
+            orbital.autoRotation = true;
 
             objRenderer.ShowPlane = false;
             RectTransform imgRT = itemImg.GetComponent<RectTransform>();
@@ -462,7 +462,7 @@ public class FENLAREXItemWindow : FENLAREXWindow
             float fov = 30f;
             var tex = objRenderer.OpenInstantiated(obj.gameObject, "DEFAULT_3D", (int) size.x, (int) size.y, lightLevels.x, lightLevels.y, fov);
             
-            oo.ToggleRotateAroundCenter();
+            orbital.ToggleRotateAroundCenter();
             _callback.Invoke(obj.gameObject, tex);
             // Clears the handle so RemoveItem does not kill a finished load.
             itemCoroutine = null;
@@ -612,8 +612,8 @@ public class FENLAREXItemWindow : FENLAREXWindow
                 return;
             
             ItemGO = obj.gameObject;
-            var oo = obj.gameObject.AddComponent<OrbitalObject>();
-            oo.autoRotation = true;
+            var orbital = obj.gameObject.AddComponent<OrbitalObject>();
+            orbital.autoRotation = true;
 
             objRenderer.ShowPlane = false;
             RectTransform imgRT = itemImg.GetComponent<RectTransform>();
@@ -621,7 +621,7 @@ public class FENLAREXItemWindow : FENLAREXWindow
             Vector2 lightLevels = new Vector2(15, 1);
             float fov = 30f;
             var tex = objRenderer.OpenInstantiated(obj.gameObject, "DEFAULT_3D", (int) size.x, (int) size.y, lightLevels.x, lightLevels.y, fov);
-            oo.ToggleRotateAroundPivot();
+            orbital.ToggleRotateAroundPivot();
             _callback.Invoke(obj.gameObject, tex);
             itemCoroutine = null;
         });

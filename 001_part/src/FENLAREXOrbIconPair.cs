@@ -30,8 +30,7 @@ public class FENLAREXOrbIconPair : MonoBehaviour
         {
             if (originalColor == null)
                 originalColor = label.color;
-            bool hasEnough = OrbManager.Instance.HasEnoughOrbs(orbCost);
-            if (!hasEnough)
+            if (!OrbManager.Instance.HasEnoughOrbs(orbCost))
                 label.color = Color.red;
             else
                 label.color = originalColor.Value;

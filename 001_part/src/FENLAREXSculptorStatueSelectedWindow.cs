@@ -50,19 +50,18 @@ public class FENLAREXSculptorStatueSelectedWindow : FENLAREXBuildingSelectedWind
         description.text = RebornLocalization.Get(myBuilding.descriptionKey);
         // The bonus is a fraction: 0.15 shows "15". The "0" format rounds to a whole number.
         float percentageBonus = statue.GetBonusValue() * 100f;
-        string valueString = percentageBonus.ToString("0");
-        bonus.text = RebornLocalization.Get("_BONUS", valueString );
+        bonus.text = RebornLocalization.Get("_BONUS", percentageBonus.ToString("0") );
         bonus.color = CityHud.Instance.bonusTextColor;
         
-        string stats = statue.GetStatueRandomProperty();
-        if (stats != null)
+        string randomProperty = statue.GetStatueRandomProperty();
+        if (randomProperty != null)
         {
             specialPropertyIcon.gameObject.SetActive(true);
             if (statue.bonusType == BonusTypes.FIGHTER_STATS)
             {
                 // The property name is a path under Resources "Fighter Stats/". If the asset is
                 // missing, text and sprite keep old values while the icon stays visible.
-                string scriptableResource = string.Format("Fighter Stats/{0}", stats);
+                string scriptableResource = string.Format("Fighter Stats/{0}", randomProperty);
                 FighterStatSO resource = Resources.Load<FighterStatSO>(scriptableResource);
                 if (resource != null)
                 {
