@@ -75,7 +75,7 @@ public class FENLAREXStorehouseWindow : FENLAREXGridWindow {
 		List<ConsumableItemData> items = null;
 		int maxSlotsToFill = 0;
 		int itemAmount = 0;
-		bool _enableLongClickInSlot = false;
+		bool enableLongClickInSlot = false;
 
 		switch (_category) {
 		case 0:
@@ -83,13 +83,13 @@ public class FENLAREXStorehouseWindow : FENLAREXGridWindow {
 			itemAmount = items.Count;
 			items.AddRange (GameFSM.gameData.inventoryConsumable.GetAllOverflowItems());
 			maxSlotsToFill = lastLevelIdx;
-			_enableLongClickInSlot = false;
+			enableLongClickInSlot = false;
 			break;
 		case 1:
 			items = GameFSM.gameData.inventoryConsumable.GetAllRecoverItems();
 			itemAmount = items.Count;
 			maxSlotsToFill = 12;
-			_enableLongClickInSlot = true;
+			enableLongClickInSlot = true;
 			break;
 		}
 		itemAmount = items.Count;
@@ -110,7 +110,7 @@ public class FENLAREXStorehouseWindow : FENLAREXGridWindow {
 		{
 			FENLAREXConsumableStorehouseSlotBase slot = Instantiate(filledTemplate);
 			slot.transform.SetParent(gridTransform, false);
-			slot.Initialize(item, _enableLongClickInSlot);
+			slot.Initialize(item, enableLongClickInSlot);
 
 			// Only the first itemsToShowThumbnailInOpen slots show their icon at once. The rest
 			// are left to the ScrollAutoHideElement refresh.

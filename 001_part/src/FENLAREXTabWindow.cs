@@ -45,8 +45,8 @@ public class FENLAREXTabWindow : FENLAREXWindow {
 
 	public void ButtonClickedHandler(GameObject _gameObject)
 	{
-		int temp = GetButtonIndex(_gameObject);
-		FENLAREXContainedWindow window = GetWindow(temp);
+		int index = GetButtonIndex(_gameObject);
+		FENLAREXContainedWindow window = GetWindow(index);
 
 		if(activeWindow != null)
 		{
@@ -59,7 +59,7 @@ public class FENLAREXTabWindow : FENLAREXWindow {
 		}
 
 		activeWindow = window;
-		activeButton = GetButton (temp);
+		activeButton = GetButton (index);
 		activeWindow.Open();
 
 		activeButton.GetComponent<Image> ().color = colorForSelectedButtons;

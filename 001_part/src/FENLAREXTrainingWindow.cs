@@ -23,8 +23,7 @@ public class FENLAREXTrainingWindow : FENLAREXGladiatorsActionWindow
 
         defaultInfo.gameObject.SetActive(true);
 
-        CityFighter[] gladiatorsArray = CustomTrainingSortGladiator(type);
-        foreach (CityFighter fighter in gladiatorsArray)
+        foreach (CityFighter fighter in CustomTrainingSortGladiator(type))
         {
             GameObject fighterSlot = Instantiate(defaultInfo.gameObject);
             fighterSlot.name = "Train " + fighter.Data.name;
@@ -71,8 +70,7 @@ public class FENLAREXTrainingWindow : FENLAREXGladiatorsActionWindow
     /// </summary>
     private CityFighter[] CustomTrainingSortGladiator(FighterTypes _type)
     {
-        List<CityFighter> currentList = CityManager.Instance.GetAllFighters();
-        CityFighter[] sortingArray = currentList.ToArray();
+        CityFighter[] sortingArray = CityManager.Instance.GetAllFighters().ToArray();
 
         // Two-pointer partition: i walks forward, and each fighter of another class is swapped
         // with the last matching fighter found scanning back from end. end then shrinks so

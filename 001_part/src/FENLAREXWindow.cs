@@ -37,7 +37,7 @@ public abstract class FENLAREXWindow : MonoBehaviour {
 
 		if(background != null)
 		{
-			instancedBackground = Instantiate(background) as GameObject;
+			instancedBackground = Instantiate(background);
 			instancedBackground.GetComponent<RebornButton>().OnClickEvent += HandleBackgroundClicked;
 
 			instancedBackground.transform.SetParent(this.transform, false);
@@ -46,9 +46,9 @@ public abstract class FENLAREXWindow : MonoBehaviour {
 			// Moves the first child to the end childCount-1 times, so the background, added last,
 			// ends up first and is drawn behind. Example: A, B, Bg becomes Bg, A, B.
 			for (int i = 0; i < this.transform.childCount-1; i++) {
-				Transform temp = this.transform.GetChild(0);
-				temp.SetParent(null,false);
-				temp.SetParent(this.transform,false);
+				Transform firstChild = this.transform.GetChild(0);
+				firstChild.SetParent(null,false);
+				firstChild.SetParent(this.transform,false);
 			}
 		}
 	}
@@ -142,32 +142,32 @@ public abstract class FENLAREXWindow : MonoBehaviour {
 		// from reopening the window beneath.
 		for(int i = 0; i < size ; i++) {
 
-			FENLAREXWindow w = openedWindowsStack.Peek();
+			FENLAREXWindow topWindow = openedWindowsStack.Peek();
 
-			if( w == null )
+			if( topWindow == null )
 			{
 				Fabric.Crashlytics.Crashlytics.RecordCustomException( "NUll FENLAREXWindow CloseAll() window = null" , "This is protectet but should not happen", "no stack trace. Custom");
 			}
 
-			if( w != null && w == _exceptThisOne ) {
+			if( topWindow != null && topWindow == _exceptThisOne ) {
 				// The kept window goes to the bottom of the stack, so the hidden ones it covered
 				// close next, each through the branch that pops it.
-				openedWindowsStack = new Stack<FENLAREXWindow>(new FENLAREXWindow[] { w }.Concat(openedWindowsStack.Skip(1).Reverse()));
+				openedWindowsStack = new Stack<FENLAREXWindow>(new FENLAREXWindow[] { topWindow }.Concat(openedWindowsStack.Skip(1).Reverse()));
 				firstTime = false;
 				continue;
 			}
 
-			if( w == null || w == _exceptThisOne || w.IsClosing ) {
+			if( topWindow == null || topWindow == _exceptThisOne || topWindow.IsClosing ) {
 				continue;
 			}
 
 			if(firstTime) {
 				firstTime = false;
-				w.Close(true);
+				topWindow.Close(true);
 			} else {
-				w.Close(false);
-				w.IsOpened = true;
-				w.OnDisable();
+				topWindow.Close(false);
+				topWindow.IsOpened = true;
+				topWindow.OnDisable();
 			}
 		}
 		closingAll = false;
