@@ -117,14 +117,14 @@ public class FighterData
 
     public bool CanLevelUp()
     {
-        // This is the experience gained inside the current meta level. rankExp is the span needed
-        // to finish that level.
-        int totalExp = GetNeededExpToNextLevel();
-        int rankExp = GetRelativeExpToNextLevel();
+        // This is the experience gained inside the current meta level. levelSpanExp is the span
+        // needed to finish that level.
+        int gainedExp = GetNeededExpToNextLevel();
+        int levelSpanExp = GetRelativeExpToNextLevel();
 
         // Levelling up needs enough experience, and it is never allowed from the last level of a
         // rank.
-        return (rankExp - totalExp) <= 0 && lvlData.lvl < FighterManager.LEVELS_PER_RANK - 1;
+        return (levelSpanExp - gainedExp) <= 0 && lvlData.lvl < FighterManager.LEVELS_PER_RANK - 1;
     }
 
     public bool IsHealed()
@@ -285,9 +285,7 @@ public class FighterData
 
     public int GetAccumulatedExpInSpecificLevel(int _level)
     {
-        int totalExpLevel = Mathf.CeilToInt(FighterManager.ExpModule.GetLevelTotalExp(_level));
-
-        return totalExpLevel;
+        return Mathf.CeilToInt(FighterManager.ExpModule.GetLevelTotalExp(_level));
     }
 
     public float GetExpProgress(bool _unclamped = false, bool _useOldData = false)
@@ -393,17 +391,14 @@ public class FighterData
     public bool SkillExist(string _id, bool _passive)
     {
         var dictionary = GetSkillList(_passive);
-        bool exists = dictionary.ContainsKey(_id);
-
-        return exists;
+        return dictionary.ContainsKey(_id);
     }
 
     public int GetSkillLevel(string _id, bool _passive, bool _human = true)
     {
         // A missing skill returns 0 in both modes. With _human false, that cannot be told apart
         // from level 0.
-        var exists = SkillExist(_id, _passive);
-        if (!exists)
+        if (!SkillExist(_id, _passive))
         {
             return 0;
         }
@@ -435,8 +430,7 @@ public class FighterData
     public void AddNewSkill(string _id, bool _passive, int _level = 0)
     {
         // Adding a skill that already exists is ignored, and its level stays the same.
-        var exists = SkillExist(_id, _passive);
-        if (exists)
+        if (SkillExist(_id, _passive))
         {
             return;
         }
@@ -452,8 +446,7 @@ public class FighterData
     /// <param name="_passive">The skill's type</param>
     public void RemoveSkill(string _id, bool _passive)
     {
-        var exists = SkillExist(_id, _passive);
-        if (!exists)
+        if (!SkillExist(_id, _passive))
         {
             return;
         }
@@ -464,8 +457,7 @@ public class FighterData
 
     public void LevelUpSkill(string _id, bool _passive, int _level = -1)
     {
-        bool exists = SkillExist(_id, _passive);
-        if (!exists)
+        if (!SkillExist(_id, _passive))
         {
             return;
         }
