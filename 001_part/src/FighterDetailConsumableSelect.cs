@@ -107,8 +107,7 @@ public class FighterDetailConsumableSelect : FENLAREXConsumableSlotBase
     {
         if (_consumableType == itemPrefab.GetConsumableItemDefinition().type)
         {
-            string hasErrors = itemPrefab.CanBeUsed(fighter);
-            isEquipable = String.IsNullOrEmpty(hasErrors);
+            isEquipable = String.IsNullOrEmpty(itemPrefab.CanBeUsed(fighter));
 
             if (!isEquipable)
             {

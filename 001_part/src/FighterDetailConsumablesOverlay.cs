@@ -19,9 +19,9 @@ public class FighterDetailConsumablesOverlay : MonoBehaviour
     public Text itemTypeTxt;
 
     public List<FighterDetailConsumableSelect> itemsList = new List<FighterDetailConsumableSelect>();
-    private RectTransform tr;
+    private RectTransform rectTransform;
 
-    int cont = 0;
+    int insertedCount = 0;
 
     void OnEnable()
     {
@@ -79,8 +79,7 @@ public class FighterDetailConsumablesOverlay : MonoBehaviour
                 continue;
             }
 
-            string fighterValidation = itemPrefab.CanBeUsed(_fighter);
-            if (string.IsNullOrEmpty(fighterValidation))
+            if (string.IsNullOrEmpty(itemPrefab.CanBeUsed(_fighter)))
             {
                 equipableItems.Add(item);
             }
@@ -125,8 +124,7 @@ public class FighterDetailConsumablesOverlay : MonoBehaviour
         // on-screen order matches itemsList.
         for (int i = 0; i < itemsList.Count; i++)
         {
-            FighterDetailConsumableSelect item = itemsList[i];
-            item.transform.SetParent(scrollRect, false);
+            itemsList[i].transform.SetParent(scrollRect, false);
         }
 
         return true;
@@ -134,8 +132,8 @@ public class FighterDetailConsumablesOverlay : MonoBehaviour
 
     void Initialize()
     {
-        if (tr != null) return;
-        tr = transform as RectTransform;
+        if (rectTransform != null) return;
+        rectTransform = transform as RectTransform;
     }
 
     public void Close()
@@ -152,17 +150,17 @@ public class FighterDetailConsumablesOverlay : MonoBehaviour
 
     void InsertItem(ConsumableItemData _item, CityFighter _fighter, FighterStats _fighterStats, FighterData _fighterData, bool isEquipable)
     {
-        FighterDetailConsumableSelect item = Instantiate(defaultItem) as FighterDetailConsumableSelect;
+        FighterDetailConsumableSelect item = Instantiate(defaultItem);
         item.name = _item.objPath;
         item.Initialize(_item, _fighter, _fighterStats, _fighterData, isEquipable);
 
         item.icon.enabled = false;
         item.icon.enabled = true;
-        // Only the first thumbnailsToShowOnOpen inserts call ShowIcon here. cont counts inserts
-        // over the overlay's whole lifetime.
-        if (cont < thumbnailsToShowOnOpen)
+        // Only the first thumbnailsToShowOnOpen inserts call ShowIcon here. insertedCount counts
+        // inserts over the overlay's whole lifetime.
+        if (insertedCount < thumbnailsToShowOnOpen)
         {
-            cont++;
+            insertedCount++;
             if (item.icon.enabled)
             {
                 item.ShowIcon();

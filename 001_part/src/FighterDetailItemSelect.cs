@@ -71,16 +71,16 @@ public class FighterDetailItemSelect : FENLAREXItemSlotBase
             onSelectItem += OnEquippItemHandler;
         }
 
-        FighterStatModifierSO.SerializableFighterStatModifier statValue = itemInfoPrefab.equipmentInfo.GetMainStat();
+        FighterStatModifierSO.SerializableFighterStatModifier mainStat = itemInfoPrefab.equipmentInfo.GetMainStat();
 
-        if (statValue != null)
+        if (mainStat != null)
         {
-            float statGetValue = statValue.GetValue(Item.GetForgeLevel(false));
+            float mainStatValue = mainStat.GetValue(Item.GetForgeLevel(false));
             // Only a positive main stat is shown, truncated to int, so 12.7 shows "12".
-            if (statGetValue > 0)
+            if (mainStatValue > 0)
             {
-                value.text = ((int)statGetValue).ToString();
-                statImg.sprite = statValue.statModifier.fighterStat.sprite;
+                value.text = ((int)mainStatValue).ToString();
+                statImg.sprite = mainStat.statModifier.fighterStat.sprite;
             }
             else
             {
