@@ -169,31 +169,31 @@ public class ProductionBuilding : Building
 	{
 		int resources = GetStoredResources();
 
-		int resourcesNonAdded = FENLAREXResourcesManager.Instance.TryAdd(resource, resources, transform, true);
+		int resourcesAdded = FENLAREXResourcesManager.Instance.TryAdd(resource, resources, transform, true);
 
-		if (resourcesNonAdded > 0)
+		if (resourcesAdded > 0)
 		{
-			int resourcesAdded = resources - resourcesNonAdded;
+			int resourcesLeft = resources - resourcesAdded;
 
 			// EVENT TRACKING COLLECT RESOURCES
-			EventTracker.Instance.AddResource(resource, resourcesNonAdded, EventTracker.ResourcesEventsTypes.City, _context);
+			EventTracker.Instance.AddResource(resource, resourcesAdded, EventTracker.ResourcesEventsTypes.City, _context);
 
 			// Recalculate normalized progress
 			float normalizedSetOnProgress = 0.0f;
-			if (resourcesAdded > 0.0f)
+			if (resourcesLeft > 0.0f)
 			{
-				normalizedSetOnProgress = resourcesAdded / (float)GetCapacity();
+				normalizedSetOnProgress = resourcesLeft / (float)GetCapacity();
 			}
 
 			// Cancel
 			currentproductionTask.ChangeStatus(Status.CANCELLED, true);
 			// Create new one
-			bool canProduct = StartToProduce(normalizedSetOnProgress);
+			bool canProduce = StartToProduce(normalizedSetOnProgress);
 			// Recomputed from the new task so OnMinResourcesReached can fire again once it
 			// refills.
 			minimumReached = currentproductionTask.GetProgress() > minimumProgress;
 
-			if (!canProduct)
+			if (!canProduce)
 			{
 				currentproductionTask = null;
 			}
@@ -218,16 +218,14 @@ public class ProductionBuilding : Building
 
 	public float GetNormalizedStorageCapacity()
 	{
-		float part = currentproductionTask == null ? 0.0f : currentproductionTask.GetProgress();
-		return part;
+		return currentproductionTask == null ? 0.0f : currentproductionTask.GetProgress();
 	}
 
 	private double TimeToFillCapacity()
 	{
 		// Seconds to fill from empty: capacity 1000 at 0.5 per second takes 2000 s. A rate of 0
 		// gives Infinity, or NaN when capacity is also 0.
-		double time = GetCapacity() / GetProductionRatioInSeconds();
-		return time;
+		return GetCapacity() / GetProductionRatioInSeconds();
 	}
 
 	public int GetCapacity()
@@ -241,11 +239,8 @@ public class ProductionBuilding : Building
 		{
 			return 0;
 		}
-        float bonus = 0.0f;
-        GetBonus(BonusTypes.PRODUCTION, true, true, out bonus);
-        int total = Mathf.RoundToInt( productionLevels[_level].maxCapacity + productionLevels[_level].maxCapacity * bonus);
-        
-		return total;
+        GetBonus(BonusTypes.PRODUCTION, true, true, out float bonus);
+        return Mathf.RoundToInt( productionLevels[_level].maxCapacity + productionLevels[_level].maxCapacity * bonus);
 	}
 
 	public float GetProductionRatioInSeconds()
@@ -262,12 +257,9 @@ public class ProductionBuilding : Building
 
 		// The bonus is added on top of the base rate: 0.5 per second with a bonus of 0.2 gives
 		// 0.6.
-		float bonus = 0.0f;
-        GetBonus(BonusTypes.PRODUCTION, true, true, out bonus);
+        GetBonus(BonusTypes.PRODUCTION, true, true, out float bonus);
         float ratio = productionLevels[_level].ratioPerSecond;
-        float result = ratio + (ratio * bonus);
-
-		return result;
+        return ratio + (ratio * bonus);
 	}
 
 	public int GetProductionRatioInHours()
@@ -302,10 +294,10 @@ public class ProductionBuilding : Building
 
 	public bool AreWarehousesFilled()
 	{
-		float GeneralMaxCapacityMinusResourcesStored = GetGeneralCapacityDiff();
+		float capacityDiff = GetGeneralCapacityDiff();
 		float production = GetStoredResources();
 
-		return GeneralMaxCapacityMinusResourcesStored == -production;
+		return capacityDiff == -production;
 	}
 
 	public float GetGeneralCapacityDiff()
@@ -315,8 +307,7 @@ public class ProductionBuilding : Building
 
 	private float GetGeneralCapacityDiff(ResourceTypes _resource, int _quantityToAdd)
 	{
-		float GeneralMaxCapacityMinusResourcesStored = FENLAREXResourcesManager.Instance.GetCapacityDiff(_resource, _quantityToAdd);
-		return GeneralMaxCapacityMinusResourcesStored;
+		return FENLAREXResourcesManager.Instance.GetCapacityDiff(_resource, _quantityToAdd);
 	}
 
 	/// <summary>

@@ -40,8 +40,7 @@ public class Storehouse : Building
         // Slots are only added up to the level's total, never removed.
         if(capacity<slots)
         {
-            int amountSlots = slots - capacity;
-            GameFSM.gameData.AddConsumableSlots(amountSlots);
+            GameFSM.gameData.AddConsumableSlots(slots - capacity);
         }
     }
 

@@ -248,7 +248,7 @@ public class TrainingBuilding : ActionBuilding
         bool idle = _gladiator.IsIdle();
         bool correctType = _gladiator.Data.type == this.type;
 
-        res.canDoAction = !hasSpaceInTraining || !fitsTrainingLevel || !hasResources || isMaxLevel || !idle || !correctType ? false : true;
+        res.canDoAction = hasSpaceInTraining && fitsTrainingLevel && hasResources && !isMaxLevel && idle && correctType;
 
         if (!correctType)
         {
