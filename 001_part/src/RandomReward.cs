@@ -211,20 +211,20 @@ public class RandomReward
 		return reward;
 	}
 
-	public ConsumableReward LoadConsumableReward(ConsumableItemPrefab _equipableItemPrefab)
+	public ConsumableReward LoadConsumableReward(ConsumableItemPrefab _consumableItemPrefab)
 	{
 		ConsumableReward reward = null;
 
-		if (cachedRewardsForConsumables.ContainsKey(_equipableItemPrefab.name))
+		if (cachedRewardsForConsumables.ContainsKey(_consumableItemPrefab.name))
 		{
-			reward = cachedRewardsForConsumables[_equipableItemPrefab.name];
+			reward = cachedRewardsForConsumables[_consumableItemPrefab.name];
 		}
 		else
 		{
 			reward = ScriptableObject.CreateInstance<ConsumableReward>();
-			reward.itemPrefab = _equipableItemPrefab;
-			reward.name = _equipableItemPrefab.name;
-			cachedRewardsForConsumables.Add(_equipableItemPrefab.name, reward);
+			reward.itemPrefab = _consumableItemPrefab;
+			reward.name = _consumableItemPrefab.name;
+			cachedRewardsForConsumables.Add(_consumableItemPrefab.name, reward);
 		}
 
 		return reward;

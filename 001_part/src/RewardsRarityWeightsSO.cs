@@ -22,11 +22,11 @@ public class RewardsRarityWeightsSO : ScriptableObject
 	/// </summary>
 	public RarityAndKeys GetRarityAndKeys(Rarity _rarity)
 	{
-		foreach (RarityAndKeys rk in this.rarityAndKeys)
+		foreach (RarityAndKeys entry in this.rarityAndKeys)
 		{
-			if (rk.rarity == _rarity)
+			if (entry.rarity == _rarity)
 			{
-				return rk;
+				return entry;
 			}
 		}
 

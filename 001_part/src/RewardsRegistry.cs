@@ -273,10 +273,10 @@ public class RewardsRegistry
 
         if (rewardsStats.ContainsKey(_reward.GetType()))
 		{
-			var subTab = rewardsStats[_reward.GetType()];
-            if (subTab.ContainsKey(_reward))
+			var statsOfType = rewardsStats[_reward.GetType()];
+            if (statsOfType.ContainsKey(_reward))
             {
-				result = subTab[_reward];
+				result = statsOfType[_reward];
             }
         }
 
@@ -292,8 +292,7 @@ public class RewardsRegistry
 
 	public override string ToString()
 	{
-		string value = $"[RewardsRegistry: Id={Id}]";
-		return value;
+		return $"[RewardsRegistry: Id={Id}]";
 	}
 
 	// Saveable registry
@@ -340,16 +339,16 @@ public class RewardsRegistry
 					saveableRewards.Add(type, new Dictionary<string, RewardCollection>());
 				}
 				
-				foreach (KeyValuePair<RewardSO, RewardCollection> single in rewardsByType.Value)
+				foreach (KeyValuePair<RewardSO, RewardCollection> rewardEntry in rewardsByType.Value)
 				{
-					if (single.Value.IsAlreadyClaimed()) { continue; } // Do not save anything if the reward has already been claimed
+					if (rewardEntry.Value.IsAlreadyClaimed()) { continue; } // Do not save anything if the reward has already been claimed
 					// The key is the resources path. A second reward with the same path is
 					// dropped, and the stored value is the live collection itself.
-					string key = single.Key.GetResourcesPath();
+					string key = rewardEntry.Key.GetResourcesPath();
 
 					if (!saveableRewards[type].ContainsKey(key))
 					{
-						saveableRewards[type].Add(key, single.Value);
+						saveableRewards[type].Add(key, rewardEntry.Value);
 					}
 				}
 			}
