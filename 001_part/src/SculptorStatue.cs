@@ -32,8 +32,7 @@ public class SculptorStatue : Building
         // The path is built from enum names under a Resources folder. Resources.Load returns null
         // when no sprite matches.
         string fileName = string.Format("{0}/{1}_{2}_Statue_Icon", STATUES_ICONS_PATH, orbColor, orbSize);
-        Sprite icon = Resources.Load<Sprite>(fileName);
-        return icon;
+        return Resources.Load<Sprite>(fileName);
     }
 
     // Actions
@@ -67,8 +66,7 @@ public class SculptorStatue : Building
     // STATUES (BUFFS)
     public BonusData GetStatueBonusData()
     {
-        BonusData statueBonusData = GameFSM.gameData.GetStatueBonusData(this.GetId());
-        return statueBonusData;
+        return GameFSM.gameData.GetStatueBonusData(this.GetId());
     }
 
     public string GetStatueRandomProperty()
@@ -86,9 +84,8 @@ public class SculptorStatue : Building
         BonusData statueBonus = this.GetStatueBonusData();
         // Requires stored bonus data. With minEffect 0.1, maxEffect 0.4 and index 2, the factor
         // 2/6 gives 0.2.
-        float randomValue = (float)statueBonus.randomIndex / (float)POSSIBLE_VALUES_COUNT;
-        float result = Mathf.Lerp(minEffect, maxEffect, randomValue);
-        return result;
+        float randomValue = (float)statueBonus.randomIndex / POSSIBLE_VALUES_COUNT;
+        return Mathf.Lerp(minEffect, maxEffect, randomValue);
     }
 
     /* This function recalculates the intersecting
@@ -183,21 +180,21 @@ public class SculptorStatue : Building
         }
     }
 
-    private void ToggleStatueGraphicsFX(bool _option)
+    private void ToggleStatueGraphicsFX(bool _isOn)
     {
         if (modelAnimator != null)
         {
-            modelAnimator.enabled = _option;
+            modelAnimator.enabled = _isOn;
         }
 
         if (modelAnimation != null)
         {
-            modelAnimation.enabled = _option;
+            modelAnimation.enabled = _isOn;
         }
 
         if (modelParticles != null)
         {
-            modelParticles.gameObject.SetActive(_option);
+            modelParticles.gameObject.SetActive(_isOn);
         }
     }
 
@@ -232,8 +229,7 @@ public class SculptorStatue : Building
         // The +1 relies on consecutive OrbSize values, with BIG as the cap.
         if (orbSize != OrbManager.OrbSize.BIG)
             newOrbSize = (OrbManager.OrbSize)((int)orbSize + 1);
-        OrbCollection givenOrbs = new OrbCollection(orbColor, newOrbSize, 1);
-        return givenOrbs;
+        return new OrbCollection(orbColor, newOrbSize, 1);
     }
 
     /// <summary>

@@ -65,7 +65,7 @@ public class ShopOfferColum : MonoBehaviour
 			}
 			else
 			{
-				this.chestThumbnail.TakeSnapshot((obj as UnityEngine.Object).name, obj, "DEFAULT", false, default(Vector2), false);
+				this.chestThumbnail.TakeSnapshot(obj.name, obj, "DEFAULT", false, default(Vector2), false);
 			}
 		}));
 		this.SetInAppShopItem(_offer.inAppId);
@@ -74,13 +74,13 @@ public class ShopOfferColum : MonoBehaviour
 		this.hardCoinsQuantity.text = string.Format("x {0}", _offer.chestReward.hardCoinsContent);
 		for (int i = 0; i < _offer.chestReward.guaranteeStatues.Count; i++)
 		{
-			ChestReward.ItemOrLootTable itemOrLootTable = _offer.chestReward.guaranteeStatues[i];
-			this.InstantiateReward(this.statueReward, itemOrLootTable.quantityOrRolls, itemOrLootTable.rarity, string.Empty);
+			ChestReward.ItemOrLootTable statueEntry = _offer.chestReward.guaranteeStatues[i];
+			this.InstantiateReward(this.statueReward, statueEntry.quantityOrRolls, statueEntry.rarity, string.Empty);
 		}
 		for (int j = 0; j < _offer.chestReward.guaranteeEquipable.Count; j++)
 		{
-			ChestReward.ItemOrLootTable itemOrLootTable2 = _offer.chestReward.guaranteeEquipable[j];
-			this.InstantiateReward(this.itemReward, itemOrLootTable2.quantityOrRolls, itemOrLootTable2.rarity, "_ITEMS");
+			ChestReward.ItemOrLootTable equipableEntry = _offer.chestReward.guaranteeEquipable[j];
+			this.InstantiateReward(this.itemReward, equipableEntry.quantityOrRolls, equipableEntry.rarity, "_ITEMS");
 		}
 		// Only the first forge stone entry is shown, and a zero quantity adds no row.
 		if (_offer.chestReward.guaranteeForgeStone != null && _offer.chestReward.guaranteeForgeStone.Count > 0)
@@ -89,8 +89,8 @@ public class ShopOfferColum : MonoBehaviour
 		}
 		for (int k = 0; k < _offer.chestReward.guaranteeTransmutable.Count; k++)
 		{
-			ChestReward.ItemOrLootTable itemOrLootTable3 = _offer.chestReward.guaranteeTransmutable[k];
-			this.InstantiateReward(this.transmutableReward, itemOrLootTable3.quantityOrRolls, itemOrLootTable3.rarity, "_FORGE_TRANSMUTATION_STONE");
+			ChestReward.ItemOrLootTable transmutableEntry = _offer.chestReward.guaranteeTransmutable[k];
+			this.InstantiateReward(this.transmutableReward, transmutableEntry.quantityOrRolls, transmutableEntry.rarity, "_FORGE_TRANSMUTATION_STONE");
 		}
 		// Runs SetTimer at once, then every second until expiry cancels it.
 		base.InvokeRepeating("SetTimer", 0f, 1f);
@@ -98,7 +98,7 @@ public class ShopOfferColum : MonoBehaviour
 
 	public void InstantiateReward(ShopOfferRewardsModule _rewardRow, int _quantity, Rarity _rarity, string description)
 	{
-		ShopOfferRewardsModule shopOfferRewardsModule = (ShopOfferRewardsModule)UnityEngine.Object.Instantiate(_rewardRow);
+		ShopOfferRewardsModule shopOfferRewardsModule = UnityEngine.Object.Instantiate(_rewardRow);
 		shopOfferRewardsModule.transform.SetParent(this.scrollcontent.transform, false);
 		shopOfferRewardsModule.Initialize(_quantity, _rarity, description);
 		this.instantiateRows.Add(shopOfferRewardsModule.gameObject);
@@ -108,7 +108,7 @@ public class ShopOfferColum : MonoBehaviour
 	{
 		if (_quantity > 0)
 		{
-			ShopOfferRewardsModule shopOfferRewardsModule = (ShopOfferRewardsModule)UnityEngine.Object.Instantiate(this.forgeStoneReward);
+			ShopOfferRewardsModule shopOfferRewardsModule = UnityEngine.Object.Instantiate(this.forgeStoneReward);
 			shopOfferRewardsModule.transform.SetParent(this.scrollcontent.transform, false);
 			shopOfferRewardsModule.numberOfItems.text = string.Format("x {0}", _quantity.ToString());
 			this.instantiateRows.Add(shopOfferRewardsModule.gameObject);
@@ -119,8 +119,8 @@ public class ShopOfferColum : MonoBehaviour
 	{
 		// Negative time left means the offer expired. The column is hidden, offers are rechecked
 		// against server time, and the repeating call stops.
-		TimeSpan d = GameFSM.gameData.offerExpireDate - TimeManager.Instance.GetServerTime();
-		if (d.TotalSeconds < 0.0)
+		TimeSpan timeLeft = GameFSM.gameData.offerExpireDate - TimeManager.Instance.GetServerTime();
+		if (timeLeft.TotalSeconds < 0.0)
 		{
 			this.DisabledOfferColumn();
 			GameFSM.gameData.CheckOffers(TimeManager.Instance.GetServerTime());
@@ -128,7 +128,7 @@ public class ShopOfferColum : MonoBehaviour
 		}
 		else
 		{
-			this.timer.text = Task<ResourceTypes>.GetFormatedDate((float)d.TotalSeconds);
+			this.timer.text = Task<ResourceTypes>.GetFormatedDate((float)timeLeft.TotalSeconds);
 		}
 	}
 

@@ -69,10 +69,10 @@ public class YesNoWindow : FENLAREXWindow
     /// Unsubscribing here stops a second click from firing the callback again while the close
     /// animation plays.
     /// </summary>
-    protected virtual void BuyCallbackWrapper(bool _bool)
+    protected virtual void BuyCallbackWrapper(bool _accepted)
     {
         if (buyCallback != null)
-            buyCallback(_bool);
+            buyCallback(_accepted);
 
         if (yesButton != null)
             yesButton.OnClickEvent -= OnClickYes;
