@@ -19,17 +19,17 @@ public class ResourceTooltip : FENLAREXTooltip
     /// <summary>
     /// Becomes true once Setup has cached the bonus color as hex.
     /// </summary>
-    bool setted;
+    bool isSetUp;
 
     /// <summary>
     /// Converts bonusCol only on the first Show. Changing bonusCol later has no effect on the text.
     /// </summary>
     void Setup()
     {
-        if(setted)
+        if(isSetUp)
             return;
 
-        setted = true;
+        isSetUp = true;
         bonusColHex = ColorToHex(bonusCol);
     }
 
@@ -39,8 +39,8 @@ public class ResourceTooltip : FENLAREXTooltip
         Setup();
 
         // The target must carry a ResourceTooltipButton.
-        ResourceTooltipButton rto = _target.GetComponent<ResourceTooltipButton>();
-        ResourceTypes resType = rto.type;
+        ResourceTooltipButton tooltipButton = _target.GetComponent<ResourceTooltipButton>();
+        ResourceTypes resType = tooltipButton.type;
         int perHour = 0;
         int perHourBonus = 0;
         int capacity = 0;
@@ -81,8 +81,6 @@ public class ResourceTooltip : FENLAREXTooltip
     /// </summary>
     string ColorToHex(Color32 _col)
     {
-        string hex = _col.r.ToString("X2") + _col.g.ToString("X2") + _col.b.ToString("X2");
-
-        return hex;
+        return _col.r.ToString("X2") + _col.g.ToString("X2") + _col.b.ToString("X2");
     }
 }

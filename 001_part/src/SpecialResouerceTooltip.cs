@@ -13,27 +13,24 @@ public class SpecialResouerceTooltip : FENLAREXTooltip
     
     public override Tooltip Show(RectTransform _target, Vector2 _offset, ToolTipManager.TOOLTIP_POSITION _toolTipPosition, Action _doAnimation)
     {
-        SpecialResourceTooltipButton resource = _target.gameObject.GetComponent<SpecialResourceTooltipButton>();
+        SpecialResourceTooltipButton resourceButton = _target.gameObject.GetComponent<SpecialResourceTooltipButton>();
     
         // Without a SpecialResourceTooltipButton the labels keep their earlier text, and the panel
         // still opens.
-        if(resource != null)
+        if(resourceButton != null)
         {
-            ResourceTypes type = resource.resourceType;
+            ResourceTypes type = resourceButton.resourceType;
      
             FENLAREXResourcesIcons icon = FENLAREXResourcesManager.Instance.GetResourceIcon(type);
 
             resouerceTitle.color = icon.color;         
             // Uses the same underscore-plus-type-name key as the other resource panels.
             string titleKey = string.Format("_{0}", type);
-            string title = RebornLocalization.Get(titleKey);
-            resouerceTitle.text = title;
+            resouerceTitle.text = RebornLocalization.Get(titleKey);
                 
-            string description = RebornLocalization.Get(resource.descriptionKey);
-            descriptionLabel.text = description;
+            descriptionLabel.text = RebornLocalization.Get(resourceButton.descriptionKey);
         }
 
-        Tooltip toolTip = base.Show(_target, _offset, _toolTipPosition, _doAnimation);
-        return toolTip;
+        return base.Show(_target, _offset, _toolTipPosition, _doAnimation);
     }
 }

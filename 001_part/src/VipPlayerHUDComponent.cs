@@ -19,8 +19,8 @@ public class VipPlayerHUDComponent : MonoBehaviour
         GameData.OnVIPSuscriptionChange -= GameData_OnVIPSuscriptionChange;
     }
 
-    void GameData_OnVIPSuscriptionChange(bool option)
+    void GameData_OnVIPSuscriptionChange(bool isSubscribed)
     {
-        this.gameObject.SetActive(option);
+        this.gameObject.SetActive(isSubscribed);
     }
 }
