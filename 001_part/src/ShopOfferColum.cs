@@ -53,19 +53,19 @@ public class ShopOfferColum : MonoBehaviour
 		this.offer = _offer;
 		// The rows are added in order: statues, equipables, forge stone, then transmutables.
 		this.reward = ShopOffersManager.Instance.CreateReward(_offer.chestReward, this.chestModelPath);
-		StartCoroutine(CityHud.Instance.merchantWindow.CreateChestAsync(this.chestModelPath, delegate(GameObject obj)
+		StartCoroutine(CityHud.Instance.merchantWindow.CreateChestAsync(this.chestModelPath, delegate(GameObject chestModel)
 		{
 			if (this == null)
 			{
-				GameObject.Destroy(obj);
+				GameObject.Destroy(chestModel);
 			}
 			else if (!base.gameObject.activeSelf)
 			{
-				GameObject.Destroy(obj);
+				GameObject.Destroy(chestModel);
 			}
 			else
 			{
-				this.chestThumbnail.TakeSnapshot(obj.name, obj, "DEFAULT", false, default(Vector2), false);
+				this.chestThumbnail.TakeSnapshot(chestModel.name, chestModel, "DEFAULT", false, default(Vector2), false);
 			}
 		}));
 		this.SetInAppShopItem(_offer.inAppId);
