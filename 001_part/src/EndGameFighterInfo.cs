@@ -75,10 +75,9 @@ public class EndGameFighterInfo : MonoBehaviour
         Vector3 pos = GetComponent<RectTransform>().position;
         GetComponent<RectTransform>().position = new Vector3(screenPoint.x, pos.y, pos.z);
 
-        float offsetY = Tooltip.BottomhMargin;
         // This is applied after the x placement so the margin shifts the panel's anchored position
         // up from its layout height.
-        GetComponent<RectTransform>().anchoredPosition += new Vector2(0f, offsetY);
+        GetComponent<RectTransform>().anchoredPosition += new Vector2(0f, Tooltip.BottomhMargin);
 
         fighterName.text = _fighter.name;
 
@@ -125,8 +124,7 @@ public class EndGameFighterInfo : MonoBehaviour
 
         fighterName.text = _fighter.name;
 
-        Sequence finalSequence = DOTween.Sequence();
-        return finalSequence;
+        return DOTween.Sequence();
     }
 
     public void XpAnimation(Sequence _sequence)
@@ -284,8 +282,7 @@ public class EndGameFighterInfo : MonoBehaviour
         {
             _sequence.OnComplete(() => 
             {
-                CanvasGroup xpCanvasGroup = _parent.GetComponent<CanvasGroup>();
-                xpCanvasGroup.DOFade(0, 0.2f).OnComplete(() =>
+                _parent.GetComponent<CanvasGroup>().DOFade(0, 0.2f).OnComplete(() =>
                 {
                     _parent.gameObject.SetActive(false);
                 });
@@ -297,9 +294,7 @@ public class EndGameFighterInfo : MonoBehaviour
     {
         // The start value is set at build time, not when the tween begins playing.
         _slider.value = _from;
-        Tween currentXpTween = DOTween.To(() => _slider.value, (float x) => { _slider.value = x; }, _to, _time);
-
-        return currentXpTween;
+        return DOTween.To(() => _slider.value, (float x) => { _slider.value = x; }, _to, _time);
     }
 
     /// <summary>

@@ -30,9 +30,9 @@ public class EndGameRoundsResultsScroll : MonoBehaviour
             string key = fighterResult.Key;
             // Every last-round fighter must also be in the merged results or the indexer throws.
             // Removing the entry stops the second loop from listing that fighter twice.
-            MatchResult.FighterResult value = combinedFighters[key];
+            MatchResult.FighterResult mergedResult = combinedFighters[key];
             combinedFighters.Remove(key);
-            GenerateFighterInfoForRound(sequence, _result, value, fightersThumbnails);
+            GenerateFighterInfoForRound(sequence, _result, mergedResult, fightersThumbnails);
         }
 
         foreach (var fighterResult in combinedFighters)
@@ -58,13 +58,13 @@ public class EndGameRoundsResultsScroll : MonoBehaviour
 
     private Dictionary<string, Texture> GetGeneratedFighterThumbnails()
     {
-        Dictionary<string, Texture> dic = new Dictionary<string, Texture>();
+        Dictionary<string, Texture> thumbnails = new Dictionary<string, Texture>();
 
         foreach (KeyValuePair<string, CombatFighterInfo> fighterInfo in CombatFighterInfo.CombatFighterInfos)
         {
-            dic.Add(fighterInfo.Key, fighterInfo.Value.fighterThumbnail.rawImg.texture);
+            thumbnails.Add(fighterInfo.Key, fighterInfo.Value.fighterThumbnail.rawImg.texture);
         }
 
-        return dic;
+        return thumbnails;
     }
 }

@@ -43,10 +43,9 @@ public class EndGameScoredEventsAnimation : EndGameWindowAnimationForMatchType
         });
         Tween scoreLabelFadeIn = scoresLabel.DOFade(0, scoresFadeInTime).From();
         Tween scoreLabelScale = scoresLabel.transform.DOScale(scoresLabel.transform.localScale * 1.5f, scoresScaleTime).From().SetEase(Ease.OutBounce).SetDelay(delay);
-        // Despite the names, finalScaleTween moves the background and finalMoveTween scales it to
-        // 0.7. Both run over finalTweenTime and are joined so they play together.
-        Tween finalScaleTween = scoresBackground.transform.DOMove(destinationAnchor.position, finalTweenTime);
-        Tween finalMoveTween = scoresBackground.transform.DOScale(Vector3.one * 0.7f, finalTweenTime);
+        // Both run over finalTweenTime and are joined so they play together.
+        Tween finalMoveTween = scoresBackground.transform.DOMove(destinationAnchor.position, finalTweenTime);
+        Tween finalScaleTween = scoresBackground.transform.DOScale(Vector3.one * 0.7f, finalTweenTime);
 
         // Order: background fade, then cup scale with its fade, then label scale with its fade,
         // then the combined move and shrink.
@@ -55,8 +54,8 @@ public class EndGameScoredEventsAnimation : EndGameWindowAnimationForMatchType
         sequence.Join(cupImageFadeIn);
         sequence.Append(scoreLabelScale);
         sequence.Join(scoreLabelFadeIn);
-        sequence.Append(finalScaleTween);
-        sequence.Join(finalMoveTween);
+        sequence.Append(finalMoveTween);
+        sequence.Join(finalScaleTween);
         return sequence;
     }
 }
