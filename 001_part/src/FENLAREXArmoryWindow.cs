@@ -27,7 +27,7 @@ public class FENLAREXArmoryWindow : FENLAREXGridWindow
     Building myBuilding;
     Armory armory;
     GenericItemData myItem;
-    int lastLevelIdx;
+    int topLevelCapacity;
     public Transform scrollRect;
 
     public virtual void Open(Building _building)
@@ -45,7 +45,7 @@ public class FENLAREXArmoryWindow : FENLAREXGridWindow
 
         // Capacity at the highest level. Category 0 pads up to this, locking the slots above the
         // current level's capacity.
-        lastLevelIdx = armory.GetItemCapacity(armory.maxItemsAllowed.Length - 1);
+        topLevelCapacity = armory.GetItemCapacity(armory.maxItemsAllowed.Length - 1);
         buttons[0].gameObject.SetActive(false);
         buttons[1].gameObject.SetActive(false);
         // The category buttons only appear while recoverable items exist.
@@ -95,7 +95,7 @@ public class FENLAREXArmoryWindow : FENLAREXGridWindow
                 // total 10 give 11 filled slots and 2 empty ones.
                 lastIndex = items.Count;
                 items.AddRange(GameFSM.gameData.armory.GetAllOverflowItems());
-                total = lastLevelIdx;
+                total = topLevelCapacity;
                 break;
             case 1:
                 items = GameFSM.gameData.armory.GetAllRecoverItems();
@@ -110,11 +110,11 @@ public class FENLAREXArmoryWindow : FENLAREXGridWindow
         // The template is active only while cloning, so the copies start active.
         filledTemplate.gameObject.SetActive(true);
         int thumbShown = 0;
-        foreach (EquipableItemData t in items)
+        foreach (EquipableItemData item in items)
         {
             FENLAREXSlotArmory slot = Instantiate(filledTemplate);
             slot.transform.SetParent(gridTransform, false);
-            slot.Initialize(t, this, _category != 0);
+            slot.Initialize(item, this, _category != 0);
 
             // Only the first itemsToShowThumbnailInOpen slots show their icon right away. The rest
             // are left to the icon's own show logic.
@@ -134,7 +134,7 @@ public class FENLAREXArmoryWindow : FENLAREXGridWindow
 
         filledTemplate.gameObject.SetActive(false);
 
-        int levelIt = myBuilding.GetLevel() - 1;
+        int levelIndex = myBuilding.GetLevel() - 1;
 
         for (int i = lastIndex; i < total; i++)
         {
@@ -143,16 +143,16 @@ public class FENLAREXArmoryWindow : FENLAREXGridWindow
 
             if (_category == 0)
             {
-                // Moves levelIt up to the first level whose capacity exceeds slot i. With
+                // Moves levelIndex up to the first level whose capacity exceeds slot i. With
                 // capacities 10, 15, 20 at level 1, slots 10–14 read "unlocked at 2" and slots
                 // 15–19 read "unlocked at 3". It stops because total is the top-level capacity.
-                while (i >= armory.GetItemCapacity(levelIt))
-                    levelIt++;
+                while (i >= armory.GetItemCapacity(levelIndex))
+                    levelIndex++;
             }
 
             // Recover-category slots are never locked.
-            slot.Initialize(_category == 0 && levelIt > myBuilding.GetLevel() - 1,
-                RebornLocalization.Get("UNLOCKED_AT") + " " + (levelIt + 1));
+            slot.Initialize(_category == 0 && levelIndex > myBuilding.GetLevel() - 1,
+                RebornLocalization.Get("UNLOCKED_AT") + " " + (levelIndex + 1));
             slots.Add(slot);
         }
     }
@@ -177,11 +177,11 @@ public class FENLAREXArmoryWindow : FENLAREXGridWindow
     /// </summary>
     void RefreshCapacityText()
     {
-        int items = GameFSM.gameData.armory.GetAllItems(false).Count +
+        int itemCount = GameFSM.gameData.armory.GetAllItems(false).Count +
                     GameFSM.gameData.armory.GetAllOverflowItems().Count;
-        capacity.text = RebornLocalization.Get(capacity.GetComponent<CustomLocalization>().key) + items + "/" +
+        capacity.text = RebornLocalization.Get(capacity.GetComponent<CustomLocalization>().key) + itemCount + "/" +
                         armory.GetItemCapacity(myBuilding.GetLevel() - 1);
-        if (items > armory.GetItemCapacity(myBuilding.GetLevel() - 1))
+        if (itemCount > armory.GetItemCapacity(myBuilding.GetLevel() - 1))
             capacity.color = Color.red;
         else
             capacity.color = Color.white;
@@ -265,7 +265,7 @@ public class FENLAREXArmoryWindow : FENLAREXGridWindow
         {
             FENLAREXEmptySlot slot = Instantiate(emptyPrefab);
             slot.transform.SetParent(gridTransform, false);
-            bool empty = false;
+            bool foundEmptySlot = false;
             int index = -1;
             int siblingIndex = -1;
             foreach (FENLAREXSlotUI _oldSlot in slots)
@@ -274,12 +274,12 @@ public class FENLAREXArmoryWindow : FENLAREXGridWindow
                 {
                     siblingIndex = _oldSlot.transform.GetSiblingIndex();
                     index = slots.IndexOf(_oldSlot);
-                    empty = true;
+                    foundEmptySlot = true;
                     break;
                 }
             }
 
-            if (!empty)
+            if (!foundEmptySlot)
             {
                 slot.transform.SetAsLastSibling();
                 slots.Add(slot);
@@ -326,14 +326,14 @@ public class FENLAREXArmoryWindow : FENLAREXGridWindow
             {
                 EquipableItemData t1 = items[i];
                 EquipableItemData t2 = items[j];
-                EquipableItemPrefab t1IPD = FENLAREXEquipableItemManager.Instance.GetItemPrefabObjectData(t1.objPath);
-                EquipableItemPrefab t2IPD = FENLAREXEquipableItemManager.Instance.GetItemPrefabObjectData(t2.objPath);
+                EquipableItemPrefab t1Prefab = FENLAREXEquipableItemManager.Instance.GetItemPrefabObjectData(t1.objPath);
+                EquipableItemPrefab t2Prefab = FENLAREXEquipableItemManager.Instance.GetItemPrefabObjectData(t2.objPath);
 
-                if (t1IPD == null || t2IPD == null)
+                if (t1Prefab == null || t2Prefab == null)
                     continue;
 
-                if (t2IPD.equipmentInfo.GetWeaponQuality(t2.GetForgeLevel()) >
-                    t1IPD.equipmentInfo.GetWeaponQuality(t1.GetForgeLevel()))
+                if (t2Prefab.equipmentInfo.GetWeaponQuality(t2.GetForgeLevel()) >
+                    t1Prefab.equipmentInfo.GetWeaponQuality(t1.GetForgeLevel()))
                 {
                     EquipableItemData aux = t1;
                     items[i] = items[j];

@@ -7,9 +7,9 @@ public class FENLAREXEmptySlot : FENLAREXSlotUI
     public Text unlockAtLvlTxt;
     public bool isLocked;
 
-    public void Initialize(bool isLocked, string _text)
+    public void Initialize(bool _isLocked, string _text)
     {
-        LockStatus(isLocked);
+        LockStatus(_isLocked);
         // The text is always assigned but is only visible while locked.
         unlockAtLvlTxt.text = _text;
     }
