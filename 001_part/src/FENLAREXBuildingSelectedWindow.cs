@@ -102,10 +102,9 @@ public class FENLAREXBuildingSelectedWindow : FENLAREXWindow
             }).ToUpper();
         }
         this.CreateRows(level);
-        string errorMessage = string.Empty;
         // Buttons are only built when a task can be created. Otherwise the error group shows the
         // message filled in through the out parameter.
-        this.canCreateTask = this.myBuilding.buildTaskProperty.CanCreateTask(this.myBuilding, this.myBuilding.BuildingData.level, out errorMessage);
+        this.canCreateTask = this.myBuilding.buildTaskProperty.CanCreateTask(this.myBuilding, this.myBuilding.BuildingData.level, out string errorMessage);
         if (this.canCreateTask)
         {
             // Costs and time are read at the same index that CreateRows treats as the next level.
@@ -280,16 +279,16 @@ public class FENLAREXBuildingSelectedWindow : FENLAREXWindow
             {
                 while (enumerator.MoveNext())
                 {
-                    ResourceTypes resourceTypes = (ResourceTypes)enumerator.Current;
-                    int capacity = warehouse.GetCapacity(resourceTypes, level);
+                    ResourceTypes resourceType = (ResourceTypes)enumerator.Current;
+                    int capacity = warehouse.GetCapacity(resourceType, level);
                     // Resource types with no capacity at the current level get no row, even if the
                     // next level would add some.
                     if (capacity > 0)
                     {
-                        int nextCapacity = warehouse.GetCapacity(resourceTypes, _nextLevel);
-                        int maxCapacity = warehouse.GetCapacity(resourceTypes, warehouse.storageLevels.Length - 1);
+                        int nextCapacity = warehouse.GetCapacity(resourceType, _nextLevel);
+                        int maxCapacity = warehouse.GetCapacity(resourceType, warehouse.storageLevels.Length - 1);
                         BuildingPropertyRow warehouseRow = this.GetNewRow();
-                        warehouseRow.InitializeIntRow(this.myBuilding, "WAREHOUSE_CAPACITY", FENLAREXResourcesManager.Instance.GetResourceIcon(resourceTypes).sprite, capacity, nextCapacity, maxCapacity, "TOOLTIP_CAPACITY", false, false, false);
+                        warehouseRow.InitializeIntRow(this.myBuilding, "WAREHOUSE_CAPACITY", FENLAREXResourcesManager.Instance.GetResourceIcon(resourceType).sprite, capacity, nextCapacity, maxCapacity, "TOOLTIP_CAPACITY", false, false, false);
                     }
                 }
             }
@@ -312,11 +311,10 @@ public class FENLAREXBuildingSelectedWindow : FENLAREXWindow
             healingRow.InitializeIntRow(this.myBuilding, "MAX_GLADIATORS_HEALING", this.infirmarySp, maxGladiatorsHealing, nextMaxGladiatorsHealing, topMaxGladiatorsHealing, "TOOLTIP_MAX_GLADIATORS_HEALING", false, false, false);
             float currentTimeFactor = infirmary.GetTimeFactor(level);
             float nextTimeFactor = infirmary.GetTimeFactor(_nextLevel);
-            float timeFactor = infirmary.GetTimeFactor(infirmary.timeFactor.Length - 1);
+            float maxTimeFactor = infirmary.GetTimeFactor(infirmary.timeFactor.Length - 1);
             BuildingPropertyRow timeFactorRow = this.GetNewRow();
-            timeFactorRow.InitializeFloatRow(this.myBuilding, "INFIRMARY_TIME_FACTOR", this.infirmarySp, currentTimeFactor, nextTimeFactor, timeFactor, "TOOLTIP_INFIRMARY_TIME_FACTOR", true, true, true);
-            float bonusValue = 1f;
-            this.myBuilding.GetBonus(BonusTypes.HEALING_TRAINING_TIME, true, false, out bonusValue);
+            timeFactorRow.InitializeFloatRow(this.myBuilding, "INFIRMARY_TIME_FACTOR", this.infirmarySp, currentTimeFactor, nextTimeFactor, maxTimeFactor, "TOOLTIP_INFIRMARY_TIME_FACTOR", true, true, true);
+            this.myBuilding.GetBonus(BonusTypes.HEALING_TRAINING_TIME, true, false, out float bonusValue);
             // The row receives one minus the returned bonus. For example, a returned 0.8 is shown
             // as 0.2.
             timeFactorRow.SetBonus(1f - bonusValue);
@@ -329,8 +327,7 @@ public class FENLAREXBuildingSelectedWindow : FENLAREXWindow
             int maxCapacity = productionBuilding.GetCapacity(productionBuilding.productionLevels.Length - 1);
             BuildingPropertyRow capacityRow = this.GetNewRow();
             capacityRow.InitializeIntRow(this.myBuilding, "MAX_CAPACITY", resourceIcon, currentCapacity, nextCapacity, maxCapacity, "TOOLTIP_CAPACITY", false, false, false);
-            float productionBonus = 1f;
-            this.myBuilding.GetBonus(BonusTypes.PRODUCTION, true, true, out productionBonus);
+            this.myBuilding.GetBonus(BonusTypes.PRODUCTION, true, true, out float productionBonus);
             // The same production bonus is applied to both the capacity row and the per-hour row.
             capacityRow.SetBonus(productionBonus);
             int productionRatioInHours = productionBuilding.GetProductionRatioInHours(level);

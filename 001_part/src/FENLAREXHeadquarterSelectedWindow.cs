@@ -30,20 +30,20 @@ public class FENLAREXHeadquarterSelectedWindow : FENLAREXBuildingSelectedWindow
             // afterwards.
             defaultUnlockBuilding.gameObject.SetActive(true);
             List<Building> newUnlocks = CityManager.Instance.GetUnlockedBuildings(selectedBuildingLevel);
-            foreach (Building b in newUnlocks)
+            foreach (Building building in newUnlocks)
             {
-                FENLAREXUnlockHqBuilding newUnlock = (FENLAREXUnlockHqBuilding)Instantiate(defaultUnlockBuilding);
+                FENLAREXUnlockHqBuilding newUnlock = Instantiate(defaultUnlockBuilding);
                 newUnlock.transform.SetParent(defaultUnlockBuilding.transform.parent, false);
 
-                int max = b.buildTaskProperty.GetMaxAllowed(selectedBuildingLevel);
-                int mbl = b.buildTaskProperty.GetMaxAllowed(selectedBuildingLevel - 1);
+                int maxAllowed = building.buildTaskProperty.GetMaxAllowed(selectedBuildingLevel);
+                int previousMaxAllowed = building.buildTaskProperty.GetMaxAllowed(selectedBuildingLevel - 1);
 
-                // max == 1 marks the level at which the building first becomes available.
-                bool firstUnlock = max == 1;
+                // maxAllowed == 1 marks the level at which the building first becomes available.
+                bool firstUnlock = maxAllowed == 1;
 
-                newUnlock.GetComponent<BuildingTooltipButton>().building = b;
+                newUnlock.GetComponent<BuildingTooltipButton>().building = building;
                 // Shows the increase in allowed count, e.g. 3 now and 1 before gives +2.
-                newUnlock.Initialize(b, (max - mbl), firstUnlock);
+                newUnlock.Initialize(building, (maxAllowed - previousMaxAllowed), firstUnlock);
                 unlocksHqBuildings.Add(newUnlock);
             }
             defaultUnlockBuilding.gameObject.SetActive(false);
