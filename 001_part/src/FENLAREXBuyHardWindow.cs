@@ -192,23 +192,23 @@ public class FENLAREXBuyHardWindow : FENLAREXWindow
         // A zero quantity gets no icon row.
         if (_resource.quantity != 0)
         {
-            FENLAREXResourceIconPair pair = (FENLAREXResourceIconPair)Instantiate(referenceIconQuantityPair);
+            FENLAREXResourceIconPair pair = Instantiate(referenceIconQuantityPair);
             pair.transform.SetParent(referenceIconQuantityPair.transform.parent, false);
             pair.SetResource(_resource, FENLAREXResourcesManager.Instance.GetResourceIcon(_resource.type).sprite);
             createdPairs.Add(pair);
         }
     }
 
-    private void BuyCallbackWrapper(bool _bool)
+    private void BuyCallbackWrapper(bool _paid)
     {
         // paid is set before Close so that Close does not report a cancel.
-        paid = _bool;
+        paid = _paid;
         if (paid && neededResources != null)
             foreach (ResourcesCollection<ResourceTypes> needed in neededResources)
                 FENLAREXResourcesManager.Instance.TryAdd(needed.type, Math.Abs(needed.quantity), null, false);
 
         Close();
 
-        this.buyCallback.Invoke(_bool);
+        this.buyCallback.Invoke(_paid);
     }
 }

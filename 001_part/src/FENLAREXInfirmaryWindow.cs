@@ -19,8 +19,7 @@ public class FENLAREXInfirmaryWindow : FENLAREXGladiatorsActionWindow
         defaultInfo.gameObject.SetActive(true);
 
         // Rows follow health order.
-        CityFighter[] gladiatorsArray = GetSortedGladiators(SORTING.HEALTH);
-        foreach (CityFighter fighter in gladiatorsArray)
+        foreach (CityFighter fighter in GetSortedGladiators(SORTING.HEALTH))
         {
             GameObject fighterSlot = Instantiate(defaultInfo.gameObject);
             fighterSlot.name = "Heal " + fighter.Data.name;
@@ -64,8 +63,7 @@ public class FENLAREXInfirmaryWindow : FENLAREXGladiatorsActionWindow
             }
         }
 
-        string capacityText = (count + "/"+capacity);
-        this.capacityText.text = RebornLocalization.Get("INFIRMARY_CAPACITY", capacityText);
+        this.capacityText.text = RebornLocalization.Get("INFIRMARY_CAPACITY", count + "/"+capacity);
     }
     
     public override void TaskStatusChanged()
