@@ -94,11 +94,10 @@ public class FENLAREXGladiatorInfirmaryInfo : FENLAREXGladiatorActionInfo
             this.goldToHealTxt.text = quantity.ToString("n0");
             float healingTime = ((Infirmary)this.myBuilding).GetHealingTime(this.gladiator);
             this.timeToHealInSeconds = healingTime;
-            this.timeToHealTxt.text = Task<ResourceTypes>.GetFormatedDate((double)healingTime);
-            float single = 1f;
+            this.timeToHealTxt.text = Task<ResourceTypes>.GetFormatedDate(healingTime);
             // A HEALING_TRAINING_TIME bonus only recolours the time text and clock here. The time
             // itself comes from GetHealingTime.
-            if (this.myBuilding.GetBonus(BonusTypes.HEALING_TRAINING_TIME, true, false, out single))
+            if (this.myBuilding.GetBonus(BonusTypes.HEALING_TRAINING_TIME, true, false, out _))
             {
                 this.timeToHealTxt.color = CityHud.Instance.bonusTextColor;
                 this.clockImg.GetComponent<Image>().color = CityHud.Instance.bonusTextColor;
@@ -136,32 +135,31 @@ public class FENLAREXGladiatorInfirmaryInfo : FENLAREXGladiatorActionInfo
     {
         base.UpdateStatus();
         List<Task<TaskTypes>> activeTasks = TaskManager<TaskTypes>.Instance.GetActiveTasks(this.gladiator, TaskTypes.HEALING);
-        Infirmary component = this.myBuilding.GetComponent<Infirmary>();
-        ActionBuilding.ActionError actionError = component.CanDoAction(this.gladiator, "INFIRMARY_BUILDING", false);
-        // count means healing in progress. flag5 means the gladiator can start healing: not
-        // healing, not healed and allowed by the building. flag6 means the card is shown disabled:
-        // healed, or neither healing nor allowed.
-        bool count = activeTasks.Count > 0;
-        bool flag2 = this.gladiator.IsHealed();
-        bool flag3 = actionError.canDoAction;
+        Infirmary infirmary = this.myBuilding.GetComponent<Infirmary>();
+        ActionBuilding.ActionError actionError = infirmary.CanDoAction(this.gladiator, "INFIRMARY_BUILDING", false);
+        // canStartHealing means not healing, not healed and allowed by the building.
+        // isCardDisabled means healed, or neither healing nor allowed.
+        bool isHealing = activeTasks.Count > 0;
+        bool isHealed = this.gladiator.IsHealed();
+        bool canDoAction = actionError.canDoAction;
         this.disabledTxt.text = actionError.errorMsg;
-        bool flag4 = count;
-        bool flag5 = (count || flag2 ? false : flag3);
-        bool flag6 = (!count && !flag3 ? true : flag2);
-        this.healingGrp.SetActive(flag4);
-        this.needHealingGrp.SetActive(flag5);
-        this.disabledTxt.gameObject.SetActive(flag6);
-        this.actionButton.interactable = flag5;
-        this.iconGladiator.rawImg.material = (!flag6 ? this.originalThumbnailImageMaterial : this.disabledMatForThumbnails);
-        this.ToggleImagesToDisable(!flag6);
+        bool showHealingGroup = isHealing;
+        bool canStartHealing = !(isHealing || isHealed) && canDoAction;
+        bool isCardDisabled = (!isHealing && !canDoAction) || isHealed;
+        this.healingGrp.SetActive(showHealingGroup);
+        this.needHealingGrp.SetActive(canStartHealing);
+        this.disabledTxt.gameObject.SetActive(isCardDisabled);
+        this.actionButton.interactable = canStartHealing;
+        this.iconGladiator.rawImg.material = (!isCardDisabled ? this.originalThumbnailImageMaterial : this.disabledMatForThumbnails);
+        this.ToggleImagesToDisable(!isCardDisabled);
         
-        if (flag4)
+        if (showHealingGroup)
         {
             // Only the first active healing task drives the finish-now price and the progress bar.
             this.hardButton.Initialize((float)activeTasks[0].GetRemainingSeconds(), string.Empty, "Infirmary", new Action<bool>(this.HardButtonPush));
-            this.healingBar.GetComponent<FENLAREXProgressBar>().InitBar(component, activeTasks[0]);
+            this.healingBar.GetComponent<FENLAREXProgressBar>().InitBar(infirmary, activeTasks[0]);
         }
-        else if (flag5)
+        else if (canStartHealing)
         {
             float healthProgress = this.gladiator.GetHealthProgress();
             // Flooring makes 0.999 read "99%". Only full health reads 100%, and that text is set
@@ -169,7 +167,7 @@ public class FENLAREXGladiatorInfirmaryInfo : FENLAREXGladiatorActionInfo
             this.lifePercentTxt.text = string.Concat(Mathf.FloorToInt(healthProgress * 100f), "%");
             this.lifeBar.value = healthProgress;
         }
-        else if (flag2)
+        else if (isHealed)
         {
             this.lifeBar.value = this.gladiator.GetHealthProgress();
             this.needHealingGrp.SetActive(true);

@@ -48,21 +48,21 @@ public class FENLAREXGladiatorTrainingInfo : FENLAREXGladiatorActionInfo
     /// </summary>
     private void ConfigureForLevelUp(CityFighter _fighter)
     {
-        TrainingBuilding TrainingBuilding = (TrainingBuilding)this.myBuilding;
-        this.goldCost = TrainingBuilding.GetLevelingUpCost(_fighter, 0).quantity;
-        this.timeToTrainInSeconds = TrainingBuilding.GetLevelingUpTime(_fighter, 0);
+        TrainingBuilding trainingBuilding = (TrainingBuilding)this.myBuilding;
+        this.goldCost = trainingBuilding.GetLevelingUpCost(_fighter, 0).quantity;
+        this.timeToTrainInSeconds = trainingBuilding.GetLevelingUpTime(_fighter, 0);
         this.goldToTrainTxt.text = this.goldCost.ToString("n0");
-        this.timeToTrainTxt.text = Task<ResourceTypes>.GetFormatedDate((double)this.timeToTrainInSeconds);
+        this.timeToTrainTxt.text = Task<ResourceTypes>.GetFormatedDate(this.timeToTrainInSeconds);
         this.timeAndMoneyBackground.gameObject.SetActive(true);
     }
 
     private void ConfigureForTraining(CityFighter _fighter)
     {
-        TrainingBuilding TrainingBuilding = (TrainingBuilding)this.myBuilding;
-        this.goldCost = TrainingBuilding.GetTrainingCost(_fighter).quantity;
-        this.timeToTrainInSeconds = TrainingBuilding.GetTrainingTime(_fighter);
+        TrainingBuilding trainingBuilding = (TrainingBuilding)this.myBuilding;
+        this.goldCost = trainingBuilding.GetTrainingCost(_fighter).quantity;
+        this.timeToTrainInSeconds = trainingBuilding.GetTrainingTime(_fighter);
         this.goldToTrainTxt.text = this.goldCost.ToString("n0");
-        this.timeToTrainTxt.text = Task<ResourceTypes>.GetFormatedDate((double)this.timeToTrainInSeconds);
+        this.timeToTrainTxt.text = Task<ResourceTypes>.GetFormatedDate(this.timeToTrainInSeconds);
         this.timeAndMoneyBackground.gameObject.SetActive(true);
         this.SetupPower(_fighter);
     }
@@ -112,27 +112,27 @@ public class FENLAREXGladiatorTrainingInfo : FENLAREXGladiatorActionInfo
 
     protected override void InitializeData()
     {
-        bool flag = this.gladiator.IsIdle();
+        bool isIdle = this.gladiator.IsIdle();
         int metaLevel = this.gladiator.Data.GetMetaLevel(false);
-        bool flag1 = (this.gladiator.Data.CanLevelUp() ? true : this.gladiator.Data.CanPromote());
-        this.levelUpBadge.SetActive(flag1);
-        if (flag1)
+        bool canLevelUpOrPromote = this.gladiator.Data.CanLevelUp() || this.gladiator.Data.CanPromote();
+        this.levelUpBadge.SetActive(canLevelUpOrPromote);
+        if (canLevelUpOrPromote)
         {
             // The pulse loops forever, scaling to 1.2 and back every second; OnDisable kills it.
             this.levelUpBadge.transform.DOScale(Vector3.one * 1.2f, 1f).SetLoops(-1, LoopType.Yoyo);
         }
-        if (FENLAREXGladiatorTrainingInfo.CAN_LEVEL_UP && flag1)
+        if (FENLAREXGladiatorTrainingInfo.CAN_LEVEL_UP && canLevelUpOrPromote)
         {
             if (this.gladiator.Data.CanPromote())
             {
                 this.levelUp.text = RebornLocalization.Get("_PROMOTE");
             }
             // When the requirement list has no entry past the next meta level, the card falls back
-            // to training cost and time. For example, 5 requirements and meta level 4 give num 5,
-            // so training is used.
-            int num = metaLevel + 1;
+            // to training cost and time. For example, 5 requirements and meta level 4 give
+            // nextMetaLevel 5, so training is used.
+            int nextMetaLevel = metaLevel + 1;
             TrainingLevelUpTraskProperty trainingLevelUpTraskProperty = this.myBuilding.GetComponent<TrainingBuilding>().trainingLevelUpTaskProperty;
-            if ((int)trainingLevelUpTraskProperty.requirements.Length <= num)
+            if (trainingLevelUpTraskProperty.requirements.Length <= nextMetaLevel)
             {
                 this.ConfigureForTraining(this.gladiator);
             }
@@ -141,13 +141,12 @@ public class FENLAREXGladiatorTrainingInfo : FENLAREXGladiatorActionInfo
                 this.ConfigureForLevelUp(this.gladiator);
             }
         }
-        else if (flag && this.gladiator.Data.training < FighterManager.Instance.maxTraining)
+        else if (isIdle && this.gladiator.Data.training < FighterManager.Instance.maxTraining)
         {
             this.ConfigureForTraining(this.gladiator);
             this.goldCost = ((TrainingBuilding)this.myBuilding).GetTrainingCost(this.gladiator).quantity;
         }
-        float single = 1f;
-        if (this.myBuilding.GetBonus(BonusTypes.HEALING_TRAINING_TIME, true, false, out single))
+        if (this.myBuilding.GetBonus(BonusTypes.HEALING_TRAINING_TIME, true, false, out _))
         {
             this.timeToTrainTxt.color = CityHud.Instance.bonusTextColor;
             this.clock.color = CityHud.Instance.bonusTextColor;
@@ -176,17 +175,16 @@ public class FENLAREXGladiatorTrainingInfo : FENLAREXGladiatorActionInfo
     private void SetupPower(CityFighter _fighter)
     {
         FighterStats gladiatorStats = this.gladiator.GladiatorStats;
-        int power = gladiatorStats.GetPower(false);
-        this.power.text = power.ToString();
-        FighterStats fighterStat = gladiatorStats.Clone();
-        float num = 1f / (float)FighterManager.Instance.maxTraining;
-        float progress = gladiatorStats.GetProgress() + num;
+        int currentPower = gladiatorStats.GetPower(false);
+        this.power.text = currentPower.ToString();
+        FighterStats previewStats = gladiatorStats.Clone();
+        float trainingStep = 1f / FighterManager.Instance.maxTraining;
+        float progress = gladiatorStats.GetProgress() + trainingStep;
         progress = Mathf.Clamp01(progress);
-        Dictionary<StatType, float> globalAccumulatedStatsBonus = GameFSM.gameData.GetGlobalAccumulatedStatsBonus(fighterStat);
-        FighterManager.Instance.InitializeFighterStats(fighterStat, _fighter.Data, _fighter.Data.GetMetaLevel(false), globalAccumulatedStatsBonus, progress);
+        Dictionary<StatType, float> globalAccumulatedStatsBonus = GameFSM.gameData.GetGlobalAccumulatedStatsBonus(previewStats);
+        FighterManager.Instance.InitializeFighterStats(previewStats, _fighter.Data, _fighter.Data.GetMetaLevel(false), globalAccumulatedStatsBonus, progress);
         // For example, power 120 now and 128 after the step shows "+8".
-        int num2 = fighterStat.GetPower(false) - power;
-        this.extraPower.text = string.Format("+{0}", num2);
+        this.extraPower.text = string.Format("+{0}", previewStats.GetPower(false) - currentPower);
         this.extraPower.gameObject.SetActive(true);
         this.powerGrp.gameObject.SetActive(true);
         this.extraPower.gameObject.SetActive(true);
@@ -197,41 +195,39 @@ public class FENLAREXGladiatorTrainingInfo : FENLAREXGladiatorActionInfo
     {
         base.UpdateStatus();
         Task<TaskTypes> currentTask = this.gladiator.GetCurrentTask();
-        bool flag = (this.gladiator.Data.CanLevelUp() ? true : this.gladiator.Data.CanPromote());
-        // flag1 selects the level-up layout and requires both CAN_LEVEL_UP and a pending level-up
-        // or promotion.
-        bool flag1 = (!FENLAREXGladiatorTrainingInfo.CAN_LEVEL_UP ? false : flag);
-        TrainingBuilding component = this.myBuilding.GetComponent<TrainingBuilding>();
+        bool canLevelUpOrPromote = this.gladiator.Data.CanLevelUp() || this.gladiator.Data.CanPromote();
+        // showLevelUpLayout requires both CAN_LEVEL_UP and a pending level-up or promotion.
+        bool showLevelUpLayout = FENLAREXGladiatorTrainingInfo.CAN_LEVEL_UP && canLevelUpOrPromote;
+        TrainingBuilding trainingBuilding = this.myBuilding.GetComponent<TrainingBuilding>();
         this.SetLevelText();
-        this.levelUpBadge.SetActive(flag);
-        if (!flag1)
+        this.levelUpBadge.SetActive(canLevelUpOrPromote);
+        if (!showLevelUpLayout)
         {
-            ActionBuilding.ActionError actionError = component.CanDoAction(this.gladiator, "TRAINING_BUILDING", false);
-            bool flag2 = actionError.canDoAction;
+            ActionBuilding.ActionError actionError = trainingBuilding.CanDoAction(this.gladiator, "TRAINING_BUILDING", false);
+            bool canDoAction = actionError.canDoAction;
             this.disabledTxt.text = actionError.errorMsg;
             this.goldToTrainTxt.transform.parent.gameObject.SetActive(true);
             this.timeToTrainTxt.transform.parent.gameObject.SetActive(true);
             this.maxTrained.gameObject.SetActive(false);
-            // type means a training task is running. flag3 means it runs in this building's
-            // fighter type, so progress is shown here. flag4 means a new training can start. flag5
-            // disables the card when nothing can start, or when training runs under a different
-            // type.
-            bool type = (currentTask == null ? false : currentTask.type == TaskTypes.TRAINING);
-            bool flag3 = (!type ? false : this.gladiator.Data.type == ((TrainingBuilding)this.myBuilding).type);
-            bool flag4 = (type ? false : flag2);
-            bool flag5 = (!type && !flag2 ? true : type && this.gladiator.Data.type != ((TrainingBuilding)this.myBuilding).type);
-            this.trainingGrp.SetActive(flag3);
-            this.canTrainGrp.SetActive(flag4);
-            this.disabledTxt.gameObject.SetActive(flag5);
-            this.actionButton.interactable = flag4;
-            this.bgImg.material = (!flag5 ? null : this.disabledMat);
-            this.iconGladiator.rawImg.material = (!flag5 ? this.originalThumbnailImageMaterial : this.disabledMatForThumbnails);
-            this.infoImage.material = (!flag5 ? null : this.disabledMat);
-            if (flag3)
+            // isTrainingHere means the training runs in this building's fighter type, so progress
+            // is shown here. isCardDisabled disables the card when nothing can start, or when
+            // training runs under a different type.
+            bool isTraining = currentTask != null && currentTask.type == TaskTypes.TRAINING;
+            bool isTrainingHere = isTraining && this.gladiator.Data.type == ((TrainingBuilding)this.myBuilding).type;
+            bool canStartTraining = !isTraining && canDoAction;
+            bool isCardDisabled = (!isTraining && !canDoAction) || (isTraining && this.gladiator.Data.type != ((TrainingBuilding)this.myBuilding).type);
+            this.trainingGrp.SetActive(isTrainingHere);
+            this.canTrainGrp.SetActive(canStartTraining);
+            this.disabledTxt.gameObject.SetActive(isCardDisabled);
+            this.actionButton.interactable = canStartTraining;
+            this.bgImg.material = (!isCardDisabled ? null : this.disabledMat);
+            this.iconGladiator.rawImg.material = (!isCardDisabled ? this.originalThumbnailImageMaterial : this.disabledMatForThumbnails);
+            this.infoImage.material = (!isCardDisabled ? null : this.disabledMat);
+            if (isTrainingHere)
             {
                 this.ShowTrainingGroup(currentTask, this.gladiator);
             }
-            else if (flag4)
+            else if (canStartTraining)
             {
                 this.ConfigureForTraining(this.gladiator);
                 // At exactly maxTraining the cost and time lines give way to the max-trained
@@ -263,16 +259,16 @@ public class FENLAREXGladiatorTrainingInfo : FENLAREXGladiatorActionInfo
             // building allows a new action.
             if (currentTask == null || currentTask.type != TaskTypes.LEVELING_UP)
             {
-                ActionBuilding.ActionError actionError2 = component.CanDoAction(this.gladiator, "TRAINING_BUILDING", false);
+                ActionBuilding.ActionError actionError = trainingBuilding.CanDoAction(this.gladiator, "TRAINING_BUILDING", false);
                 // If the building refuses, the card shows the error, is disabled, and returns
                 // before the level-up layout is set.
-                if (!actionError2.canDoAction)
+                if (!actionError.canDoAction)
                 {
                     this.trainingGrp.SetActive(false);
                     this.canTrainGrp.SetActive(false);
                     this.levelUp.gameObject.SetActive(false);
                     this.disabledTxt.gameObject.SetActive(true);
-                    this.disabledTxt.text = actionError2.errorMsg;
+                    this.disabledTxt.text = actionError.errorMsg;
                     this.actionButton.interactable = false;
                     this.bgImg.material = this.disabledMat;
                     this.iconGladiator.rawImg.material = this.disabledMatForThumbnails;
