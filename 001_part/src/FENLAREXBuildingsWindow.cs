@@ -98,11 +98,11 @@ public class FENLAREXBuildingsWindow : FENLAREXGridWindow
         return null;
     }
 
-    private void SortBuildings(Building[] availableBuildings)
+    private void SortBuildings(Building[] _availableBuildings)
     {
         // Array.Sort is not stable, so buildings with the same availability may not keep the order
         // CityManager returned.
-        Array.Sort<Building>(availableBuildings, (Building x, Building y) => 
+        Array.Sort<Building>(_availableBuildings, (Building x, Building y) => 
         {
             // A building counts as buildable when the current HQ level allows at least one and the
             // city holds fewer than its maximum.

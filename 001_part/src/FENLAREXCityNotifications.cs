@@ -145,8 +145,7 @@ public class FENLAREXCityNotifications : MonoBehaviour
         foreach (EquipableItemData item in _itemsList)
         {
             EquipableType itemType = FENLAREXEquipableItemManager.Instance.GetItemPrefabObjectData(item.objPath).equipmentInfo.type;
-            bool isWeaponUtil = FENLAREXEquipableItemManager.IsWeaponUtilOrHelmet(itemType);
-            if (isWeaponUtil)
+            if (FENLAREXEquipableItemManager.IsWeaponUtilOrHelmet(itemType))
             {
                 FENLAREXEquipableItemManager.volatileItems.Remove(item);
             }
@@ -158,8 +157,7 @@ public class FENLAREXCityNotifications : MonoBehaviour
         if (_item != null)
         {
             EquipableType itemType = FENLAREXEquipableItemManager.Instance.GetItemPrefabObjectData(_item.objPath).equipmentInfo.type;
-            bool isWeaponUtil = FENLAREXEquipableItemManager.IsWeaponUtilOrHelmet(itemType);
-            if (isWeaponUtil)
+            if (FENLAREXEquipableItemManager.IsWeaponUtilOrHelmet(itemType))
             {
                 FENLAREXEquipableItemManager.volatileItems.Remove(_item);
             }
@@ -263,15 +261,13 @@ public class FENLAREXCityNotifications : MonoBehaviour
     {
         EventTracker.Instance.UIInteraction("Button", "ClaimRewards", "Notification");
         // false selects regular pending rewards; the gift window passes true.
-        RewardsRegistry reward = GameFSM.gameData.GetFirstPendingReward(false);
-        CityHud.Instance.OpenPendingRewardsWindow(reward);
+        CityHud.Instance.OpenPendingRewardsWindow(GameFSM.gameData.GetFirstPendingReward(false));
     }
 
     private void OpenGiftRewardsWindow(GameObject _source)
     {
         EventTracker.Instance.UIInteraction("Button", "ClaimGiftRewards", "Notification");
-        RewardsRegistry reward = GameFSM.gameData.GetFirstPendingReward(true);
-        CityHud.Instance.OpenPendingGiftsRewardsWindow(reward);
+        CityHud.Instance.OpenPendingGiftsRewardsWindow(GameFSM.gameData.GetFirstPendingReward(true));
     }
 
     // Sets the new number on the Button
@@ -279,10 +275,10 @@ public class FENLAREXCityNotifications : MonoBehaviour
     {
         // The badge shows the overflow count and zero hides the button; armory changes can alter
         // upgrades, so the weapon badge is refreshed too.
-        int foundWeapons = GameFSM.gameData.armory.GetAllOverflowItems().Count;
+        int overflowCount = GameFSM.gameData.armory.GetAllOverflowItems().Count;
         if (armory != null)
         {
-            armory.Initialize(foundWeapons > 0, foundWeapons.ToString());
+            armory.Initialize(overflowCount > 0, overflowCount.ToString());
         }
         UpdateWeaponNotifications();
     }
@@ -300,7 +296,7 @@ public class FENLAREXCityNotifications : MonoBehaviour
             {
                 var prefabData = FENLAREXEquipableItemManager.Instance.GetItemPrefabObjectData(item.objPath);
                 List<CityFighter> cityFighters = CityManager.Instance.GetAllFighters();
-                bool found2 = false;
+                bool isUpgradeForAFighter = false;
                 foreach (CityFighter cf in cityFighters)
                 {
                     var slots = cf.Data.inventory.GetSlotsByType(prefabData.equipmentInfo.slotType).ToArray();
@@ -333,11 +329,11 @@ public class FENLAREXCityNotifications : MonoBehaviour
                         {
                             fighterToEquip = null;
                         }
-                        found2 = true;
+                        isUpgradeForAFighter = true;
                         break;
                     }
                 }
-                if (found2)
+                if (isUpgradeForAFighter)
                 {
                     ++found;
                 }
@@ -353,16 +349,16 @@ public class FENLAREXCityNotifications : MonoBehaviour
     public void UpdateInfirmaryNotifications(FighterData _fighter = null, float _newHealth = 0)
     {
         // Counts wounded fighters with neither a healing nor a level-up task.
-        int workingInfirmaryTasks = 0;
+        int fightersNeedingHealing = 0;
         foreach (CityFighter fighter in CityManager.Instance.fighterEntities)
         {
             if (!fighter.Data.IsHealed() && !TaskManager<TaskTypes>.Instance.HasTaskType(fighter, TaskTypes.HEALING) && !TaskManager<TaskTypes>.Instance.HasTaskType(fighter, TaskTypes.LEVELING_UP))
             {
-                ++workingInfirmaryTasks;
+                ++fightersNeedingHealing;
             }
         }
         if (infirmary != null)
-            infirmary.Initialize(workingInfirmaryTasks > 0, workingInfirmaryTasks.ToString());
+            infirmary.Initialize(fightersNeedingHealing > 0, fightersNeedingHealing.ToString());
     }
 
     // Sets the new number on the Button

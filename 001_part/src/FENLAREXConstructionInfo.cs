@@ -68,36 +68,32 @@ public class FENLAREXConstructionInfo : MonoBehaviour
 
                 resourceCollection = _building.GetLevelCosts(0);
 
-                foreach (ResourcesCollection<ResourceTypes> _r in resourceCollection)
+                foreach (ResourcesCollection<ResourceTypes> cost in resourceCollection)
                 {
-                    if (_r.quantity > 0)
+                    if (cost.quantity > 0)
                     {
-                        if (_r.type == ResourceTypes.GOLD)
+                        if (cost.type == ResourceTypes.GOLD)
                         {
                             gold.gameObject.SetActive(true);
-                            Sprite goldIcon = FENLAREXResourcesManager.Instance.GetResourceIcon(ResourceTypes.GOLD).sprite;
-                            gold.SetWithQuantityCheck(_r, goldIcon);
+                            gold.SetWithQuantityCheck(cost, FENLAREXResourcesManager.Instance.GetResourceIcon(ResourceTypes.GOLD).sprite);
                         }
 
-                        if (_r.type == ResourceTypes.IRON)
+                        if (cost.type == ResourceTypes.IRON)
                         {
                             iron.gameObject.SetActive(true);
-                            Sprite ironIcon = FENLAREXResourcesManager.Instance.GetResourceIcon(ResourceTypes.IRON).sprite;
-                            iron.SetWithQuantityCheck(_r, ironIcon);
+                            iron.SetWithQuantityCheck(cost, FENLAREXResourcesManager.Instance.GetResourceIcon(ResourceTypes.IRON).sprite);
                         }
 
-                        if (_r.type == ResourceTypes.STONE)
+                        if (cost.type == ResourceTypes.STONE)
                         {
                             stone.gameObject.SetActive(true);
-                            Sprite stoneIcon = FENLAREXResourcesManager.Instance.GetResourceIcon(ResourceTypes.STONE).sprite;
-                            stone.SetWithQuantityCheck(_r, stoneIcon);
+                            stone.SetWithQuantityCheck(cost, FENLAREXResourcesManager.Instance.GetResourceIcon(ResourceTypes.STONE).sprite);
                         }
 
-                        if (_r.type == ResourceTypes.WOOD)
+                        if (cost.type == ResourceTypes.WOOD)
                         {
                             wood.gameObject.SetActive(true);
-                            Sprite woodIcon = FENLAREXResourcesManager.Instance.GetResourceIcon(ResourceTypes.WOOD).sprite;
-                            wood.SetWithQuantityCheck(_r, woodIcon);
+                            wood.SetWithQuantityCheck(cost, FENLAREXResourcesManager.Instance.GetResourceIcon(ResourceTypes.WOOD).sprite);
                         }
                     }
                 }
