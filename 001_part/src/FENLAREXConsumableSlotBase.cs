@@ -51,12 +51,12 @@ public class FENLAREXConsumableSlotBase : FENLAREXSlotUI
             icon.TakeSnapshot(Resources.Load<Texture2D>(definition.model.path), 1f);
             return;
         }
-        iconCoroutine = FENLAREXConsumableItemManager.Instance.CreateItemAsync(Item, delegate(ConsumableItem _obj)
+        iconCoroutine = FENLAREXConsumableItemManager.Instance.CreateItemAsync(Item, delegate(ConsumableItem _model)
         {
             iconCoroutine = null;
-            if (_obj != null)
+            if (_model != null)
             {
-                icon.TakeSnapshot(Item.objPath, _obj.gameObject, "DEFAULT_SLOT", false, default(Vector2), false);
+                icon.TakeSnapshot(Item.objPath, _model.gameObject, "DEFAULT_SLOT", false, default(Vector2), false);
             }
         });
         iconCoroutine.Start();

@@ -48,21 +48,21 @@ public class FENLAREXItemSlotBase : FENLAREXSlotUI
     public void ShowIcon()
     {
         RemoveCoroutine();
-        iconCoroutine = FENLAREXEquipableItemManager.Instance.CreateItemAsync(Item, delegate(EquipableItem _obj)
+        iconCoroutine = FENLAREXEquipableItemManager.Instance.CreateItemAsync(Item, delegate(EquipableItem _model)
         {
             iconCoroutine = null;
-            if (_obj == null)
+            if (_model == null)
             {
                 return;
             }
-            if (_obj.itemPrefab.equipmentInfo.is2D)
+            if (_model.itemPrefab.equipmentInfo.is2D)
             {
-                icon.TakeSnapshot(_obj.GetComponent<SpriteRenderer>().sprite.texture, 1f);
-                Destroy(_obj.gameObject);
+                icon.TakeSnapshot(_model.GetComponent<SpriteRenderer>().sprite.texture, 1f);
+                Destroy(_model.gameObject);
             }
             else
             {
-                icon.TakeSnapshot(Item.objPath, _obj.gameObject, "DEFAULT_SLOT", false, default(Vector2), false);
+                icon.TakeSnapshot(Item.objPath, _model.gameObject, "DEFAULT_SLOT", false, default(Vector2), false);
             }
         }, true);
     }
