@@ -25,7 +25,7 @@ public class FighterDetailItemsOverlay : MonoBehaviour {
 	private SlotType slot;
 	private FighterTypes fighterType;
 	private RectTransform tr;
-	private int cont;
+	private int shownThumbnails;
 
 	void OnEnable () {
 		closeBtn.OnClickEvent += OnCloseTouch;
@@ -39,7 +39,7 @@ public class FighterDetailItemsOverlay : MonoBehaviour {
 		Initialize();
 		// Counts rows given a thumbnail during this opening. It is reset so each opening loads up
 		// to thumbnailsToShowOnOpen of them.
-		cont = 0;
+		shownThumbnails = 0;
 		// Starts every opening scrolled to the top.
 		scrollRect.localPosition = new Vector3 (0, 0, 0);
 		
@@ -237,8 +237,8 @@ public class FighterDetailItemsOverlay : MonoBehaviour {
 		item.icon.enabled = false;
 		item.icon.enabled = true;
 		// Only the first thumbnailsToShowOnOpen rows load their thumbnail immediately.
-		if (cont < thumbnailsToShowOnOpen){
-			cont++;
+		if (shownThumbnails < thumbnailsToShowOnOpen){
+			shownThumbnails++;
 			if (item.icon.enabled)
 				item.ShowIcon();
 		}

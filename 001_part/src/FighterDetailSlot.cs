@@ -115,25 +115,25 @@ public class FighterDetailSlot : MonoBehaviour{
         // Cancels any pending load so only the latest callback draws the thumbnail.
         RemoveCoroutine();
         itemCoroutine = FENLAREXEquipableItemManager.Instance.CreateItemAsync(
-            item, delegate(EquipableItem obj) {
+            item, delegate(EquipableItem loadedItem) {
 
 				// The load can finish after the slot lost its item, or can fail.
-				if (item == null || obj == null)
+				if (item == null || loadedItem == null)
 					return;
 
 				// Check if is 2D item, so we don't need to enable mesh sizes
-				if (obj.itemPrefab.equipmentInfo.is2D){
+				if (loadedItem.itemPrefab.equipmentInfo.is2D){
 					float scale = 1;
 					// UTIL2 sprites are drawn at 60% scale.
-					if (obj.itemPrefab.equipmentInfo.type == EquipableType.UTIL2)
+					if (loadedItem.itemPrefab.equipmentInfo.type == EquipableType.UTIL2)
 						scale = 0.6f;
 
-					itemThumbnail.TakeSnapshot(obj.GetComponent<SpriteRenderer>().sprite.texture, scale);
+					itemThumbnail.TakeSnapshot(loadedItem.GetComponent<SpriteRenderer>().sprite.texture, scale);
 					// The 2D object is only needed for its texture, so it is destroyed once the
 					// snapshot is taken.
-					Destroy(obj.gameObject);
+					Destroy(loadedItem.gameObject);
 				} else {
-					itemThumbnail.TakeSnapshot(item.objPath, obj.gameObject, "DEFAULT_SLOT", false, default(Vector2), false);
+					itemThumbnail.TakeSnapshot(item.objPath, loadedItem.gameObject, "DEFAULT_SLOT", false, default(Vector2), false);
 				}
             }, true, string.Empty
         );

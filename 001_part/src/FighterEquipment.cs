@@ -75,8 +75,7 @@ public class FighterEquipment : MonoBehaviour
     {
         if (_item == null) { return; }
 
-        SlotType st = _item.itemPrefab.equipmentInfo.slotType;
-        EquipItem(_item, st, _isEditor);
+        EquipItem(_item, _item.itemPrefab.equipmentInfo.slotType, _isEditor);
     }
 
     public void EquipItem(EquipableItem _item, SlotType _slotType, bool _isEditor = false)

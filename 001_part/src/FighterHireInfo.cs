@@ -42,7 +42,7 @@ public class FighterHireInfo : MonoBehaviour
         classImg.sprite = FighterManager.Instance.GetClassSprite(fighter.Data.type);
         // Images past the fighter's rarity are dimmed: rarity 2 with 5 images dims indices 3 and
         // 4.
-        for (int i = (int)fighter.Data.rarity + 1; i < (int)rarityImgs.Length; i++)
+        for (int i = (int)fighter.Data.rarity + 1; i < rarityImgs.Length; i++)
         {
             rarityImgs[i].Alpha(0.2f);
         }
@@ -52,7 +52,7 @@ public class FighterHireInfo : MonoBehaviour
         rankTxt.text = fighter.Data.GetCurrentRank(true).ToString();
         // The price text is set only for a single cost; otherwise the prefab text stays.
         // hiringCosts must hold at least one entry, because index 0 is read below.
-        if ((int)hiringCosts.Length == 1)
+        if (hiringCosts.Length == 1)
         {
             priceTxt.text = hiringCosts[0].quantity.ToString();
         }
@@ -92,7 +92,7 @@ public class FighterHireInfo : MonoBehaviour
     private void ConfigureDisableMode()
     {
         Image[] imageArray = imagesToDisable;
-        for (int i = 0; i < (int)imageArray.Length; i++)
+        for (int i = 0; i < imageArray.Length; i++)
         {
             imageArray[i].material = disabledMaterial;
         }
@@ -115,8 +115,7 @@ public class FighterHireInfo : MonoBehaviour
     private void SetThumbnail()
     {
         FighterManager.Instance.InstantiateAsyncFighter(GetAsyncId(), fighter.Data, true, false, (GameObject go, FighterData data) => {
-            string str = string.Concat(data.visualPrefab, "_FULL");
-            thumbnail.TakeSnapshot(fighter.Data.id, go, str, true, new Vector2(), false);
+            thumbnail.TakeSnapshot(fighter.Data.id, go, string.Concat(data.visualPrefab, "_FULL"), true, new Vector2(), false);
         }, null, new FIGHTER_PREFABS[] { FIGHTER_PREFABS.VISUAL, FIGHTER_PREFABS.CITY });
     }
 }

@@ -49,7 +49,7 @@ public class FighterTooltip : FENLAREXTooltip
         if(fighterNameInfo != null)
         {
             fighterData = fighterNameInfo.Fighter.Data;
-            power = (int)fighterNameInfo.Fighter.GetEnemyMissionPower();
+            power = fighterNameInfo.Fighter.GetEnemyMissionPower();
             fighterStatBonus = CombatManager.Instance.MatchSnapshot.enemyInfo.fighterStatBonus;
             stats = fighterNameInfo.Fighter.MyStats;
         }
@@ -63,7 +63,7 @@ public class FighterTooltip : FENLAREXTooltip
         else if(lifeBar != null)
         {
             fighterData = lifeBar.Fighter.Data;
-            power = (int)lifeBar.Fighter.GetEnemyMissionPower();
+            power = lifeBar.Fighter.GetEnemyMissionPower();
             fighterStatBonus = CombatManager.Instance.MatchSnapshot.enemyInfo.fighterStatBonus;
             stats = lifeBar.Fighter.MyStats;
         }
@@ -111,13 +111,13 @@ public class FighterTooltip : FENLAREXTooltip
                 continue;
             }
 
-            StatDetail st = UnityEngine.Object.Instantiate(statDetailTemplate);
+            StatDetail statDetail = UnityEngine.Object.Instantiate(statDetailTemplate);
             // Passing false keeps the clone's local layout under the template's parent.
-            st.transform.SetParent(statDetailTemplate.transform.parent, false);
+            statDetail.transform.SetParent(statDetailTemplate.transform.parent, false);
 
-            st.Initialize(_mainStat.sprite, _mainStat.statType, value, false);
-            st.SetBonusIfAvailable(fighterStatBonus);
-            garbage.Add(st.gameObject);
+            statDetail.Initialize(_mainStat.sprite, _mainStat.statType, value, false);
+            statDetail.SetBonusIfAvailable(fighterStatBonus);
+            garbage.Add(statDetail.gameObject);
         }
 
         statDetailTemplate.gameObject.SetActive(false);
@@ -136,14 +136,14 @@ public class FighterTooltip : FENLAREXTooltip
             skillInfo.transform.SetParent(skillInfoTemplate.transform.parent, false);
 
             int skillLevel = fighterData.GetSkillLevel(kvp.Key, false);
-            SkillScriptableObject ss = FighterManager.Instance.LoadSkill(kvp.Key, false);
-            if(ss == null)
+            SkillScriptableObject skill = FighterManager.Instance.LoadSkill(kvp.Key, false);
+            if(skill == null)
             {
                 Destroy(skillInfo.gameObject);
                 continue;
             }
 
-            skillInfo.Initialize(ss, skillLevel);
+            skillInfo.Initialize(skill, skillLevel);
             garbage.Add(skillInfo.gameObject);
             totalSkillsFound++;
         }
@@ -152,13 +152,13 @@ public class FighterTooltip : FENLAREXTooltip
         // silently. The check happens before anything is cloned.
         foreach(KeyValuePair<string, int> kvp in fighterData.passiveSkills)
         {
-            PassiveSkillSO ss = FighterManager.Instance.LoadSkill(kvp.Key, true) as PassiveSkillSO;
-            if(ss == null)
+            PassiveSkillSO skill = FighterManager.Instance.LoadSkill(kvp.Key, true) as PassiveSkillSO;
+            if(skill == null)
             {
                 continue;
             }
 
-            if(ss.silently == true)
+            if(skill.silently == true)
             {
                 continue;
             }
@@ -167,7 +167,7 @@ public class FighterTooltip : FENLAREXTooltip
             skillInfo.transform.SetParent(skillInfoTemplate.transform.parent, false);
 
             int skillLevel = fighterData.GetSkillLevel(kvp.Key, true);
-            skillInfo.Initialize(ss, skillLevel);
+            skillInfo.Initialize(skill, skillLevel);
             garbage.Add(skillInfo.gameObject);
             totalSkillsFound++;
         }
@@ -193,8 +193,8 @@ public class FighterTooltip : FENLAREXTooltip
         // Hand slots follow the class's catching type. RIGHT_ONLY hides the left slot, LEFT_ONLY
         // hides the right one, and any other type shows both. ScaleAnimaitonEnded fills their
         // contents.
-        WeaponCatchingTypes c = FighterManager.Instance.GetCatchingType(fighterData.type);
-        if(c == WeaponCatchingTypes.RIGHT_ONLY)
+        WeaponCatchingTypes catchingType = FighterManager.Instance.GetCatchingType(fighterData.type);
+        if(catchingType == WeaponCatchingTypes.RIGHT_ONLY)
         {
             leftSlot.gameObject.SetActive(false);
         }
@@ -203,7 +203,7 @@ public class FighterTooltip : FENLAREXTooltip
             leftSlot.gameObject.SetActive(true);
         }
 
-        if(c == WeaponCatchingTypes.LEFT_ONLY)
+        if(catchingType == WeaponCatchingTypes.LEFT_ONLY)
         {
             rightSlot.gameObject.SetActive(false);
         }
@@ -251,17 +251,17 @@ public class FighterTooltip : FENLAREXTooltip
     {
         base.ScaleAnimaitonEnded();
 
-        WeaponCatchingTypes c = FighterManager.Instance.GetCatchingType(fighterData.type);
+        WeaponCatchingTypes catchingType = FighterManager.Instance.GetCatchingType(fighterData.type);
 
         EquipableItemData leftWeapon;
-        if(c != WeaponCatchingTypes.RIGHT_ONLY)
+        if(catchingType != WeaponCatchingTypes.RIGHT_ONLY)
         {
             leftWeapon = fighterData.GetItem(SlotType.LeftWeapon);
             leftSlot.Initialize(leftWeapon, 0);
         }
 
         EquipableItemData rightWeapon;
-        if(c != WeaponCatchingTypes.LEFT_ONLY)
+        if(catchingType != WeaponCatchingTypes.LEFT_ONLY)
         {
             rightWeapon = fighterData.GetItem(SlotType.RightWeapon);
             rightSlot.Initialize(rightWeapon, 0);
@@ -272,9 +272,9 @@ public class FighterTooltip : FENLAREXTooltip
         int rank = fighterData.initialRank;
         int lvl = FighterManager.Instance.GetUnlockLevel(rank, UnlockTypes.Helmet, 0);
         bool unlocked = fighterData.HasUnlock(UnlockTypes.Helmet, 0);
-        EquipableItemData data = fighterData.GetItem(SlotType.Head);
+        EquipableItemData helmet = fighterData.GetItem(SlotType.Head);
 
-        helmetSlot.Initialize(data, lvl, unlocked);
+        helmetSlot.Initialize(helmet, lvl, unlocked);
 
         lvl = FighterManager.Instance.GetUnlockLevel(rank, UnlockTypes.UtilSlot, 0);
         // A utility slot counts as unlocked when the fighter has the util unlock and its unlock
