@@ -162,8 +162,7 @@ public class Infirmary : ActionBuilding
 		// Premium currency is tracked separately from the gold cost logged above.
 		if (_paidWithHardCoins)
 		{
-			int hardPayedWithGold = FENLAREXBuyHardWindow.Instance.hardButton.TotalHardCost;
-			EventTracker.Instance.RemoveResource(ResourceTypes.HARD_COIN, hardPayedWithGold, EventTracker.ResourcesEventsTypes.Gladiator, "Heal");
+			EventTracker.Instance.RemoveResource(ResourceTypes.HARD_COIN, FENLAREXBuyHardWindow.Instance.hardButton.TotalHardCost, EventTracker.ResourcesEventsTypes.Gladiator, "Heal");
 		}
 	}
 
@@ -189,9 +188,9 @@ public class Infirmary : ActionBuilding
 
 	public FENLAREXResourcesCollection GetHealingCost(CityFighter _gladiator)
 	{
-		float current = _gladiator.Data.normalizedHealth;
-        if(float.IsNaN(current)) current = 0.2f;
-        return (taskProperty as HealingTaskProperty).requirements[_gladiator.Data.GetMetaLevel()].GetTaskCost(current);
+		float normalizedHealth = _gladiator.Data.normalizedHealth;
+        if(float.IsNaN(normalizedHealth)) normalizedHealth = 0.2f;
+        return (taskProperty as HealingTaskProperty).requirements[_gladiator.Data.GetMetaLevel()].GetTaskCost(normalizedHealth);
 	}
 
     public override void ClearBonus(SculptorStatue _statue)
@@ -216,11 +215,10 @@ public class Infirmary : ActionBuilding
         List<Task<TaskTypes>> activeTasks = TaskManager<TaskTypes>.Instance.GetActiveTasksFromSource(this, TaskTypes.HEALING);
         for (int i = 0; i < activeTasks.Count; i++)
         {
-            Task<TaskTypes> t = activeTasks[i];
-            float progress = t.GetProgress();
-            float newLength = this.GetHealingTime(t.GetTarget() as CityFighter);
-            t.ChangeLength(newLength);
-            t.SetProgress(progress);
+            Task<TaskTypes> task = activeTasks[i];
+            float progress = task.GetProgress();
+            task.ChangeLength(this.GetHealingTime(task.GetTarget() as CityFighter));
+            task.SetProgress(progress);
         }
     }
 
@@ -228,15 +226,13 @@ public class Infirmary : ActionBuilding
     {
         // Building and VIP bonuses multiply: 0.9 and 0.8 give 0.72. A missing VIP bonus counts as
         // 1.
-        float infirmaryBonus = 1.0f;
-        base.GetBonus(_bonusType, true, false, out infirmaryBonus);
+        base.GetBonus(_bonusType, true, false, out float infirmaryBonus);
         GeneralBonusData vipPlayerBonus = GameFSM.gameData.GetGeneralBonus(GeneralBonusReason.VIPPLAYER, BonusTypes.HEALING_TRAINING_TIME);
         float vipBonus = 1.0f;
         if (vipPlayerBonus != null)
         {
             vipBonus = vipPlayerBonus.bonusValue;
         }
-        float resultBonus = infirmaryBonus * vipBonus;
-        return resultBonus;
+        return infirmaryBonus * vipBonus;
     }
 }

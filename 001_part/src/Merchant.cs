@@ -18,16 +18,16 @@ public class Merchant : Building
         for (int i = 0; i < objectsToEnableWhenLocked.Length; i++)
         {
             string objectName = objectsToEnableWhenLocked[i];
-            Transform objectT = meshTransform.Find(objectName);
-            if (objectT != null)
+            Transform objectTransform = meshTransform.Find(objectName);
+            if (objectTransform != null)
             {
                 // Caches the tordoName object for TordoAnimation, which does nothing until this
                 // loop has found it.
                 if (objectName == tordoName)
                 {
-                    tordoGameObject = objectT.gameObject;
+                    tordoGameObject = objectTransform.gameObject;
                 }
-                objectT.gameObject.SetActive(_toggle);
+                objectTransform.gameObject.SetActive(_toggle);
             }
         }
 
@@ -35,10 +35,10 @@ public class Merchant : Building
         for (int i = 0; i < objectsToDisableWhenLocked.Length; i++)
         {
             string objectName = objectsToDisableWhenLocked[i];
-            Transform objectT = meshTransform.Find(objectName);
-            if (objectT != null)
+            Transform objectTransform = meshTransform.Find(objectName);
+            if (objectTransform != null)
             {
-                objectT.gameObject.SetActive(!_toggle);
+                objectTransform.gameObject.SetActive(!_toggle);
             }
         }
     }

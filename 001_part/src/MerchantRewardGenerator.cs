@@ -45,7 +45,7 @@ public class MerchantRewardGenerator : ChestRewardGenerator
 	public FENLAREXResourcesCollection[] GetChestCost()
 	{
 		// The int casts below truncate this value toward zero, so a configured 12.9 charges 12.
-		float cost = this.GetMerchantInfoLevel().cost;
+		float costAmount = this.GetMerchantInfoLevel().cost;
 		switch (this.kindOfChest)
 		{
 		case MerchantRewardGenerator.KindOfChest.CHALLENGE:
@@ -53,21 +53,21 @@ public class MerchantRewardGenerator : ChestRewardGenerator
 			{
 				this.cost = new FENLAREXResourcesCollection[]
 				{
-					new FENLAREXResourcesCollection(ResourceTypes.TOKEN_CHALLENGE_WOOD, (int)cost)
+					new FENLAREXResourcesCollection(ResourceTypes.TOKEN_CHALLENGE_WOOD, (int)costAmount)
 				};
 			}
 			if (this.chestQuality == MerchantChestRewardsSO.ChestSize.MID)
 			{
 				this.cost = new FENLAREXResourcesCollection[]
 				{
-					new FENLAREXResourcesCollection(ResourceTypes.TOKEN_CHALLENGE_SILVER, (int)cost)
+					new FENLAREXResourcesCollection(ResourceTypes.TOKEN_CHALLENGE_SILVER, (int)costAmount)
 				};
 			}
 			if (this.chestQuality == MerchantChestRewardsSO.ChestSize.HIGH)
 			{
 				this.cost = new FENLAREXResourcesCollection[]
 				{
-					new FENLAREXResourcesCollection(ResourceTypes.TOKEN_CHALLENGE_GOLD, (int)cost)
+					new FENLAREXResourcesCollection(ResourceTypes.TOKEN_CHALLENGE_GOLD, (int)costAmount)
 				};
 			}
 			break;
@@ -76,28 +76,28 @@ public class MerchantRewardGenerator : ChestRewardGenerator
 			{
 				this.cost = new FENLAREXResourcesCollection[]
 				{
-					new FENLAREXResourcesCollection(ResourceTypes.TOKEN_MULTIPLAYER_WOOD, (int)cost)
+					new FENLAREXResourcesCollection(ResourceTypes.TOKEN_MULTIPLAYER_WOOD, (int)costAmount)
 				};
 			}
 			if (this.chestQuality == MerchantChestRewardsSO.ChestSize.MID)
 			{
 				this.cost = new FENLAREXResourcesCollection[]
 				{
-					new FENLAREXResourcesCollection(ResourceTypes.TOKEN_MULTIPLAYER_SILVER, (int)cost)
+					new FENLAREXResourcesCollection(ResourceTypes.TOKEN_MULTIPLAYER_SILVER, (int)costAmount)
 				};
 			}
 			if (this.chestQuality == MerchantChestRewardsSO.ChestSize.HIGH)
 			{
 				this.cost = new FENLAREXResourcesCollection[]
 				{
-					new FENLAREXResourcesCollection(ResourceTypes.TOKEN_MULTIPLAYER_GOLD, (int)cost)
+					new FENLAREXResourcesCollection(ResourceTypes.TOKEN_MULTIPLAYER_GOLD, (int)costAmount)
 				};
 			}
 			break;
 		case MerchantRewardGenerator.KindOfChest.HARDCOINS:
 			this.cost = new FENLAREXResourcesCollection[]
 			{
-				new FENLAREXResourcesCollection(ResourceTypes.HARD_COIN, (int)cost)
+				new FENLAREXResourcesCollection(ResourceTypes.HARD_COIN, (int)costAmount)
 			};
 			break;
 		}
@@ -146,8 +146,7 @@ public class MerchantRewardGenerator : ChestRewardGenerator
 	/// </summary>
 	public int GetChestLevel()
 	{
-		int num = Mathf.FloorToInt((float)this.GetLootMetalevelForMerchantRewards() / 5f);
-		return num;
+		return Mathf.FloorToInt(this.GetLootMetalevelForMerchantRewards() / (float)CHEST_LEVEL_DENOMINATOR);
 	}
 
 	public string GetChestNameKey()
@@ -166,17 +165,13 @@ public class MerchantRewardGenerator : ChestRewardGenerator
 	/// </summary>
 	public RewardsRegistry GenerateMerchantReward()
 	{
-		ChestReward.ChestRewardInfo chestRewardInfo = default(ChestReward.ChestRewardInfo);
-		chestRewardInfo = this.GetChestRewardInfo();
-		int lootMetalevelForMerchantRewards = this.GetLootMetalevelForMerchantRewards();
-		return base.GenerateReward(chestRewardInfo, lootMetalevelForMerchantRewards, this.chestPrefabPath, true);
+		ChestReward.ChestRewardInfo chestRewardInfo = this.GetChestRewardInfo();
+		return base.GenerateReward(chestRewardInfo, this.GetLootMetalevelForMerchantRewards(), this.chestPrefabPath, true);
 	}
 
 	public ChestReward.ChestRewardInfo GetChestRewardInfo()
 	{
-		ChestReward.ChestRewardInfo chestReward = default(ChestReward.ChestRewardInfo);
-		chestReward = this.GetMerchantInfoLevel().chestContent;
-		return chestReward;
+		return this.GetMerchantInfoLevel().chestContent;
 	}
 
 	/// <summary>
@@ -185,7 +180,6 @@ public class MerchantRewardGenerator : ChestRewardGenerator
 	/// </summary>
 	private MerchantChestRewardsSO.MerchantInfoByLevel GetMerchantInfoLevel()
 	{
-		int chestLevel = this.GetChestLevel();
-		return this.chestInfoScriptable.merchantInfoByLevel[chestLevel].infoByChestKind[(int)this.chestQuality];
+		return this.chestInfoScriptable.merchantInfoByLevel[this.GetChestLevel()].infoByChestKind[(int)this.chestQuality];
 	}
 }

@@ -171,12 +171,12 @@ public class MerchantRewardPreviewWindow : FENLAREXWindow
 		while (i < _chestRewardInfo.guaranteeEquipable.Count)
 		{
 			this.guaranteeItemsTemplate.gameObject.SetActive(true);
-			GuaranteeItemsInModule component = UnityEngine.Object.Instantiate<GuaranteeItemsInModule>(this.guaranteeItemsTemplate);
-			component.transform.SetParent(this.guaranteeItemsTemplate.transform.parent, false);
-			component.icon.sprite = this.TESTSPRITE;
-			component.icon.color = FENLAREXEquipableItemManager.Instance.GetColorForRarity(_chestRewardInfo.guaranteeEquipable[i].rarity);
-			component.value.text = string.Format("x{0}", _chestRewardInfo.guaranteeEquipable[i].quantityOrRolls);
-			this.garbage.Add(component.gameObject);
+			GuaranteeItemsInModule guaranteeItem = UnityEngine.Object.Instantiate<GuaranteeItemsInModule>(this.guaranteeItemsTemplate);
+			guaranteeItem.transform.SetParent(this.guaranteeItemsTemplate.transform.parent, false);
+			guaranteeItem.icon.sprite = this.TESTSPRITE;
+			guaranteeItem.icon.color = FENLAREXEquipableItemManager.Instance.GetColorForRarity(_chestRewardInfo.guaranteeEquipable[i].rarity);
+			guaranteeItem.value.text = string.Format("x{0}", _chestRewardInfo.guaranteeEquipable[i].quantityOrRolls);
+			this.garbage.Add(guaranteeItem.gameObject);
 			this.guaranteeItemsTemplate.gameObject.SetActive(false);
 			i++;
 		}
@@ -210,21 +210,20 @@ public class MerchantRewardPreviewWindow : FENLAREXWindow
 		// The load is asynchronous, so the window may be destroyed or closed before it finishes.
 		// In that case the instance is destroyed instead of being kept. The null check uses
 		// Unity's equality for destroyed objects.
-		base.StartCoroutine(CityHud.Instance.merchantWindow.CreateChestAsync(this.chestRewardGenerator.GetChestModelPath(), delegate(GameObject obj)
+		base.StartCoroutine(CityHud.Instance.merchantWindow.CreateChestAsync(this.chestRewardGenerator.GetChestModelPath(), delegate(GameObject chest)
 		{
 			if (this == null)
 			{
-				UnityEngine.Object.Destroy(obj);
+				UnityEngine.Object.Destroy(chest);
 			}
 			else if (!base.gameObject.activeSelf)
 			{
-				UnityEngine.Object.Destroy(obj);
+				UnityEngine.Object.Destroy(chest);
 			}
-			else if (obj != null)
+			else if (chest != null)
 			{
-				this.chestInstance = obj;
-				RectTransform component = this.chestRenderTexture.GetComponent<RectTransform>();
-				Vector2 rectTransformSizeInPixels = ObjectRenderer.GetRectTransformSizeInPixels(CityHud.Instance.hudCamera, component);
+				this.chestInstance = chest;
+				Vector2 rectTransformSizeInPixels = ObjectRenderer.GetRectTransformSizeInPixels(CityHud.Instance.hudCamera, this.chestRenderTexture.GetComponent<RectTransform>());
 				// The texture is sized to the image's RectTransform in pixels, so the model
 				// renders at the displayed resolution.
 				Texture texture = this.objectRenderer.OpenInstantiated(this.chestInstance.gameObject, this.RENDER_TO_TEXTURE_CONFIG, (int)rectTransformSizeInPixels.x, (int)rectTransformSizeInPixels.y, 15f, 1f, 30f, true);
