@@ -9,7 +9,6 @@ public class ForgeStoneTooltip : FENLAREXTooltip
 {
     public override Tooltip Show(RectTransform _target, Vector2 _offset, ToolTipManager.TOOLTIP_POSITION _toolTipPosition, System.Action _doAnimation)
     {
-        Tooltip toolTip = base.Show(_target, _offset, _toolTipPosition, _doAnimation);
-        return toolTip;
+        return base.Show(_target, _offset, _toolTipPosition, _doAnimation);
     }
 }

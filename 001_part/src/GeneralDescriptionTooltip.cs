@@ -14,32 +14,29 @@ public class GeneralDescriptionTooltip : FENLAREXTooltip
     public override Tooltip Show(RectTransform _target, Vector2 _offset, ToolTipManager.TOOLTIP_POSITION _toolTipPosition, Action _doAnimation)
     {
         // The target must carry a GeneralTitleAndDescriptionTooltipButton.
-        GeneralTitleAndDescriptionTooltipButton resource = _target.GetComponent<GeneralTitleAndDescriptionTooltipButton>();
+        GeneralTitleAndDescriptionTooltipButton tooltipButton = _target.GetComponent<GeneralTitleAndDescriptionTooltipButton>();
 
         // An empty key hides its label instead of showing a blank line.
-        if(!string.IsNullOrEmpty(resource.titleKey))
+        if(!string.IsNullOrEmpty(tooltipButton.titleKey))
         {
             resouerceTitle.gameObject.SetActive(true);
-            string title = RebornLocalization.Get(resource.titleKey);
-            resouerceTitle.text = title;
+            resouerceTitle.text = RebornLocalization.Get(tooltipButton.titleKey);
         }
         else
         {
             resouerceTitle.gameObject.SetActive(false);
         }
 
-        if(!string.IsNullOrEmpty(resource.descriptionKey))
+        if(!string.IsNullOrEmpty(tooltipButton.descriptionKey))
         {
             descriptionLabel.gameObject.SetActive(true);
-            string description = RebornLocalization.Get(resource.descriptionKey);
-            descriptionLabel.text = description;
+            descriptionLabel.text = RebornLocalization.Get(tooltipButton.descriptionKey);
         }
         else
         {
             descriptionLabel.gameObject.SetActive(false);
         }
 
-        Tooltip toolTip = base.Show(_target, _offset, _toolTipPosition, _doAnimation);
-        return toolTip;
+        return base.Show(_target, _offset, _toolTipPosition, _doAnimation);
     }
 }

@@ -86,8 +86,7 @@ public class FENLAREXResourceIconPair : MonoBehaviour
         }
         else
         {
-            string free = RebornLocalization.Get(FREE_LABEL);
-            quantityLabel.text = free;            
+            quantityLabel.text = RebornLocalization.Get(FREE_LABEL);
         }
         if (_sprite != null)
         {

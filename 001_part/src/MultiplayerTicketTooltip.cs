@@ -18,19 +18,15 @@ public class MultiplayerTicketTooltip : FENLAREXTooltip
             ResourceTypes type =  resource.resourceType;
 
             // The title key is the resource type's enum name with an underscore in front.
-            string titleKey = string.Format("_{0}", type);
-            string title = RebornLocalization.Get(titleKey);
+            string title = RebornLocalization.Get(string.Format("_{0}", type));
             resouerceTitle.text = title;
                 
 
             // The localized title is passed as an argument, so the description text can insert the
             // resource name.
-            string description = RebornLocalization.Get(resource.descriptionKey, title);
-            descriptionLabel.text = description;
+            descriptionLabel.text = RebornLocalization.Get(resource.descriptionKey, title);
         }
 
-        Tooltip toolTip = base.Show(_target, _offset, _toolTipPosition, _doAnimation);
-        
-        return toolTip;
+        return base.Show(_target, _offset, _toolTipPosition, _doAnimation);
     }
 }

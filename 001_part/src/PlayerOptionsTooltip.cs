@@ -105,12 +105,12 @@ public class PlayerOptionsTooltip : MonoBehaviour
     private bool IsClickOutOfTooltip()
     {
 
-        var ped = new PointerEventData(EventSystem.current);
+        var pointerData = new PointerEventData(EventSystem.current);
         // Hit-tests at Input.mousePosition. On touch devices this follows touch input when mouse
         // simulation is on.
-        ped.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+        pointerData.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
         List<RaycastResult> results = new List<RaycastResult>();
-        EventSystem.current.RaycastAll(ped, results);
+        EventSystem.current.RaycastAll(pointerData, results);
 
         // Every UI hit under the point is checked, not only the topmost. A tagged element anywhere
         // in the stack keeps the menu open.
@@ -128,8 +128,6 @@ public class PlayerOptionsTooltip : MonoBehaviour
 
     private Clan GetClanOfUser(string userId)
     {
-        Clan aux = null;
-                
-        return aux;
+        return null;
     }
 }
