@@ -249,8 +249,7 @@ public class FighterManager : MonoBehaviour
 
         foreach (FighterStats.StatEntry entry in _stats.stats)
         {
-            float fraction;
-            _bonus.TryGetValue(entry.statType, out fraction);
+            _bonus.TryGetValue(entry.statType, out float fraction);
             entry.bonus = entry.value * fraction;
         }
     }

@@ -88,8 +88,7 @@ public class MatchResult
             Dictionary<string, FighterResult> side = round.IAmTheWinner(_playerId) ? round.winnerFightersResults : round.loserFighterResults;
             foreach (KeyValuePair<string, FighterResult> pair in side)
             {
-                FighterResult total;
-                if (!merged.TryGetValue(pair.Key, out total))
+                if (!merged.TryGetValue(pair.Key, out FighterResult total))
                 {
                     total = new FighterResult();
                     total.fighterId = pair.Key;
