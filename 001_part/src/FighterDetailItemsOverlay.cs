@@ -132,8 +132,7 @@ public class FighterDetailItemsOverlay : MonoBehaviour {
 		List<EquipableItemData> sortedWeapons = new List<EquipableItemData>();
 		List<EquipableItemData> unsortedWeapons = new List<EquipableItemData>();
 		foreach (EquipableItemData item in filteredItems) {
-			EquipableItemPrefab itemObjData = null;
-			itemObjData = FENLAREXEquipableItemManager.Instance.GetItemPrefabObjectData(item.objPath);
+			EquipableItemPrefab itemObjData = FENLAREXEquipableItemManager.Instance.GetItemPrefabObjectData(item.objPath);
 			// The equipped item always lands in the usable group, even when CanEquip rejects it.
 			if (_fighterData.CanEquip(itemObjData) || prevItemId == item.id)
 				sortedWeapons.Add(item);

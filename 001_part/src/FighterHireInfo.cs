@@ -91,10 +91,10 @@ public class FighterHireInfo : MonoBehaviour
 
     private void ConfigureDisableMode()
     {
-        Image[] imageArray = imagesToDisable;
-        for (int i = 0; i < imageArray.Length; i++)
+        Image[] images = imagesToDisable;
+        for (int i = 0; i < images.Length; i++)
         {
-            imageArray[i].material = disabledMaterial;
+            images[i].material = disabledMaterial;
         }
     }
 
