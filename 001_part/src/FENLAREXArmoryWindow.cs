@@ -101,7 +101,7 @@ public class FENLAREXArmoryWindow : FENLAREXGridWindow
                 items = GameFSM.gameData.armory.GetAllRecoverItems();
                 lastIndex = items.Count;
                 // Same 12-slot limit the recover coroutine checks.
-                total = 12;
+                total = GameData.MAX_RECOVER_ITEMS;
                 break;
         }
 
@@ -261,7 +261,7 @@ public class FENLAREXArmoryWindow : FENLAREXGridWindow
         // The recover list has already shrunk. Below 12, an empty slot is placed at the first
         // empty position, or at the end if there is none.
         int availableItems = GameFSM.gameData.armory.GetAllRecoverItems().Count;
-        if (availableItems < 12)
+        if (availableItems < GameData.MAX_RECOVER_ITEMS)
         {
             FENLAREXEmptySlot slot = Instantiate(emptyPrefab);
             slot.transform.SetParent(gridTransform, false);

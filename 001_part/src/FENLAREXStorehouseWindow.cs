@@ -20,7 +20,7 @@ public class FENLAREXStorehouseWindow : FENLAREXGridWindow {
 	private Building myBuilding;
 	private Storehouse storeHouse;
 	private GenericItemData myItem;
-	private int lastLevelIdx;
+	private int topLevelCapacity;
 
 	public delegate void VoidDelegate();
 	public event VoidDelegate OnStorehouseWindowOpen;
@@ -82,13 +82,13 @@ public class FENLAREXStorehouseWindow : FENLAREXGridWindow {
 			items = GameFSM.gameData.inventoryConsumable.GetAllItems(false);
 			itemAmount = items.Count;
 			items.AddRange (GameFSM.gameData.inventoryConsumable.GetAllOverflowItems());
-			maxSlotsToFill = lastLevelIdx;
+			maxSlotsToFill = topLevelCapacity;
 			enableLongClickInSlot = false;
 			break;
 		case 1:
 			items = GameFSM.gameData.inventoryConsumable.GetAllRecoverItems();
 			itemAmount = items.Count;
-			maxSlotsToFill = 12;
+			maxSlotsToFill = GameData.MAX_RECOVER_ITEMS;
 			enableLongClickInSlot = true;
 			break;
 		}
@@ -96,7 +96,7 @@ public class FENLAREXStorehouseWindow : FENLAREXGridWindow {
 
 		// Empty slots always run up to the capacity at the last building level, so locked slots
 		// for future levels are shown too.
-		maxSlotsToFill = lastLevelIdx;
+		maxSlotsToFill = topLevelCapacity;
 
 		RefreshCapacityText ();
 		// Sort before cloning, because the grid order is the clone order.
@@ -240,10 +240,9 @@ public class FENLAREXStorehouseWindow : FENLAREXGridWindow {
 		scrollRect.localPosition = new Vector3(0f,0f,0f);
 		myBuilding = _building;
 		storeHouse = myBuilding.GetComponent<Storehouse>();
-		lastLevelIdx = 0;
+		topLevelCapacity = 0;
 		slots = new List<FENLAREXSlotUI>();
-		// lastLevelIdx holds the capacity at the last entry of maxItemsAllowed, not an index.
-		lastLevelIdx = storeHouse.GetItemCapacity( (storeHouse.maxItemsAllowed.Length-1) );
+		topLevelCapacity = storeHouse.GetItemCapacity( (storeHouse.maxItemsAllowed.Length-1) );
 		if(storehouseLevel != null)
 		{
 			storehouseLevel.text = RebornLocalization.Get("_LEVEL") + " " + myBuilding.GetLevel().ToString();

@@ -13,7 +13,7 @@ public class GameData
     /// </summary>
     public static event Action<bool> OnVIPSuscriptionChange;
 
-    private const int MAX_RECOVER_ITEMS = 12;
+    public const int MAX_RECOVER_ITEMS = 12;
     /// <summary>
     /// What a reserved slot holds while rewards are checked.
     /// </summary>
@@ -109,9 +109,6 @@ public class GameData
 
 
     /// <summary>
-    /// Items kept over the capacity take the new slots.
-    /// </summary>
-    /// <summary>
     /// The store's answer on the VIP subscription, told to the listeners.
     /// </summary>
     public static void SetVIPSuscription(bool _active)
@@ -122,6 +119,9 @@ public class GameData
         }
     }
 
+    /// <summary>
+    /// Items kept over the capacity take the new slots.
+    /// </summary>
     public void AddArmorySlots(int _count)
     {
         armory.AddSlots(_count);
