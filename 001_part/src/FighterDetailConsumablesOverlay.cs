@@ -21,7 +21,7 @@ public class FighterDetailConsumablesOverlay : MonoBehaviour
     public List<FighterDetailConsumableSelect> itemsList = new List<FighterDetailConsumableSelect>();
     private RectTransform rectTransform;
 
-    int insertedCount = 0;
+    int shownThumbnails = 0;
 
     void OnEnable()
     {
@@ -156,11 +156,11 @@ public class FighterDetailConsumablesOverlay : MonoBehaviour
 
         item.icon.enabled = false;
         item.icon.enabled = true;
-        // Only the first thumbnailsToShowOnOpen inserts call ShowIcon here. insertedCount counts
+        // Only the first thumbnailsToShowOnOpen inserts call ShowIcon here. shownThumbnails counts
         // inserts over the overlay's whole lifetime.
-        if (insertedCount < thumbnailsToShowOnOpen)
+        if (shownThumbnails < thumbnailsToShowOnOpen)
         {
-            insertedCount++;
+            shownThumbnails++;
             if (item.icon.enabled)
             {
                 item.ShowIcon();
